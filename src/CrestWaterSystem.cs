@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds no behaviour of its own; every call lands in the empty DummyWaterSystem overrides.
+/// </summary>
+public class CrestWaterSystem : DummyWaterSystem
+{
+}
