@@ -1,5 +1,4 @@
 using UnityEngine;
-using JetFish;
 
 /// <summary>
 /// Debug button; each enabled flag applies one grant when Cheat runs, and several may be combined

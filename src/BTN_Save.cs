@@ -1,5 +1,4 @@
 using UnityEngine;
-using JetFish;
 
 /// <summary>
 /// Saves only the settings groups ticked on this button.

@@ -1,4 +1,3 @@
-using Mad2D;
 using Rewired;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using BehaviorDesigner.Runtime;
-using TMPro;
 
 public class FishDebugMarker : MonoBehaviour
 {

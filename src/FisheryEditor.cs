@@ -6,7 +6,6 @@ using System.Globalization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using MadLevelManager;
 using LE_LevelEditor.UI;
 using LE_LevelEditor.Core;
 using LE_LevelEditor.Core.Placeable;

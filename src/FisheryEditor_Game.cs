@@ -1,12 +1,10 @@
 using System;
 using UnityEngine;
 using LE_LevelEditor.Core;
-using Mad2D;
 using LE_LevelEditor.Logic.GameGUI;
 using UltimateWater;
 using BitStrap;
 using UnityEngine.SceneManagement;
-using RainbowArt.CleanFlatUI;
 using LE_LevelEditor.Extensions;
 using KGFUtils;
 

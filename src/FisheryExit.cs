@@ -1,5 +1,4 @@
 using UnityEngine;
-using MadDb;
 
 public class FisheryExit : MonoBehaviour 
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Rewired;
 using BitStrap;
-using TMPro;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 

@@ -1,6 +1,5 @@
 using PostEffects = UnityEngine.PostProcessing.PostProcessingBehaviour;
 using UnityEngine;
-using Michsky.UI.ModernUIPack;
 using UnityEngine.UI;
 using BitStrap;
 

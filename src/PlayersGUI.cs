@@ -4,7 +4,6 @@ using UnityEngine;
 using BitStrap;
 using UnityEngine.UI;
 using ExitGames.Client.Photon;
-using UnityEngine.Networking;
 
 public class PlayersGUI : MonoBehaviour
 {

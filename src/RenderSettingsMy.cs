@@ -1,6 +1,5 @@
 using UnityEngine;
 using BitStrap;
-using UnityStandardAssets.ImageEffects;
 using UnityEngine.PostProcessing;
 using UnityEngine.Rendering.PostProcessing;
 using Colorful;

@@ -1,6 +1,4 @@
 using BitStrap;
-using EasyMobile;
-using EasyMobile.Internal;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;

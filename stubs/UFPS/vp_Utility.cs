@@ -1,0 +1,16 @@
+// Stand-in for UFPS's vp_Utility: RandomizeList shuffles a list in place with UnityEngine.Random (also usable as an extension).
+using System.Collections.Generic;
+
+public static class vp_Utility
+{
+    public static void RandomizeList<T>(this List<T> list)
+    {
+        for (int i = list.Count - 1; i > 0; i--)
+        {
+            int j = UnityEngine.Random.Range(0, i + 1);
+            T tmp = list[i];
+            list[i] = list[j];
+            list[j] = tmp;
+        }
+    }
+}
