@@ -4,6 +4,7 @@ using UnityEngine;
 using BitStrap;
 using UnityEngine.UI;
 using ExitGames.Client.Photon;
+using UnityEngine.Networking;
 
 public class PlayersGUI : MonoBehaviour
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using BitStrap;
+using UnityStandardAssets.ImageEffects;
 using UnityEngine.PostProcessing;
 using UnityEngine.Rendering.PostProcessing;
 using Colorful;

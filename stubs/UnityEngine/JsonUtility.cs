@@ -137,7 +137,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            return IsEngineValue(t) || (t.Attributes & TypeAttributes.Serializable) != 0 && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+            return IsEngineValue(t) || t.IsDefined(typeof(SerializableAttribute), false) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
         }
 
         private static bool IsSupported(Type t, bool allowCollection)
