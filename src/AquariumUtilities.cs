@@ -92,7 +92,7 @@ public static class AquariumUtilities
     /// ratio for every fish; otherwise 0 gives the minimum size, 1 the maximum and 0.5 the
     /// midpoint.
     /// </summary>
-    public static void AddEachSpecie(int count, float sizeRatio)
+    public static void AddEachSpecie(int count = 1, float sizeRatio = 1f)
     {
         bool randomRatio = sizeRatio < 0;
         foreach (Fish.Species i in Enum.GetValues(typeof(Fish.Species)))

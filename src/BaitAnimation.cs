@@ -294,7 +294,7 @@ public class BaitAnimation : MonoBehaviour {
         }
     }
 
-    public void ResetMovingParts(bool freeze) {
+    public void ResetMovingParts(bool freeze = true) {
         for (int i = 0; i < movingParts.Count; i++) {
             movingParts[i].rigidbody.isKinematic = freeze;
             movingParts[i].rigidbody.transform.localEulerAngles = movingParts[i].startRotation;

@@ -1301,17 +1301,17 @@ public class EquipmentGUI : MonoBehaviour
 				tabs.SelectTab("GUI/BTN_HOOKS", true);
 			}
 
-			if (subType == (int)Bait.BaitType.SOFTBAIT)
+			if (subType == (int)Bait.BaitType.SOFT_BAIT)
 			{
 				tabs.SelectTab("GUI/BTN_SOFT_BAITS", true);
 			}
 
-			if (subType == (int)Bait.BaitType.SHAKY)
+			if (subType == (int)Bait.BaitType.SPINNER)
 			{
 				tabs.SelectTab("GUI/BTN_SPINNERS", true);
 			}
 
-			if (subType == (int)Bait.BaitType.SHINNY)
+			if (subType == (int)Bait.BaitType.SPOON)
 			{
 				tabs.SelectTab("GUI/BTN_SPOONS", true);
 			}
@@ -1321,7 +1321,7 @@ public class EquipmentGUI : MonoBehaviour
 				tabs.SelectTab("GUI/BTN_FLIES", true);
 			}
 
-			if(subType == (int)Bait.BaitType.ROYAL_LURE)
+			if(subType == (int)Bait.BaitType.SAKURA_DLC_01)
 			{
 				tabs.SelectTab("GUI/BTN_SAKURA_DLC_01", true);
 			}

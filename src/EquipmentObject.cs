@@ -153,7 +153,7 @@ public class EquipmentObject
             // entry; the counter keeps refresh slots aligned with the entries added on the first
             // pass.
             parameter = refresh ? parameters[parameterIndex++] : new Parameter(); parameter.parameterName = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/TYPE"); parameter.type = Parameter.ParameterType.STRING;
-            if (reel.reelType == FishingReel.ReelType.SPINNING) parameter.parameterString = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/REEL_SPINNING");
+            if (reel.reelType == FishingReel.ReelType.STANDARD) parameter.parameterString = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/REEL_SPINNING");
             else if (reel.reelType == FishingReel.ReelType.LINE_COUNTER) parameter.parameterString = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/REEL_LINE_COUNTER");
             else if (reel.reelType == FishingReel.ReelType.GROUND) parameter.parameterString = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/REEL_GROUND");
             else if (reel.reelType == FishingReel.ReelType.FLY) parameter.parameterString = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/REEL_FLY");

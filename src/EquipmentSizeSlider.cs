@@ -109,7 +109,7 @@ public class EquipmentSizeSlider : MonoBehaviour
 
             // Any bait type other than BAIT or FLY reads the lure table. Tables are indexed by the
             // hook size itself, not the slider index, so each needs an entry for every size used.
-            if (bait.baitType == Bait.BaitType.BAIT)
+            if (bait.baitType == Bait.BaitType.HOOK)
             {
                 vector2 = fishManager.hookToFishWeight[size];
             }

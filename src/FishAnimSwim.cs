@@ -317,7 +317,7 @@ public class FishAnimSwim : MonoBehaviour {
                     else
                         prevValueMultiplier = Mathf.Lerp(speedAnimFactor.y, speedAnimFactor.x, 0.4f);
                 }
-                else if (fish.isWatchingFish && fish.watchStyle == Fish.WatchStyle.NORMAL)
+                else if (fish.isWatchingFish && fish.watchStyle == Fish.WatchStyle.HOOK_LIGHT)
                 {
                     prevValueMultiplier = Mathf.Lerp(speedWatchFactor.y, speedWatchFactor.x, currentWatchFishSpeed);
                 }

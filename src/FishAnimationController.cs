@@ -235,7 +235,7 @@ public class FishAnimationController : MonoBehaviour
     /// Closes the mouth and restarts its cycle; the mouth animates only when animate is true. Watch
     /// parts always end disabled, whatever the style.
     /// </summary>
-    public void StartWatchFish(bool animate)
+    public void StartWatchFish(bool animate = true)
     {
         if (mouth == null)
         {

@@ -77,7 +77,7 @@ public class FishDelaySpawner : MonoBehaviour
         spawnedThisFrame++;
 
         var fish = fishes[i];
-        fish.fishSpawner.SpawnFishes();
+        fish.fishSpawner.SpawnFish().Initialize();
         fishes.RemoveAt(i);
       }
     }

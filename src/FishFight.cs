@@ -81,7 +81,7 @@ public class FishFight : Action
 		dragMaxDirectionTimer = Time.time + UnityEngine.Random.Range(3f, 4f);
 		dragMaxDirectionXTimer = UnityEngine.Random.Range(3f, 4f);
 
-		if(fish.huntStyle == Fish.HuntStyle.PREDATOR && fish.storedBait.fishingHands.fishingLine.lineType == FishingLineType.METAL_LEADER)
+		if(fish.huntStyle == Fish.HuntStyle.PREDATOR && fish.storedBait.fishingHands.fishingLine.lineType == FishingLine.LineType.METAL_LEADER)
 		{
 			biteLineTimer = UnityEngine.Random.Range(4f, 10f);
 		}

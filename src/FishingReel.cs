@@ -833,7 +833,9 @@ public class FishingReel : MonoBehaviour
 		STANDARD,
 		LINE_COUNTER,
 		GROUND,
-		FLY
+		FLY,
+		WATER,
+		BAIT_CAST
 	}
 
 	public enum DragType

@@ -51,7 +51,7 @@ public class HUDBaits : MonoBehaviour
             }
         }
         // The "no bait" note appears only for gear-only rigs with no bait parts attached.
-        noBaitMessage.transform.parent.gameObject.SetActive(fishingHands.bait && fishingHands.bait.baitType == EquipmentObject.BaitType.GEAR_ONLY && fishingHands.bait.HasAnyBaitParts() == false);
+        noBaitMessage.transform.parent.gameObject.SetActive(fishingHands.bait && fishingHands.bait.baitType == Bait.BaitType.HOOK && fishingHands.bait.HasAnyBaitParts() == false);
     }
 
     // Editor can sometimes not have icons loaded?

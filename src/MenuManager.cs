@@ -936,7 +936,7 @@ public class MenuManager : MonoBehaviour
             return;
         }
 
-        if (fishery.availableEntries == LevelsManager.FisheryAvailableEntries.NONE)
+        if (fishery.availableEntries == 0)
         {
             GlobalSettings.Instance.levelsManager.multiRoomName = string.Empty;
             Debug.Log("LoadInviteFishery no license " + fishery.name);

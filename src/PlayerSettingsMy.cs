@@ -478,9 +478,9 @@ public class PlayerSettingsMy : MonoBehaviour
 			// 12.5, which passes if the maximum is at least 11.5.
 			float biggestWeight = details[(int)LeaderboardsManager.LeaderboardStats.BIGGEST_WEIGHT] * 0.001f;
 			// Valid species indices run from ATLANTIC_SALMON up to, but not including,
-			// NUM_SPECIES.
+			// COUNT.
 			if (details[(int)LeaderboardsManager.LeaderboardStats.BIGGEST_SPECIES] < (int)Fish.Species.ATLANTIC_SALMON ||
-				details[(int)LeaderboardsManager.LeaderboardStats.BIGGEST_SPECIES] >= (int)Fish.Species.NUM_SPECIES)
+				details[(int)LeaderboardsManager.LeaderboardStats.BIGGEST_SPECIES] >= (int)Fish.Species.COUNT)
 			{
 				Debug.LogError("Cheater: leaderboardType " + leaderboardType);
 				Debug.LogError("score: " + score + " details[(int)LeaderboardsManager.LeaderboardStats.BIGGEST_WEIGHT] 1: " + biggestWeight);

@@ -72,7 +72,7 @@ public class PlayerStatsWidget : MonoBehaviour
             // screens match.
             ProfileWidget profile = MenuManager.Instance.gamePanels[1].GetComponent<ProfilesScreen>().profileWidgets[0];
             // Colour slots: 1 for normal, 2 for simulator, 0 for any other difficulty.
-            if((int)playerSettings.difficulty == (int)PlayerSettingsMy.Difficulty.NORMAL)
+            if((int)playerSettings.difficulty == (int)PlayerSettingsMy.Difficulty.CASUAL)
             {
                 difficultyValueText.color = profile.difficultyColors[1];
             }else if(playerSettings.difficulty == PlayerSettingsMy.Difficulty.SIMULATOR)

@@ -398,7 +398,7 @@ public partial class SaveManager : MonoBehaviour
 	}
 
 	//--------------------------------------------------------------------------
-	public static T Read<T>(ES2Reader reader, string tag, T defaultValue)
+	public static T Read<T>(ES2Reader reader, string tag, T defaultValue = default(T))
 	{
 		// A missing tag gives the default, so older files without newer tags still load.
 		if(reader.TagExists(tag))

@@ -89,9 +89,9 @@ public class TournamentPlayerWidget : MonoBehaviour
 
 		currentScoreText.enabled = GameController.Instance.tournamentManager.tournamentStarted;
 		currentScoreText.text = Utilities.GetTranslation("GUI/TOURNAMENTS_SCORE") + ": ";
-		// LARGEST_FISH is truncated to an int. The weight goals go through GetWeightString. Any
+		// AMOUNT is truncated to an int. The weight goals go through GetWeightString. Any
 		// other goal type shows only the label.
-		if (goalType == TournamentManager.TournamentDefinition.GoalType.LARGEST_FISH)
+		if (goalType == TournamentManager.TournamentDefinition.GoalType.AMOUNT)
 		{
 			currentScoreText.text += (int)tournamentPlayer.GetScore();
 		}

@@ -185,7 +185,7 @@ public class TrophyRoomPlayer : MonoBehaviour
         OVRScreenFade.instance.FadeIn();
     }
 
-    public void Enable(MonoBehaviour context, bool enabled, System.Action onFadeOut, System.Action onFadingIn)
+    public void Enable(MonoBehaviour context, bool enabled, System.Action onFadeOut, System.Action onFadingIn = null)
     {
         // This cancels a switch already in progress, along with every other coroutine on context.
         // The cancelled run never reaches FadeIn; the new run starts with its own FadeOut.

@@ -268,14 +268,14 @@ public class UIManageAquarium : MonoBehaviour
 
     public void OnAddAllFishMinSize()
     {
-        AquariumUtilities.AddEachSpecie(sizePercentage:0);
+        AquariumUtilities.AddEachSpecie(sizeRatio: 0);
         Initialize();
         Show(_aquarium);
     }
 
     public void OnAddAllFishRandomSize()
     {
-        AquariumUtilities.AddEachSpecie(sizePercentage: -1);
+        AquariumUtilities.AddEachSpecie(sizeRatio: -1);
         Initialize();
         Show(_aquarium);
     }

@@ -117,14 +117,14 @@ public class UtilitiesInput : MonoBehaviour
             }
 
             // Rotation only for keyboard, track, sticksVertical and sticksHorizontalVertical
-            if (!VRManager.Instance.IsControllersInput() || VRManager.Instance.playerRotateStyle == RotateStyle.VRCONTROLLERS || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.DRIVING_BOAT || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH)
+            if (!VRManager.Instance.IsControllersInput() || VRManager.Instance.playerRotateStyle == VRManager.PlayerRotateStyle.VRCONTROLLERS || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.DRIVING_BOAT || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH)
             {
                 lookAxis.x = GetAxisRaw("LOOK_HORIZONTAL");
                 lookAxis.y = GetAxisRaw("LOOK_VERTICAL");
             }
             
             // Move only for keyboard, sticksVertical and sticksHorizontalVertical
-            if (!VRManager.IsVROn() || VRManager.Instance.playerWalkStyle == WalkStyle.VRCONTROLLERS || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.DRIVING_BOAT || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.ICE_FISHING || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH)
+            if (!VRManager.IsVROn() || VRManager.Instance.playerWalkStyle == VRManager.PlayerWalkStyle.VRCONTROLLERS || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.DRIVING_BOAT || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.ICE_FISHING || GameController.Instance.fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH)
             {
                 moveAxis.x = GetAxis("MOVE_HORIZONTAL");
                 moveAxis.y = GetAxis("MOVE_VERTICAL");
@@ -135,7 +135,7 @@ public class UtilitiesInput : MonoBehaviour
             lookAxis.x = GetAxisRaw("LOOK_HORIZONTAL");
             lookAxis.y = GetAxisRaw("LOOK_VERTICAL");
 
-            if (!VRManager.IsVROn() || VRManager.Instance.playerWalkStyle == WalkStyle.VRCONTROLLERS)
+            if (!VRManager.IsVROn() || VRManager.Instance.playerWalkStyle == VRManager.PlayerWalkStyle.VRCONTROLLERS)
             {
                 moveAxis.x = GetAxis("MOVE_HORIZONTAL");
                 moveAxis.y = GetAxis("MOVE_VERTICAL");

@@ -19,3 +19,5 @@ public class CameraFilterPack_Color_Contrast : MonoBehaviour
 public class CameraFilterPack_Distortion_Water_Drop : MonoBehaviour
 {
 }
+
+public class CameraFilterPack_Colors_Brightness : MonoBehaviour { public float _Brightness = 1f; }

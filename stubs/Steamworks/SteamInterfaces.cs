@@ -6,6 +6,8 @@ namespace Steamworks
         public static bool RequestCurrentStats() { return false; }
         public static bool StoreStats() { return false; }
         public static bool SetStat(string pchName, int nData) { return false; }
+        public static bool SetAchievement(string pchName) { return false; }
+        public static bool ClearAchievement(string pchName) { return false; }
         public static bool GetUserStat(CSteamID steamIDUser, string pchName, out int pData) { pData = 0; return false; }
         public static SteamAPICall_t RequestUserStats(CSteamID steamIDUser) { return SteamAPICall_t.Invalid; }
         public static SteamAPICall_t FindLeaderboard(string pchLeaderboardName) { return SteamAPICall_t.Invalid; }
@@ -32,6 +34,7 @@ namespace Steamworks
         public static void RequestFriendRichPresence(CSteamID steamIDFriend) { }
         public static void ActivateGameOverlayToUser(string pchDialog, CSteamID steamID) { }
         public static bool InviteUserToGame(CSteamID steamIDFriend, string pchConnectString) { return false; }
+        public static void ActivateGameOverlayToWebPage(string pchURL) { }
     }
 
     public static class SteamUser

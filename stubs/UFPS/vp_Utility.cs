@@ -1,9 +1,9 @@
-// Stand-in for UFPS's vp_Utility: RandomizeList shuffles a list in place with UnityEngine.Random (also usable as an extension).
+// Stand-in for UFPS's vp_Utility: RandomizeList shuffles a list in place with UnityEngine.Random.
 using System.Collections.Generic;
 
 public static class vp_Utility
 {
-    public static void RandomizeList<T>(this List<T> list)
+    public static void RandomizeList<T>(List<T> list)
     {
         for (int i = list.Count - 1; i > 0; i--)
         {

@@ -12,15 +12,6 @@ namespace UIWidgets
 
         public event Action OnChange;
 
-        public ObservableList()
-        {
-        }
-
-        public ObservableList(IEnumerable<T> items)
-        {
-            m_items.AddRange(items);
-        }
-
         public Comparison<T> Comparison
         {
             get { return m_comparison; }

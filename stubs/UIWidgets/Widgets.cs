@@ -29,7 +29,7 @@ namespace UIWidgets
         public void SelectTab(string tabName, bool force)
         {
             int index = Array.FindIndex(TabObjects, tab => tab != null && tab.Name == tabName);
-            if (index >= 0 && (force || index != selectedIndex))
+            if (index >= 0)
             {
                 Show(index);
             }

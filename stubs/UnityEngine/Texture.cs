@@ -45,6 +45,8 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
         public void Apply() { }
+        public void ReadPixels(Rect source, int destX, int destY) { }
+        public byte[] EncodeToPNG() { return new byte[0]; }
     }
 
     public class RenderTexture : Texture

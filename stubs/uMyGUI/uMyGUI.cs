@@ -59,11 +59,6 @@ namespace LapinerTools.uMyGUI
 
     public class uMyGUI_Popup : MonoBehaviour
     {
-        public bool IsShown
-        {
-            get { return gameObject.activeSelf; }
-        }
-
         public virtual void Show()
         {
             gameObject.SetActive(true);
