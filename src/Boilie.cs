@@ -146,8 +146,8 @@ public class Boilie : MonoBehaviour
 		// water effects
 		GameController.Instance.waterEffectsManager.PlaySplashParticle(
 		(!GameController.Instance.iceLevel ? 
-			WaterEffectsManager.SplashSize.Big : 
-			WaterEffectsManager.SplashSize.Small
+			WaterEffectsManager.SplashSize.LARGE : 
+			WaterEffectsManager.SplashSize.SMALL
 		), 
 		new Vector3(transform.position.x, (GameController.Instance.iceLevel ? 0.2f : 0.2f), transform.position.z),
 		new Vector3(-90, 0, 0), null);

@@ -295,6 +295,13 @@ public class FishingPlayer : MonoBehaviour
         currentStrength = 1f;
         ZoomFieldOfView = 1f;
 
+        // The hand sets switch in themselves once all have registered; with fewer sets the
+        // current one is taken here.
+        if (currentHands == null && allFishingHands.Count > 0)
+        {
+            ChangeHands(GlobalSettings.Instance ? GlobalSettings.Instance.equipmentManager.currentEquipmentSetId : 0);
+        }
+
         if (startTransform)
         {
             ResetPlayer(startTransform.gameObject);
@@ -359,21 +366,30 @@ public class FishingPlayer : MonoBehaviour
         {
             case PlayerState.FISHING:
                 UpdateWalking();
-                fishingController.UpdateFishing();
-                UpdateBoatExit();
+                if (currentHands)
+                {
+                    fishingController.UpdateFishing();
+                    UpdateBoatExit();
+                }
                 break;
             case PlayerState.NORMAL:
                 UpdateWalking();
-                if (gameController.iceLevel)
+                if (gameController.iceLevel && currentHands)
                 {
                     UpdateIceWalking();
                 }
                 break;
             case PlayerState.ICE_FISHING:
-                fishingController.UpdateIceFishing();
+                if (currentHands)
+                {
+                    fishingController.UpdateIceFishing();
+                }
                 break;
             case PlayerState.FISHING_NET:
-                currentHands.fishingNet.UpdateNetInput();
+                if (currentHands)
+                {
+                    currentHands.fishingNet.UpdateNetInput();
+                }
                 break;
             case PlayerState.DRIVING_BOAT:
                 if (UtilitiesInput.GetButtonDown("BOAT_DRIVE"))
@@ -456,7 +472,6 @@ public class FishingPlayer : MonoBehaviour
 
         if (currentHands && currentHands.baitWasThrown && currentHands.fishingRod)
         {
-            currentHands.fishingRod.UpdateBaitDistance();
             distanceToBait = currentHands.fishingRod.GetBaitDistance();
         }
         else
@@ -517,6 +532,18 @@ public class FishingPlayer : MonoBehaviour
             case PlayerState.NORMAL:
             case PlayerState.IDLE:
                 SetGameplayInput(!currentHands || !currentHands.baitWasThrown || currentHands.fishingRod.isOnRodStand);
+                if (newState == PlayerState.NORMAL && gameController && gameController.iceLevel)
+                {
+                    // Drilling put the UFPS motor in its "Stop" preset; walking on the ice again.
+                    if (ufpsController)
+                    {
+                        ufpsController.SetState("Stop", false);
+                    }
+                    if (currentHands)
+                    {
+                        currentHands.ShowWalkingDriller(true);
+                    }
+                }
                 break;
             case PlayerState.FISHING_NET:
                 SetGameplayInput(false);
@@ -536,8 +563,13 @@ public class FishingPlayer : MonoBehaviour
                 break;
             case PlayerState.ICE_FISHING:
                 SetGameplayInput(false);
+                if (drillingController && drillingController.currentHole)
+                {
+                    SitAtHole(drillingController.currentHole);
+                }
                 if (currentHands)
                 {
+                    currentHands.ShowWalkingDriller(false);
                     currentHands.StartIceFishing();
                 }
                 if (gameController)
@@ -889,11 +921,15 @@ public class FishingPlayer : MonoBehaviour
             yield return new WaitForSeconds(2f);
             ResetJunk();
             isShowingCatchObject = false;
-            ResetFishing(true);
-            if (gameController)
+            if (gameController.iceLevel)
             {
-                yield return StartCoroutine(gameController.ResetPlayer(true));
+                currentHands.StopIceFishing();
             }
+            else
+            {
+                fishingController.FinishFishing();
+            }
+            yield return StartCoroutine(gameController.ResetPlayer(true));
             ChangeState(PlayerState.NORMAL);
             yield break;
         }
@@ -905,6 +941,10 @@ public class FishingPlayer : MonoBehaviour
             if (!isFish && junk)
             {
                 junk.transform.Rotate(junk.rotationAxis, 45f * Time.deltaTime);
+            }
+            if (isFish && fish && currentWatchStyle != Fish.WatchStyle.HANDS)
+            {
+                UpdateWatchFishLine(fish);
             }
             if (Time.timeScale > 0f && UtilitiesInput.GetButtonDown("RESET_THROW"))
             {
@@ -947,15 +987,27 @@ public class FishingPlayer : MonoBehaviour
         }
 
         watched.isWatchingFish = true;
-        watched.transform.parent = watchParent;
-        watched.transform.localPosition = Vector3.zero;
-        watched.transform.localRotation = Quaternion.identity;
+        if (watchParent)
+        {
+            watched.transform.parent = watchParent;
+            watched.transform.localPosition = Vector3.zero;
+            watched.transform.localRotation = Quaternion.identity;
+        }
         watched.ChangeMaterial(true);
         watched.CheckBehaviorDistance();
 
         if (currentWatchStyle != Fish.WatchStyle.HANDS)
         {
             currentHands.ShowWatchFishRopes();
+            UpdateWatchFishLine(watched);
+        }
+    }
+
+    // A fish watched on the hook hangs from the rod tip on a short line.
+    private void UpdateWatchFishLine(Fish watched)
+    {
+        if (currentHands.watchFishLine && currentHands.fishingRod && currentHands.fishingRod.rodMegaAttachPosition)
+        {
             currentHands.UpdateWatchFishLine(watched.transform);
         }
     }
@@ -1078,11 +1130,19 @@ public class FishingPlayer : MonoBehaviour
             return;
         }
         Fish lost = fish;
+        FishingHands hands = (lost && lost.storedBait) ? lost.storedBait.fishingHands : currentHands;
         fish = null;
         if (lost && !lost.isWatchingFish)
         {
             lost.EnableAI();
             lost.BreakFree();
+        }
+
+        // A fish lost from a rod on the rod pod only resets that rod.
+        if (hands && hands != currentHands)
+        {
+            ResetHands(hands);
+            return;
         }
         ResetJunk();
 
@@ -1280,13 +1340,15 @@ public class FishingPlayer : MonoBehaviour
             Hole hole = hit.FoundHoles[0];
             drillingController.currentHole = hole;
             hole.centerDown = new Vector3(hole.holeCenter.position.x, hole.holeCenter.position.y - hole.Data.Depth, hole.holeCenter.position.z);
-            SitAtHole(hole);
             ChangeState(PlayerState.ICE_FISHING);
         }
-        else if (drillingController.StartDrilling())
+        else if (drillingController.CanIDrill())
         {
+            // The auger comes down first; DrillingController changes the state when the hole is done.
             SetGameplayInput(false);
+            currentHands.ShowWalkingDriller(false);
             drillingController.ShowDriller(true);
+            drillingController.StartDrilling();
         }
     }
 
@@ -1364,23 +1426,12 @@ public class FishingPlayer : MonoBehaviour
             {
                 yield return StartCoroutine(DriveBoat(false));
             }
-            boat.EnterBoat(false);
-            transform.parent = null;
-            if (ufpsController)
-            {
-                ufpsController.enabled = true;
-            }
             Transform exit = boat.exitPosition ? boat.exitPosition : startTransform;
+            LeaveBoat();
             if (exit)
             {
                 PlaceAt(exit);
             }
-            if (boat.isKayak)
-            {
-                SitDown(startCameraOffset.y, false);
-            }
-            boatSimulator = null;
-            playerWasInBoat = false;
             SetGameplayInput(true);
         }
 
@@ -1393,6 +1444,29 @@ public class FishingPlayer : MonoBehaviour
         yield return new WaitForSeconds(0.3f);
         hud.FadeDark(0f, 0.3f, false);
         isChangingBoat = false;
+    }
+
+    // Puts the boat back at its start and takes the player out of it, where he stands.
+    private void LeaveBoat()
+    {
+        BoatSimulator boat = boatSimulator;
+        if (currentState == PlayerState.DRIVING_BOAT)
+        {
+            boat.ChangeState(BoatSimulator.BoatState.PLAYER_FISHING);
+            ChangeState(PlayerState.FISHING);
+        }
+        boat.EnterBoat(false);
+        transform.parent = null;
+        if (ufpsController)
+        {
+            ufpsController.enabled = true;
+        }
+        if (boat.isKayak)
+        {
+            SitDown(startCameraOffset.y, false);
+        }
+        boatSimulator = null;
+        playerWasInBoat = false;
     }
 
     // Takes (drive) or leaves the wheel of the boat the player is in.
@@ -1496,10 +1570,11 @@ public class FishingPlayer : MonoBehaviour
                 fishingController.FinishFishing();
             }
         }
-        if (boatSimulator == null)
+        if (boatSimulator)
         {
-            transform.parent = null;
+            LeaveBoat();
         }
+        transform.parent = null;
         PlaceAt(spawnPoint.transform);
     }
 

@@ -284,14 +284,23 @@ public class HUDManager : MonoBehaviour
         }
         actions.Add("PAUSE");
 
+        // Key names need the input maps; an action the maps lack is left out.
         string text = string.Empty;
-        for (int i = 0; i < actions.Count; i++)
+        if (UtilitiesInput.controllerMapKeyboard != null && UtilitiesInput.controllerMapMouse != null)
         {
-            if (i > 0)
+            for (int i = 0; i < actions.Count; i++)
             {
-                text += "\n";
+                Rewired.InputAction action = UtilitiesInput.FindInputAction(actions[i]);
+                if (action == null)
+                {
+                    continue;
+                }
+                if (text != string.Empty)
+                {
+                    text += "\n";
+                }
+                text += UtilitiesInput.GetActionKeyName(action.id) + " - " + Utilities.GetTranslation("HUD_CONTROLS/" + actions[i]);
             }
-            text += UtilitiesInput.GetActionKeyName(actions[i]) + " - " + Utilities.GetTranslation("HUD_CONTROLS/" + actions[i]);
         }
         controlsText.text = text;
     }

@@ -80,7 +80,7 @@ public class LeaderboardGUI : MonoBehaviour
         }
     }
 
-    public void DownloadScores()
+    private void DownloadScores()
     {
         if (!SteamManager.Initialized)
         {

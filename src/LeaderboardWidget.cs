@@ -78,7 +78,7 @@ public class LeaderboardWidget : MonoBehaviour
 		FishManager.FishDefinition fishDefinition = null;
 		if ((int)leaderboardPlayerStats.leaderboardBiggestFishSpecies != -1)
 		{
-			fishDefinition = GlobalSettings.Instance.fishManager.GetFishDefinition(leaderboardPlayerStats.leaderboardBiggestFishSpecies);
+			fishDefinition = GlobalSettings.Instance.fishManager.GetFishDefinition((Fish.Species)leaderboardPlayerStats.leaderboardBiggestFishSpecies);
 		}
 		// An unknown species id leaves both the species and biggest-weight cells as "-", so the
 		// weight never appears without a species.

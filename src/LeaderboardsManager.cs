@@ -97,8 +97,7 @@ public class LeaderboardsManager : MonoBehaviour
     [HideInInspector]
     public LeaderboardGUI leaderboardGUI;
 
-    [HideInInspector]
-    public List<LeaderboardPlayerStats> playerStats = new List<LeaderboardPlayerStats>();
+    private List<LeaderboardPlayerStats> playerStats = new List<LeaderboardPlayerStats>();
 
     private Queue<string> statsToRead = new Queue<string>();
     private Action uploadFinished;
@@ -171,7 +170,7 @@ public class LeaderboardsManager : MonoBehaviour
 
     // Reads the player's own entry of the main leaderboard and of every fishery's leaderboard, one
     // after another.
-    public void ReadPlayerStats()
+    private void ReadPlayerStats()
     {
         if (!SteamManager.Initialized || GlobalSettings.Instance == null)
         {

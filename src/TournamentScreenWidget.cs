@@ -70,7 +70,7 @@ public class TournamentScreenWidget : MonoBehaviour {
 			rankText.text = "-";
 		nameText.text = playerName;
 		// Score is a count for AMOUNT mode. Every other mode treats it as grams.
-		if(GlobalTournamentManager.Instance.currentTournament.goalType == TournamentManager.TournamentDefinition.GoalType.AMOUNT)
+		if(GlobalTournamentManager.Instance.currentTournament.goalType == GlobalTournamentManager.GoalType.AMOUNT)
 			scoreText.text = score.ToString();
 		else
 			scoreText.text = UtilitiesUnits.GetWeightString(score * 0.001f);

@@ -2,11 +2,9 @@ using System.Collections;
 using BitStrap;
 using UnityEngine;
 
-/// <summary>
-/// The underwater "fish cam" of the player: while on, it follows the hooked fish (or the bait) under
-/// the surface at a distance, shows the underwater line pieces the feeder and float weights hang on,
-/// and the fish AI and LOD distances are measured from it.
-/// </summary>
+// The underwater "fish cam" of the player: while on, it follows the hooked fish (or the bait) under
+// the surface at a distance, shows the underwater line pieces the feeder and float weights hang on,
+// and the fish AI and LOD distances are measured from it.
 public class UnderwaterCamera : MonoBehaviour
 {
     // Line drawn from the bait upward while the view is on; the feeder hangs on its parent.
@@ -47,10 +45,8 @@ public class UnderwaterCamera : MonoBehaviour
     //-----------------------------------------------------------------------------
     // TurnOn
     //-----------------------------------------------------------------------------
-    /// <summary>
-    /// Switches the view on or off, behind a short fade unless immediately is set. A request for
-    /// the state already on or being switched to does nothing, so callers may ask every frame.
-    /// </summary>
+    // Switches the view on or off, behind a short fade unless immediately is set. A request for
+    // the state already on or being switched to does nothing, so callers may ask every frame.
     public IEnumerator TurnOn(bool turnOn, bool immediately)
     {
         if (turnOn == targetOn)
@@ -108,9 +104,7 @@ public class UnderwaterCamera : MonoBehaviour
     //-----------------------------------------------------------------------------
     // SetDistanceAway
     //-----------------------------------------------------------------------------
-    /// <summary>
-    /// Moves the camera to the given distance from its target over time seconds.
-    /// </summary>
+    // Moves the camera to the given distance from its target over time seconds.
     public void SetDistanceAway(float distance, float time)
     {
         targetDistanceAway = distance;

@@ -87,13 +87,13 @@ public static class Utilities
     }
 
     //-------------------------------------------------------
-    public static int AddToLayerMask(int mask, string layerName)
+    public static int AddToLayerMask(this int mask, string layerName)
     {
         return mask | (1 << LayerMask.NameToLayer(layerName));
     }
 
     //-------------------------------------------------------
-    public static int RemoveFromLayerMask(int mask, string layerName)
+    public static int RemoveFromLayerMask(this int mask, string layerName)
     {
         return mask & ~(1 << LayerMask.NameToLayer(layerName));
     }

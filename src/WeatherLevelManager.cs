@@ -152,7 +152,7 @@ public class WeatherLevelManager : MonoBehaviour
     public void ChangeWeather(bool instant)
     {
         RefreshRain();
-        if (gameController && gameController.multiplayerManager)
+        if (gameController && gameController.isMultiplayer && gameController.multiplayerManager)
         {
             gameController.multiplayerManager.UpdateWeather();
         }
@@ -162,7 +162,7 @@ public class WeatherLevelManager : MonoBehaviour
     {
         if (gameController && gameController.fishingPlayer && gameController.fishingPlayer.rain)
         {
-            gameController.fishingPlayer.rain.gameObject.SetActive(precipitation > 0f);
+            gameController.fishingPlayer.rain.SetActive(precipitation > 0f);
         }
     }
 
