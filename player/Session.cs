@@ -69,11 +69,11 @@ public class Session
                 Rewired.ReInput.SetAxis(words[1], Number(words[2]));
                 break;
             case "click":
-                Click(rest);
+                AsEventSystem(() => Click(rest));
                 EngineHost.Frame();
                 break;
             case "value":
-                SetValue(words[1], string.Join(" ", words.Skip(2)));
+                AsEventSystem(() => SetValue(words[1], string.Join(" ", words.Skip(2))));
                 EngineHost.Frame();
                 break;
             case "wait":
@@ -105,6 +105,19 @@ public class Session
             .Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text))
             .Select(t => t.gameObject.name + ": " + t.text);
         return "[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]\n" + string.Join("\n", texts);
+    }
+
+    /// <summary>Like Unity's EventSystem, a handler's exception is logged and the frame goes on.</summary>
+    static void AsEventSystem(Action handler)
+    {
+        try
+        {
+            handler();
+        }
+        catch (Exception e)
+        {
+            Debug.LogException(e);
+        }
     }
 
     static T FindActive<T>(string name) where T : Component

@@ -148,7 +148,7 @@ public class FisheryManager : MonoBehaviour
         
         // The buy button is offered only when no entries are left and the requirements are met.
         btnBuyLicence.gameObject.SetActive(fisheryDefinition.availableEntries == 0 && meetsRequirements);
-        btnBuyLicence.GetComponentInChildren<Text>().text = Utilities.GetTranslation("LEVELS/BUY_LICENCE") + " " + fisheryDefinition.entryPriceSmall + "$";
+        btnBuyLicence.GetComponentInChildren<Text>(true).text = Utilities.GetTranslation("LEVELS/BUY_LICENCE") + " " + fisheryDefinition.entryPriceSmall + "$";
 		btnBuyLicence.interactable = fisheryDefinition.entryPriceSmall <= GlobalSettings.Instance.playerSettings.playersMoney; // economy
             
         fisheryLevelText.text = Utilities.GetTranslation("GUI/SHOP_REQUIRED_LEVEL") + " " + fisheryDefinition.requiredLevel;

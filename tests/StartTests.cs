@@ -1,18 +1,35 @@
-using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
+// J1: the game starts with the logo splash and goes on to the main menu.
 public class StartTests
 {
     [Fact]
-    public void StartBuildsTheFirstSceneAndRunsFramesUntilQuit()
+    public void AnyKeySkipsTheSplashToTheProfiles()
     {
         using (TestGame game = new TestGame())
         {
-            game.Do("wait 2");
+            game.Do("wait 1");
             Assert.Equal("Logo", SceneManager.GetActiveScene().name);
-            Assert.InRange(Time.frameCount, 119, 121);
-            Assert.False(game.Session.Execute("quit"));
+
+            game.Do("key Space", "wait 0.1");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(MenuManager.MenuState.PROFILES, MenuManager.Instance.currentState);
+            Assert.Equal("Profiles", MenuManager.Instance.lblPanelName.text);
+        }
+    }
+
+    [Fact]
+    public void TheSplashEndsInTheMainMenuAfterTheLogos()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do("wait 15");
+            Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+
+            game.Do("wait 10");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(MenuManager.MenuState.PROFILES, MenuManager.Instance.currentState);
         }
     }
 }

@@ -9,6 +9,7 @@ using UnityEngine;
 public static partial class Scenes
 {
     public const string FirstScene = "Logo";
+    public const string MainMenu = "MainMenu";
 
     static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>();
 
@@ -23,9 +24,21 @@ public static partial class Scenes
         RegisterAll();
         Action builder;
         if (builders.TryGetValue(name, out builder))
-            builder();
+        {
+            try
+            {
+                builder();
+                ActivateRoots();
+            }
+            finally
+            {
+                pendingRoots.Clear();
+            }
+        }
         else
+        {
             Debug.LogWarning("No builder for scene " + name);
+        }
     }
 
     static void RegisterAll()
@@ -33,10 +46,7 @@ public static partial class Scenes
         if (builders.Count > 0)
             return;
         Register(FirstScene, BuildLogo);
-    }
-
-    static void BuildLogo()
-    {
-        new GameObject("SplashCamera").AddComponent<Camera>();
+        Register(MainMenu, BuildMainMenu);
+        foreach (string fishery in FisheryScenes) Register(fishery, () => BuildFishery(fishery));
     }
 }

@@ -1,0 +1,101 @@
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+/// <summary>
+/// The menu of "MainMenu": MenuManager with one panel Canvas per MenuState (in enum order), the top
+/// bar with the panel name and the category buttons, the model viewer and the EventSystem. It
+/// stays for the whole run (the pause menu in a fishery).
+/// </summary>
+public static partial class Scenes
+{
+    static void BuildMenu()
+    {
+        GameObject root = Root("Menu");
+        root.AddComponent<Canvas>();
+        MenuManager menu = root.AddComponent<MenuManager>();
+        menu.dontDestroyOnLoad = true;
+        menu.menuParent = root;
+        menu.guiCamera = Child<Camera>(root, "GUICamera");
+        Child<EventSystem>(root, "EventSystem");
+        menu.pauseBackground = Picture(root, "PauseBackground");
+        menu.logo = Picture(root, "Logo").gameObject;
+
+        GameObject topPanel = Child(root, "TopPanel");
+        topPanel.AddComponent<Canvas>();
+        menu.topPanel = topPanel;
+        menu.lblPanelName = Label(topPanel, "PanelName");
+        Category(menu, topPanel, "Missions", MenuManager.MenuState.LEVELS);
+        Category(menu, topPanel, "Equipment", MenuManager.MenuState.INVENTORY);
+        Category(menu, topPanel, "Profile", MenuManager.MenuState.PROFILE_SCREEN);
+        Category(menu, topPanel, "Encyclopedia", MenuManager.MenuState.ENCYCLOPEDIA);
+        Category(menu, topPanel, "Achievements", MenuManager.MenuState.ACHIEVEMENTS);
+        Category(menu, topPanel, "Leaderboards", MenuManager.MenuState.LEADERBOARDS);
+        Category(menu, topPanel, "Options", MenuManager.MenuState.OPTIONS);
+        MakeButton(topPanel, "Help", "Help", () => menu.ChangeState("HELP"));
+        MakeButton(topPanel, "Back", "Back", () => menu.ChangeState("BACK"));
+
+        GameObject viewer = Child(root, "ModelViewer", false);
+        ModelViewerManager modelViewer = viewer.AddComponent<ModelViewerManager>();
+        modelViewer.modelCamera = Child<Camera>(viewer, "ModelCamera");
+        modelViewer.modelParent = Child<Rigidbody>(viewer, "ModelParent").transform;
+        modelViewer.header = Label(viewer, "ModelName");
+        menu.modelViewerManager = modelViewer;
+
+        for (int i = 0; i < (int)MenuManager.MenuState.UNKNOWN; i++)
+        {
+            MenuManager.MenuState state = (MenuManager.MenuState)i;
+            Canvas panel = Panel(root, state + "Panel");
+            menu.gamePanels[i] = panel;
+            FillPanel(menu, state, panel.gameObject);
+        }
+    }
+
+    /// <summary>A top-bar button that opens a panel; CHANGE_CATEGORY_LEFT/RIGHT step through them.</summary>
+    static void Category(MenuManager menu, GameObject topPanel, string name, MenuManager.MenuState state)
+    {
+        string stateName = state.ToString();
+        menu.categoryButtons.Add(MakeButton(topPanel, name, name, () => menu.ChangeState(stateName)));
+        menu.categoryToState.Add(state);
+    }
+
+    static void FillPanel(MenuManager menu, MenuManager.MenuState state, GameObject panel)
+    {
+        switch (state)
+        {
+            case MenuManager.MenuState.MAIN_MENU:
+                MakeButton(panel, "Fisheries", "Fisheries", () => menu.ChangeState("LEVELS"));
+                MakeButton(panel, "Profiles", "Profiles", menu.ChangeProfile);
+                MakeButton(panel, "Credits", "Credits", () => menu.ChangeState("CREDITS"));
+                MakeButton(panel, "Changelog", "Changelog", () => menu.ChangeState("CHANGELOG"));
+                MakeButton(panel, "Quit", "Quit", menu.ExitGame);
+                break;
+            case MenuManager.MenuState.PROFILES:
+                BuildProfilesPanel(panel);
+                break;
+            case MenuManager.MenuState.LEVELS:
+                BuildLevelsPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.PROFILE_SCREEN:
+                Label(panel, "ProfileScreenName").gameObject.AddComponent<ProfileName>();
+                MakeButton(panel, "RenameProfile", "Rename", menu.ChangeProfileName);
+                MakeButton(panel, "ChangeDifficulty", "Difficulty", menu.ChangeDifficulty);
+                break;
+            case MenuManager.MenuState.TOURNAMENT:
+                FisherySettings settings = panel.AddComponent<FisherySettings>();
+                settings.globalTournamentInfoWindow = Child(panel, "GlobalTournamentInfo");
+                settings.playerTournamentWindow = Child(panel, "PlayerTournament");
+                settings.fisheryNameText = Label(settings.playerTournamentWindow, "TournamentFishery");
+                MakeButton(settings.playerTournamentWindow, "StartTournament", "Start", settings.StartTournament);
+                break;
+            case MenuManager.MenuState.HELP:
+                BuildHelpPanel(panel);
+                break;
+            case MenuManager.MenuState.DLC:
+                BuildDLCPanel(panel);
+                break;
+            default:
+                break;
+        }
+    }
+}

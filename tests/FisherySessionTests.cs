@@ -1,0 +1,52 @@
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J5: a session in the first fishery: the level starts, the fishery's clock runs, PAUSE opens the
+// pause menu and stops time, and leaving saves the stats and goes back to the menu.
+public class FisherySessionTests
+{
+    // From the menu (J2, J4): a local game in the free first fishery.
+    public static void EnterFishery(TestGame game)
+    {
+        game.Do(ProfileTests.CreateProfile);
+        game.Do("value GameType 0", "click Play", "wait 0.1");
+    }
+
+    [Fact]
+    public void PlayPauseAndLeaveTheFishery()
+    {
+        using (TestGame game = new TestGame())
+        {
+            EnterFishery(game);
+            Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
+            GameController gameController = GameController.Instance;
+            Assert.True(gameController.isInitialized);
+            Assert.Same(gameController.normalPlayer, gameController.fishingPlayer);
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, gameController.fishingPlayer.currentState);
+            LevelsManager.FisheryStats stats = gameController.fisheryDefinition.fisheryStats;
+            float start = stats.timeSpent;
+
+            game.Do("wait 2");
+            Assert.InRange(stats.timeSpent - start, 1.95f, 2.05f);
+
+            game.Do("press PAUSE");
+            Assert.Equal(HUDManager.HUDState.PAUSE, HUDManager.Instance.currentHudState);
+            Assert.True(MenuManager.Instance.gameObject.activeSelf);
+            Assert.Equal(MenuManager.MenuState.INVENTORY, MenuManager.Instance.currentState);
+            float paused = stats.timeSpent;
+            game.Do("wait 1");
+            Assert.Equal(paused, (float)stats.timeSpent);
+
+            // The pause menu's Exit button (the menu builder has no in-game buttons yet).
+            MenuManager.Instance.ExitLevel();
+            game.Do("wait 0.1");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.True(GameController.Instance == null);
+            Assert.Equal(MenuManager.MenuState.LEVELS, MenuManager.Instance.currentState);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+            {
+                Assert.Equal(paused, reader.Read<float>("PINAS_BAY_Stats_timeSpent"));
+            }
+        }
+    }
+}
