@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using PhysicsTools;
 using Sellaro.IceFishing;
@@ -526,10 +525,10 @@ public static partial class Scenes
             Rope rope = node.AddComponent<Rope>();
             rope.segPropertyType = SegmentProperties.Type.CYLINDER;
             rope.continuousMaterial = material;
-            rope.controlPoints.Add(new ControlPoint());
-            rope.controlPoints.Add(new ControlPoint());
-            rope.controlPoints[0].localPos = Vector3.zero;
-            rope.controlPoints[1].localPos = Vector3.forward;
+            // Its own two ends until the hands tie it to the rod and the bait.
+            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeStart", node.transform) });
+            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeEnd", node.transform) });
+            rope.controlPoints[1].obj.transform.localPosition = Vector3.down;
             return rope;
         }
 

@@ -46,7 +46,11 @@ public static partial class Scenes
         loading.AddComponent<LoadingManager>().loadingFishText = Label(loading, "LoadingFishText");
 
         BuildMenu();
+        BuildMainMenuMore();
     }
+
+    // Other roots of the menu scene that a job needs (tutorial panels ...), in files of their own.
+    static partial void BuildMainMenuMore();
 
     /// <summary>
     /// The GlobalSettings root: its five sibling components, the managers as children, the

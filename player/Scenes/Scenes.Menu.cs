@@ -94,8 +94,60 @@ public static partial class Scenes
             case MenuManager.MenuState.DLC:
                 BuildDLCPanel(panel);
                 break;
+            case MenuManager.MenuState.INVENTORY:
+                FillInventoryPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.OPTIONS:
+                FillOptionsPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.CREDITS:
+                FillCreditsPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.ACHIEVEMENTS:
+                FillAchievementsPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.GAME_MODES_1:
+                FillGameModes1Panel(menu, panel);
+                break;
+            case MenuManager.MenuState.GAME_MODES_2:
+                FillGameModes2Panel(menu, panel);
+                break;
+            case MenuManager.MenuState.ENCYCLOPEDIA:
+                FillEncyclopediaPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.LEADERBOARDS:
+                FillLeaderboardsPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.MODEL_VIEWER:
+                FillModelViewerPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.CHANGELOG:
+                FillChangelogPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.PLAYERS:
+                FillPlayersPanel(menu, panel);
+                break;
+            case MenuManager.MenuState.RADIO:
+                FillRadioPanel(menu, panel);
+                break;
             default:
                 break;
         }
+        FillPanelMore(menu, state, panel);
     }
+
+    // Each job's part of the menu fills its panel in a file of its own.
+    static partial void FillInventoryPanel(MenuManager menu, GameObject panel);
+    static partial void FillOptionsPanel(MenuManager menu, GameObject panel);
+    static partial void FillCreditsPanel(MenuManager menu, GameObject panel);
+    static partial void FillAchievementsPanel(MenuManager menu, GameObject panel);
+    static partial void FillGameModes1Panel(MenuManager menu, GameObject panel);
+    static partial void FillGameModes2Panel(MenuManager menu, GameObject panel);
+    static partial void FillEncyclopediaPanel(MenuManager menu, GameObject panel);
+    static partial void FillLeaderboardsPanel(MenuManager menu, GameObject panel);
+    static partial void FillModelViewerPanel(MenuManager menu, GameObject panel);
+    static partial void FillChangelogPanel(MenuManager menu, GameObject panel);
+    static partial void FillPlayersPanel(MenuManager menu, GameObject panel);
+    static partial void FillRadioPanel(MenuManager menu, GameObject panel);
+    static partial void FillPanelMore(MenuManager menu, MenuManager.MenuState state, GameObject panel);
 }

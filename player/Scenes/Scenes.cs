@@ -48,5 +48,9 @@ public static partial class Scenes
         Register(FirstScene, BuildLogo);
         Register(MainMenu, BuildMainMenu);
         foreach (string fishery in FisheryScenes) Register(fishery, () => BuildFishery(fishery));
+        RegisterMore();
     }
+
+    // Other scenes (trophy room, editor, equipment preview) register in files of their own.
+    static partial void RegisterMore();
 }
