@@ -37,15 +37,15 @@ public class FisherySessionTests
             game.Do("wait 1");
             Assert.Equal(paused, (float)stats.timeSpent);
 
-            // The pause menu's Exit button (the menu builder has no in-game buttons yet).
-            MenuManager.Instance.ExitLevel();
-            game.Do("wait 0.1");
+            game.Do("click Resume");
+            Assert.Equal(HUDManager.HUDState.NONE, HUDManager.Instance.currentHudState);
+            game.Do("press PAUSE", "click ExitLevel", "wait 0.1");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.True(GameController.Instance == null);
             Assert.Equal(MenuManager.MenuState.LEVELS, MenuManager.Instance.currentState);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
             {
-                Assert.Equal(paused, reader.Read<float>("PINAS_BAY_Stats_timeSpent"));
+                Assert.Equal((float)stats.timeSpent, reader.Read<float>("PINAS_BAY_Stats_timeSpent"));
             }
         }
     }

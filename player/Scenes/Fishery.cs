@@ -20,6 +20,11 @@ public static partial class Scenes
         FisheryScene.Build(sceneName);
     }
 
+    // The level's other parts, each job's in a file of its own: props (boilies, feeders, rod pod,
+    // map, world props) and boats, ice and the multiplayer/tournament parts.
+    static partial void BuildFisheryProps(string sceneName, Transform root, GameController gameController);
+    static partial void BuildFisheryBoatsAndIce(string sceneName, Transform root, GameController gameController);
+
     /// <summary>
     /// Builds a level as the editor-made scene holds it: everything under one root that is switched
     /// on last, so every Inspector field is set before the first Awake and the GameController (the
@@ -61,6 +66,9 @@ public static partial class Scenes
             gameController.fishSpawnersParent = spawners;
             Fish.Species species = FisherySpecies();
             MakeFishSpawner("FishSpawner_" + species, spawners.transform, new Vector3(0f, -3f, 20f), MakeFishPrefab(species), 3);
+
+            BuildFisheryProps(sceneName, root, gameController);
+            BuildFisheryBoatsAndIce(sceneName, root, gameController);
 
             level.SetActive(true);
         }

@@ -125,6 +125,7 @@ public static partial class Scenes
         net.hasAmount = false;
         net.price = 60;
         equipment.equipmentOther.Add(net);
+        equipment.equipmentOther.Add(Item("DRILLER_01", EquipmentObject.EquipmentType.OTHER));
 
         equipment.equipmentBoilies.Add(Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie)));
         EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand));

@@ -49,6 +49,12 @@ public static partial class Scenes
             menu.gamePanels[i] = panel;
             FillPanel(menu, state, panel.gameObject);
         }
+
+        // The pause menu in a fishery is the INVENTORY panel with these three buttons.
+        GameObject pauseButtons = Child(menu.gamePanels[(int)MenuManager.MenuState.INVENTORY].gameObject, "PauseButtons");
+        MakeButton(pauseButtons, "Resume", "Resume", menu.ResumeLevel);
+        MakeButton(pauseButtons, "ReturnToPort", "Return to port", menu.ResturnPortLevel);
+        MakeButton(pauseButtons, "ExitLevel", "Exit", menu.ExitLevel);
     }
 
     /// <summary>A top-bar button that opens a panel; CHANGE_CATEGORY_LEFT/RIGHT step through them.</summary>
