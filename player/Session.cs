@@ -110,6 +110,7 @@ public class Session
     /// <summary>Like Unity's EventSystem, a handler's exception is logged and the frame goes on.</summary>
     static void AsEventSystem(Action handler)
     {
+        EngineHost.RunPendingStarts();
         try
         {
             handler();

@@ -452,6 +452,11 @@ public class Bait : MonoBehaviour
         {
             baitAnimation.StartSwimForceCoroutine();
         }
+        // A feeder on the line starts releasing its bait cloud in the water.
+        if (fishingHands.feeder)
+        {
+            fishingHands.feeder.TurnOn(true);
+        }
     }
     #endregion
 }

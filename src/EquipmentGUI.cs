@@ -196,7 +196,7 @@ public class EquipmentGUI : MonoBehaviour
 			// Only the first three bait buttons get labels, numbered 1 to 3.
 			for (int i = 0; i < 3; i++)
 			{
-				infoBtnEquipBaits[i].GetComponentInChildren<Text>().text = Utilities.GetTranslation("GUI/BTN_EQUIP") + "\n" + Utilities.GetTranslation("EQUIPMENT/BAIT") + " " + (i + 1);
+				infoBtnEquipBaits[i].GetComponentInChildren<Text>(true).text = Utilities.GetTranslation("GUI/BTN_EQUIP") + "\n" + Utilities.GetTranslation("EQUIPMENT/BAIT") + " " + (i + 1);
 			}
 		}
 

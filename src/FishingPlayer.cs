@@ -368,6 +368,7 @@ public class FishingPlayer : MonoBehaviour
                 UpdateWalking();
                 if (currentHands)
                 {
+                    UpdateGroundBaitAndRodPod();
                     fishingController.UpdateFishing();
                     UpdateBoatExit();
                 }
@@ -799,6 +800,12 @@ public class FishingPlayer : MonoBehaviour
         }
 
         PlayerFishStrengthDiff = GetCurrentStrength() - newFish.GetCurrentStrengthFactor();
+        // The bite alarm of a rod on the pod (or of a ground rig) rings or flashes until the rod
+        // is struck or lifted (FishingController.MakeFirstJerk, RodStand.RodPlace.TakeRod).
+        if (hands && hands.biteIndicator && !hands.biteIndicator.isIndicating && (hands.fishingRod.isOnRodStand || hands.isGroundRig))
+        {
+            hands.biteIndicator.StartIndicating();
+        }
         if (hands == currentHands)
         {
             gameController.hudManager.hudFishing.InitStrengthDifference(newFish);
@@ -1257,6 +1264,12 @@ public class FishingPlayer : MonoBehaviour
 
     private void ResetHands(FishingHands hands)
     {
+        // A feeder taken out of the water stops its cloud and is refilled from the stock.
+        if (hands.feeder && hands.baitWasThrown)
+        {
+            hands.feeder.TurnOn(false);
+            hands.feeder.PulledFromWater();
+        }
         hands.baitWasThrown = false;
         hands.isThrowing = false;
         hands.isThrowingNear = false;
@@ -1312,6 +1325,75 @@ public class FishingPlayer : MonoBehaviour
     }
     #endregion
 
+    #region Ground bait and rod pod
+    //-----------------------------------------------------------------------------
+    // Ground bait and rod pod
+    //-----------------------------------------------------------------------------
+    // With no line out (or the rod resting on the pod) THROW_BOILIE throws a ball of the boilies
+    // equipped and THROW_EXPLOSIVE a charge, when the hands hold one. ROD_STAND works the pod as
+    // the VR quick menu's button does (puts it down, takes the empty pod back) and puts the cast
+    // rod in it.
+    private void UpdateGroundBaitAndRodPod()
+    {
+        if (isThrowingExplosive || fish || junk || currentHands.currentBoilie || currentHands.currentExplosive)
+        {
+            return;
+        }
+        bool handsFree = !currentHands.baitWasThrown || currentHands.fishingRod.isOnRodStand;
+        if (handsFree && currentHands.boiliePrefab && (!GlobalSettings.Instance || GlobalSettings.Instance.equipmentManager.HasBoilieEquiped()) && UtilitiesInput.GetButtonDown("THROW_BOILIE"))
+        {
+            currentHands.ThrowBoilie();
+        }
+        else if (handsFree && currentHands.explosivePrefab && UtilitiesInput.GetButtonDown("THROW_EXPLOSIVE"))
+        {
+            currentHands.ThrowExplosive();
+            if (isThrowingExplosive)
+            {
+                // As after a ball: the hands are free again once the throw is over.
+                LeanTween.delayedCall(2.5f, () => { isThrowingExplosive = false; });
+            }
+        }
+        else if (UtilitiesInput.GetButtonDown("ROD_STAND"))
+        {
+            UseRodPod();
+        }
+    }
+
+    private void UseRodPod()
+    {
+        RodStand stand = FishingHands.rodStand;
+        if (stand == null || stand.isBoatStand || boatSimulator || underwaterCamera.isTurnedOn)
+        {
+            return;
+        }
+        HUDManager hud = gameController.hudManager;
+        if (!stand.gameObject.activeSelf)
+        {
+            stand.PutStand();
+        }
+        else if (Vector3.Distance(transform.position, stand.transform.position) > 3f)
+        {
+            hud.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/ROD_POD_FAR"), 3.5f);
+        }
+        else if (currentHands.baitWasThrown && !currentHands.fishingRod.isOnRodStand)
+        {
+            if (!IsSomethingOnBait() && stand.PutRod(currentHands.fishingRod))
+            {
+                ChangeState(PlayerState.FISHING);
+            }
+        }
+        else if (stand.rodPlacesOccupied > 0)
+        {
+            hud.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/ROD_POD_NOT_EMPTY"), 3.5f);
+        }
+        else
+        {
+            stand.TakeStand();
+        }
+        hud.UpdateControls();
+    }
+    #endregion
+
     #region Ice
     //-----------------------------------------------------------------------------
     // Ice
@@ -1344,11 +1426,22 @@ public class FishingPlayer : MonoBehaviour
         }
         else if (drillingController.CanIDrill())
         {
-            // The auger comes down first; DrillingController changes the state when the hole is done.
             SetGameplayInput(false);
             currentHands.ShowWalkingDriller(false);
-            drillingController.ShowDriller(true);
-            drillingController.StartDrilling();
+            StartCoroutine(LowerAndDrill());
+        }
+    }
+
+    // The auger comes down on the spot first and wakes there (its Start readies its sounds) before
+    // it turns; DrillingController changes the state when the hole is done.
+    private IEnumerator LowerAndDrill()
+    {
+        drillingController.ShowDriller(true);
+        yield return null;
+        if (!drillingController.StartDrilling())
+        {
+            drillingController.ShowDriller(false);
+            ChangeState(PlayerState.NORMAL);
         }
     }
 

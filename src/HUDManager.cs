@@ -758,6 +758,8 @@ public class HUDManager : MonoBehaviour
 
         if (gameController && gameController.fisheryEditorGame)
         {
+            // The editor then reloads the tested level and keeps the menu's multiplayer choice.
+            FisheryEditor.m_isComingBackFromGame = true;
             LoadingManager.LoadScene("FisheryEditor");
         }
         else

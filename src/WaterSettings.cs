@@ -65,7 +65,7 @@ public class WaterSettings : MonoBehaviour
         SetDirectionality(waterDirectionality);
         // Wave direction reaches the water only through this pointer transform; SetDirection
         // rotates it and never writes a profile.
-        water.WindWaves.WindDirectionPointer = waterDirectionPointer;
+        if (water) water.WindWaves.WindDirectionPointer = waterDirectionPointer;
     }
 
     public void UpdateWaterGame(Color colorDiffuse, Color colorTransmission, float directionality, float direction)

@@ -11,9 +11,9 @@ using UnityStandardAssets.ImageEffects;
 /// </summary>
 public static partial class Scenes
 {
-    // The fishery scenes the menu data defines (FillLevels). The ocean part is built as a shore
-    // level: a boat to start in is not part of this level.
-    static readonly string[] FisheryScenes = { "PinasBay", "PinasBayOcean", "MountainLake", "KaribaDam" };
+    // The fishery scenes the menu data defines (FillLevels); the ocean part starts in its boat and
+    // the frozen lake is an ice level (BuildFisheryBoatsAndIce).
+    static readonly string[] FisheryScenes = { "PinasBay", "PinasBayOcean", "MountainLake", "KaribaDam", "FrozenLake" };
 
     static void BuildFishery(string sceneName)
     {

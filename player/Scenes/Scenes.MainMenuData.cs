@@ -4,13 +4,14 @@ using UnityEngine;
 
 /// <summary>
 /// The Inspector data of the GlobalSettings children, the least that lets the jobs run: a few
-/// fisheries (the first free, one on licence, one from a DLC), four species, one or two items of
+/// fisheries (the first free, one on licence, one from a DLC), five species (one from a DLC), one or two items of
 /// each equipment type with the set lists, and the skills in SkillType order.
 /// </summary>
 public static partial class Scenes
 {
-    // Species with a placeholder prefab; list index = species value.
-    static readonly Fish.Species[] species = { Fish.Species.RAINBOW_TROUT, Fish.Species.BROWN_TROUT, Fish.Species.LAKE_TROUT, Fish.Species.BROOK_TROUT };
+    // Species with a placeholder prefab; list index = species value for the first four. The last
+    // comes with the KARIBA_DAM pack (locked in the encyclopedia, listed in the DLC window).
+    static readonly Fish.Species[] species = { Fish.Species.RAINBOW_TROUT, Fish.Species.BROWN_TROUT, Fish.Species.LAKE_TROUT, Fish.Species.BROOK_TROUT, Fish.Species.AFRICAN_TIGERFISH };
 
     static void FillLevels(LevelsManager levels)
     {
@@ -21,6 +22,10 @@ public static partial class Scenes
         LevelsManager.FisheryDefinition dlcFishery = Fishery(3, "KaribaDam", "KARIBA_DAM", 150, Fish.Species.LAKE_TROUT);
         dlcFishery.fromDLC.Add(DLCManager.DLC_ID.KARIBA_DAM);
         levels.fisheryDefinitions.Add(dlcFishery);
+        // Frozen over: the level is fished through drilled holes (GameController.iceLevel).
+        LevelsManager.FisheryDefinition iceFishery = Fishery(4, "FrozenLake", "FROZEN_LAKE", 80, Fish.Species.LAKE_TROUT, Fish.Species.BROOK_TROUT);
+        iceFishery.iceLevel = true;
+        levels.fisheryDefinitions.Add(iceFishery);
     }
 
     static LevelsManager.FisheryDefinition Fishery(int id, string sceneName, string name, int price, params Fish.Species[] fish)
@@ -42,17 +47,19 @@ public static partial class Scenes
 
     static void FillFish(FishManager fishManager)
     {
-        Vector2[] weights = { new Vector2(0.3f, 8f), new Vector2(0.3f, 12f), new Vector2(1f, 25f), new Vector2(0.2f, 4f) };
-        Vector2[] lengths = { new Vector2(0.25f, 0.9f), new Vector2(0.25f, 1f), new Vector2(0.4f, 1.2f), new Vector2(0.2f, 0.6f) };
+        Vector2[] weights = { new Vector2(0.3f, 8f), new Vector2(0.3f, 12f), new Vector2(1f, 25f), new Vector2(0.2f, 4f), new Vector2(0.5f, 15f) };
+        Vector2[] lengths = { new Vector2(0.25f, 0.9f), new Vector2(0.25f, 1f), new Vector2(0.4f, 1.2f), new Vector2(0.2f, 0.6f), new Vector2(0.3f, 1f) };
         for (int i = 0; i < species.Length; i++)
         {
-            Fish fish = Prefab("Fish_" + species[i], typeof(Fish)).GetComponent<Fish>();
+            // A whole fish (body, mouth, AI tree): the trophy room's pond makes live copies of it.
+            Fish fish = FisheryScene.MakeFishPrefab(species[i]);
             fish.species = species[i];
             fish.fishName = "FISH/" + species[i];
             fish.WeightMinMax = weights[i];
             fish.LengthMinMax = lengths[i];
             fishManager.fishDefinitions.Add(new FishManager.FishDefinition { species = species[i], fishPrefab = fish });
         }
+        fishManager.GetFishDefinition(Fish.Species.AFRICAN_TIGERFISH).fromDLC.Add(DLCManager.DLC_ID.KARIBA_DAM);
         fishManager.fishLevelSizeMin = new Vector2(0f, 0.5f);
         fishManager.fishLevelSizeMax = new Vector2(0f, 1f);
         // Index = hook / fly / lure size: the fish weights each size takes.
@@ -113,8 +120,12 @@ public static partial class Scenes
         mikado.sizes = new List<float> { 8f };
         equipment.equipmentNormalHooks.Add(mikado);
 
-        equipment.equipmentBaits.Add(Item("BAIT_WORM_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart)));
-        equipment.equipmentBaits.Add(Item("BAIT_MAGGOT_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart)));
+        // The shop's "best for" line reads the FishLikesParams of baits, boilies and feeder baits.
+        EquipmentObject worm = Item("BAIT_WORM_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart), typeof(FishLikesParams));
+        worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.RAINBOW_TROUT, 0.8f));
+        worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.BROWN_TROUT, 0.6f));
+        equipment.equipmentBaits.Add(worm);
+        equipment.equipmentBaits.Add(Item("BAIT_MAGGOT_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart), typeof(FishLikesParams)));
 
         EquipmentObject fillet = Item("FILLET_01", EquipmentObject.EquipmentType.OTHER);
         fillet.equipmentSubType = EquipmentObject.EquipmentSubType.FILLET;
@@ -126,14 +137,24 @@ public static partial class Scenes
         net.price = 60;
         equipment.equipmentOther.Add(net);
         equipment.equipmentOther.Add(Item("DRILLER_01", EquipmentObject.EquipmentType.OTHER));
+        // Loose float weights: the tackle box's float-weight slider goes up to the number owned.
+        EquipmentObject floatWeights = Item("FLOAT_WEIGHT_01", EquipmentObject.EquipmentType.OTHER, typeof(FloatWeight));
+        floatWeights.equipmentSubType = EquipmentObject.EquipmentSubType.FLOAT_WEIGHT;
+        floatWeights.price = 1;
+        equipment.equipmentOther.Add(floatWeights);
 
-        equipment.equipmentBoilies.Add(Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie)));
-        EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand));
+        equipment.equipmentBoilies.Add(Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie), typeof(FishLikesParams)));
+        EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand), typeof(ModelViewerObject));
         stand.hasAmount = false;
         equipment.equipmentRodStands.Add(stand);
+        // The boats' rod holders (BoatSimulator.RefreshRodStands looks this one up).
+        EquipmentObject boatHolders = Item("BOAT_FISH_HOLDERS_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand));
+        boatHolders.hasAmount = false;
+        boatHolders.price = 120;
+        equipment.equipmentRodStands.Add(boatHolders);
         equipment.equipmentFeeders.Add(Item("FEEDER_01", EquipmentObject.EquipmentType.FEEDER, typeof(Feeder)));
-        equipment.equipmentFeederBaits.Add(Item("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT));
-        EquipmentObject bell = Item("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, typeof(BiteIndicator));
+        equipment.equipmentFeederBaits.Add(Item("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT, typeof(FishLikesParams)));
+        EquipmentObject bell = Item("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, typeof(BiteIndicator), typeof(ModelViewerObject));
         bell.prefab.GetComponent<BiteIndicator>().indicatorType = BiteIndicator.IndicatorType.BELL;
         bell.hasAmount = false;
         equipment.equipmentBiteIndicator.Add(bell);

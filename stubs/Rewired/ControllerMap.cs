@@ -33,6 +33,7 @@ namespace Rewired
 
     public class ControllerMap
     {
+        private static int nextElementMapId;
         private readonly List<ActionElementMap> elementMaps = new List<ActionElementMap>();
 
         public ControllerType controllerType { get; private set; }
@@ -61,6 +62,15 @@ namespace Rewired
         public ActionElementMap GetElementMap(int elementMapId)
         {
             return elementMaps.Find(m => m.id == elementMapId);
+        }
+
+        // A new binding of the action to the element, in place of the replaced one (if any).
+        internal ActionElementMap Bind(ActionElementMap replaced, int actionId, Pole pole, string elementName)
+        {
+            elementMaps.Remove(replaced);
+            ActionElementMap map = new ActionElementMap(++nextElementMapId, actionId, pole, elementName);
+            elementMaps.Add(map);
+            return map;
         }
 
         // Keyboard and mouse bindings are all buttons here, so every binding of the action goes.

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's InputMapper (key rebinding): waits for a key that never comes headless; stops on Stop() or after its timeout.
+// Stand-in for Rewired's InputMapper (key rebinding): a key pressed while it waits on a keyboard map becomes the binding; stops on Stop() or after its timeout.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,6 +10,7 @@ namespace Rewired
         private static readonly List<InputMapper> running = new List<InputMapper>();
 
         private float startTime;
+        private Context context;
 
         public Options options { get; set; } = new Options();
         public bool isRunning { get; private set; }
@@ -25,6 +26,7 @@ namespace Rewired
             }
             isRunning = true;
             startTime = Time.unscaledTime;
+            context = mappingContext;
             if (!running.Contains(this))
             {
                 running.Add(this);
@@ -53,12 +55,25 @@ namespace Rewired
             StoppedEvent = null;
         }
 
-        // A timeout of zero or less waits for ever; the clock is unscaled, so it runs while paused.
+        // A key pressed while a keyboard map waits becomes the binding, then the mapper stops. A
+        // timeout of zero or less waits for ever; the clock is unscaled, so it runs while paused.
         internal static void CheckTimeouts()
         {
+            List<KeyCode> keys = Input.KeysDown();
             foreach (InputMapper mapper in running.ToArray())
             {
-                if (mapper.options.timeout > 0f && Time.unscaledTime >= mapper.startTime + mapper.options.timeout)
+                ControllerMap map = mapper.context.controllerMap;
+                if (keys.Count > 0 && map != null && map.controllerType == ControllerType.Keyboard)
+                {
+                    Pole pole = mapper.context.actionRange == AxisRange.Negative ? Pole.Negative : Pole.Positive;
+                    ActionElementMap bound = map.Bind(mapper.context.actionElementMapToReplace, mapper.context.actionId, pole, keys[0].ToString());
+                    if (mapper.InputMappedEvent != null)
+                    {
+                        mapper.InputMappedEvent(new InputMappedEventData(bound));
+                    }
+                    mapper.Stop();
+                }
+                else if (mapper.options.timeout > 0f && Time.unscaledTime >= mapper.startTime + mapper.options.timeout)
                 {
                     mapper.Stop();
                 }

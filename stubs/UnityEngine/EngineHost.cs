@@ -71,6 +71,13 @@ namespace UnityEngine
             Lifecycle.Compact();
         }
 
+        /// <summary>Starts the behaviours enabled since the last frame, as Unity does before the
+        /// EventSystem hands on a click.</summary>
+        public static void RunPendingStarts()
+        {
+            Lifecycle.RunStarts();
+        }
+
         public static void Run(float seconds)
         {
             int frames = (int)Math.Round(seconds / Time.Step);

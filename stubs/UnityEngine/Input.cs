@@ -74,6 +74,8 @@ namespace UnityEngine
             s_pending.Add(new KeyValuePair<KeyCode, int>(key, Math.Max(1, frames)));
         }
 
+        internal static List<KeyCode> KeysDown() { return new List<KeyCode>(s_down); }
+
         internal static void SetAxis(string name, float value)
         {
             s_axes[name] = value;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; SetResolution stores the window size.
+// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; SetResolution stores the window size, also in the PlayerPrefs keys the player keeps it under.
 namespace UnityEngine
 {
     public struct Resolution
@@ -36,6 +36,9 @@ namespace UnityEngine
             Screen.width = width;
             Screen.height = height;
             fullScreen = fullscreen;
+            // The player keeps the chosen window size in these PlayerPrefs keys, as Unity's does.
+            PlayerPrefs.SetInt("Screenmanager Resolution Width", width);
+            PlayerPrefs.SetInt("Screenmanager Resolution Height", height);
         }
 
         private static Resolution Make(int w, int h)

@@ -7,7 +7,7 @@ namespace UnityEngine.Events
     [Serializable]
     public abstract class UnityEventBase
     {
-        private readonly List<Delegate> m_Listeners = new List<Delegate>();
+        private List<Delegate> m_Listeners = new List<Delegate>();
 
         protected void AddDelegate(Delegate call)
         {

@@ -11,6 +11,8 @@ namespace UnityEngine.UI
         {
         }
 
+        // Serialized as in the engine, so a copy of a prefab gets its own listeners, aimed at the copy.
+        [field: SerializeField]
         public ButtonClickedEvent onClick { get; set; } = new ButtonClickedEvent();
     }
 }

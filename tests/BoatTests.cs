@@ -1,0 +1,91 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J16: a boat at the pier of the first fishery is boarded with BOAT_ENTER (refused without the
+// USE_BOATS_1 skill), driven with BOAT_DRIVE and the MOVE axes, and left again; the ocean level
+// starts in its boat and returns to the harbour in it. The look at the boat is UFPS's gaze ray,
+// which hits nothing headless: the tests give it through UpdateSeeing, as the interact manager
+// does when its ray meets the boat. The skill is unlocked by the test's own call (J13's screen).
+public class BoatTests
+{
+    static BoatSimulator Boat(bool kayak)
+    {
+        return Object.FindObjectsOfType<BoatSimulator>().First(b => b.isKayak == kayak);
+    }
+
+    [Fact]
+    public void BoardDriveAndLeaveTheBoat()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            BoatSimulator boat = Boat(false);
+            Rigidbody hull = boat.GetComponent<Rigidbody>();
+            boat.interactiveEnter.UpdateSeeing(true);
+            Assert.True(HUDManager.Instance.cursorEnterBoat.gameObject.activeSelf);
+
+            game.Do("press BOAT_ENTER", "wait 1");
+            Assert.True(player.boatSimulator == null);
+            Assert.Equal("HUD_MESSAGE/NO_SKILL", HUDManager.Instance.fishingMessageText.text);
+
+            GlobalSettings.Instance.skillsManager.UnlockSkill(SkillsManager.SkillType.USE_BOATS_1);
+            game.Do("press BOAT_ENTER", "wait 1");
+            Assert.Same(boat, player.boatSimulator);
+            Assert.Equal(BoatSimulator.BoatState.PLAYER_FISHING, boat.currentState);
+            Assert.Same(boat.enterPosition, player.transform.parent);
+
+            game.Do("press BOAT_DRIVE");
+            Assert.Equal(FishingPlayer.PlayerState.DRIVING_BOAT, player.currentState);
+            Assert.Equal(BoatSimulator.BoatState.PLAYER_DRIVING, boat.currentState);
+            Assert.False(hull.isKinematic);
+
+            // Throttle and wheel (a stick at exactly +-1 on both axes is dropped as a bad reading
+            // by UtilitiesInput). The game pushes the hull through its Rigidbody, which the
+            // stand-in does not simulate, so the boat keeps its place; the engine, the drag and
+            // the wheel are the game's own.
+            game.Do("axis MOVE_VERTICAL 1", "axis MOVE_HORIZONTAL -0.8", "wait 1");
+            Assert.True(boat.engineForce > 0.3f);
+            Assert.Equal(boat.dragEngine.x, hull.drag);
+            Assert.True(boat.currentWheelRotation > 0f);
+            Assert.True(boat.steeringWheel.transform.localEulerAngles.z > 0f);
+
+            game.Do("axis MOVE_VERTICAL 0", "axis MOVE_HORIZONTAL 0", "press BOAT_DRIVE", "wait 0.1");
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+            Assert.Equal(BoatSimulator.BoatState.PLAYER_FISHING, boat.currentState);
+
+            game.Do("press BOAT_ENTER", "wait 1");
+            Assert.True(player.boatSimulator == null);
+            Assert.Equal(BoatSimulator.BoatState.IDLE, boat.currentState);
+            Assert.True(player.transform.parent == null);
+            Assert.Equal(boat.exitPosition.position, player.transform.position);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void TheOceanLevelStartsInTheBoatAndReturnsToPortInIt()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click NextFishery", "value GameType 0", "click Play", "wait 1");
+            Assert.Equal("PinasBayOcean", SceneManager.GetActiveScene().name);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            Assert.True(GameController.Instance.oceanLevel);
+            Assert.Same(Boat(false), player.boatSimulator);
+
+            // The ocean is left only through the port: BOAT_ENTER keeps the player aboard.
+            game.Do("press BOAT_ENTER", "wait 1");
+            Assert.Same(Boat(false), player.boatSimulator);
+
+            game.Do("press PAUSE", "wait 0.1", "click ReturnToPort", "wait 1");
+            Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
+            player = GameController.Instance.fishingPlayer;
+            Assert.Same(Boat(false), player.boatSimulator);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+}

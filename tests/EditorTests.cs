@@ -1,0 +1,65 @@
+using System.IO;
+using LapinerTools.uMyGUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J26: the fishery editor. It hides the menu and makes the test game local; Play needs a save
+// newer than the last edit and a spawn point; the saved level is played with its name and spawn
+// point; leaving the test goes back to the editor, and leaving the editor restores the menu's
+// multiplayer choice.
+public class EditorTests
+{
+    static string Popup()
+    {
+        uMyGUI_PopupText popup = Object.FindObjectOfType<uMyGUI_PopupText>();
+        return popup != null ? popup.Header : null;
+    }
+
+    [Fact]
+    public void PlaceSaveAndTestPlayAFishery()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("value GameType 1");
+            LevelsManager levels = GlobalSettings.Instance.levelsManager;
+            Assert.True(levels.isMultiplayer);
+            MenuManager.Instance.ChangeState("GAME_MODES_1");
+            game.Do("click MoreGameModes", "click Editor", "wait 0.1");
+            Assert.Equal("FisheryEditor", SceneManager.GetActiveScene().name);
+            Assert.False(MenuManager.Instance.gameObject.activeSelf);
+            Assert.False(levels.isMultiplayer);
+
+            game.Do("click Play", "wait 0.5");
+            Assert.Equal("EDITOR/UNSAVED_CHANGES", Popup());
+            game.Do("click PopupOk", "click Save", "click Play", "wait 0.5");
+            Assert.Equal("Game logic objects missing!", Popup());
+            game.Do("click PopupOk", "click PlaceSpawnPoint", "click PlaceWater", "click Play", "wait 0.5");
+            Assert.Equal("EDITOR/UNSAVED_CHANGES", Popup());
+            Assert.Equal("FisheryEditor", SceneManager.GetActiveScene().name);
+
+            game.Do("click PopupOk", "click FisheryParams", "value FisheryNameInput Quiet Pond", "click CloseFisheryParams");
+            game.Do("click Save", "click Play", "wait 0.5");
+            Assert.True(File.Exists(Path.Combine(game.DataDir, "EDITOR_LEVELS", "level.txt")));
+            Assert.Equal("FisheryEditor_Game", SceneManager.GetActiveScene().name);
+            game.Do("wait 0.5");
+            GameController gameController = GameController.Instance;
+            Assert.True(gameController.isInitialized);
+            Assert.Equal("Quiet Pond", gameController.fisheryEditorGame.fisherynameMetaData);
+            Assert.Equal(new Vector3(0f, 1f, 0f), gameController.fishingPlayer.startTransform.position);
+            Assert.NotNull(gameController.fishingPlayer.currentHands);
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, gameController.fishingPlayer.currentState);
+
+            game.Do("press PAUSE", "click ExitLevel", "wait 0.5");
+            Assert.Equal("FisheryEditor", SceneManager.GetActiveScene().name);
+            Assert.NotNull(Object.FindObjectOfType<SpawnPoint>());
+            Assert.Equal("Quiet Pond", FisheryEditor.Instance.fisheryEditorParams.GetFisheryName());
+            game.Do("click Exit", "wait 0.1");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.True(levels.isMultiplayer);
+            Assert.Equal(MenuManager.MenuState.LEVELS, MenuManager.Instance.currentState);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+}

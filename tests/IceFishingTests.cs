@@ -1,0 +1,65 @@
+using System;
+using System.Reflection;
+using Sellaro.IceFishing;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J17: on the frozen lake the ice player walks with the auger; DRILLING (refused without the
+// USE_DRILLER_1 skill) bores a hole where the player stands and sits him down to fish through
+// it; the holes controller saves the finished hole as JSON. The skill is unlocked by the test's
+// own call (J13's screen). Physics finds no ice surface headless (raycasts hit nothing), so the
+// hole is placed where HolesController puts a spot without ice: the origin.
+public class IceFishingTests
+{
+    static string SaveHoles()
+    {
+        Type controller = typeof(Hole).Assembly.GetType("Sellaro.IceFishing.HolesController");
+        object instance = controller.BaseType.GetProperty("Instance").GetValue(null);
+        return (string)controller.GetMethod("Save").Invoke(instance, null);
+    }
+
+    [Fact]
+    public void DrillAHoleAndFishThroughIt()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click PrevFishery", "click BuyLicence", "value GameType 0", "click Play", "wait 0.5");
+            Assert.Equal("FrozenLake", SceneManager.GetActiveScene().name);
+            GameController gameController = GameController.Instance;
+            FishingPlayer player = gameController.fishingPlayer;
+            Assert.True(gameController.iceLevel);
+            Assert.Same(gameController.icePlayer, player);
+            Assert.False(gameController.normalPlayer.gameObject.activeSelf);
+            Assert.Contains(gameController.iceFishSpawners[0].GetComponent<FishSpawner>(), gameController.fishSpawners);
+            Assert.Equal(FishingPlayer.PlayerState.NORMAL, player.currentState);
+
+            game.Do("press DRILLING", "wait 0.5");
+            Assert.Equal("HUD_MESSAGE/NO_SKILL", HUDManager.Instance.fishingMessageText.text);
+            Assert.Empty(UnityEngine.Object.FindObjectsOfType<Hole>());
+
+            GlobalSettings.Instance.skillsManager.UnlockSkill(SkillsManager.SkillType.USE_DRILLER_1);
+            game.Do("hold DRILLING 3", "wait 0.5");
+            Hole hole = Assert.Single(UnityEngine.Object.FindObjectsOfType<Hole>());
+            Assert.Same(hole, player.drillingController.currentHole);
+            Assert.True(hole.Data.IsFinished);
+            Assert.Equal(0.6f, hole.Data.Depth, 3);
+            Assert.Equal(FishingPlayer.PlayerState.ICE_FISHING, player.currentState);
+            string json = SaveHoles();
+            Assert.Contains("\"Radius\": 0.3", json);
+            Assert.Contains("\"State\": 1", json);
+
+            // Sitting down plays the hands' ice-fishing clip, whose event lowers the bait into the
+            // hole; no clip plays headless, so the test calls that event as the animator would.
+            player.currentHands.InitIceEquipment();
+            game.Do("wait 0.5");
+            Assert.True(player.currentHands.baitWasThrown);
+
+            game.Do("press STOP_FISHING", "wait 0.5");
+            Assert.Equal(FishingPlayer.PlayerState.NORMAL, player.currentState);
+            Assert.False(player.currentHands.baitWasThrown);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+}

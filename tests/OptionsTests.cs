@@ -1,0 +1,187 @@
+using System.Linq;
+using I2.Loc;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+// J28-J33: the OPTIONS panel. Each widget applies its value at once; the gameplay options are saved
+// at once, sound (with the radio) and render settings when leaving OPTIONS, VR settings then only
+// with a headset.
+public class OptionsTests
+{
+    static readonly string[] SelectProfile = { "key Space", "wait 0.1", "click Profile1" };
+
+    static T Widget<T>(string name) where T : Component
+    {
+        return Object.FindObjectsOfType<T>().First(c => c.gameObject.name == name);
+    }
+
+    // J28
+    [Fact]
+    public void GraphicsOptionsApplyAndAreSavedWhenLeavingOptions()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Options", "value Quality 1", "value Vsync true", "value FOV 80", "value Brightness 20", "value Resolution 2");
+            RenderSettingsMy render = GlobalSettings.Instance.renderSettings;
+            Assert.Equal(RenderSettingsMy.RenderQuality.LOW, render.currentQuality);
+            Assert.Equal(1, QualitySettings.GetQualityLevel());
+            Assert.Equal(1, QualitySettings.vSyncCount);
+            Assert.Equal("GUI/OPTIONS_FOV: 80", Widget<Text>("FOVText").text);
+            Colorful.BrightnessContrastGamma filter = render.cameraFilters.GetComponent<Colorful.BrightnessContrastGamma>();
+            Assert.Equal(20f, filter.Brightness);
+            Assert.True(filter.gameObject.activeSelf);
+            Assert.Equal(1280, Screen.width);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal((int)RenderSettingsMy.RenderQuality.VERY_HIGH, reader.Read<int>("currentQuality"));
+
+            game.Do("click Back");
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+            {
+                Assert.Equal((int)RenderSettingsMy.RenderQuality.LOW, reader.Read<int>("currentQuality"));
+                Assert.True(reader.Read<bool>("useVsync"));
+                Assert.Equal(80f, reader.Read<float>("fov"));
+                Assert.Equal(20f, reader.Read<float>("cameraBrightness"));
+                Assert.Equal(1280, reader.Read<int>("resolutionWidth"));
+            }
+            game.Do("click Options");
+            Assert.Equal(1280, Screen.width);
+            Assert.Equal("1280 x 720 60Hz", Widget<Text>("ResolutionCaption").text);
+
+            Session again = new Session(game.DataDir, game.Output);
+            foreach (string command in SelectProfile.Concat(new[] { "click Options" }))
+                again.Execute(command);
+            Assert.Equal(RenderSettingsMy.RenderQuality.LOW, GlobalSettings.Instance.renderSettings.currentQuality);
+            Assert.Equal(1, Widget<Dropdown>("Quality").value);
+            Assert.Equal(80f, Widget<Slider>("FOV").value);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+            Screen.SetResolution(1920, 1080, true);
+        }
+    }
+
+    // J29: in a fishery's pause menu the HUD follows at once; a casual player sees the bait indicator.
+    [Fact]
+    public void GameplayOptionsAreSavedAtOnceAndReachTheFishery()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do("key Space", "wait 0.1", "click Profile1", "value ProfileName Anna", "value Difficulty 0", "click Accept", "wait 0.1");
+            Assert.True(GlobalSettings.Instance.playerSettings.IsCasual());
+            game.Do("value GameType 0", "click Play", "wait 0.1", "press PAUSE");
+            int exceptions = EngineHost.ExceptionCount;
+            game.Do("click Options");
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            Assert.True(player.baitIndicatorCamera.enabled);
+            float look = player.ufpsInput.MouseLookSensitivity.x;
+
+            game.Do("click BaitIndicator", "value Sensitivity 5");
+            Assert.False(player.baitIndicatorCamera.enabled);
+            Assert.Equal(look * 0.5f, player.ufpsInput.MouseLookSensitivity.x, 4);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+            {
+                Assert.False(reader.Read<bool>("showBaitIndicator"));
+                Assert.Equal(0.5f, reader.Read<float>("mouseSensitivity"));
+            }
+            Assert.Equal(exceptions, EngineHost.ExceptionCount);
+        }
+    }
+
+    // J30: RADIO is opened from OPTIONS and Back returns there.
+    [Fact]
+    public void VolumesAndTheRadioAreSavedWhenLeavingOptions()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Options", "value Music 40", "value Ambient 20");
+            Assert.Equal(0.4f, AudioController.GetCategoryVolume("Music"), 4);
+            Assert.Equal(0.2f, AudioController.GetCategoryVolume("AmbientUnderwater"), 4);
+            Assert.Equal("GUI/OPTIONS_MUSIC: 40%", Widget<Text>("MusicText").text);
+
+            game.Do("click Radio", "click RadioOn", "click Station2");
+            RadioManager radio = RadioManager.Instance;
+            Assert.True(radio.isPlaying);
+            Assert.True(AudioController.IsPlaying("Radio2"));
+            game.Do("click Back");
+            Assert.Equal(MenuManager.MenuState.OPTIONS, MenuManager.Instance.currentState);
+            game.Do("click Back");
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+            {
+                Assert.Equal(0.4f, reader.Read<float>("musicVolume"), 4);
+                Assert.Equal(0.2f, reader.Read<float>("ambientVolume"), 4);
+                Assert.True(reader.Read<bool>("isSetToPlay"));
+                Assert.Equal("Radio 2", reader.Read<string>("radioStationName"));
+            }
+
+            Session again = new Session(game.DataDir, game.Output);
+            foreach (string command in SelectProfile)
+                again.Execute(command);
+            Assert.Equal(0.4f, AudioController.GetCategoryVolume("Music"), 4);
+            Assert.True(RadioManager.Instance.isPlaying);
+            Assert.Equal("Radio 2", RadioManager.Instance.radioPlayer.Station.Name);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // J31: the build has one language, so the list offers it alone and a choice cannot change it.
+    [Fact]
+    public void TheOnlyLanguageStaysAndIsSaved()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Options", "value Language 1");
+            Dropdown language = Widget<Dropdown>("Language");
+            Assert.Single(language.options);
+            Assert.Equal(0, language.value);
+            Assert.Equal("English", LocalizationManager.CurrentLanguage);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal("English", reader.Read<string>("language"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // J32: a clicked key button waits for a key; a pressed key becomes the binding, the wait times
+    // out after 5 s, and Default brings the default (empty) map back.
+    [Fact]
+    public void RebindAKey()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Options", "click TabControls", "click ThrowFar");
+            ControlsManager controls = Object.FindObjectOfType<ControlsManager>();
+            Assert.True(controls.pressParent.activeSelf);
+            Assert.Equal("HUD_CONTROLS/CHANGING_KEY 5", controls.pressText.text);
+
+            game.Do("key K", "wait 1");
+            Assert.Equal("K", Widget<Text>("ThrowFarText").text);
+            Assert.Equal("K", UtilitiesInput.GetActionKeyName("THROW_FAR"));
+            Assert.False(controls.pressParent.activeSelf);
+
+            game.Do("click ThrowFar", "wait 6");
+            Assert.False(controls.pressParent.activeSelf);
+            Assert.Equal("K", Widget<Text>("ThrowFarText").text);
+
+            game.Do("click ResetControls", "click TabOptions");
+            Assert.Equal(string.Empty, UtilitiesInput.GetActionKeyName("THROW_FAR"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // J33: the VR tab works without a headset, but leaving OPTIONS saves VR settings only with one.
+    [Fact]
+    public void AVRStyleIsSetButNotSavedWithoutAHeadset()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Options", "click TabVR", "value VRRotateStyle 2", "click Back");
+            Assert.Equal(VRManager.PlayerRotateStyle.FADE_STEP, VRManager.Instance.playerRotateStyle);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal((int)VRManager.PlayerRotateStyle.STEP, reader.Read<int>("vrPlayerRotateStyle"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+}

@@ -1,0 +1,71 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+// J20: a local tournament against AI players. Game modes > Tournament opens the fishery list in
+// tournament mode; Play opens the TOURNAMENT panel and StartTournament loads the fishery. The AI
+// players catch on their timers, so does the player, the HUD ranks them and counts down, and when
+// the time is up the results screen shows. The main menu has no game-modes button yet: the panel is opened as
+// that button would. The TOURNAMENT panel has no controls for the settings yet: the length is set
+// through FisherySettings.SetDuration as its slider would; the rest is the definition's own (four
+// players, first by fish count when the time is up).
+public class TournamentTests
+{
+    [Fact]
+    public void AITournamentRunsToTheEndOfTheTime()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            MenuManager.Instance.ChangeState("GAME_MODES_1");
+            game.Do("click Tournament", "value GameType 0", "click Play");
+            Assert.Equal(MenuManager.MenuState.TOURNAMENT, MenuManager.Instance.currentState);
+            MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().SetDuration(3f);
+            game.Do("click StartTournament", "wait 0.5");
+            Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
+
+            GameController gameController = GameController.Instance;
+            TournamentManager tournament = gameController.tournamentManager;
+            HUDTournament hud = HUDManager.Instance.hudTournament;
+            Assert.True(gameController.isTournament);
+            Assert.True(tournament.tournamentActive);
+            Assert.True(hud.gameObject.activeSelf);
+            Assert.Equal(4, tournament.players.Count);
+            Assert.Same(tournament.players[0], gameController.fishingPlayer.tournamentPlayer);
+            Assert.Equal("Anna", tournament.players[0].playerName);
+            Assert.InRange(tournament.currentTime, 179f, 180f);
+            Assert.Equal(Utilities.FormatTime(tournament.currentTime, false), hud.timerText.text);
+
+            // Freezing time is refused while the tournament runs.
+            game.Do("press FREEZE_GAME");
+            Assert.Equal(1f, Time.timeScale);
+
+            // The player's own catch counts: a fish of the level takes the bait and is landed, as
+            // in FisheryCatchTests.
+            FishingPlayer player = gameController.fishingPlayer;
+            Fish fish = gameController.fishSpawners[0].fishList[0];
+            fish.gameObject.SetActive(true);
+            fish.storedBait = player.currentHands.bait;
+            fish.CatchBait();
+            player.FishCatch(null);
+            game.Do("wait 0.1");
+            Assert.Equal(1, tournament.players[0].GetFishAmount());
+
+            // The strongest of the three AI players catches every 75 to 125 seconds.
+            game.Do("wait 130");
+            Assert.True(tournament.players.Skip(1).Sum(p => p.GetFishAmount()) > 0);
+            TournamentPlayer leader = tournament.sortedPlayers[0];
+            Assert.Equal(leader.playerName, hud.playerWidgets[0].playerNameText.text);
+            Assert.Equal("GUI/TOURNAMENTS_SCORE: " + leader.GetFishAmount(), hud.playerWidgets[0].currentScoreText.text);
+
+            game.Do("wait 50");
+            Assert.False(tournament.tournamentActive);
+            Assert.Equal(0f, tournament.currentTime);
+            Assert.Equal(HUDManager.HUDState.TOURNAMENT_FINISH, HUDManager.Instance.currentHudState);
+            Assert.True(HUDManager.Instance.tournamentFinishScreen.activeSelf);
+            Assert.Equal(tournament.sortedPlayers[0].playerName, hud.playerWidgetsFinish[0].playerNameText.text);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+}
