@@ -25,7 +25,7 @@ public class EditorTests
             game.Do("value GameType 1");
             LevelsManager levels = GlobalSettings.Instance.levelsManager;
             Assert.True(levels.isMultiplayer);
-            MenuManager.Instance.ChangeState("GAME_MODES_1");
+            game.Do("click Back", "click GameModes");
             game.Do("click MoreGameModes", "click Editor", "wait 0.1");
             Assert.Equal("FisheryEditor", SceneManager.GetActiveScene().name);
             Assert.False(MenuManager.Instance.gameObject.activeSelf);

@@ -18,7 +18,7 @@ public class TournamentTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            MenuManager.Instance.ChangeState("GAME_MODES_1");
+            game.Do("click Back", "click GameModes");
             game.Do("click Tournament", "value GameType 0", "click Play");
             Assert.Equal(MenuManager.MenuState.TOURNAMENT, MenuManager.Instance.currentState);
             MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().SetDuration(3f);

@@ -12,7 +12,8 @@ using Xunit;
 // tests give it through UpdateSeeing, as the interact manager does when its ray meets the object.
 public class TrophyRoomTests
 {
-    // The main menu has no game-modes button yet: the panel is opened as that button would.
+    // Back from the fishery list after a level has no previous panel, so the game-modes panel
+    // is opened as its main-menu button would.
     static void EnterTrophyRoom(TestGame game)
     {
         MenuManager.Instance.ChangeState("GAME_MODES_1");

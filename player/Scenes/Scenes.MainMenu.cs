@@ -25,6 +25,9 @@ public static partial class Scenes
             GameObject input = Root("RewiredInputManager");
             input.AddComponent<Rewired.InputManager>();
             input.AddComponent<UtilitiesInput>();
+            // Rewired keeps the player's bindings through the user data store on its input manager
+            // object; ControlsManager saves through it whenever the tab closes.
+            input.AddComponent<Rewired.Data.UserDataStore_PlayerPrefs>();
             Object.DontDestroyOnLoad(input);
         }
 

@@ -71,6 +71,7 @@ public static partial class Scenes
         {
             case MenuManager.MenuState.MAIN_MENU:
                 MakeButton(panel, "Fisheries", "Fisheries", () => menu.ChangeState("LEVELS"));
+                MakeButton(panel, "GameModes", "Game modes", () => menu.ChangeState("GAME_MODES_1"));
                 MakeButton(panel, "Profiles", "Profiles", menu.ChangeProfile);
                 MakeButton(panel, "Credits", "Credits", () => menu.ChangeState("CREDITS"));
                 MakeButton(panel, "Changelog", "Changelog", () => menu.ChangeState("CHANGELOG"));

@@ -114,11 +114,6 @@ public static partial class Scenes
 
         MakeButton(tab, "ResetControls", "Default", controls.ResetToDefault);
 
-        // Rewired keeps the player's bindings through the user data store on its input manager
-        // object; ControlsManager saves through it whenever the tab closes.
-        GameObject input = pendingRoots.Find(root => root.name == "RewiredInputManager");
-        if (input != null && input.GetComponent<Rewired.Data.UserDataStore_PlayerPrefs>() == null)
-            input.AddComponent<Rewired.Data.UserDataStore_PlayerPrefs>();
     }
 
     /// <summary>J30: the radio on and off ("RadioOn", "RadioOff") and one button a station ("Station1" ...).</summary>

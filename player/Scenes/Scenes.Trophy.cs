@@ -300,7 +300,7 @@ public static partial class Scenes
             prefab.AddComponent<Image>();
             UIFish row = prefab.AddComponent<UIFish>();
             prefab.AddComponent<Button>();
-            prefab.AddComponent<FishRowClick>();
+            prefab.GetComponent<Button>().onClick.AddListener(row.OnClicked);
             Set(row, "_backgroundImage", prefab.GetComponent<Image>());
             Set(row, "_canvasGroup", prefab.AddComponent<CanvasGroup>());
             Set(row, "_nameText", Label(prefab, "FishRowName"));
@@ -386,18 +386,6 @@ public static partial class Scenes
             UIFader fader = node.AddComponent<UIFader>();
             Set(fader, "_canvasGroup", node.AddComponent<CanvasGroup>());
             return fader;
-        }
-
-        // The row's On Click entry (its own UIFish.OnClicked) in every copy: the engine stand-in's
-        // Instantiate shares a button's listener list between a prefab and its copies.
-        sealed class FishRowClick : MonoBehaviour
-        {
-            void Awake()
-            {
-                Button button = GetComponent<Button>();
-                button.onClick = new Button.ButtonClickedEvent();
-                button.onClick.AddListener(GetComponent<UIFish>().OnClicked);
-            }
         }
 
         #endregion
