@@ -88,7 +88,7 @@ public static partial class Scenes
         fisheries.btnRateDLC = MakeButton(panel, "RateDLC", "Rate DLC", fisheries.RateDLC);
     }
 
-    /// <summary>Two help pages with "HelpPrev"/"HelpNext".</summary>
+    /// <summary>Two help pages with "HelpPrev"/"HelpNext", and "ShowMap" (in a fishery).</summary>
     static void BuildHelpPanel(GameObject panel)
     {
         HelpManager help = panel.AddComponent<HelpManager>();
@@ -106,6 +106,9 @@ public static partial class Scenes
             button.helpManager = help;
             button.GetComponent<Button>().onClick.AddListener(button.Click);
         }
+
+        // The fishery's map over the level (MenuManager.ShowMap); the main menu has no map.
+        MakeButton(panel, "ShowMap", "Map", () => { if (MapController.Instance) MenuManager.Instance.ShowMap(true); });
     }
 
     /// <summary>The DLC window: its texts, "BuyDLCWindow" and "DLCBack".</summary>
