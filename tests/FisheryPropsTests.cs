@@ -1,12 +1,15 @@
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+// J7 (boilies, feeder, charges), J8 (rod pod and bite alarm), J14 (map, travel, fishery stats)
+// and J36 (world props) in the first fishery. Headless nothing flies or falls (the Rigidbody
+// stand-in does not simulate) and no clip plays, so where the game waits for an animation event
+// the test calls that event as the clip would, and where a throw would carry a ball, charge or
+// bait into the water the test puts it there. Gaze (UFPS's interaction raycast, not in src) is
+// the test's call of the game's UpdateSeeing / TryInteract.
 public class FisheryPropsTests
 {
-    readonly ITestOutputHelper log;
-    public FisheryPropsTests(ITestOutputHelper log) { this.log = log; }
-
+    // The shop (J9) buys and equips through these calls of the equipment manager.
     static EquipmentObject Buy(string id, EquipmentObject.EquipmentType type, int amount)
     {
         EquipmentManager equipment = GlobalSettings.Instance.equipmentManager;
@@ -18,33 +21,275 @@ public class FisheryPropsTests
         return item;
     }
 
+    static void Play(TestGame game)
+    {
+        game.Do("value GameType 0", "click Play", "wait 0.1");
+    }
+
+    static string Message()
+    {
+        return HUDManager.Instance.fishingMessageText.text;
+    }
+
     [Fact]
-    public void Scratch()
+    public void ABoilieInTheWaterAttractsUntilItDissolves()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            EquipmentObject boilies = Buy("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, 1);
+            Play(game);
+            FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
+
+            game.Do("press THROW_BOILIE");
+            Boilie ball = hands.currentBoilie;
+            Assert.NotNull(ball);
+            hands.ThrowBoilieEvent();          // animation events of the throw
+            hands.ThrowBoilieFinishEvent();
+            Assert.Null(ball.transform.parent);
+            Assert.Equal(0, boilies.amount);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal(0, reader.Read<int>("BOILIE_01_amount"));
+
+            ball.transform.position = new Vector3(0f, -2f, 12f);   // where its flight ends
+            game.Do("wait 1");
+            Assert.True(ball.hitWater);
+            Assert.True(ball.attractCollider.gameObject.activeSelf);
+            Assert.Equal(2f, ball.attractCollider.size.y, 3);      // from the ball up to the surface
+            game.Do("wait 20");
+            Assert.True(ball == null);
+
+            // With the stock used up the next ball is the last: boilies are unequipped and the
+            // button throws no more.
+            game.Do("press THROW_BOILIE");
+            hands.ThrowBoilieEvent();
+            Assert.False(GlobalSettings.Instance.equipmentManager.HasBoilieEquiped());
+            game.Do("wait 3", "press THROW_BOILIE");
+            Assert.Null(hands.currentBoilie);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void AFeederReleasesItsBaitInTheWaterAndIsRefilled()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            Buy("FEEDER_01", EquipmentObject.EquipmentType.FEEDER, 1);
+            EquipmentObject feederBait = Buy("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT, 2);
+            GlobalSettings.Instance.equipmentManager.UnequipObject(EquipmentObject.EquipmentType.FLOAT);
+            Play(game);
+            FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
+            Feeder feeder = hands.feeder;
+            Assert.True(hands.isGroundRig);
+
+            game.Do("press THROW_NEAR");
+            hands.ThrowBaitNear();             // animation event of the cast
+            hands.bait.transform.position = new Vector3(0f, -0.05f, 2.4f);
+            game.Do("wait 0.1");
+            Assert.True(feeder.boilie.attractCollider.gameObject.activeSelf);
+            Assert.True(feeder.baitParticles.isPlaying);
+
+            game.Do("wait 5");
+            Assert.Equal(0f, feeder.timer);
+            Assert.False(feeder.boilie.attractCollider.gameObject.activeSelf);
+            Assert.Equal("HUD_MESSAGE/FEEDER_EMPTY", Message());
+
+            game.Do("press RESET_THROW", "wait 0.2");
+            Assert.False(hands.baitWasThrown);
+            Assert.Equal(feeder.duration, feeder.timer);
+            Assert.Equal(1, feederBait.amount);
+            game.Do("wait 5");                 // told once the empty message has been read
+            Assert.Equal("HUD_MESSAGE/FEEDER_REFILL", Message());
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal(1, reader.Read<int>("FEEDER_BAIT_01_amount"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void AChargeGoingOffUnderWaterKillsFishThatCanBePickedUp()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            GameController gameController = GameController.Instance;
+            FishingPlayer player = gameController.fishingPlayer;
+            FishingHands hands = player.currentHands;
+            Fish fish = gameController.fishSpawners[0].fishList[0];
+            fish.gameObject.SetActive(true);
+            fish.transform.position = new Vector3(0f, -2f, 12f);
+            int money = GlobalSettings.Instance.playerSettings.playersMoney;
+
+            game.Do("press THROW_EXPLOSIVE");
+            Explosive charge = hands.currentExplosive;
+            hands.RemovePinEvent();            // animation events of the throw
+            hands.ThrowExplosiveEvent();
+            Assert.False(charge.pin.activeSelf);
+            Assert.True(charge.isThrown);
+            charge.transform.position = new Vector3(0f, -1f, 11f);
+            game.Do("wait 0.1");
+            Assert.True(charge.hitWater);
+
+            game.Do("wait 5");
+            Assert.True(charge.hasExploded);
+            Assert.True(charge.explosionArea.activeSelf);
+            Assert.False(charge.model.activeSelf);
+            // The blast kills what Physics.OverlapSphere finds in its range; the stand-in has no
+            // physics world and finds nothing, so the fish in range is killed as it would report it.
+            fish.Kill();
+            game.Do("wait 9");
+            Assert.Equal(0f, fish.transform.position.y, 2);
+            FishInteractive floating = fish.GetComponent<FishInteractive>();
+            Assert.True(floating.enabled);
+            Assert.True(charge == null);
+
+            // Picked up as UFPS's interaction does: the catch is shown and paid.
+            Assert.True(floating.TryInteract(player.GetComponent<vp_PlayerEventHandler>()));
+            game.Do("wait 0.1");
+            Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
+            Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
+            Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
+
+            // A charge that never reaches the water goes off in the air: no blast in the water.
+            game.Do("wait 6", "press THROW_EXPLOSIVE");
+            Explosive second = hands.currentExplosive;
+            hands.ThrowExplosiveEvent();
+            game.Do("wait 5.1");
+            Assert.True(second.hasExploded);
+            Assert.False(second.hitWater);
+            Assert.False(second.explosionArea.activeSelf);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void TheRodPodHoldsACastRodRingsOnABiteAndGivesTheRodBack()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
+            Buy("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, 1);
+            GlobalSettings.Instance.equipmentManager.UnequipObject(EquipmentObject.EquipmentType.FLOAT);
+            Play(game);
+            GameController gameController = GameController.Instance;
+            FishingPlayer player = gameController.fishingPlayer;
+            FishingHands hands = player.currentHands;
+            RodStand pod = FishingHands.rodStand;
+
+            // The pod goes down where a ray from above finds ground; the stand-in's ray finds none.
+            game.Do("press ROD_STAND");
+            Assert.Equal("HUD_MESSAGE/ROD_POD_CANT_PLACE", Message());
+            Assert.False(pod.gameObject.activeSelf);
+            pod.transform.position = player.transform.position + player.GetForwardVector() * pod.distanceFromPlayer;
+            pod.gameObject.SetActive(true);     // where PutStand puts it on ground
+
+            game.Do("press THROW_NEAR");
+            hands.ThrowBaitNear();             // animation event of the cast
+            // Near the bank: the line has no rope physics headless, so a bait farther out than
+            // the break threshold would snap it as soon as a fish pulls.
+            hands.bait.transform.position = new Vector3(0f, -0.05f, 2.4f);
+            game.Do("wait 0.1", "press ROD_STAND", "wait 1");
+            Assert.True(hands.fishingRod.isOnRodStand);
+            Assert.Equal(1, pod.rodPlacesOccupied);
+            Assert.True(player.ufpsInput.AllowGameplayInput);
+
+            Fish fish = gameController.fishSpawners[0].fishList[0];
+            fish.gameObject.SetActive(true);
+            fish.storedBait = hands.bait;
+            fish.CatchBait();
+            Assert.True(hands.biteIndicator.isIndicating);
+
+            RodStand.RodPlace place = pod.rodPlaces.Find(p => p.fishingRod == hands.fishingRod);
+            game.Do("press ROD_STAND_TAKE_ROD");
+            Assert.True(hands.fishingRod.isOnRodStand);                // not looked at
+            place.rodStandTrigger.UpdateSeeing(true);
+            Assert.True(HUDManager.Instance.cursorRodStand.gameObject.activeSelf);
+            game.Do("press ROD_STAND_TAKE_ROD");
+            Assert.False(hands.fishingRod.isOnRodStand);
+            Assert.Same(hands.fishingRodMountPosition, hands.fishingRod.transform.parent);
+            Assert.Equal(0, pod.rodPlacesOccupied);
+            Assert.False(hands.biteIndicator.isIndicating);
+            Assert.True(fish.isJerked);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void TheMapTakesThePlayerToATravelPointAndShowsTheStats()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            MapController map = MapController.Instance;
+            SoundArea waterfall = Object.FindObjectOfType<SoundArea>();
+            game.Do("wait 1");
+            float farVolume = waterfall.audioObject.volume;
+
+            game.Do("press PAUSE", "click Help", "click ShowMap");
+            Assert.True(map.mapParent.activeInHierarchy);
+            Assert.False(MenuManager.Instance.gameObject.activeSelf);
+            string stats = GameObject.Find("MapFisheryStats").GetComponent<UnityEngine.UI.Text>().text;
+            Assert.Contains("ENCYCLOPEDIA/TIME_SPENT", stats);
+            Assert.Contains("ENCYCLOPEDIA/CAUGHT</i>\n0 (", stats);
+            Assert.Contains("ENCYCLOPEDIA/FIGHTS</i>\n0 (0% ", stats);
+            Assert.Contains("FISH/BROWN_TROUT", stats);
+            AzureSky_Controller sky = GameController.Instance.azureSkyController;
+            float hour = sky.TIME_of_DAY;
+            game.Do("click MapHourInc");
+            Assert.Equal(hour + 0.5f, sky.TIME_of_DAY, 2);
+            Assert.Equal(Mathf.FloorToInt(hour + 0.5f) + ":" + (hour % 1f < 0.5f ? "30" : "00"), GameObject.Find("MapHour").GetComponent<UnityEngine.UI.Text>().text);
+
+            game.Do("click MapWaterfall", "wait 0.5");
+            Assert.False(map.mapParent.activeSelf);
+            Assert.Equal(HUDManager.HUDState.NONE, HUDManager.Instance.currentHudState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(new Vector3(0f, 1f, 30f), player.transform.position);
+            game.Do("wait 2");
+            Assert.False(player.isTeleporting);
+            Assert.True(waterfall.audioObject.volume > farVolume);
+
+            game.Do("press PAUSE", "click Help", "click ShowMap", "click CloseMap");
+            Assert.False(map.mapParent.activeSelf);
+            Assert.Equal(MenuManager.MenuState.INVENTORY, MenuManager.Instance.currentState);
+            Assert.Equal(HUDManager.HUDState.PAUSE, HUDManager.Instance.currentHudState);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
+    public void TheLampSwitchTurnsThePierLampsOffAndOn()
     {
         using (TestGame game = new TestGame())
         {
             FisherySessionTests.EnterFishery(game);
             LampSwitchController lampSwitch = Object.FindObjectOfType<LampSwitchController>();
-            InteractableLamp[] lamps = Object.FindObjectsOfType<InteractableLamp>();
-            GameObject light = lamps[0].transform.Find("Light").gameObject;
-            MeshRenderer mesh = lamps[0].GetComponent<MeshRenderer>();
-            GameObject cursor = GameObject.Find("CursorTurnLights");
-            log.WriteLine("lamps " + lamps.Length + " light " + light.activeSelf + " mat " + mesh.sharedMaterials[1].name + " cursor " + cursor);
+            InteractableLamp lamp = Object.FindObjectOfType<InteractableLamp>();
+            GameObject light = lamp.transform.Find("Light").gameObject;
+            MeshRenderer mesh = lamp.GetComponent<MeshRenderer>();
+            GameObject cursor = GameObject.Find("PropsHUD").transform.Find("CursorTurnLights").gameObject;
+            Assert.True(light.activeSelf);
+
             game.Do("press BOAT_ENTER");
-            log.WriteLine("not seeing: light " + light.activeSelf);
+            Assert.True(light.activeSelf);     // not looked at
             lampSwitch.UpdateSeeing(true);
-            log.WriteLine("seeing: cursor " + lampSwitch.GetComponent<LampSwitchController>().isSeeingMe);
+            Assert.True(cursor.activeSelf);
             game.Do("press BOAT_ENTER");
-            log.WriteLine("off: light " + light.activeSelf + " mat " + mesh.sharedMaterials[1].name);
+            Assert.False(light.activeSelf);
+            Assert.Equal("LampTurnedOff", mesh.sharedMaterials[1].name);
             game.Do("press BOAT_ENTER");
-            log.WriteLine("on: light " + light.activeSelf + " mat " + mesh.sharedMaterials[1].name);
+            Assert.True(light.activeSelf);
+            Assert.Equal("LampGlowing", mesh.sharedMaterials[1].name);
+
+            // The radio on the pier switches the music radio off (used through UFPS's interaction).
             RadioManager.Instance.TurnOn(true);
-            log.WriteLine("radio playing " + RadioManager.Instance.isPlaying);
             RadioInteractive radio = Object.FindObjectOfType<RadioInteractive>();
-            bool used = radio.TryInteract(GameController.Instance.fishingPlayer.GetComponent<vp_PlayerEventHandler>());
-            log.WriteLine("used " + used + " radio playing " + RadioManager.Instance.isPlaying);
-            log.WriteLine(game.Output.ToString());
-            log.WriteLine("exceptions " + EngineHost.ExceptionCount);
+            Assert.True(radio.TryInteract(GameController.Instance.fishingPlayer.GetComponent<vp_PlayerEventHandler>()));
+            Assert.False(RadioManager.Instance.isPlaying);
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 }
