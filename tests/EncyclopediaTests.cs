@@ -14,12 +14,7 @@ public class EncyclopediaTests
         {
             // A catch in the first fishery (J6) makes a record, then back to the menu.
             FisherySessionTests.EnterFishery(game);
-            FishingPlayer player = GameController.Instance.fishingPlayer;
-            Fish fish = GameController.Instance.fishSpawners[0].fishList[0];
-            fish.gameObject.SetActive(true);
-            fish.storedBait = player.currentHands.bait;
-            fish.CatchBait();
-            player.FishCatch(null);
+            Fish fish = FisherySessionTests.CatchAFish();
             game.Do("wait 6", "press PAUSE", "click ExitLevel", "wait 0.1");
             int exceptions = UnityEngine.EngineHost.ExceptionCount;
             game.Do("click Encyclopedia");

@@ -43,12 +43,7 @@ public class TournamentTests
 
             // The player's own catch counts: a fish of the level takes the bait and is landed, as
             // in FisheryCatchTests.
-            FishingPlayer player = gameController.fishingPlayer;
-            Fish fish = gameController.fishSpawners[0].fishList[0];
-            fish.gameObject.SetActive(true);
-            fish.storedBait = player.currentHands.bait;
-            fish.CatchBait();
-            player.FishCatch(null);
+            FisherySessionTests.CatchAFish();
             game.Do("wait 0.1");
             Assert.Equal(1, tournament.players[0].GetFishAmount());
 

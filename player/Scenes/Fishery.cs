@@ -920,14 +920,6 @@ public static partial class Scenes
 
         #region Helpers
 
-        // A child object; components added to it wake only once the level root is switched on.
-        static GameObject Node(string name, Transform parent)
-        {
-            GameObject node = new GameObject(name);
-            node.transform.SetParent(parent, false);
-            return node;
-        }
-
         static GameObject UiNode(string name, Transform parent)
         {
             GameObject node = new GameObject(name, typeof(RectTransform));

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using Sellaro.IceFishing;
 using UnityEngine;
 
@@ -326,15 +325,15 @@ public static partial class Scenes
             Type controllerType = typeof(Hole).Assembly.GetType("Sellaro.IceFishing.HolesController");
             Component controller = node.AddComponent(controllerType);
             Material iceMaterial = new Material(Shader.Find("Standard"));
-            controllerType.GetField("HolePrefab").SetValue(controller, MakeHolePrefab());
-            controllerType.GetField("iceMaterial").SetValue(controller, iceMaterial);
-            SetSerialized(controller, "_HolesParent", node);
+            Set(controller, "HolePrefab", MakeHolePrefab());
+            Set(controller, "iceMaterial", iceMaterial);
+            Set(controller, "_HolesParent", node);
             List<GameObject> snow = new List<GameObject>();
             for (int i = 0; i < 2; i++)
             {
                 snow.Add(EngineHost.NewPrefab("DrilledSnow" + i, typeof(MeshRenderer)));
             }
-            SetSerialized(controller, "_DrilledSnowList", snow);
+            Set(controller, "_DrilledSnowList", snow);
         }
 
         // A hole: the collider the hit check finds (tag "Hole", on the hole itself), its centre, the
@@ -362,8 +361,8 @@ public static partial class Scenes
             view.UnderwaterMask = Plane("UnderwaterMask", viewNode.transform);
             view.FakeUnderwaterMask = Plane("FakeUnderwaterMask", viewNode.transform);
             view.Particles = Node("Particles", viewNode.transform).AddComponent<ParticleSystem>();
-            SetSerialized(hole, "_View", view);
-            SetSerialized(hole, "_Data", new HoleData());
+            Set(hole, "_View", view);
+            Set(hole, "_Data", new HoleData());
             return prefab;
         }
 
@@ -391,23 +390,6 @@ public static partial class Scenes
             spawner.species = species;
             spawner.count = 3;
             gameController.iceFishSpawners.Add(node);
-        }
-
-        #endregion
-
-        #region Helpers
-
-        static GameObject Node(string name, Transform parent)
-        {
-            GameObject node = new GameObject(name);
-            node.transform.SetParent(parent, false);
-            return node;
-        }
-
-        // A [SerializeField] private field, as the scene file would fill it.
-        static void SetSerialized(object target, string field, object value)
-        {
-            target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).SetValue(target, value);
         }
 
         #endregion
