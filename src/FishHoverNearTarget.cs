@@ -19,7 +19,7 @@ class FishHoverNearTarget : FishMove
         
         base.OnStart();
 
-        timer = Time.time;
+        timer = Time.time + hoverTime;
     }
 
     public override TaskStatus OnUpdate()

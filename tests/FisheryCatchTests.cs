@@ -1,35 +1,61 @@
+using UnityEngine;
 using Xunit;
 
-// J6, the end of the core loop. The cast cannot run headless: the throw is let go by an animation
-// event and the bait flies by physics, and the stand-ins play no clips and simulate no bodies. So
-// the test starts where a bite leaves the game, a fish of the level on the bait, and lands it the
-// way the rod does; the catch pays, counts in the fishery stats and becomes the species record.
+// J6, the core loop, from the player's input: the cast is charged with THROW_FAR, a fish of the
+// level finds the bait through its own behaviour tree, is struck with PUMP, fought with the drag
+// and REEL_IN, and landed; the catch pays, counts in the fishery stats and becomes the record.
 public class FisheryCatchTests
 {
     [Fact]
-    public void ALandedFishPaysAndIsRecorded()
+    public void ACastFishBitesIsStruckReeledInAndLanded()
     {
         using (TestGame game = new TestGame())
         {
             FisherySessionTests.EnterFishery(game);
             GameController gameController = GameController.Instance;
             FishingPlayer player = gameController.fishingPlayer;
+            FishingHands hands = player.currentHands;
             PlayerSettingsMy settings = GlobalSettings.Instance.playerSettings;
             LevelsManager.FisheryStats stats = gameController.fisheryDefinition.fisheryStats;
             int money = settings.playersMoney;
             int experience = settings.playersExperience;
 
-            // The spawner shows its fish once the player is near; the fish takes the bait.
-            Fish fish = gameController.fishSpawners[0].fishList[0];
-            fish.gameObject.SetActive(true);
-            fish.storedBait = player.currentHands.bait;
-            fish.CatchBait();
-            Assert.Same(fish, player.fish);
+            Cast(game);
+            Assert.True(player.fishingController.throwStrength > player.fishingController.throwStrengthMin);
+            Assert.True(hands.ThrowObjectOnWater());
+            Assert.True(hands.bait.isOnWater);
+            Vector3 tip = hands.fishingRod.ropeStartPosition.position;
+            float lineLength = hands.currentRope.getLengthColliders();
+            Assert.InRange(lineLength - Vector3.Distance(tip, hands.throwObject.transform.position), 0f, 1f);
+            Assert.Equal(FishingLine.LineState.IDLE, hands.fishingLine.lineState);
+
+            // The spawners show their fish to a player near them (their trigger needs physics:
+            // the distance check it starts is run here). One of them sees the bait, swims to it,
+            // hovers and takes it.
+            gameController.CheckBehaviorDistanceQuick();
+            for (int i = 0; i < 120 && !player.fish; i++)
+                game.Do("wait 0.5");
+            Fish fish = player.fish;
+            Assert.NotNull(fish);
+            Assert.Same(hands.bait, fish.storedBait);
+            Assert.True(fish.isFighting);
+            Assert.True(Vector3.Distance(fish.mouth.position, hands.bait.transform.position) < 1f);
             Assert.Equal(1, (int)stats.bitesAmount);
 
-            // FishingController lands a fish that can be pulled out with FishCatch(null).
-            player.FishCatch(null);
-            game.Do("wait 0.1");
+            // Struck once the float has gone under, then fought: drag up, reel in and rest.
+            game.Do("wait 2.5", "press PUMP");
+            Assert.True(fish.isJerked);
+            for (int i = 0; i < 6; i++)
+                game.Do("press DRAG_INC");
+            for (int i = 0; i < 120 && player.currentState == FishingPlayer.PlayerState.FISHING; i++)
+            {
+                bool near = Vector3.Distance(tip, fish.transform.position) < player.fishingController.catchAreaRadius;
+                game.Do(near ? "wait 1" : "hold REEL_IN 2");
+            }
+            Assert.True(fish.DurabilityCurrent < fish.DurabilityStart);
+            Assert.True(hands.currentRope.getLengthColliders() < lineLength);
+
+            // Near the bank the tired fish is lifted out and shown.
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
             Assert.True(fish.GetMoneyPrize() > 0);
             Assert.Equal(money + fish.GetMoneyPrize(), (int)settings.playersMoney);
@@ -50,6 +76,126 @@ public class FisheryCatchTests
             game.Do("wait 6");
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
             Assert.True(player.fish == null);
+            Assert.False(hands.baitWasThrown);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // Bait.CheckFishSize: a fish heavier than the hook takes turns the bait down, and enough
+    // refusals tell the player the hook is too small.
+    [Fact]
+    public void AFishTooBigForTheHookRefusesTheBait()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            FishingHands hands = Cast(game);
+            Fish fish = GameController.Instance.fishSpawners[0].fishList[0];
+            fish.gameObject.SetActive(true);
+            fish.Weight = hands.bait.fishWeightRang.y + 1f;
+            HUDManager hud = HUDManager.Instance;
+            Assert.False(fish.LikesBait(hands.bait.gameObject));
+            Assert.Equal(1, hud.hookSizeInfoCounter);
+            for (int i = 1; i < hud.hookSizeInfoLimit; i++)
+                fish.LikesBait(hands.bait.gameObject);
+            game.Do("wait 0.1");
+            Assert.Equal("HUD_MESSAGE/HOOK_TOO_SMALL", hud.fishingMessageText.text);
+            Assert.Equal(0, hud.hookSizeInfoCounter);
+            Assert.True(GameController.Instance.fishingPlayer.fish == null);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // Holding the button charges the cast; letting go starts the throw clip, whose animation
+    // event lets the tackle go (called here as the clip would); the float lands out in the lake.
+    static FishingHands Cast(TestGame game)
+    {
+        FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
+        new GameObject("TackleBodies").AddComponent<TackleBodies>().hands = hands;
+        game.Do("hold THROW_FAR 1.5");
+        Assert.False(hands.fishingPlayer.baitCanBeThrown);
+        game.Do("wait 0.3");
+        hands.ThrowBait();
+        game.Do("wait 1.2");
+        return hands;
+    }
+}
+
+// What the engine's physics does with the tackle, which the stand-ins do not simulate: the
+// thrown float flies to where the cast lands (in front of the fish, the spawner's fish face +z),
+// the bait hangs on its leader under the float, a taut line draws the float in as it is
+// reeled, a hooked bait stays in the fish's mouth, and the rope's segment bodies lie along the
+// line between its ends.
+public class TackleBodies : MonoBehaviour
+{
+    public FishingHands hands;
+    public Vector3 landing = new Vector3(0f, 0f, 24f);
+    Vector3 from;
+    float flight = -1f;
+
+    void FixedUpdate()
+    {
+        if (!hands || !(hands.baitWasThrown || hands.animator.GetBool("Throw")))
+        {
+            flight = -1f;
+            return;
+        }
+        Transform thrown = hands.throwObject.transform;
+        Transform bait = hands.bait.transform;
+        Fish fish = hands.fishingPlayer.fish;
+        if (fish && fish.storedBait == hands.bait && fish.isFighting && !fish.isWatchingFish)
+        {
+            bait.position = fish.mouth.position;
+            thrown.position = new Vector3(bait.position.x, 0f, bait.position.z);
+            return;
+        }
+        if (hands.baitWasThrown && !hands.ThrowObjectOnWater())
+        {
+            if (flight < 0f)
+            {
+                from = thrown.position;
+                flight = 0f;
+            }
+            flight = Mathf.Min(1f, flight + Time.deltaTime);
+            thrown.position = Vector3.Lerp(from, landing, flight) + Vector3.up * 4f * flight * (1f - flight);
+        }
+        else if (hands.baitWasThrown)
+        {
+            Vector3 tip = hands.fishingRod.ropeStartPosition.position;
+            Vector3 away = thrown.position - tip;
+            away.y = 0f;
+            float length = hands.currentRope.getLengthColliders();
+            float reach = Mathf.Sqrt(Mathf.Max(0f, length * length - tip.y * tip.y));
+            if (away.magnitude > reach)
+            {
+                thrown.position = new Vector3(tip.x, 0f, tip.z) + away.normalized * reach;
+            }
+        }
+        if (hands.fishingFloat)
+        {
+            bait.position = thrown.position + Vector3.down * hands.floatRopeDepth;
+        }
+    }
+
+    void LateUpdate()
+    {
+        if (hands && hands.baitWasThrown)
+        {
+            Lay(hands.currentRope);
+            Lay(hands.floatRope);
+        }
+    }
+
+    static void Lay(PhysicsTools.Rope rope)
+    {
+        int count = rope.lstSegments.Count;
+        Vector3 a = rope.controlPoints[0].obj.transform.position;
+        Vector3 b = rope.controlPoints[1].obj.transform.position;
+        Quaternion along = (b - a).sqrMagnitude > 0f ? Quaternion.FromToRotation(Vector3.up, b - a) : Quaternion.identity;
+        for (int i = 0; i < count; i++)
+        {
+            rope.lstSegments[i].seg.transform.position = Vector3.Lerp(a, b, (i + 0.5f) / count);
+            rope.lstSegments[i].seg.transform.rotation = along;
         }
     }
 }

@@ -136,9 +136,7 @@ public class FisheryPropsTests
             Assert.True(charge.hasExploded);
             Assert.True(charge.explosionArea.activeSelf);
             Assert.False(charge.model.activeSelf);
-            // The blast kills what Physics.OverlapSphere finds in its range; the stand-in has no
-            // physics world and finds nothing, so the fish in range is killed as it would report it.
-            fish.Kill();
+            // The blast kills what Physics.OverlapSphere finds in its range: the fish.
             game.Do("wait 9");
             Assert.Equal(0f, fish.transform.position.y, 2);
             FishInteractive floating = fish.GetComponent<FishInteractive>();

@@ -533,9 +533,10 @@ public static partial class Scenes
             Rope rope = node.AddComponent<Rope>();
             rope.segPropertyType = SegmentProperties.Type.CYLINDER;
             rope.continuousMaterial = material;
-            // Its own two ends until the hands tie it to the rod and the bait.
-            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeStart", node.transform) });
-            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeEnd", node.transform) });
+            // Its own two ends until the hands tie it to the rod and the bait. Both are attached:
+            // the rope holds them with joints, and changeLength moves the first segment's.
+            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeStart", node.transform), attached = true });
+            rope.controlPoints.Add(new ControlPoint { obj = Node("RopeEnd", node.transform), attached = true });
             rope.controlPoints[1].obj.transform.localPosition = Vector3.down;
             return rope;
         }
@@ -624,6 +625,12 @@ public static partial class Scenes
             {
                 FitBait(bait);
             }
+            // A bait part tastes of the likes on its own model (Bait.CheckTaste reads them).
+            BaitPart part = prefab.GetComponent<BaitPart>();
+            if (part && !part.fishLikesParams)
+            {
+                part.fishLikesParams = prefab.GetComponent<FishLikesParams>();
+            }
         }
 
         static FishingRod MakeRodPrefab(string name, FishingRod.RodType rodType)
@@ -656,7 +663,10 @@ public static partial class Scenes
             }
             if (!rod.baitThrowPosition)
             {
+                // The tackle hangs a little under the tip, so the line from the tip to it is
+                // never of zero length when the cast regenerates the rope.
                 rod.baitThrowPosition = Node("BaitThrow", rod.rodEndPosition).transform;
+                rod.baitThrowPosition.localPosition = new Vector3(0f, -0.3f, 0f);
             }
             if (!rod.reelMountPosition)
             {
@@ -863,8 +873,8 @@ public static partial class Scenes
             prefab.AddComponent<Rigidbody>().isKinematic = true;
             BoxCollider box = prefab.AddComponent<BoxCollider>();
             box.size = new Vector3(0.2f, 0.3f, 1f);
-            // The tree's own variables; the fish sets the others when it starts.
-            prefab.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>().SetVariable("Target", new BehaviorDesigner.Runtime.SharedGameObject());
+            // The fish's AI (Scenes.FishAI.cs); the fish sets its other variables when it starts.
+            AssembleFishTree(prefab.AddComponent<BehaviorDesigner.Runtime.BehaviorTree>());
             FishAnimSwim swim = prefab.AddComponent<FishAnimSwim>();
             swim.enabled = false;
             FishAnimationController animation = prefab.AddComponent<FishAnimationController>();
@@ -872,6 +882,7 @@ public static partial class Scenes
 
             Fish fish = prefab.AddComponent<Fish>();
             fish.species = species;
+            FishBitesAnyTime(fish);
             fish.modelNormal = Node("Model", t);
             fish.modelRig = Node("ModelRig", t);
             fish.modelRig.AddComponent<Animator>();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Physics (with RaycastHit, Collision, ForceMode): no physics world headless, so every query reports no hit.
+// Stand-in for Unity's UnityEngine.Physics (with RaycastHit, Collision, ForceMode): nothing is simulated and rays hit nothing; an overlap query tests the colliders' world bounds.
 namespace UnityEngine
 {
     public enum ForceMode
@@ -79,9 +79,18 @@ namespace UnityEngine
             return false;
         }
 
+        // The enabled colliders of active objects on layerMask whose world bounds reach into the sphere.
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers)
         {
-            return new Collider[0];
+            System.Collections.Generic.List<Collider> hits = new System.Collections.Generic.List<Collider>();
+            foreach (Collider collider in Object.FindObjectsOfType<Collider>())
+            {
+                if (collider.enabled && (layerMask & (1 << collider.gameObject.layer)) != 0 && collider.bounds.SqrDistance(position) <= radius * radius)
+                {
+                    hits.Add(collider);
+                }
+            }
+            return hits.ToArray();
         }
     }
 }
