@@ -77,12 +77,6 @@ public class AudioController : MonoBehaviour
         return false;
     }
 
-    public static void StopAll()
-    {
-        foreach (AudioObject obj in Instance.Live())
-            obj.Stop();
-    }
-
     //--------------------------------------------------------------------------
     // The music object hangs under the controller, so it outlives scene loads like the controller.
     public static AudioObject PlayMusic(string audioID, float volume = 1f, float delay = 0f, float startTime = 0f)
@@ -92,15 +86,6 @@ public class AudioController : MonoBehaviour
             c.music.Stop();
         c.music = c.Spawn(audioID, MusicCategory, c.transform, null, volume, delay);
         return c.music;
-    }
-
-    public static bool StopMusic(float fadeOut = 0f)
-    {
-        AudioController c = Instance;
-        if (c.music == null)
-            return false;
-        c.music.Stop(fadeOut);
-        return true;
     }
 
     public static bool PauseMusic(float fadeOut = 0f)

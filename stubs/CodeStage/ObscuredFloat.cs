@@ -15,8 +15,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat(value); }
         public static implicit operator float(ObscuredFloat value) { return value.value; }
-        public static ObscuredFloat operator ++(ObscuredFloat input) { return new ObscuredFloat(input.value + 1f); }
-        public static ObscuredFloat operator --(ObscuredFloat input) { return new ObscuredFloat(input.value - 1f); }
 
         public bool Equals(ObscuredFloat other) { return value.Equals(other.value); }
         public override bool Equals(object obj) { return obj is ObscuredFloat other && value.Equals(other.value); }
@@ -24,8 +22,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public int CompareTo(ObscuredFloat other) { return value.CompareTo(other.value); }
         public int CompareTo(object obj) { return obj is ObscuredFloat other ? value.CompareTo(other.value) : value.CompareTo(obj); }
         public override string ToString() { return value.ToString(); }
-        public string ToString(string format) { return value.ToString(format); }
-        public string ToString(IFormatProvider provider) { return value.ToString(provider); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 }

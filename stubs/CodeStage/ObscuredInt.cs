@@ -24,8 +24,6 @@ namespace CodeStage.AntiCheat.ObscuredTypes
         public int CompareTo(ObscuredInt other) { return value.CompareTo(other.value); }
         public int CompareTo(object obj) { return obj is ObscuredInt other ? value.CompareTo(other.value) : value.CompareTo(obj); }
         public override string ToString() { return value.ToString(); }
-        public string ToString(string format) { return value.ToString(format); }
-        public string ToString(IFormatProvider provider) { return value.ToString(provider); }
         public string ToString(string format, IFormatProvider provider) { return value.ToString(format, provider); }
     }
 }

@@ -43,43 +43,6 @@ public static class ES2
             ES2File.Write(file, entries);
     }
 
-    public static void Save<T>(T value, string path)
-    {
-        string tag;
-        string file = ES2File.Resolve(path, out tag);
-        var entries = ReadForMerge(file);
-        entries[tag ?? string.Empty] = ES2File.ToEntry(value, typeof(T));
-        ES2File.Write(file, entries);
-    }
-
-    public static T Load<T>(string path)
-    {
-        string tag;
-        string file = ES2File.Resolve(path, out tag);
-        if (!File.Exists(file))
-            throw new FileNotFoundException("ES2: the file '" + file + "' does not exist.", file);
-
-        using (ES2Reader reader = new ES2Reader(file))
-        {
-            return reader.Read<T>(tag ?? string.Empty);
-        }
-    }
-
-    public static List<T> LoadList<T>(string path)
-    {
-        return Load<List<T>>(path);
-    }
-
-    public static T[] LoadArray<T>(string path)
-    {
-        return Load<T[]>(path);
-    }
-
-    public static Dictionary<TKey, TValue> LoadDictionary<TKey, TValue>(string path)
-    {
-        return Load<Dictionary<TKey, TValue>>(path);
-    }
-
     // An unreadable existing file is replaced rather than merged.
     internal static Dictionary<string, ES2Entry> ReadForMerge(string file)
     {

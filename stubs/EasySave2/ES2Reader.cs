@@ -41,21 +41,6 @@ public class ES2Reader : IDisposable
         return ES2File.FromEntry<T>(entry, tag);
     }
 
-    public List<T> ReadList<T>(string tag)
-    {
-        return Read<List<T>>(tag);
-    }
-
-    public T[] ReadArray<T>(string tag)
-    {
-        return Read<T[]>(tag);
-    }
-
-    public Dictionary<TKey, TValue> ReadDictionary<TKey, TValue>(string tag)
-    {
-        return Read<Dictionary<TKey, TValue>>(tag);
-    }
-
     public void Dispose()
     {
         entries = null;

@@ -5,12 +5,6 @@ namespace I2.Loc
     {
         public string mTerm = string.Empty;
 
-        public string Term
-        {
-            get { return mTerm; }
-            set { SetTerm(value); }
-        }
-
         private void OnEnable()
         {
             OnLocalize();

@@ -21,7 +21,6 @@ public class LTDescr
     public bool onCompleteOnStart;
     public bool destroyOnComplete = true;
     public bool orientToPath;
-    public object onCompleteParam;
 
     public int id { get; private set; }
 
@@ -36,12 +35,10 @@ public class LTDescr
 
     float directionLast = 1f;
     Quaternion startRotation;
-    Action onComplete, onStart;
-    Action<object> onCompleteObject;
+    Action onComplete;
     Action<float> onUpdateFloat;
     Action<Vector2> onUpdateVector2;
     Action<Vector3> onUpdateVector3;
-    Action<Color> onUpdateColor;
 
     internal LTDescr(Kind kind, GameObject target, float time)
     {
@@ -60,7 +57,6 @@ public class LTDescr
     public LTDescr setEaseInOutQuad() { tweenType = LeanTweenType.easeInOutQuad; return this; }
     public LTDescr setEaseInOutElastic() { tweenType = LeanTweenType.easeInOutElastic; return this; }
     public LTDescr setIgnoreTimeScale(bool ignore) { useEstimatedTime = ignore; return this; }
-    public LTDescr setUseEstimatedTime(bool estimated) { useEstimatedTime = estimated; return this; }
     public LTDescr setDestroyOnComplete(bool destroy) { destroyOnComplete = destroy; return this; }
     public LTDescr setOrientToPath(bool orient) { orientToPath = orient; return this; }
     public LTDescr setDirection(float direction) { this.direction = direction; return this; }
@@ -71,16 +67,11 @@ public class LTDescr
     public LTDescr setRepeat(int repeat) { loopCount = repeat; if (loopType == Loop.Once) loopType = Loop.Clamp; return this; }
 
     public LTDescr setOnComplete(Action onComplete) { this.onComplete = onComplete; return this; }
-    public LTDescr setOnComplete(Action<object> onComplete) { onCompleteObject = onComplete; return this; }
-    public LTDescr setOnComplete(Action<object> onComplete, object onCompleteParam) { onCompleteObject = onComplete; this.onCompleteParam = onCompleteParam; return this; }
-    public LTDescr setOnCompleteParam(object onCompleteParam) { this.onCompleteParam = onCompleteParam; return this; }
     public LTDescr setOnCompleteOnRepeat(bool isOn) { onCompleteOnRepeat = isOn; return this; }
     public LTDescr setOnCompleteOnStart(bool isOn) { onCompleteOnStart = isOn; return this; }
-    public LTDescr setOnStart(Action onStart) { this.onStart = onStart; return this; }
     public LTDescr setOnUpdate(Action<float> onUpdate) { onUpdateFloat = onUpdate; return this; }
     public LTDescr setOnUpdate(Action<Vector2> onUpdate) { onUpdateVector2 = onUpdate; return this; }
     public LTDescr setOnUpdate(Action<Vector3> onUpdate) { onUpdateVector3 = onUpdate; return this; }
-    public LTDescr setOnUpdate(Action<Color> onUpdate) { onUpdateColor = onUpdate; return this; }
 
     // A paused tween has direction 0; resume brings back the direction it had.
     public LTDescr pause()
@@ -125,8 +116,6 @@ public class LTDescr
         {
             started = true;
             Begin();
-            if (onStart != null)
-                onStart();
             if (onCompleteOnStart)
                 CallComplete();
             if (removed || direction == 0f)
@@ -161,8 +150,6 @@ public class LTDescr
     {
         if (onComplete != null)
             onComplete();
-        if (onCompleteObject != null)
-            onCompleteObject(onCompleteParam);
     }
 
     // Start values are taken when the delay has run out, as the target is then.
@@ -226,7 +213,6 @@ public class LTDescr
         if (onUpdateFloat != null) onUpdateFloat(v.x);
         if (onUpdateVector2 != null) onUpdateVector2(new Vector2(v.x, v.y));
         if (onUpdateVector3 != null) onUpdateVector3(kind == Kind.MoveSpline && hasTarget ? target.transform.position : v);
-        if (onUpdateColor != null) onUpdateColor(c);
     }
 
     //--------------------------------------------------------------------------

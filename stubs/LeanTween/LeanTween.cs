@@ -42,17 +42,7 @@ public static class LeanTween
         return delayedCall(null, delayTime, callback);
     }
 
-    public static LTDescr delayedCall(float delayTime, Action<object> callback)
-    {
-        return delayedCall(null, delayTime, callback);
-    }
-
     public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action callback)
-    {
-        return Add(new LTDescr(LTDescr.Kind.DelayedCall, gameObject, delayTime)).setOnComplete(callback);
-    }
-
-    public static LTDescr delayedCall(GameObject gameObject, float delayTime, Action<object> callback)
     {
         return Add(new LTDescr(LTDescr.Kind.DelayedCall, gameObject, delayTime)).setOnComplete(callback);
     }
@@ -78,15 +68,6 @@ public static class LeanTween
         var tween = new LTDescr(LTDescr.Kind.Value, gameObject, time);
         tween.from = from;
         tween.to = to;
-        tween.fromSet = true;
-        return Add(tween);
-    }
-
-    public static LTDescr value(GameObject gameObject, Color from, Color to, float time)
-    {
-        var tween = new LTDescr(LTDescr.Kind.Value, gameObject, time);
-        tween.fromColor = from;
-        tween.toColor = to;
         tween.fromSet = true;
         return Add(tween);
     }
@@ -190,18 +171,6 @@ public static class LeanTween
             return;
         foreach (LTDescr tween in runner.tweens)
             tween.removed = true;
-    }
-
-    public static bool isTweening(GameObject gameObject)
-    {
-        if (runner == null)
-            return false;
-        foreach (LTDescr tween in runner.tweens)
-        {
-            if (!tween.removed && tween.hasTarget && tween.target == gameObject)
-                return true;
-        }
-        return false;
     }
 }
 

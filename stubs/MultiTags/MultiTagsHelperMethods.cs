@@ -1,4 +1,4 @@
-// Stand-in for the Multiple Tags asset's GameObject helpers: HasTag (own tag or any MultiTags entry), AddTag and RemoveTag, usable as extensions.
+// Stand-in for the Multiple Tags asset's GameObject helpers: HasTag (own tag or any MultiTags entry) and AddTag, usable as extensions.
 using UnityEngine;
 
 public static class MultiTagsHelperMethods
@@ -25,11 +25,5 @@ public static class MultiTagsHelperMethods
         if (tags == null)
             tags = gameObject.AddComponent<MultiTags>();
         tags.localTags.Add(tag);
-    }
-
-    public static void RemoveTag(this GameObject gameObject, string tag)
-    {
-        foreach (MultiTags tags in gameObject.GetComponents<MultiTags>())
-            tags.localTags.RemoveAll(t => t == tag);
     }
 }

@@ -37,5 +37,4 @@ public static class PhotonNetwork
 
     // Network objects come from Resources prefabs, which do not exist headless.
     public static GameObject Instantiate(string prefabName, Vector3 position, Quaternion rotation, byte group) { return null; }
-    public static void Destroy(GameObject targetGo) { }
 }

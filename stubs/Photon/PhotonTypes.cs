@@ -34,9 +34,6 @@ public enum LobbyType : byte
 
 public class TypedLobby
 {
-    public static readonly TypedLobby Default = new TypedLobby();
-
-    public string Name = string.Empty;
     public LobbyType Type = LobbyType.Default;
 }
 
@@ -57,19 +54,12 @@ public class RoomInfo
     public string name { get { return Name; } }
     public byte maxPlayers { get; protected set; }
     public Hashtable customProperties { get { return customPropertiesField; } }
-
-    protected RoomInfo(string roomName)
-    {
-        Name = roomName;
-    }
 }
 
 public class Room : RoomInfo
 {
     public bool open { get; set; } = true;
     public int PlayerCount { get; protected set; }
-
-    protected Room(string roomName) : base(roomName) { }
 
     // Merges the given values into the room's properties; a null value removes the key.
     public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)

@@ -41,15 +41,5 @@ namespace Rewired
 
     public class ControllerStatusChangedEventArgs : EventArgs
     {
-        public int controllerId { get; private set; }
-        public ControllerType controllerType { get; private set; }
-        public string name { get; private set; }
-
-        public ControllerStatusChangedEventArgs(string name, int controllerId, ControllerType controllerType)
-        {
-            this.name = name;
-            this.controllerId = controllerId;
-            this.controllerType = controllerType;
-        }
     }
 }

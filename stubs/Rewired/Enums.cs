@@ -52,7 +52,5 @@ namespace Rewired
             this.eventType = eventType;
             this.updateLoop = updateLoop;
         }
-
-        public Player player { get { return ReInput.players.GetPlayer(playerId); } }
     }
 }

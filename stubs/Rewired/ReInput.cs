@@ -34,8 +34,6 @@ namespace Rewired
 
             internal PlayerHelper() { }
 
-            public int playerCount { get { return list.Count; } }
-
             public Player GetPlayer(int playerId)
             {
                 return playerId >= 0 && playerId < list.Count ? list[playerId] : null;

@@ -10,8 +10,6 @@ namespace Steamworks
         private Callback(DispatchDelegate func) { this.func = func; }
 
         public static Callback<T> Create(DispatchDelegate func) { return new Callback<T>(func); }
-        public void Unregister() { func = null; }
-        public void Dispose() { func = null; }
     }
 
     public sealed class CallResult<T> where T : struct
@@ -33,9 +31,5 @@ namespace Steamworks
             }
             handle = hAPICall;
         }
-
-        public bool IsActive() { return false; }
-        public void Cancel() { handle = SteamAPICall_t.Invalid; }
-        public void Dispose() { func = null; }
     }
 }

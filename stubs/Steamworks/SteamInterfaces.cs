@@ -46,17 +46,12 @@ namespace Steamworks
     public static class SteamApps
     {
         public static bool BIsAppInstalled(AppId_t appID) { return false; }
-        public static bool BIsSubscribedApp(AppId_t appID) { return false; }
         public static bool BIsDlcInstalled(AppId_t appID) { return false; }
         public static bool BIsVACBanned() { return false; }
     }
 
     public static class SteamRemoteStorage
     {
-        public static bool FileExists(string pchFile) { return false; }
-        public static int GetFileSize(string pchFile) { return 0; }
         public static bool FileWrite(string pchFile, byte[] pvData, int cubData) { return false; }
-        public static int FileRead(string pchFile, byte[] pvData, int cubDataToRead) { return 0; }
-        public static bool FileDelete(string pchFile) { return false; }
     }
 }

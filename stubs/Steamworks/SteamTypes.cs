@@ -25,8 +25,6 @@ namespace Steamworks
     {
         public ulong m_GameID;
 
-        public CGameID(ulong GameID) { m_GameID = GameID; }
-
         public override string ToString() { return m_GameID.ToString(); }
     }
 
@@ -55,15 +53,11 @@ namespace Steamworks
     public struct SteamLeaderboard_t
     {
         public ulong m_SteamLeaderboard;
-
-        public SteamLeaderboard_t(ulong value) { m_SteamLeaderboard = value; }
     }
 
     public struct SteamLeaderboardEntries_t
     {
         public ulong m_SteamLeaderboardEntries;
-
-        public SteamLeaderboardEntries_t(ulong value) { m_SteamLeaderboardEntries = value; }
     }
 
     public struct UserStatsReceived_t

@@ -23,16 +23,6 @@ namespace UIWidgets
             m_listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<int, ListViewItem> call)
-        {
-            m_listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_listeners.Clear();
-        }
-
         public void Invoke(int index, ListViewItem item)
         {
             foreach (UnityAction<int, ListViewItem> call in m_listeners.ToArray())

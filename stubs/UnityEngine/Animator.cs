@@ -26,11 +26,7 @@ namespace UnityEngine
         public void SetBool(string name, bool value) { m_bools[name] = value; }
         public bool GetBool(string name) { bool b; return m_bools.TryGetValue(name, out b) && b; }
         public void SetFloat(string name, float value) { m_floats[name] = value; }
-        public float GetFloat(string name) { float f; return m_floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetInteger(string name, int value) { m_ints[name] = value; }
-        public int GetInteger(string name) { int i; return m_ints.TryGetValue(name, out i) ? i : 0; }
-        public void SetTrigger(string name) { m_bools[name] = true; }
-        public void ResetTrigger(string name) { m_bools[name] = false; }
         public bool IsInTransition(int layerIndex) { return false; }
 
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)

@@ -6,7 +6,6 @@ namespace UnityEngine
     public static class ColorUtility
     {
         public static string ToHtmlStringRGB(Color color) => ToByte(color.r).ToString("X2") + ToByte(color.g).ToString("X2") + ToByte(color.b).ToString("X2");
-        public static string ToHtmlStringRGBA(Color color) => ToHtmlStringRGB(color) + ToByte(color.a).ToString("X2");
 
         private static byte ToByte(float f) => (byte)Math.Round(Mathf.Clamp01(f) * 255f);
     }

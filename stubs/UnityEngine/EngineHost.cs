@@ -19,9 +19,6 @@ namespace UnityEngine
 
         public static Action<string> SceneBuilder { get; set; }
 
-        // Scene names by build index, for LoadScene(int) and Scene.buildIndex.
-        public static List<string> SceneNames { get; } = new List<string>();
-
         public static SystemLanguage SystemLanguage { get; set; } = SystemLanguage.English;
 
         public static int ExceptionCount { get; set; }
@@ -56,7 +53,6 @@ namespace UnityEngine
                 Lifecycle.RunFixedSteps();
                 Lifecycle.RunStarts();
                 Lifecycle.RunUpdate();
-                Scheduler.RunInvokes();
                 Scheduler.RunPhase(Scheduler.PhaseNormal);
                 Lifecycle.RunLateUpdate();
                 Scheduler.RunPhase(Scheduler.PhaseEndOfFrame);
@@ -78,29 +74,10 @@ namespace UnityEngine
             Lifecycle.RunStarts();
         }
 
-        public static void Run(float seconds)
-        {
-            int frames = (int)Math.Round(seconds / Time.Step);
-            for (int i = 0; i < frames && !QuitRequested; i++)
-            {
-                Frame();
-            }
-        }
-
         public static void Quit()
         {
             QuitRequested = true;
             Lifecycle.Broadcast(m => m.OnApplicationQuit, null);
-        }
-
-        public static void SendApplicationFocus(bool hasFocus)
-        {
-            Lifecycle.Broadcast(m => m.OnApplicationFocus, new object[] { hasFocus });
-        }
-
-        public static void SendApplicationPause(bool paused)
-        {
-            Lifecycle.Broadcast(m => m.OnApplicationPause, new object[] { paused });
         }
 
         public static void PressKey(KeyCode key)
@@ -132,20 +109,6 @@ namespace UnityEngine
                 }
             }
             return go;
-        }
-
-        public static void MakePrefab(GameObject go)
-        {
-            if (Object.IsNull(go))
-            {
-                return;
-            }
-            if ((object)go.m_transform.m_parent != null)
-            {
-                go.m_transform.SetParent(null, true);
-            }
-            go.m_isPrefab = true;
-            Lifecycle.SyncTree(go);
         }
 
         public static void ResetAll()
@@ -513,7 +476,6 @@ namespace UnityEngine
                 if ((object)mb != null)
                 {
                     Scheduler.StopAll(mb);
-                    Scheduler.CancelInvokes(mb, null);
                 }
                 if (b.m_awoken)
                 {
@@ -554,7 +516,6 @@ namespace UnityEngine
                     if ((object)mb != null)
                     {
                         Scheduler.StopAll(mb);
-                        Scheduler.CancelInvokes(mb, null);
                     }
                 }
             }

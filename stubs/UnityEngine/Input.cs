@@ -28,11 +28,6 @@ namespace UnityEngine
             return s_up.Contains(key);
         }
 
-        public static bool anyKey
-        {
-            get { return s_held.Count > 0; }
-        }
-
         public static bool anyKeyDown
         {
             get { return s_down.Count > 0; }

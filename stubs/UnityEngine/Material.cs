@@ -51,14 +51,12 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { m_floats[name] = value; }
         public float GetFloat(string name) { float f; return m_floats.TryGetValue(name, out f) ? f : 0f; }
         public void SetInt(string name, int value) { SetFloat(name, value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
         public void SetTexture(string name, Texture value) { m_textures[name] = value; }
         public Texture GetTexture(string name) { Texture t; return m_textures.TryGetValue(name, out t) ? t : null; }
         public void SetTextureScale(string name, Vector2 value) { m_scales[name] = value; }
         public Vector2 GetTextureScale(string name) { Vector2 v; return m_scales.TryGetValue(name, out v) ? v : Vector2.one; }
         public void EnableKeyword(string keyword) { m_keywords.Add(keyword); }
         public void DisableKeyword(string keyword) { m_keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return m_keywords.Contains(keyword); }
         public void SetOverrideTag(string tag, string value) { m_tags[tag] = value; }
     }
 }

@@ -36,7 +36,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3[] normals { get { return (Vector3[])m_normals.Clone(); } set { m_normals = value != null ? (Vector3[])value.Clone() : new Vector3[0]; } }
         public Vector4[] tangents { get { return (Vector4[])m_tangents.Clone(); } set { m_tangents = value != null ? (Vector4[])value.Clone() : new Vector4[0]; } }
         public Vector2[] uv { get { return (Vector2[])m_uv.Clone(); } set { m_uv = value != null ? (Vector2[])value.Clone() : new Vector2[0]; } }
         public int[] triangles { get { return (int[])m_triangles.Clone(); } set { m_triangles = value != null ? (int[])value.Clone() : new int[0]; } }

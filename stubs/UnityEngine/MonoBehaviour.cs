@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.MonoBehaviour: coroutines and Invoke timers run on the frame clock; messages are found by name.
+// Stand-in for Unity's UnityEngine.MonoBehaviour: coroutines run on the frame clock; messages are found by name.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,58 +32,9 @@ namespace UnityEngine
             }
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null || m_coroutines == null)
-            {
-                return;
-            }
-            foreach (Coroutine co in m_coroutines.ToArray())
-            {
-                if (ReferenceEquals(co.m_root, routine))
-                {
-                    Scheduler.Stop(co);
-                }
-            }
-        }
-
         public void StopAllCoroutines()
         {
             Scheduler.StopAll(this);
-        }
-
-        #endregion
-
-        #region Invoke
-
-        public void Invoke(string methodName, float time)
-        {
-            Scheduler.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Scheduler.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Scheduler.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Scheduler.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Scheduler.IsInvoking(this, null);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Scheduler.IsInvoking(this, methodName);
         }
 
         #endregion
@@ -154,7 +105,7 @@ namespace UnityEngine
             return null;
         }
 
-        // The method SendMessage/Invoke would call: no parameter, or one that accepts the value.
+        // The method SendMessage would call: no parameter, or one that accepts the value.
         internal static MethodInfo FindForSend(Type type, string name, object value)
         {
             MethodInfo zero = null;
@@ -214,7 +165,7 @@ namespace UnityEngine
         }
     }
 
-    // Runs coroutines and Invoke timers for every MonoBehaviour.
+    // Runs coroutines for every MonoBehaviour.
     internal static class Scheduler
     {
         internal const int NextFrame = 0;
@@ -225,17 +176,7 @@ namespace UnityEngine
         internal const int PhaseNormal = 0;
         internal const int PhaseEndOfFrame = 1;
 
-        private sealed class Timer
-        {
-            public MonoBehaviour Owner;
-            public string Method;
-            public float At;
-            public float Repeat;
-            public bool Cancelled;
-        }
-
         private static readonly List<Coroutine> s_running = new List<Coroutine>();
-        private static readonly List<Timer> s_timers = new List<Timer>();
         private static int s_tick;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
@@ -411,71 +352,6 @@ namespace UnityEngine
             s_running.RemoveAll(c => c.m_done);
         }
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat)
-        {
-            s_timers.Add(new Timer { Owner = owner, Method = method, At = Time.time + Math.Max(0f, time), Repeat = repeat });
-        }
-
-        internal static void CancelInvokes(MonoBehaviour owner, string method)
-        {
-            foreach (Timer t in s_timers)
-            {
-                if (ReferenceEquals(t.Owner, owner) && (method == null || t.Method == method))
-                {
-                    t.Cancelled = true;
-                }
-            }
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            foreach (Timer t in s_timers)
-            {
-                if (!t.Cancelled && ReferenceEquals(t.Owner, owner) && (method == null || t.Method == method))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-
-        internal static void RunInvokes()
-        {
-            if (s_timers.Count == 0)
-            {
-                return;
-            }
-            foreach (Timer t in s_timers.ToArray())
-            {
-                if (t.Cancelled || t.Owner.m_destroyed)
-                {
-                    t.Cancelled = true;
-                    continue;
-                }
-                if (Time.time < t.At)
-                {
-                    continue;
-                }
-                if (t.Repeat > 0f)
-                {
-                    t.At += t.Repeat;
-                }
-                else
-                {
-                    t.Cancelled = true;
-                }
-                MethodInfo m = Messages.Find(t.Owner.GetType(), t.Method, 0);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + t.Owner.GetType().Name + "." + t.Method + " couldn't be called.");
-                    t.Cancelled = true;
-                    continue;
-                }
-                Messages.Call(t.Owner, m, null);
-            }
-            s_timers.RemoveAll(t => t.Cancelled);
-        }
-
         internal static void Reset()
         {
             foreach (Coroutine co in s_running.ToArray())
@@ -483,7 +359,6 @@ namespace UnityEngine
                 Stop(co);
             }
             s_running.Clear();
-            s_timers.Clear();
         }
     }
 }

@@ -24,14 +24,11 @@ namespace UnityEngine
     {
         internal Collider m_Collider;
 
-        public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return Object.IsNull(m_Collider) ? null : m_Collider.transform; } }
         public GameObject gameObject { get { return Object.IsNull(m_Collider) ? null : m_Collider.gameObject; } }
     }
 
     public static class Physics
     {
-        public const int IgnoreRaycastLayer = 4;
         public const int DefaultRaycastLayers = -5;
         public const int AllLayers = -1;
 
@@ -48,11 +45,6 @@ namespace UnityEngine
             return false;
         }
 
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return false;
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             hitInfo = default(RaycastHit);
@@ -60,11 +52,6 @@ namespace UnityEngine
         }
 
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-        {
-            return new RaycastHit[0];
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
             return new RaycastHit[0];
         }

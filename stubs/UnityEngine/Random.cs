@@ -5,11 +5,6 @@ namespace UnityEngine
     {
         private static System.Random s_Random = new System.Random();
 
-        public static void InitState(int seed)
-        {
-            s_Random = new System.Random(seed);
-        }
-
         // 0..1 with both ends included, as Unity's Random.value.
         public static float value => s_Random.Next(0, 16777217) / 16777216f;
 

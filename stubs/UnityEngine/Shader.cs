@@ -40,8 +40,5 @@ namespace UnityEngine
         }
 
         public static void SetGlobalTexture(string name, Texture value) { }
-        public static void SetGlobalFloat(string name, float value) { }
-        public static void SetGlobalColor(string name, Color value) { }
-        public static void SetGlobalVector(string name, Vector4 value) { }
     }
 }

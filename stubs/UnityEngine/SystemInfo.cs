@@ -9,6 +9,5 @@ namespace UnityEngine
         public static int graphicsMemorySize { get { return 4096; } }
         public static string deviceName { get { return Environment.MachineName; } }
         public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
-        public static int processorCount { get { return Environment.ProcessorCount; } }
     }
 }

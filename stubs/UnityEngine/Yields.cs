@@ -1,5 +1,4 @@
-// Stand-in for Unity's coroutine yield types: Coroutine, WaitForSeconds, WaitForEndOfFrame and WaitUntil.
-using System;
+// Stand-in for Unity's coroutine yield types: Coroutine, WaitForSeconds and WaitForEndOfFrame.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -38,29 +37,5 @@ namespace UnityEngine
 
     public sealed class WaitForEndOfFrame : YieldInstruction
     {
-    }
-
-    public sealed class WaitUntil : IEnumerator
-    {
-        private readonly Func<bool> m_predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            m_predicate = predicate;
-        }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return !m_predicate();
-        }
-
-        public void Reset()
-        {
-        }
     }
 }

@@ -34,8 +34,6 @@ namespace UnityEngine.EventSystems
             }
         }
 
-        public GameObject firstSelectedGameObject { get; set; }
-        public bool sendNavigationEvents { get; set; } = true;
         public GameObject currentSelectedGameObject { get { return m_CurrentSelected; } }
 
         protected override void OnEnable()
@@ -48,11 +46,6 @@ namespace UnityEngine.EventSystems
         {
             s_Systems.Remove(this);
             base.OnDisable();
-        }
-
-        public bool IsPointerOverGameObject()
-        {
-            return false;
         }
 
         public void SetSelectedGameObject(GameObject selected)

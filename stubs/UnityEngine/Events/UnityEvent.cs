@@ -17,20 +17,10 @@ namespace UnityEngine.Events
             }
         }
 
-        protected void RemoveDelegate(Delegate call)
-        {
-            m_Listeners.RemoveAll(d => d.Equals(call));
-        }
-
         // A snapshot, so listeners added or removed during Invoke take effect from the next Invoke.
         protected Delegate[] Listeners()
         {
             return m_Listeners.ToArray();
-        }
-
-        public void RemoveAllListeners()
-        {
-            m_Listeners.Clear();
         }
     }
 
@@ -38,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
 
         public void Invoke()
         {
@@ -53,7 +42,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
 
         public void Invoke(T0 arg0)
         {

@@ -1,17 +1,8 @@
 // Stand-in for Unity namespaces that the game only names in using lines (Networking, Experimental.UIElements, Serialization).
-using System;
-
 namespace UnityEngine.Serialization
 {
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true, Inherited = false)]
-    public class FormerlySerializedAsAttribute : Attribute
+    internal static class NamespaceMarker
     {
-        public FormerlySerializedAsAttribute(string oldName)
-        {
-            this.oldName = oldName;
-        }
-
-        public string oldName { get; private set; }
     }
 }
 

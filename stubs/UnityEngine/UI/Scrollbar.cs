@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Scrollbar: a 0..1 value (in steps if set) whose change fires onValueChanged.
+// Stand-in for Unity's UnityEngine.UI.Scrollbar: a 0..1 value whose change fires onValueChanged.
 using System;
 using UnityEngine.Events;
 
@@ -13,25 +13,14 @@ namespace UnityEngine.UI
 
         private float m_Value;
         private float m_Size = 0.2f;
-        private int m_NumberOfSteps;
 
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
         public float size { get { return m_Size; } set { m_Size = Mathf.Clamp01(value); } }
-        public int numberOfSteps { get { return m_NumberOfSteps; } set { m_NumberOfSteps = value; Set(m_Value); } }
 
         public float value
         {
-            get { return Stepped(m_Value); }
+            get { return m_Value; }
             set { Set(value); }
-        }
-
-        private float Stepped(float v)
-        {
-            if (m_NumberOfSteps > 1)
-            {
-                v = Mathf.Round(v * (m_NumberOfSteps - 1)) / (m_NumberOfSteps - 1);
-            }
-            return v;
         }
 
         private void Set(float input)
