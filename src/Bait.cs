@@ -78,8 +78,6 @@ public class Bait : MonoBehaviour
     [ReadOnly]
     public Fish fish;
     [ReadOnly]
-    public bool isThrown;
-    [ReadOnly]
     public bool isOnWater;
     [ReadOnly]
     public bool isNearPlayer;
@@ -300,7 +298,6 @@ public class Bait : MonoBehaviour
     //-----------------------------------------------------------------------------
     public void StartThrowBait()
     {
-        isThrown = false;
         isOnWater = false;
         isNearPlayer = false;
         fish = null;
@@ -312,7 +309,6 @@ public class Bait : MonoBehaviour
 
     public void ThrowBait()
     {
-        isThrown = true;
         isOnWater = false;
         prevPosition = transform.position;
         if (rigidbody)
@@ -327,7 +323,6 @@ public class Bait : MonoBehaviour
 
     public void ResetBait()
     {
-        isThrown = false;
         isOnWater = false;
         isNearPlayer = false;
         isVisibleToFishTimer = 0f;

@@ -24,8 +24,6 @@ public class FishingFloat : MonoBehaviour
     public Rigidbody rigidbody;
 
     [ReadOnly]
-    public bool isThrown;
-    [ReadOnly]
     public bool isOnWater;
 
     public void Initialize()
@@ -43,13 +41,11 @@ public class FishingFloat : MonoBehaviour
 
     public void StartThrowFloat()
     {
-        isThrown = false;
         isOnWater = false;
     }
 
     public void ThrowFloat()
     {
-        isThrown = true;
         isOnWater = false;
         if (rigidbody)
         {
@@ -59,7 +55,6 @@ public class FishingFloat : MonoBehaviour
 
     public void ResetFloat()
     {
-        isThrown = false;
         isOnWater = false;
         if (rigidbody)
         {

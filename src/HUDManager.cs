@@ -13,7 +13,6 @@ public class HUDManager : MonoBehaviour
     {
         NONE,
         PAUSE,
-        FISH_CAUGHT,
         TOURNAMENT_FINISH
     }
 
@@ -63,16 +62,6 @@ public class HUDManager : MonoBehaviour
     public KGFMapSystem kgfMapSystem;
     public KGFMapIcon fishMapIconPrefab;
 
-    [Header("Fish caught window")]
-    public GameObject fishCaughtWindow;
-    public Text fishCaughtNameText;
-    public Text fishCaughtWeightText;
-    public Text fishCaughtLengthText;
-    public Text fishCaughtMoneyText;
-    public Text fishCaughtExpText;
-    // Seconds the window stays up; 0 keeps it until it is closed.
-    public float fishCaughtWindowTime = 6f;
-
     [Header("Tournament")]
     public GameObject tournamentFinishScreen;
 
@@ -88,7 +77,6 @@ public class HUDManager : MonoBehaviour
 
     private float messageTimer = 0f;
     private bool isEndlessMessage = false;
-    private float fishCaughtTimer = 0f;
     private float prevTimeScale = 1f;
     private bool prevAllowGameplayInput = true;
     private bool prevFreezeInput = false;
@@ -120,7 +108,6 @@ public class HUDManager : MonoBehaviour
     void Update()
     {
         UpdateMessage();
-        UpdateFishCaughtWindow();
         UpdateHookSizeInfo();
 
         if (gameController == null || !gameController.isInitialized)
@@ -141,15 +128,11 @@ public class HUDManager : MonoBehaviour
 
         if (UtilitiesInput.GetButtonDown("PAUSE"))
         {
-            // PAUSE closes the pause menu, or first the fish-caught window; the tournament
-            // results stay until the player leaves through their button.
+            // PAUSE closes the pause menu; the tournament results stay until the player leaves
+            // through their button.
             if (currentHudState == HUDState.PAUSE)
             {
                 PauseGame(false);
-            }
-            else if (currentHudState == HUDState.FISH_CAUGHT)
-            {
-                HideFishCaughtWindow();
             }
             else if (currentHudState == HUDState.NONE)
             {
@@ -200,7 +183,6 @@ public class HUDManager : MonoBehaviour
         messageTimer = 0f;
         if (fishingMessageText) fishingMessageText.gameObject.SetActive(false);
         if (messageWindow) messageWindow.SetActive(false);
-        if (fishCaughtWindow) fishCaughtWindow.SetActive(false);
         if (tournamentFinishScreen) tournamentFinishScreen.SetActive(false);
         if (infoFisheryExit) infoFisheryExit.SetActive(false);
         if (vrQuickMenuCanvas) vrQuickMenuCanvas.gameObject.SetActive(false);
@@ -333,14 +315,6 @@ public class HUDManager : MonoBehaviour
     }
 
     //-------------------------------------------------------
-    // Stays until HideEndlessMessage or another message replaces it.
-    public void ShowEndlessMessage(string text)
-    {
-        ShowMessage(text, 0f);
-        isEndlessMessage = true;
-    }
-
-    //-------------------------------------------------------
     public void HideMessage()
     {
         messageTimer = 0f;
@@ -386,13 +360,6 @@ public class HUDManager : MonoBehaviour
         {
             messageWindow.SetActive(show);
         }
-    }
-
-    //-------------------------------------------------------
-    // For the window's close button.
-    public void CloseMessageWindow()
-    {
-        ShowMessageWindow(false, string.Empty);
     }
 
     //-------------------------------------------------------
@@ -499,68 +466,6 @@ public class HUDManager : MonoBehaviour
 
     #endregion
 
-    #region Fish caught window
-
-    //-------------------------------------------------------
-    // Shows the landed fish with its weight, length and prizes.
-    public void ShowFishCaughtWindow(Fish fish)
-    {
-        if (fish == null || fishCaughtWindow == null)
-        {
-            return;
-        }
-
-        if (fishCaughtNameText) fishCaughtNameText.text = Utilities.GetTranslation(fish.fishName);
-        if (fishCaughtWeightText) fishCaughtWeightText.text = UtilitiesUnits.GetWeightString(fish.Weight);
-        if (fishCaughtLengthText) fishCaughtLengthText.text = UtilitiesUnits.GetLengthString(fish.Length);
-        if (fishCaughtMoneyText) fishCaughtMoneyText.text = fish.GetMoneyPrize() + " $";
-        if (fishCaughtExpText) fishCaughtExpText.text = fish.GetExpPrize() + " " + Utilities.GetTranslation("GUI/EXP");
-
-        fishCaughtWindow.SetActive(true);
-        fishCaughtTimer = fishCaughtWindowTime;
-        if (currentHudState == HUDState.NONE)
-        {
-            currentHudState = HUDState.FISH_CAUGHT;
-        }
-    }
-
-    //-------------------------------------------------------
-    public void HideFishCaughtWindow()
-    {
-        fishCaughtTimer = 0f;
-        if (fishCaughtWindow)
-        {
-            fishCaughtWindow.SetActive(false);
-        }
-        if (currentHudState == HUDState.FISH_CAUGHT)
-        {
-            currentHudState = HUDState.NONE;
-        }
-    }
-
-    //-------------------------------------------------------
-    public bool IsFishCaughtWindowVisible()
-    {
-        return fishCaughtWindow && fishCaughtWindow.activeSelf;
-    }
-
-    //-------------------------------------------------------
-    void UpdateFishCaughtWindow()
-    {
-        if (fishCaughtTimer <= 0f)
-        {
-            return;
-        }
-
-        fishCaughtTimer -= Time.unscaledDeltaTime;
-        if (fishCaughtTimer <= 0f)
-        {
-            HideFishCaughtWindow();
-        }
-    }
-
-    #endregion
-
     #region Tournament
 
     //-------------------------------------------------------
@@ -586,7 +491,6 @@ public class HUDManager : MonoBehaviour
 
         if (show)
         {
-            HideFishCaughtWindow();
             if (currentHudState == HUDState.PAUSE)
             {
                 PauseGame(false);
@@ -640,7 +544,6 @@ public class HUDManager : MonoBehaviour
                 return;
             }
 
-            HideFishCaughtWindow();
             ShowVRQuickMenu(false);
             currentHudState = HUDState.PAUSE;
 
@@ -749,7 +652,6 @@ public class HUDManager : MonoBehaviour
     public void ExitLevel()
     {
         SetPause(false);
-        HideFishCaughtWindow();
 
         SaveOnLeaving();
 

@@ -192,14 +192,6 @@ public static partial class Scenes
             hudManager.kgfMapSystem = hudManager.radar.AddComponent<KGFMapSystem>();
             hudManager.fishMapIconPrefab = EngineHost.NewPrefab("FishMapIcon", typeof(KGFMapIcon)).GetComponent<KGFMapIcon>();
 
-            hudManager.fishCaughtWindow = Node("FishCaughtWindow", hud);
-            Transform window = hudManager.fishCaughtWindow.transform;
-            hudManager.fishCaughtNameText = Label("FishCaughtName", window);
-            hudManager.fishCaughtWeightText = Label("FishCaughtWeight", window);
-            hudManager.fishCaughtLengthText = Label("FishCaughtLength", window);
-            hudManager.fishCaughtMoneyText = Label("FishCaughtMoney", window);
-            hudManager.fishCaughtExpText = Label("FishCaughtExp", window);
-
             hudManager.tournamentFinishScreen = Node("TournamentFinishScreen", hud);
             hudManager.vrQuickMenuCanvas = Node("VRQuickMenu", hud).AddComponent<Canvas>();
             return hudManager;
