@@ -208,8 +208,7 @@ public class FishManager : MonoBehaviour
     //-------------------------------------------------------
     public void Save()
     {
-        string id = GlobalSettings.Instance.saveManager.GetCurrentProfilePrefix();
-        using (ES2Writer writer = ES2Writer.Create(id))
+        WriteToProfile(writer =>
         {
             foreach (FishDefinition fish in fishDefinitions)
             {
@@ -224,37 +223,14 @@ public class FishManager : MonoBehaviour
 
             WriteFishKeep(writer);
             WriteAquariums(writer);
-
-            try
-            {
-                writer.Save();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e, this);
-            }
-
-            Debug.Log("Save FishManager");
-        }
+        });
+        Debug.Log("Save FishManager");
     }
 
     //-------------------------------------------------------
     public void SaveFishKeep()
     {
-        string id = GlobalSettings.Instance.saveManager.GetCurrentProfilePrefix();
-        using (ES2Writer writer = ES2Writer.Create(id))
-        {
-            WriteFishKeep(writer);
-
-            try
-            {
-                writer.Save();
-            }
-            catch (Exception e)
-            {
-                Debug.LogException(e, this);
-            }
-        }
+        WriteToProfile(WriteFishKeep);
     }
 
     //-------------------------------------------------------
@@ -280,10 +256,17 @@ public class FishManager : MonoBehaviour
         aquarium.waterType = (int)settings.waterType;
         aquarium.enviroPreset = settings.enviroPreset;
 
+        WriteToProfile(WriteAquariums);
+    }
+
+    //-------------------------------------------------------
+    // Writes the given tags into the current profile's file, keeping its other tags.
+    private void WriteToProfile(Action<ES2Writer> write)
+    {
         string id = GlobalSettings.Instance.saveManager.GetCurrentProfilePrefix();
         using (ES2Writer writer = ES2Writer.Create(id))
         {
-            WriteAquariums(writer);
+            write(writer);
 
             try
             {
