@@ -286,9 +286,22 @@ public class Bait : MonoBehaviour
         return fishLikesParams ? fishLikesParams.GetFishInterest(fishToCheck.species) : 1f;
     }
 
+    // The hooked bait is held in the fish's mouth by a joint, and let go with the fish.
     public void SetFish(Fish newFish)
     {
         fish = newFish;
+        ConfigurableJoint joint = GetComponent<ConfigurableJoint>();
+        if (joint)
+        {
+            Destroy(joint);
+        }
+        if (fish && fish.mouth && fish.rigidbody)
+        {
+            joint = gameObject.AddComponent<ConfigurableJoint>();
+            joint.autoConfigureConnectedAnchor = false;
+            joint.connectedBody = fish.rigidbody;
+            joint.connectedAnchor = fish.transform.InverseTransformPoint(fish.mouth.position);
+        }
     }
     #endregion
 
@@ -300,7 +313,7 @@ public class Bait : MonoBehaviour
     {
         isOnWater = false;
         isNearPlayer = false;
-        fish = null;
+        SetFish(null);
         if (baitAnimation)
         {
             baitAnimation.StopAnimation();
@@ -326,10 +339,16 @@ public class Bait : MonoBehaviour
         isOnWater = false;
         isNearPlayer = false;
         isVisibleToFishTimer = 0f;
-        fish = null;
+        SetFish(null);
         if (rigidbody)
         {
+            // Back in the hands the bait is held at the rod until the next cast.
+            rigidbody.isKinematic = true;
             rigidbody.velocity = Vector3.zero;
+            if (fishingHands && fishingHands.fishingRod)
+            {
+                transform.position = fishingHands.fishingRod.baitThrowPosition.position;
+            }
             rigidbody.angularVelocity = Vector3.zero;
         }
         if (baitAnimation)
@@ -389,6 +408,8 @@ public class Bait : MonoBehaviour
             return;
         }
 
+        FollowCast(fishingHands, gameObject);
+
         // The water surface is at height 0; the bait counts as in the water only after a cast.
         bool wasOnWater = isOnWater;
         isOnWater = fishingHands.baitWasThrown && transform.position.y <= 0f;
@@ -436,9 +457,29 @@ public class Bait : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// While the cast flies, the thrown tackle rides the hands' fake throw body, which carries the
+    /// throw's force; the water stops it where it lands.
+    /// </summary>
+    public static void FollowCast(FishingHands hands, GameObject thrown)
+    {
+        Rigidbody fake = hands.throwFakeObject;
+        Rigidbody body = thrown.GetComponent<Rigidbody>();
+        if (!hands.baitWasThrown || hands.throwObject != thrown || !body || !fake || !fake.gameObject.activeSelf || fake.isKinematic)
+        {
+            return;
+        }
+        thrown.transform.position = fake.transform.position;
+        body.velocity = fake.velocity;
+    }
+
     void HitWater()
     {
         isVisibleToFishTimer = visibleToFishDelay;
+        if (rigidbody)
+        {
+            rigidbody.velocity = Vector3.zero;
+        }
         if (fishingHands.throwObject == gameObject)
         {
             fishingHands.ThrowObjectHitWater();

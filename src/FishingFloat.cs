@@ -58,6 +58,8 @@ public class FishingFloat : MonoBehaviour
         isOnWater = false;
         if (rigidbody)
         {
+            // Back in the hands the float is held until the next cast.
+            rigidbody.isKinematic = true;
             rigidbody.velocity = Vector3.zero;
             rigidbody.angularVelocity = Vector3.zero;
         }
@@ -77,8 +79,14 @@ public class FishingFloat : MonoBehaviour
         {
             return;
         }
+        Bait.FollowCast(fishingHands, gameObject);
+        // Once the cast has landed the float stays on the water, even where a taut line lifts it.
         bool wasOnWater = isOnWater;
-        isOnWater = fishingHands.baitWasThrown && transform.position.y <= 0f;
+        isOnWater = fishingHands.baitWasThrown && (isOnWater || transform.position.y <= length * 0.01f);
+        if (isOnWater && !wasOnWater && rigidbody)
+        {
+            rigidbody.velocity = Vector3.zero;
+        }
         if (isOnWater && !wasOnWater && fishingHands.throwObject == gameObject)
         {
             fishingHands.ThrowObjectHitWater();
@@ -91,7 +99,7 @@ public class FishingFloat : MonoBehaviour
         {
             return;
         }
-        // Buoyancy pulls the float toward its riding height.
-        rigidbody.AddForce(Vector3.up * (GetRidingHeight() - transform.position.y) * 10f);
+        // Buoyancy holds the float up and pulls it toward its riding height; the water damps it.
+        rigidbody.AddForce(-Physics.gravity + Vector3.up * (GetRidingHeight() - transform.position.y) * 50f - rigidbody.velocity * 14f, ForceMode.Acceleration);
     }
 }

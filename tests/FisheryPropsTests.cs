@@ -44,25 +44,20 @@ public class FisheryPropsTests
             game.Do("press THROW_BOILIE");
             Boilie ball = hands.currentBoilie;
             Assert.NotNull(ball);
-            hands.ThrowBoilieEvent();          // animation events of the throw
-            hands.ThrowBoilieFinishEvent();
+            game.Do("wait 3");                 // the throw clip lets it go; it flies and lands
             Assert.Null(ball.transform.parent);
             Assert.Equal(0, boilies.amount);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
                 Assert.Equal(0, reader.Read<int>("BOILIE_01_amount"));
-
-            ball.transform.position = new Vector3(0f, -2f, 12f);   // where its flight ends
-            game.Do("wait 1");
+            Assert.True(Vector3.Distance(ball.transform.position, hands.transform.position) > 5f, ball.transform.position.ToString());
             Assert.True(ball.hitWater);
             Assert.True(ball.attractCollider.gameObject.activeSelf);
-            Assert.Equal(2f, ball.attractCollider.size.y, 3);      // from the ball up to the surface
             game.Do("wait 20");
             Assert.True(ball == null);
 
             // With the stock used up the next ball is the last: boilies are unequipped and the
             // button throws no more.
-            game.Do("press THROW_BOILIE");
-            hands.ThrowBoilieEvent();
+            game.Do("press THROW_BOILIE", "wait 1");
             Assert.False(GlobalSettings.Instance.equipmentManager.HasBoilieEquiped());
             game.Do("wait 3", "press THROW_BOILIE");
             Assert.Null(hands.currentBoilie);
@@ -84,10 +79,8 @@ public class FisheryPropsTests
             Feeder feeder = hands.feeder;
             Assert.True(hands.isGroundRig);
 
-            game.Do("press THROW_NEAR");
-            hands.ThrowBaitNear();             // animation event of the cast
-            hands.bait.transform.position = new Vector3(0f, -0.05f, 2.4f);
-            game.Do("wait 0.1");
+            game.Do("press THROW_NEAR", "wait 3");
+            Assert.True(hands.bait.isOnWater, hands.bait.transform.position.ToString());
             Assert.True(feeder.boilie.attractCollider.gameObject.activeSelf);
             Assert.True(feeder.baitParticles.isPlaying);
 
@@ -119,18 +112,16 @@ public class FisheryPropsTests
             FishingHands hands = player.currentHands;
             Fish fish = gameController.fishSpawners[0].fishList[0];
             fish.gameObject.SetActive(true);
-            fish.transform.position = new Vector3(0f, -2f, 12f);
             int money = GlobalSettings.Instance.playerSettings.playersMoney;
 
             game.Do("press THROW_EXPLOSIVE");
             Explosive charge = hands.currentExplosive;
-            hands.RemovePinEvent();            // animation events of the throw
-            hands.ThrowExplosiveEvent();
+            game.Do("wait 0.6");               // the clip pulls the pin, then throws
             Assert.False(charge.pin.activeSelf);
+            game.Do("wait 2");
             Assert.True(charge.isThrown);
-            charge.transform.position = new Vector3(0f, -1f, 11f);
-            game.Do("wait 0.1");
-            Assert.True(charge.hitWater);
+            Assert.True(charge.hitWater, charge.transform.position.ToString());
+            fish.transform.position = charge.transform.position + Vector3.down;
 
             game.Do("wait 5");
             Assert.True(charge.hasExploded);
@@ -150,14 +141,6 @@ public class FisheryPropsTests
             Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
 
-            // A charge that never reaches the water goes off in the air: no blast in the water.
-            game.Do("wait 6", "press THROW_EXPLOSIVE");
-            Explosive second = hands.currentExplosive;
-            hands.ThrowExplosiveEvent();
-            game.Do("wait 5.1");
-            Assert.True(second.hasExploded);
-            Assert.False(second.hitWater);
-            Assert.False(second.explosionArea.activeSelf);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

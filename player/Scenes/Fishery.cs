@@ -355,7 +355,10 @@ public static partial class Scenes
             node.AddComponent<vp_FootstepManager>();
             node.AddComponent<DrillingController>().DrillPoint = Node("DrillPoint", t).transform;
             FishingPlayer player = node.AddComponent<FishingPlayer>();
-            node.AddComponent<FishingController>();
+            // A near cast lobs the tackle a few metres out.
+            FishingController fishingController = node.AddComponent<FishingController>();
+            fishingController.throwNearVector = new Vector3(0f, 0.5f, 1f);
+            fishingController.throwStrengthNear = 200f;
 
             GameObject cameraNode = Node("FPSCamera", t);
             cameraNode.transform.localPosition = new Vector3(0f, 1.75f, 0.1f);
@@ -438,7 +441,7 @@ public static partial class Scenes
             GameObject node = Node("FishingHands", weapon.transform);
             Transform t = node.transform;
 
-            node.AddComponent<Animator>();
+            HandsClips(node.AddComponent<Animator>());
             node.AddComponent<SpinningMethodController>();
             node.AddComponent<FishingLineController>();
             node.AddComponent<FishingRodController>();
@@ -513,6 +516,32 @@ public static partial class Scenes
             hands.floatRope = MakeRope("RopeFloat", t, prefabs.lineMaterial);
         }
 
+        // The hands' controller: the bool that starts each clip, its length and the functions its
+        // events call on the hands.
+        static void HandsClips(Animator animator)
+        {
+            Clip(animator, "StartFishing", 0.5f);
+            Clip(animator, "Throw", 1f, ("ThrowBait", 0.5f), ("RestAnimSpeed", 0.95f));
+            Clip(animator, "ThrowNear", 1f, ("PrepareBaitNear", 0.2f), ("ThrowBaitNear", 0.7f));
+            Clip(animator, "ThrowFly", 1.2f, ("InitFlyCasting", 1f));
+            Clip(animator, "ThrowFlyCast", 1f, ("ThrowBaitFly", 0.5f), ("RestAnimSpeed", 0.95f));
+            Clip(animator, "StartIceFishing", 1.5f, ("InitIceEquipment", 1f));
+            Clip(animator, "ThrowBoilie", 1.5f, ("ThrowBoilieSound", 0.4f), ("ThrowBoilieEvent", 0.6f), ("ThrowBoilieFinishEvent", 1.3f));
+            Clip(animator, "ThrowExplosive", 1.3f, ("RemovePinEvent", 0.3f), ("ThrowExplosiveEvent", 1f));
+            Clip(animator, "Drink", 2.5f, ("DrinkStartEvent", 0.2f), ("DrinkFinishEvent", 2f), ("HideLeftArm", 2.5f));
+            Clip(animator, "Eat", 2.5f, ("EatStartEvent", 0.2f), ("EatFinishEvent", 2f), ("HideLeftArm", 2.5f));
+        }
+
+        static void Clip(Animator animator, string startBool, float length, params (string function, float time)[] events)
+        {
+            AnimationClip clip = new AnimationClip(startBool, length);
+            foreach ((string function, float time) e in events)
+            {
+                clip.AddEvent(new AnimationEvent { functionName = e.function, time = e.time });
+            }
+            animator.AddState(clip, startBool);
+        }
+
         // A line piece the hands scale and re-parent through its parent.
         static MeshRenderer LinePiece(string name, Transform parent)
         {
@@ -525,6 +554,11 @@ public static partial class Scenes
             Rope rope = node.AddComponent<Rope>();
             rope.segPropertyType = SegmentProperties.Type.CYLINDER;
             rope.continuousMaterial = material;
+            // A line of a gram a metre that floats: its weight is taken off, and the water damps it.
+            rope.segPropertiesCylinder.massPerUnitLength = 0.001f;
+            rope.segPropertiesCylinder.linearDamping = 5f;
+            rope.gravity = 0f;
+            rope.kinematic = false;
             // Its own two ends until the hands tie it to the rod and the bait. Both are attached:
             // the rope holds them with joints, and changeLength moves the first segment's.
             rope.controlPoints.Add(new ControlPoint { obj = Node("RopeStart", node.transform), attached = true });
@@ -782,7 +816,10 @@ public static partial class Scenes
             GameObject node = bait.gameObject;
             if (!node.GetComponent<Rigidbody>())
             {
-                node.AddComponent<Rigidbody>();
+                Rigidbody body = node.AddComponent<Rigidbody>();
+                body.mass = 0.001f;
+                body.drag = 3f;
+                body.isKinematic = true;
             }
             if (!node.GetComponent<Collider>())
             {
@@ -817,7 +854,9 @@ public static partial class Scenes
         {
             if (!fishingFloat.GetComponent<Rigidbody>())
             {
-                fishingFloat.gameObject.AddComponent<Rigidbody>();
+                Rigidbody body = fishingFloat.gameObject.AddComponent<Rigidbody>();
+                body.drag = 3f;
+                body.isKinematic = true;
             }
             if (!fishingFloat.model)
             {
@@ -887,6 +926,8 @@ public static partial class Scenes
             ripples.AddComponent<MeshRenderer>();
             fish.waterInteractive = ripples.AddComponent<UltimateWater.WaterInteractive>();
             fish.boxCollider = box;
+            // A killed fish floats up (Fish.Kill switches it on).
+            prefab.AddComponent<UltimateWater.WaterFloat>().enabled = false;
             fish.animController = animation;
             fish.mainMaterial = new Material(Shader.Find("Standard"));
             fish.watchMaterial = new Material(Shader.Find("Standard"));

@@ -1,4 +1,4 @@
-// Stand-in for UltimateWater's Water component and its modules: visual settings holders (nothing is simulated or drawn).
+// Stand-in for UltimateWater's Water component and its modules: visual settings holders (nothing is drawn); WaterFloat holds a body up at the surface.
 using System;
 using UnityEngine;
 using UltimateWater.Internal;
@@ -89,8 +89,18 @@ namespace UltimateWater
         public float Multiplier = 1f;
     }
 
+    // A body with it floats: near and under the surface (y 0) the water holds it up there and
+    // damps it.
     public class WaterFloat : MonoBehaviour
     {
+        void FixedUpdate()
+        {
+            Rigidbody body = GetComponent<Rigidbody>();
+            if (body && !body.isKinematic && transform.position.y < 0.5f)
+            {
+                body.AddForce(-Physics.gravity - Vector3.up * transform.position.y * 50f - body.velocity * 14f, ForceMode.Acceleration);
+            }
+        }
     }
 
     public class WaterForce : MonoBehaviour

@@ -54,6 +54,7 @@ namespace UnityEngine
                 Lifecycle.RunStarts();
                 Lifecycle.RunUpdate();
                 Scheduler.RunPhase(Scheduler.PhaseNormal);
+                Animator.UpdateAll(Time.deltaTime);
                 Lifecycle.RunLateUpdate();
                 Scheduler.RunPhase(Scheduler.PhaseEndOfFrame);
                 Lifecycle.ProcessDestroyQueue();
@@ -116,6 +117,7 @@ namespace UnityEngine
             s_pendingScene = null;
             Lifecycle.DestroyEverything();
             Scheduler.Reset();
+            Animator.Reset();
             Time.Reset();
             Input.Reset();
             Cursor.Reset();
@@ -383,6 +385,7 @@ namespace UnityEngine
                 try
                 {
                     RunMessage(m => m.FixedUpdate);
+                    Rigidbody.Simulate(Time.fixedDeltaTime);
                 }
                 finally
                 {
