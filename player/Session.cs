@@ -50,34 +50,74 @@ public class Session
         if (words.Length == 0 || words[0].StartsWith("#"))
             return true;
 
-        string rest = words.Length > 1 ? string.Join(" ", words.Skip(1)) : "";
+        try
+        {
+            if (!Perform(words))
+                return false;
+        }
+        catch (FormatException e)
+        {
+            output.WriteLine("cannot read \"" + line.Trim() + "\": " + e.Message);
+        }
+        return !IsOver;
+    }
+
+    /// <summary>Carries out a command's words; false once the player quits. A word that cannot be
+    /// read throws a FormatException before anything is done.</summary>
+    bool Perform(string[] words)
+    {
         switch (words[0])
         {
             case "key":
-                EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
-                EngineHost.Frame();
+                KeyCode[] keys = Word(words, 1).Split('+').Select(Key).ToArray();
+                if (words.Length > 2)
+                {
+                    float seconds = Number(words[2]);
+                    foreach (KeyCode key in keys)
+                        EngineHost.HoldKey(key, seconds);
+                    Wait(seconds + FrameStep);
+                }
+                else
+                {
+                    foreach (KeyCode key in keys)
+                        EngineHost.PressKey(key);
+                    EngineHost.Frame();
+                }
                 break;
             case "hold":
-                Rewired.ReInput.Hold(words[1], Number(words[2]));
-                Wait(Number(words[2]) + FrameStep);
+                float held = Number(Word(words, 2));
+                Rewired.ReInput.Hold(words[1], held);
+                Wait(held + FrameStep);
                 break;
             case "press":
-                Rewired.ReInput.Press(words[1]);
+                Rewired.ReInput.Press(Word(words, 1));
                 EngineHost.Frame();
                 break;
             case "axis":
-                Rewired.ReInput.SetAxis(words[1], Number(words[2]));
+                // The name is every word but the last: a Rewired action or a Unity axis ("Mouse X").
+                string axis = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+                float value = Number(Word(words, Math.Max(2, words.Length - 1)));
+                Rewired.ReInput.SetAxis(axis, value);
+                EngineHost.SetAxis(axis, value);
                 break;
             case "click":
-                AsEventSystem(() => Click(rest));
+                // A last word that is a whole number picks the Nth active object of that name.
+                int nth;
+                string name = string.Join(" ", words.Skip(1));
+                if (words.Length > 2 && int.TryParse(words[words.Length - 1], NumberStyles.None, CultureInfo.InvariantCulture, out nth))
+                    name = string.Join(" ", words.Skip(1).Take(words.Length - 2));
+                else
+                    nth = 1;
+                AsEventSystem(() => Click(name, nth));
                 EngineHost.Frame();
                 break;
             case "value":
-                AsEventSystem(() => SetValue(words[1], string.Join(" ", words.Skip(2))));
+                string widget = Word(words, 1);
+                AsEventSystem(() => SetValue(widget, string.Join(" ", words.Skip(2))));
                 EngineHost.Frame();
                 break;
             case "wait":
-                Wait(Number(words[1]));
+                Wait(Number(Word(words, 1)));
                 break;
             case "screen":
                 output.WriteLine(ScreenText());
@@ -88,7 +128,7 @@ public class Session
                 output.WriteLine("unknown command: " + words[0]);
                 break;
         }
-        return !IsOver;
+        return true;
     }
 
     public void Wait(float seconds)
@@ -121,21 +161,21 @@ public class Session
         }
     }
 
-    static T FindActive<T>(string name) where T : Component
+    static T FindActive<T>(string name, int nth = 1) where T : Component
     {
-        return UnityEngine.Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name && c.gameObject.activeInHierarchy);
+        return UnityEngine.Object.FindObjectsOfType<T>().Where(c => c.gameObject.name == name && c.gameObject.activeInHierarchy).ElementAtOrDefault(nth - 1);
     }
 
-    /// <summary>Clicks the Button or Toggle on the active GameObject of that name, as the EventSystem would.</summary>
-    public void Click(string name)
+    /// <summary>Clicks the Button or Toggle on the Nth active GameObject of that name, as the EventSystem would.</summary>
+    public void Click(string name, int nth = 1)
     {
-        Button button = FindActive<Button>(name);
+        Button button = FindActive<Button>(name, nth);
         if (button != null && button.IsInteractable())
         {
             button.onClick.Invoke();
             return;
         }
-        Toggle toggle = FindActive<Toggle>(name);
+        Toggle toggle = FindActive<Toggle>(name, nth);
         if (toggle != null && toggle.IsInteractable())
         {
             toggle.isOn = !toggle.isOn;
@@ -175,8 +215,26 @@ public class Session
         output.WriteLine("nothing to set: " + name);
     }
 
+    static string Word(string[] words, int index)
+    {
+        if (index >= words.Length)
+            throw new FormatException("a word is missing");
+        return words[index];
+    }
+
     static float Number(string text)
     {
-        return float.Parse(text, CultureInfo.InvariantCulture);
+        float number;
+        if (!float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out number))
+            throw new FormatException("not a number: " + text);
+        return number;
+    }
+
+    static KeyCode Key(string name)
+    {
+        KeyCode key;
+        if (!Enum.TryParse(name, true, out key) || !Enum.IsDefined(typeof(KeyCode), key))
+            throw new FormatException("not a key: " + name);
+        return key;
     }
 }

@@ -3,8 +3,9 @@ using System.IO;
 using Xunit;
 
 // J12: the encyclopedia lists the species of the chosen scope, one row each, with the player's
-// records; a pack's species is listed locked under "all" and its pack, hidden under the base game,
-// and picking it opens the pack's store page instead of its details.
+// records, and a row picked shows its species' details; a pack's species is listed locked under
+// "all" and its pack, hidden under the base game, and picking it opens the pack's store page
+// instead of its details.
 public class EncyclopediaTests
 {
     [Fact]
@@ -36,6 +37,8 @@ public class EncyclopediaTests
             Assert.Same(record, encyclopedia.widgetsList[0].fishDefinition);
             Assert.Equal("FISH/" + fish.species, encyclopedia.fishNameText.text);
             Assert.Equal("1", encyclopedia.caughtCountText.text);
+            game.Do("click SelectFish 2");
+            Assert.Equal("FISH/" + encyclopedia.widgetsList[1].fishDefinition.species, encyclopedia.fishNameText.text);
 
             game.Do("value FishScope 1");
             Assert.Equal(4, encyclopedia.widgetsList.Count);

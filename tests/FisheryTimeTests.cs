@@ -14,14 +14,11 @@ public class FisheryTimeTests
             AzureSky_Controller sky = GameController.Instance.azureSkyController;
             float hour = sky.TIME_of_DAY;
 
-            // `key` presses one key; the modifier is held from here for half a second.
-            EngineHost.HoldKey(KeyCode.LeftControl, 0.5f);
-            game.Do("key KeypadPlus");
+            game.Do("key LeftControl+KeypadPlus");
             Assert.Equal(hour + 0.5f >= 24f ? 0f : hour + 0.5f, sky.TIME_of_DAY, 2);
-            game.Do("key KeypadMinus");
+            game.Do("key RightControl+KeypadMinus");
             Assert.Equal(hour, sky.TIME_of_DAY, 2);
-
-            game.Do("wait 0.6", "key KeypadPlus");
+            game.Do("key KeypadPlus");
             Assert.Equal(hour, sky.TIME_of_DAY, 2);
 
             game.Do("press FREEZE_GAME");

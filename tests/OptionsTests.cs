@@ -143,7 +143,8 @@ public class OptionsTests
     }
 
     // J32: a clicked key button waits for a key; a pressed key becomes the binding, the wait times
-    // out after 5 s, and Default brings the default (empty) map back.
+    // out after 5 s; the bindings are saved when the tab closes and loaded at the next start, and
+    // Default brings the default map back.
     [Fact]
     public void RebindAKey()
     {
@@ -164,8 +165,15 @@ public class OptionsTests
             Assert.False(controls.pressParent.activeSelf);
             Assert.Equal("K", Widget<Text>("ThrowFarText").text);
 
-            game.Do("click ResetControls", "click TabOptions");
-            Assert.Equal(string.Empty, UtilitiesInput.GetActionKeyName("THROW_FAR"));
+            game.Do("click TabOptions");
+            Session again = new Session(game.DataDir, game.Output);
+            foreach (string command in SelectProfile.Concat(new[] { "click Options", "click TabControls" }))
+                again.Execute(command);
+            Assert.Contains("ThrowFarText: K", again.ScreenText());
+
+            again.Execute("click ResetControls");
+            Assert.Contains("ThrowFarText: B", again.ScreenText());
+            Assert.Equal("B", UtilitiesInput.GetActionKeyName("THROW_FAR"));
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

@@ -155,9 +155,7 @@ public class ShopTests
 
             // It turns by itself; the mouse wheel zooms (field of view 60 -> smaller).
             float yaw = viewer.modelParent.localEulerAngles.y;
-            EngineHost.SetAxis("Mouse ScrollWheel", 1f);
-            game.Do("wait 0.5");
-            EngineHost.SetAxis("Mouse ScrollWheel", 0f);
+            game.Do("axis Mouse ScrollWheel 1", "wait 0.5", "axis Mouse ScrollWheel 0");
             Assert.NotEqual(yaw, viewer.modelParent.localEulerAngles.y);
             Assert.True(viewer.modelCamera.fieldOfView < 60f);
 
@@ -165,6 +163,24 @@ public class ShopTests
             Assert.Equal(MenuManager.MenuState.INVENTORY, MenuManager.Instance.currentState);
             Assert.False(viewer.isBigView);
             Assert.Same(viewer.renderTextureSmall, viewer.modelCamera.targetTexture);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // J11: while time stands still (a fishery's pause menu) the mouse moved with its middle button
+    // held turns the model; the viewer's own turning waits meanwhile.
+    [Fact]
+    public void TheMouseTurnsTheModelInThePauseMenu()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            game.Do("press PAUSE", "wait 0.1", "click RodStands", "click ROD_STAND_01", "click Show");
+            Transform model = MenuManager.Instance.modelViewerManager.modelParent;
+            float yaw = model.localEulerAngles.y;
+
+            game.Do("axis Mouse X 1", "key Mouse2 0.5", "axis Mouse X 0");
+            Assert.True(model.localEulerAngles.y < yaw);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

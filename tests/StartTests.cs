@@ -1,7 +1,8 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J1: the game starts with the logo splash and goes on to the main menu.
+// J1: the game starts with the logo splash and goes on to the main menu; a command that cannot be
+// read is reported and the start goes on.
 public class StartTests
 {
     [Fact]
@@ -9,8 +10,9 @@ public class StartTests
     {
         using (TestGame game = new TestGame())
         {
-            game.Do("wait 1");
+            game.Do("wait 1", "key Spcae");
             Assert.Equal("Logo", SceneManager.GetActiveScene().name);
+            Assert.Contains("cannot read \"key Spcae\": not a key: Spcae", game.Output.ToString());
 
             game.Do("key Space", "wait 0.1");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);

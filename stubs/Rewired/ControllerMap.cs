@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ControllerMap, ActionElementMap and InputAction: the action list and the per-controller bindings (none by default: no editor data).
+// Stand-in for Rewired's ControllerMap, ActionElementMap and InputAction: the action list and the per-controller bindings.
 using System.Collections.Generic;
 
 namespace Rewired
@@ -59,6 +59,8 @@ namespace Rewired
             return elementMaps.Exists(m => m.actionId == actionId);
         }
 
+        internal IList<ActionElementMap> AllElementMaps { get { return elementMaps.AsReadOnly(); } }
+
         public ActionElementMap GetElementMap(int elementMapId)
         {
             return elementMaps.Find(m => m.id == elementMapId);
@@ -71,6 +73,11 @@ namespace Rewired
             ActionElementMap map = new ActionElementMap(++nextElementMapId, actionId, pole, elementName);
             elementMaps.Add(map);
             return map;
+        }
+
+        internal void Clear()
+        {
+            elementMaps.Clear();
         }
 
         // Keyboard and mouse bindings are all buttons here, so every binding of the action goes.

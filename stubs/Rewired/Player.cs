@@ -147,8 +147,8 @@ namespace Rewired
 
                 internal MapHelper() { }
 
-                // One map per controller, category and layout; the project's default maps carry no
-                // bindings here (the editor data is not available).
+                // One map per controller, category and layout; a new one holds the project's default
+                // bindings (the keyboard's "Default" map is the only one that has any).
                 public ControllerMap GetMap(ControllerType controllerType, int controllerId, string categoryName, string layoutName)
                 {
                     string key = controllerType + "/" + controllerId + "/" + categoryName + "/" + layoutName;
@@ -156,6 +156,7 @@ namespace Rewired
                     if (!loaded.TryGetValue(key, out map))
                     {
                         map = new ControllerMap(controllerType, controllerId, categoryName, layoutName);
+                        ReInput.AddDefaultBindings(map);
                         loaded[key] = map;
                     }
                     return map;

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's ReInput: the player and action lists, plus the start's input injection (Hold/Press/SetAxis) read on the frame clock.
+// Stand-in for Rewired's ReInput: the player and action lists, the project's default keyboard map, plus the start's input injection (Hold/Press/SetAxis) read on the frame clock.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -18,6 +18,20 @@ namespace Rewired
             "RUN", "SCROLLBAR_AXIS", "START_TOURNAMENT", "STOP_FISHING", "THROW_FAR", "THROW_NEAR", "TUTORIAL_HIDE",
             "UICancel", "UIHorizontal", "UISubmit", "UIVertical", "VR_BOAT_THROTTLE_DOWN", "VR_BOAT_THROTTLE_UP",
             "VR_REEL_GRIP", "VR_TURN_LEFT", "VR_TURN_RIGHT", "ZOOM"
+        };
+
+        // The project's default keyboard map ("Default" category and layout): an action, its key and,
+        // for an axis, its negative key. The VR actions come from the headset's controllers only.
+        private static readonly string[] defaultKeyboardMap =
+        {
+            "BOAT_DRIVE F", "BOAT_ENTER E", "CHANGE_CATEGORY_LEFT Q", "CHANGE_CATEGORY_RIGHT E", "CHAT_SHOW_HIDE T",
+            "CHAT_USE Return", "DRAG_CHANGE PageUp PageDown", "DRAG_DEC Alpha1", "DRAG_INC Alpha2", "DRILLING Space",
+            "FLOAT_LINE_DECREASE Alpha3", "FLOAT_LINE_INCREASE Alpha4", "FREEZE_GAME P", "LOOK_HORIZONTAL RightArrow LeftArrow",
+            "LOOK_VERTICAL UpArrow DownArrow", "MOVE_HORIZONTAL D A", "MOVE_VERTICAL W S", "NET_DOWN G", "NET_START N",
+            "NET_UP H", "PAUSE Escape", "PUMP C", "REEL_ARCH Alpha5", "REEL_DEC Minus", "REEL_IN I", "REEL_INC Equals",
+            "REEL_OUT O", "RESET_THROW Backspace", "ROD_STAND_TAKE_ROD J", "RUN LeftShift", "SCROLLBAR_AXIS Home End",
+            "START_TOURNAMENT Y", "STOP_FISHING X", "THROW_FAR B", "THROW_NEAR V", "TUTORIAL_HIDE F1", "UICancel Escape",
+            "UIHorizontal RightArrow LeftArrow", "UISubmit Return", "UIVertical UpArrow DownArrow", "ZOOM Z"
         };
 
         public static PlayerHelper players { get; } = new PlayerHelper();
@@ -68,6 +82,24 @@ namespace Rewired
                     }
                 }
                 return -1;
+            }
+        }
+
+        internal static void AddDefaultBindings(ControllerMap map)
+        {
+            if (map.controllerType != ControllerType.Keyboard || map.categoryName != "Default" || map.layoutName != "Default")
+            {
+                return;
+            }
+            foreach (string line in defaultKeyboardMap)
+            {
+                string[] words = line.Split(' ');
+                int actionId = mapping.IdOf(words[0]);
+                map.Bind(null, actionId, Pole.Positive, words[1]);
+                if (words.Length > 2)
+                {
+                    map.Bind(null, actionId, Pole.Negative, words[2]);
+                }
             }
         }
 
