@@ -23,8 +23,12 @@ public class OptionsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            game.Do("click Options", "value Quality 1", "value Vsync true", "value FOV 80", "value Brightness 20", "value Resolution 2");
+            game.Do("click Options", "value TextureQuality 1", "click AO", "value Contrast 30", "click ResetBCG");
             RenderSettingsMy render = GlobalSettings.Instance.renderSettings;
+            Assert.Equal(1, render.currentTextureQuality);
+            Assert.False(render.useAO);
+            Assert.Equal(0f, render.cameraContrast);
+            game.Do("value Quality 1", "value Vsync true", "value FOV 80", "value Brightness 20", "value Resolution 2");
             Assert.Equal(RenderSettingsMy.RenderQuality.LOW, render.currentQuality);
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.Equal(1, QualitySettings.vSyncCount);
@@ -75,13 +79,16 @@ public class OptionsTests
             Assert.True(player.baitIndicatorCamera.enabled);
             float look = player.ufpsInput.MouseLookSensitivity.x;
 
-            game.Do("click BaitIndicator", "value Sensitivity 5");
+            game.Do("click BaitIndicator", "value Sensitivity 5", "click HeadBob", "value FloatSize 2");
             Assert.False(player.baitIndicatorCamera.enabled);
+            Assert.Equal("GUI/OPTIONS_FLOAT_SIZE: 150 %", Widget<Text>("FloatSizeText").text);
             Assert.Equal(look * 0.5f, player.ufpsInput.MouseLookSensitivity.x, 4);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
             {
                 Assert.False(reader.Read<bool>("showBaitIndicator"));
                 Assert.Equal(0.5f, reader.Read<float>("mouseSensitivity"));
+                Assert.False(reader.Read<bool>("headBob"));
+                Assert.Equal(2f, reader.Read<float>("floatSizeMultiplier"));
             }
             Assert.Equal(exceptions, EngineHost.ExceptionCount);
         }
@@ -170,7 +177,8 @@ public class OptionsTests
         }
     }
 
-    // J33: the VR tab works without a headset, but leaving OPTIONS saves VR settings only with one.
+    // J33: the VR tab works without a headset, but leaving OPTIONS saves VR settings only with one;
+    // the tab's Save button saves them.
     [Fact]
     public void AVRStyleIsSetButNotSavedWithoutAHeadset()
     {
@@ -181,6 +189,17 @@ public class OptionsTests
             Assert.Equal(VRManager.PlayerRotateStyle.FADE_STEP, VRManager.Instance.playerRotateStyle);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
                 Assert.Equal((int)VRManager.PlayerRotateStyle.STEP, reader.Read<int>("vrPlayerRotateStyle"));
+
+            game.Do("click Options", "click TabVR", "value VRCameraHeight 1.5", "click VRLeftHand", "click VRREELING", "value VRReelSpeed 0.8", "click SaveVR");
+            Assert.Equal("VR_OPTIONS/CAMERA_HEIGHT: 1.50m", Widget<Text>("VRCameraHeightText").text);
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+            {
+                Assert.Equal((int)VRManager.PlayerRotateStyle.FADE_STEP, reader.Read<int>("vrPlayerRotateStyle"));
+                Assert.Equal(1.5f, reader.Read<float>("vrCameraHeight"));
+                Assert.True(reader.Read<bool>("vrLeftHanded"));
+                Assert.False(reader.Read<bool>("vrReeling"));
+                Assert.Equal(0.8f, reader.Read<float>("vrHandReelSpeedMultiplier"), 4);
+            }
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

@@ -31,7 +31,11 @@ public static partial class Scenes
             Object.DontDestroyOnLoad(input);
         }
 
-        Root("VRManager").AddComponent<VRManager>();
+        GameObject vr = Root("VRManager");
+        VRManager vrManager = vr.AddComponent<VRManager>();
+        vrManager.pointerInputParent = Child(vr, "PointerInput", false);
+        vrManager.pointerInputParent.AddComponent<HandedInputSelector>();
+        Child<VRControllersManager>(vr, "VRControllers");
 
         RadioManager radioManager = Root("RadioManager").AddComponent<RadioManager>();
         radioManager.stations.Add(new RadioManager.RadioStation { Name = "Radio 1", audioId = "Radio1" });
