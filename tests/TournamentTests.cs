@@ -4,12 +4,10 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 // J20: a local tournament against AI players. Game modes > Tournament opens the fishery list in
-// tournament mode; Play opens the TOURNAMENT panel and StartTournament loads the fishery. The AI
-// players catch on their timers, so does the player, the HUD ranks them and counts down, and when
-// the time is up the results screen shows. The main menu has no game-modes button yet: the panel is opened as
-// that button would. The TOURNAMENT panel has no controls for the settings yet: the length is set
-// through FisherySettings.SetDuration as its slider would; the rest is the definition's own (four
-// players, first by fish count when the time is up).
+// tournament mode; Play opens the TOURNAMENT panel, whose controls set the definition, and
+// StartTournament loads the fishery. The AI players catch on their timers, so does the player, the
+// HUD ranks them and counts down, and when the time is up the results screen shows; its Exit leads
+// back to the main menu.
 public class TournamentTests
 {
     [Fact]
@@ -21,7 +19,8 @@ public class TournamentTests
             game.Do("click Back", "click GameModes");
             game.Do("click Tournament", "value GameType 0", "click Play");
             Assert.Equal(MenuManager.MenuState.TOURNAMENT, MenuManager.Instance.currentState);
-            MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().SetDuration(3f);
+            game.Do("value Players 3", "value GoalType 1", "value GoalType 0", "value Duration 3");
+            Assert.Equal("3", MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponentInChildren<FisherySettings>().nrOfPlayersText.text);
             game.Do("click StartTournament", "wait 0.5");
             Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
 
@@ -31,7 +30,8 @@ public class TournamentTests
             Assert.True(gameController.isTournament);
             Assert.True(tournament.tournamentActive);
             Assert.True(hud.gameObject.activeSelf);
-            Assert.Equal(4, tournament.players.Count);
+            Assert.Equal(3, tournament.players.Count);
+            Assert.Equal(TournamentManager.TournamentDefinition.GoalType.AMOUNT, tournament.tournamentDefinition.goalType);
             Assert.Same(tournament.players[0], gameController.fishingPlayer.tournamentPlayer);
             Assert.Equal("Anna", tournament.players[0].playerName);
             Assert.InRange(tournament.currentTime, 179f, 180f);
@@ -60,6 +60,10 @@ public class TournamentTests
             Assert.Equal(HUDManager.HUDState.TOURNAMENT_FINISH, HUDManager.Instance.currentHudState);
             Assert.True(HUDManager.Instance.tournamentFinishScreen.activeSelf);
             Assert.Equal(tournament.sortedPlayers[0].playerName, hud.playerWidgetsFinish[0].playerNameText.text);
+            Assert.True(hud.playerWidgetsFinish[0].gameObject.activeInHierarchy);
+
+            game.Do("click ExitTournament", "wait 1");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

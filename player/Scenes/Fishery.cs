@@ -192,7 +192,15 @@ public static partial class Scenes
             hudManager.kgfMapSystem = hudManager.radar.AddComponent<KGFMapSystem>();
             hudManager.fishMapIconPrefab = EngineHost.NewPrefab("FishMapIcon", typeof(KGFMapIcon)).GetComponent<KGFMapIcon>();
 
+            // The results: the finish rows (HUDTournament makes them on first show) and the way out.
             hudManager.tournamentFinishScreen = Node("TournamentFinishScreen", hud);
+            hudManager.tournamentFinishScreen.SetActive(false);
+            Label("TournamentFinished", hudManager.tournamentFinishScreen.transform, "TOURNAMENT/FINISHED");
+            hudManager.hudTournament.playerWidgetsFinishParent.SetParent(hudManager.tournamentFinishScreen.transform, false);
+            GameObject exitTournament = Node("ExitTournament", hudManager.tournamentFinishScreen.transform);
+            exitTournament.AddComponent<Image>();
+            exitTournament.AddComponent<Button>().onClick.AddListener(() => MenuManager.Instance.ExitLevel());
+            Label("ExitTournamentText", exitTournament.transform, "GUI/EXIT");
             hudManager.vrQuickMenuCanvas = Node("VRQuickMenu", hud).AddComponent<Canvas>();
             return hudManager;
         }

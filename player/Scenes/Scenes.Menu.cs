@@ -57,6 +57,25 @@ public static partial class Scenes
         MakeButton(pauseButtons, "ExitLevel", "Exit", menu.ExitLevel);
     }
 
+    /// <summary>
+    /// The local tournament's controls: "FinishCondition", "GoalType", "Players", "Duration"
+    /// (minutes) and "GoalAmount", each with its value text.
+    /// </summary>
+    static void FillTournamentSettings(FisherySettings settings, GameObject window)
+    {
+        settings.finishConditionDropdown = Choice(window, "FinishCondition", settings.SetFinishCondition);
+        settings.goalTypeDropdown = Choice(window, "GoalType", settings.SetGoalType);
+        settings.nrOfPlayersSlider = OptionsSlider(window, "Players", 1f, 8f, true);
+        settings.nrOfPlayersSlider.onValueChanged.AddListener(settings.SetNrOfPlayers);
+        settings.nrOfPlayersText = Label(settings.nrOfPlayersSlider.gameObject, "PlayersText");
+        settings.durationSlider = OptionsSlider(window, "Duration", 1f, 120f, true);
+        settings.durationSlider.onValueChanged.AddListener(settings.SetDuration);
+        settings.durationText = Label(settings.durationSlider.gameObject, "DurationText");
+        settings.goalAmountSlider = OptionsSlider(window, "GoalAmount", 1f, 100f, true);
+        settings.goalAmountSlider.onValueChanged.AddListener(settings.SetGoalAmount);
+        settings.goalAmountText = Label(settings.goalAmountSlider.gameObject, "GoalAmountText");
+    }
+
     /// <summary>A top-bar button that opens a panel; CHANGE_CATEGORY_LEFT/RIGHT step through them.</summary>
     static void Category(MenuManager menu, GameObject topPanel, string name, MenuManager.MenuState state)
     {
@@ -93,6 +112,7 @@ public static partial class Scenes
                 settings.globalTournamentInfoWindow = Child(panel, "GlobalTournamentInfo");
                 settings.playerTournamentWindow = Child(panel, "PlayerTournament");
                 settings.fisheryNameText = Label(settings.playerTournamentWindow, "TournamentFishery");
+                FillTournamentSettings(settings, settings.playerTournamentWindow);
                 MakeButton(settings.playerTournamentWindow, "StartTournament", "Start", settings.StartTournament);
                 break;
             case MenuManager.MenuState.HELP:
