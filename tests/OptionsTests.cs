@@ -131,20 +131,26 @@ public class OptionsTests
         }
     }
 
-    // J31: the build has one language, so the list offers it alone and a choice cannot change it.
+    // J31: the language source holds two languages; a choice switches the language, is saved and
+    // comes back with the profile.
     [Fact]
-    public void TheOnlyLanguageStaysAndIsSaved()
+    public void AChosenLanguageIsSavedWithTheProfile()
     {
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
             game.Do("click Options", "value Language 1");
-            Dropdown language = Widget<Dropdown>("Language");
-            Assert.Single(language.options);
-            Assert.Equal(0, language.value);
-            Assert.Equal("English", LocalizationManager.CurrentLanguage);
+            Assert.Equal(2, Widget<Dropdown>("Language").options.Count);
+            Assert.Equal("German", LocalizationManager.CurrentLanguage);
+            Assert.Equal("de", LocalizationManager.CurrentLanguageCode);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
-                Assert.Equal("English", reader.Read<string>("language"));
+                Assert.Equal("German", reader.Read<string>("language"));
+
+            Session again = new Session(game.DataDir, game.Output);
+            foreach (string command in SelectProfile.Concat(new[] { "click Options" }))
+                again.Execute(command);
+            Assert.Equal("German", LocalizationManager.CurrentLanguage);
+            Assert.Equal(1, Widget<Dropdown>("Language").value);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

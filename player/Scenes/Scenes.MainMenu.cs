@@ -60,7 +60,7 @@ public static partial class Scenes
     static partial void BuildMainMenuMore();
 
     /// <summary>
-    /// The GlobalSettings root: its five sibling components, the managers as children, the
+    /// The GlobalSettings root: its five sibling components and the language source, the managers as children, the
     /// build/bug-report labels and the bug reporter window.
     /// </summary>
     static void BuildGlobalSettings()
@@ -79,6 +79,11 @@ public static partial class Scenes
             renderSettings.qualityDefinitions[i] = Quality((RenderSettingsMy.RenderQuality)i);
             renderSettings.qualityDefinitionsVR[i] = Quality((RenderSettingsMy.RenderQuality)i);
         }
+
+        // The scene's language source: the languages' names only; a term still reads as itself.
+        I2.Loc.LanguageSource languages = root.AddComponent<I2.Loc.LanguageSource>();
+        languages.mLanguages.Add(new I2.Loc.LanguageData { Name = "English", Code = "en" });
+        languages.mLanguages.Add(new I2.Loc.LanguageData { Name = "German", Code = "de" });
 
         root.AddComponent<SoundSettings>().startVolumes = new float[] { 1f, 0.5f, 1f, 1f };
         root.AddComponent<WeatherSettings>();

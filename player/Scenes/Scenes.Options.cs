@@ -30,6 +30,9 @@ public static partial class Scenes
         LanguageWidget language = Choice(general, "Language", null).gameObject.AddComponent<LanguageWidget>();
         language.objectsToInform = translated;
         language.GetComponent<Dropdown>().onValueChanged.AddListener(value => language.UpdateValue());
+        BTN_Save saveLanguage = language.gameObject.AddComponent<BTN_Save>();
+        saveLanguage.savePlayerSettings = true;
+        language.GetComponent<Dropdown>().onValueChanged.AddListener(value => saveLanguage.Save());
 
         FillControlsTab(options.tabs[(int)OptionsManager.OptionsTabs.CONTROLS]);
         Label(options.tabs[(int)OptionsManager.OptionsTabs.CONTROLLER], "ControllerLayout", "HUD_CONTROLS/GAMEPAD");

@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's I2.Loc.LocalizationManager: current language state; no translation tables, so a term translates to itself.
+// Stand-in for I2 Localization's I2.Loc.LocalizationManager: the languages of the live sources and the current one; no translation tables, so a term translates to itself.
 using System;
 using System.Collections.Generic;
 
@@ -6,39 +6,67 @@ namespace I2.Loc
 {
     public static class LocalizationManager
     {
-        // The only language known without the game's translation tables.
-        private static readonly List<string> languages = new List<string> { "English" };
-        private static readonly List<string> languageCodes = new List<string> { "en" };
-        private static int currentIndex = 0;
+        private static readonly List<LanguageSource> sources = new List<LanguageSource>();
+        private static string currentLanguage;
 
+        public static void AddSource(LanguageSource source)
+        {
+            if (!sources.Contains(source))
+            {
+                sources.Add(source);
+            }
+        }
+
+        public static void RemoveSource(LanguageSource source)
+        {
+            sources.Remove(source);
+            if (sources.Count == 0)
+            {
+                currentLanguage = null;
+            }
+        }
+
+        // Without a language chosen (or once it is gone), the first language of the sources.
         public static string CurrentLanguage
         {
-            get { return languages[currentIndex]; }
+            get
+            {
+                List<LanguageData> languages = AllLanguageData();
+                int index = FindLanguage(currentLanguage, false);
+                return index >= 0 ? languages[index].Name : languages.Count > 0 ? languages[0].Name : string.Empty;
+            }
             set
             {
                 // A language that is not in the list is ignored, so the current one stays.
                 int index = FindLanguage(value, true);
                 if (index >= 0)
                 {
-                    currentIndex = index;
+                    currentLanguage = AllLanguageData()[index].Name;
                 }
             }
         }
 
         public static string CurrentLanguageCode
         {
-            get { return languageCodes[currentIndex]; }
+            get
+            {
+                LanguageData data = AllLanguageData().Find(l => l.Name == CurrentLanguage);
+                return data != null ? data.Code : string.Empty;
+            }
             set
             {
-                int index = languageCodes.IndexOf(value);
-                if (index >= 0)
+                LanguageData data = AllLanguageData().Find(l => l.Code == value);
+                if (data != null)
                 {
-                    currentIndex = index;
+                    currentLanguage = data.Name;
                 }
             }
         }
 
-        public static List<string> GetAllLanguages(bool skipDisabled = true) { return new List<string>(languages); }
+        public static List<string> GetAllLanguages(bool skipDisabled = true)
+        {
+            return AllLanguageData().ConvertAll(l => l.Name);
+        }
 
         public static bool HasLanguage(string language, bool allowDiscardingRegion = true, bool initialize = true, bool skipDisabled = true)
         {
@@ -58,8 +86,8 @@ namespace I2.Loc
             }
             TermData data = new TermData();
             data.Term = term;
-            data.Languages = new string[languages.Count];
-            for (int i = 0; i < languages.Count; i++)
+            data.Languages = new string[AllLanguageData().Count];
+            for (int i = 0; i < data.Languages.Length; i++)
             {
                 data.Languages[i] = term;
             }
@@ -74,17 +102,35 @@ namespace I2.Loc
             {
                 return -1;
             }
-            int index = languages.FindIndex(l => string.Equals(l, language, StringComparison.OrdinalIgnoreCase));
+            List<LanguageData> languages = AllLanguageData();
+            int index = languages.FindIndex(l => string.Equals(l.Name, language, StringComparison.OrdinalIgnoreCase));
             if (index < 0 && allowDiscardingRegion)
             {
                 int bracket = language.IndexOfAny(new char[] { '(', '[' });
                 if (bracket > 0)
                 {
                     string name = language.Substring(0, bracket).Trim();
-                    index = languages.FindIndex(l => string.Equals(l, name, StringComparison.OrdinalIgnoreCase));
+                    index = languages.FindIndex(l => string.Equals(l.Name, name, StringComparison.OrdinalIgnoreCase));
                 }
             }
             return index;
+        }
+
+        // Each language once, in the order of the sources.
+        private static List<LanguageData> AllLanguageData()
+        {
+            List<LanguageData> languages = new List<LanguageData>();
+            foreach (LanguageSource source in sources)
+            {
+                foreach (LanguageData language in source.mLanguages)
+                {
+                    if (!languages.Exists(l => l.Name == language.Name))
+                    {
+                        languages.Add(language);
+                    }
+                }
+            }
+            return languages;
         }
     }
 }
