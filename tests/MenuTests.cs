@@ -1,6 +1,7 @@
 using Xunit;
 
-// J3: moving between the menu panels with the top-bar buttons and back, and quitting.
+// J3: moving between the menu panels with the top-bar buttons and back, and quitting. The pause
+// menu's buttons are not in the main menu.
 public class MenuTests
 {
     [Fact]
@@ -19,6 +20,10 @@ public class MenuTests
             Assert.Equal("Options", menu.lblPanelName.text);
             Assert.True(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].gameObject.activeSelf);
             Assert.False(menu.gamePanels[(int)MenuManager.MenuState.LEVELS].gameObject.activeSelf);
+
+            game.Do("click Equipment");
+            foreach (string pauseButton in new[] { "Resume", "ReturnToPort", "ExitLevel", "OnlineTournament" })
+                Assert.Contains("nothing to click: " + pauseButton, game.Do("click " + pauseButton).Output.ToString());
 
             game.Do("click Back");
             Assert.Equal(MenuManager.MenuState.MAIN_MENU, menu.currentState);

@@ -50,8 +50,9 @@ public static partial class Scenes
             FillPanel(menu, state, panel.gameObject);
         }
 
-        // The pause menu in a fishery is the INVENTORY panel with these three buttons.
-        GameObject pauseButtons = Child(menu.gamePanels[(int)MenuManager.MenuState.INVENTORY].gameObject, "PauseButtons");
+        // The pause menu in a fishery is the INVENTORY panel with these three buttons; they sit on
+        // the pause background, which MenuManager shows only while a level is paused.
+        GameObject pauseButtons = Child(menu.pauseBackground.gameObject, "PauseButtons");
         MakeButton(pauseButtons, "Resume", "Resume", menu.ResumeLevel);
         MakeButton(pauseButtons, "ReturnToPort", "Return to port", menu.ResturnPortLevel);
         MakeButton(pauseButtons, "ExitLevel", "Exit", menu.ExitLevel);

@@ -5,9 +5,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu scene's extras: the tutorial panels under the TutorialManager (the HELP chain
-/// START_01 -> START_02) and the tutorial options, the top-bar buttons to the friends list and
-/// the online tournament, the cheat buttons (they hide themselves unless cheats are on), the
-/// online tournament's definition, Steam side and screen, and the PLAYERS panel.
+/// START_01 -> START_02) and the tutorial options, the top-bar button to the friends list, the
+/// pause menu's button to the online tournament, the cheat buttons (they hide themselves unless
+/// cheats are on), the online tournament's definition, Steam side and screen, and the PLAYERS panel.
 /// </summary>
 public static partial class Scenes
 {
@@ -21,7 +21,8 @@ public static partial class Scenes
         MenuManager menu = Pending<MenuManager>();
         TutorialOptions(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].GetComponent<OptionsManager>().tabs[(int)OptionsManager.OptionsTabs.OPTIONS]);
         MakeButton(menu.topPanel, "Friends", "Friends", () => menu.ChangeState("PLAYERS"));
-        MakeButton(menu.topPanel, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
+        // The online tournament's info shows in TOURNAMENT only in a fishery: the button is in the pause menu.
+        MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
 
         GameObject cheats = Root("CheatCanvas");
         cheats.AddComponent<Canvas>();
