@@ -37,6 +37,10 @@ public class EncyclopediaTests
             Assert.Equal("FISH/" + fish.species, encyclopedia.fishNameText.text);
             Assert.Equal("1", encyclopedia.caughtCountText.text);
 
+            game.Do("click EncyclopediaShowFish");
+            Assert.StartsWith("Fish_" + fish.species, MenuManager.Instance.modelViewerManager.currentObject.name);
+            game.Do("click ModelViewerBack");
+
             game.Do("value FishScope 1");
             Assert.Equal(4, encyclopedia.widgetsList.Count);
             Assert.DoesNotContain(encyclopedia.widgetsList, w => w.fishDefinition.fromDLC.Count > 0);

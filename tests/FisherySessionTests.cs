@@ -1,8 +1,9 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J5: a session in the first fishery: the level starts, the fishery's clock runs, PAUSE opens the
-// pause menu and stops time, and leaving saves the stats and goes back to the menu.
+// J5: a session in the first fishery: the level starts with the tackle on the HUD, the fishery's
+// clock runs, PAUSE opens the pause menu and stops time, and leaving saves the stats and goes back
+// to the menu.
 public class FisherySessionTests
 {
     // From the menu (J2, J4): a local game in the free first fishery.
@@ -29,8 +30,12 @@ public class FisherySessionTests
     {
         using (TestGame game = new TestGame())
         {
-            EnterFishery(game);
+            string log = EncyclopediaTests.CapturedLog(() => EnterFishery(game));
             Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
+            // The HUD shows the worm on the hook (its item's icon), not "no bait".
+            Assert.DoesNotContain("BaitPart no equipmentObject", log);
+            Assert.True(HUDManager.Instance.hudBaits.baitWidgets[0].gameObject.activeSelf);
+            Assert.DoesNotContain("HUD/NO_BAIT", game.Session.ScreenText());
             GameController gameController = GameController.Instance;
             Assert.True(gameController.isInitialized);
             Assert.Same(gameController.normalPlayer, gameController.fishingPlayer);

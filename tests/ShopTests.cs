@@ -165,6 +165,10 @@ public class ShopTests
             Assert.Equal(MenuManager.MenuState.INVENTORY, MenuManager.Instance.currentState);
             Assert.False(viewer.isBigView);
             Assert.Same(viewer.renderTextureSmall, viewer.modelCamera.targetTexture);
+
+            // Every item has its own model: a reel after the stand.
+            game.Do("click Reels", "click REEL_01", "click Show");
+            Assert.StartsWith("REEL_01", viewer.currentObject.name);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

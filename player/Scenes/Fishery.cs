@@ -598,7 +598,7 @@ public static partial class Scenes
             }
         }
 
-        static void FitGear(GameObject prefab)
+        internal static void FitGear(GameObject prefab)
         {
             FishingRod rod = prefab.GetComponent<FishingRod>();
             if (rod)

@@ -53,6 +53,7 @@ public static partial class Scenes
         {
             // A whole fish (body, mouth, AI tree): the trophy room's pond makes live copies of it.
             Fish fish = FisheryScene.MakeFishPrefab(species[i]);
+            fish.gameObject.AddComponent<ModelViewerObject>();
             fish.species = species[i];
             fish.fishName = "FISH/" + species[i];
             fish.WeightMinMax = weights[i];
@@ -144,7 +145,7 @@ public static partial class Scenes
         equipment.equipmentOther.Add(floatWeights);
 
         equipment.equipmentBoilies.Add(Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie), typeof(FishLikesParams)));
-        EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand), typeof(ModelViewerObject));
+        EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand));
         stand.hasAmount = false;
         equipment.equipmentRodStands.Add(stand);
         // The boats' rod holders (BoatSimulator.RefreshRodStands looks this one up).
@@ -154,7 +155,7 @@ public static partial class Scenes
         equipment.equipmentRodStands.Add(boatHolders);
         equipment.equipmentFeeders.Add(Item("FEEDER_01", EquipmentObject.EquipmentType.FEEDER, typeof(Feeder)));
         equipment.equipmentFeederBaits.Add(Item("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT, typeof(FishLikesParams)));
-        EquipmentObject bell = Item("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, typeof(BiteIndicator), typeof(ModelViewerObject));
+        EquipmentObject bell = Item("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, typeof(BiteIndicator));
         bell.prefab.GetComponent<BiteIndicator>().indicatorType = BiteIndicator.IndicatorType.BELL;
         bell.hasAmount = false;
         equipment.equipmentBiteIndicator.Add(bell);
@@ -197,15 +198,26 @@ public static partial class Scenes
         equipment.priceHook = new Vector2(1f, 30f);
     }
 
-    /// <summary>A shop item with a placeholder prefab; counted items start with none.</summary>
+    /// <summary>
+    /// A shop item with a placeholder prefab and a blank icon; counted items start with none. Its
+    /// gear has the parts that the level and the model viewer use; a bait part knows its item.
+    /// </summary>
     static EquipmentObject Item(string id, EquipmentObject.EquipmentType type, params Type[] components)
     {
+        GameObject prefab = Prefab(id, components);
+        prefab.AddComponent<ModelViewerObject>();
+        FisheryScene.FitGear(prefab);
+        if (prefab.GetComponent<FishingReel>())
+            prefab.GetComponent<FishingReel>().shortLine = Child<MeshRenderer>(prefab, "ShortLine");
+        if (prefab.GetComponent<BaitPart>())
+            prefab.GetComponent<BaitPart>().id = id;
         return new EquipmentObject
         {
             id = id,
             equipmentName = id,
             equipmentType = type,
-            prefab = Prefab(id, components),
+            prefab = prefab,
+            icon = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f)),
             hasAmount = true,
             amount = 0
         };

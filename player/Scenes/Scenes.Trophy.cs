@@ -322,7 +322,7 @@ public static partial class Scenes
             UIFishInfo info = node.AddComponent<UIFishInfo>();
             Set(info, "_manageAquarium", manage);
             Set(info, "_rect", node.GetComponent<RectTransform>());
-            Set(info, "_modelViewer", MakeModelViewer(node));
+            Set(info, "_modelViewer", MakeModelViewer(parent));
             Set(info, "_fishNameText", Label(node, "FishDetailsName"));
             Set(info, "_fishWeightText", Label(node, "FishDetailsWeight"));
             Set(info, "_fishLengthText", Label(node, "FishDetailsLength"));
