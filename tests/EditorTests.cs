@@ -13,7 +13,7 @@ public class EditorTests
     static string Popup()
     {
         uMyGUI_PopupText popup = Object.FindObjectOfType<uMyGUI_PopupText>();
-        return popup != null ? popup.Header : null;
+        return popup != null ? popup.m_header.text : null;
     }
 
     [Fact]
@@ -33,6 +33,7 @@ public class EditorTests
 
             game.Do("click Play", "wait 0.5");
             Assert.Equal("EDITOR/UNSAVED_CHANGES", Popup());
+            Assert.Contains("PopupMessage: EDITOR/UNSAVED_CHANGES_MSG", game.Session.ScreenText());
             game.Do("click PopupOk", "click Save", "click Play", "wait 0.5");
             Assert.Equal("Game logic objects missing!", Popup());
             game.Do("click PopupOk", "click PlaceSpawnPoint", "click PlaceWater", "click Play", "wait 0.5");

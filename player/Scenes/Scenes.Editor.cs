@@ -80,6 +80,8 @@ public static partial class Scenes
         popups.AddComponent<uMyGUI_PopupManager>();
         Child(popups, "loading", false).AddComponent<uMyGUI_Popup>();
         uMyGUI_PopupText textPopup = Child(popups, "text", false).AddComponent<uMyGUI_PopupText>();
+        textPopup.m_header = Label(textPopup.gameObject, "PopupHeader");
+        textPopup.m_body = Label(textPopup.gameObject, "PopupMessage");
         MakeButton(textPopup.gameObject, "PopupOk", "OK", () => textPopup.OnButtonClick("ok"));
 
         GameObject levelEditor = Root("LevelEditor");

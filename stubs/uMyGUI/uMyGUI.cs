@@ -1,4 +1,4 @@
-// Stand-in for LapinerTools uMyGUI: a popup manager handing out named popups, text popups that hold their texts, and a tab box.
+// Stand-in for LapinerTools uMyGUI: a popup manager handing out named popups, text popups that write their header and message into their Texts, and a tab box.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -74,8 +74,8 @@ namespace LapinerTools.uMyGUI
     {
         private readonly List<string> m_buttons = new List<string>();
 
-        public string Header { get; private set; }
-        public string Body { get; private set; }
+        public UnityEngine.UI.Text m_header;
+        public UnityEngine.UI.Text m_body;
 
         public override void Show()
         {
@@ -85,8 +85,14 @@ namespace LapinerTools.uMyGUI
 
         public uMyGUI_PopupText SetText(string header, string body)
         {
-            Header = header;
-            Body = body;
+            if (m_header != null)
+            {
+                m_header.text = header;
+            }
+            if (m_body != null)
+            {
+                m_body.text = body;
+            }
             return this;
         }
 
