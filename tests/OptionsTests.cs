@@ -25,6 +25,7 @@ public class OptionsTests
             game.Do(ProfileTests.CreateProfile);
             game.Do("click Options", "value TextureQuality 1", "click AO", "value Contrast 30", "click ResetBCG");
             RenderSettingsMy render = GlobalSettings.Instance.renderSettings;
+            Assert.Equal("1920 x 1080 60Hz", Widget<Text>("ResolutionCaption").text);
             Assert.Equal(1, render.currentTextureQuality);
             Assert.False(render.useAO);
             Assert.Equal(0f, render.cameraContrast);
@@ -60,7 +61,6 @@ public class OptionsTests
             Assert.Equal(1, Widget<Dropdown>("Quality").value);
             Assert.Equal(80f, Widget<Slider>("FOV").value);
             Assert.Equal(0, EngineHost.ExceptionCount);
-            Screen.SetResolution(1920, 1080, true);
         }
     }
 

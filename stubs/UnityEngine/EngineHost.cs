@@ -147,6 +147,10 @@ namespace UnityEngine
                 s_switching = true;
                 try
                 {
+                    if (SceneManager.s_active == "")
+                    {
+                        Screen.OpenWindow();
+                    }
                     if (mode == LoadSceneMode.Single)
                     {
                         Lifecycle.ProcessDestroyQueue();

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; SetResolution stores the window size, also in the PlayerPrefs keys the player keeps it under.
+// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; the window opens at the size kept in the player's PlayerPrefs keys (else the monitor's) and keeps its size there.
 namespace UnityEngine
 {
     public struct Resolution
@@ -36,9 +36,25 @@ namespace UnityEngine
             Screen.width = width;
             Screen.height = height;
             fullScreen = fullscreen;
-            // The player keeps the chosen window size in these PlayerPrefs keys, as Unity's does.
-            PlayerPrefs.SetInt("Screenmanager Resolution Width", width);
-            PlayerPrefs.SetInt("Screenmanager Resolution Height", height);
+            KeepSize();
+        }
+
+        // As the player starts, before its first scene.
+        internal static void OpenWindow()
+        {
+            width = PlayerPrefs.GetInt(WidthKey, currentResolution.width);
+            height = PlayerPrefs.GetInt(HeightKey, currentResolution.height);
+            KeepSize();
+        }
+
+        private const string WidthKey = "Screenmanager Resolution Width";
+        private const string HeightKey = "Screenmanager Resolution Height";
+
+        // The player keeps the window size in these PlayerPrefs keys, as Unity's does.
+        private static void KeepSize()
+        {
+            PlayerPrefs.SetInt(WidthKey, width);
+            PlayerPrefs.SetInt(HeightKey, height);
         }
 
         private static Resolution Make(int w, int h)
