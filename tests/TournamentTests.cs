@@ -19,8 +19,8 @@ public class TournamentTests
             game.Do("click Back", "click GameModes");
             game.Do("click Tournament", "value GameType 0", "click Play");
             Assert.Equal(MenuManager.MenuState.TOURNAMENT, MenuManager.Instance.currentState);
-            game.Do("value Players 3", "value GoalType 1", "value GoalType 0", "value Duration 3");
-            Assert.Equal("3", MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponentInChildren<FisherySettings>().nrOfPlayersText.text);
+            game.Do("value Players 5", "value GoalType 1", "value GoalType 0", "value Duration 3");
+            Assert.Equal("5", MenuManager.Instance.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponentInChildren<FisherySettings>().nrOfPlayersText.text);
             game.Do("click StartTournament", "wait 0.5");
             Assert.Equal("PinasBay", SceneManager.GetActiveScene().name);
 
@@ -30,7 +30,7 @@ public class TournamentTests
             Assert.True(gameController.isTournament);
             Assert.True(tournament.tournamentActive);
             Assert.True(hud.gameObject.activeSelf);
-            Assert.Equal(3, tournament.players.Count);
+            Assert.Equal(5, tournament.players.Count);
             Assert.Equal(TournamentManager.TournamentDefinition.GoalType.AMOUNT, tournament.tournamentDefinition.goalType);
             Assert.Same(tournament.players[0], gameController.fishingPlayer.tournamentPlayer);
             Assert.Equal("Anna", tournament.players[0].playerName);
@@ -47,7 +47,7 @@ public class TournamentTests
             game.Do("wait 0.1");
             Assert.Equal(1, tournament.players[0].GetFishAmount());
 
-            // The strongest of the three AI players catches every 75 to 125 seconds.
+            // The strongest of the four AI players catches every 60 to 100 seconds.
             game.Do("wait 130");
             Assert.True(tournament.players.Skip(1).Sum(p => p.GetFishAmount()) > 0);
             TournamentPlayer leader = tournament.sortedPlayers[0];
