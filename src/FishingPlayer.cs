@@ -366,18 +366,18 @@ public class FishingPlayer : MonoBehaviour
         {
             case PlayerState.FISHING:
                 UpdateWalking();
-                if (currentHands)
+                if (gameController.iceLevel)
+                {
+                    if (currentHands)
+                    {
+                        UpdateIceWalking();
+                    }
+                }
+                else if (currentHands)
                 {
                     UpdateGroundBaitAndRodPod();
                     fishingController.UpdateFishing();
                     UpdateBoatExit();
-                }
-                break;
-            case PlayerState.NORMAL:
-                UpdateWalking();
-                if (gameController.iceLevel && currentHands)
-                {
-                    UpdateIceWalking();
                 }
                 break;
             case PlayerState.ICE_FISHING:
@@ -497,11 +497,13 @@ public class FishingPlayer : MonoBehaviour
     //-----------------------------------------------------------------------------
     // ChangeState
     //-----------------------------------------------------------------------------
-    // NORMAL means "back to plain play": on open water that is FISHING (the rod is always in the
-    // hands), on ice it is walking with the driller.
+    // NORMAL means "back to plain play", which is FISHING: the rod in the hands on open water,
+    // walking with the driller on ice (the map, the cursor cheat and the bait indicator check for
+    // FISHING).
     public void ChangeState(PlayerState newState)
     {
-        if (newState == PlayerState.NORMAL && gameController && !gameController.iceLevel)
+        bool backToNormal = newState == PlayerState.NORMAL;
+        if (backToNormal)
         {
             newState = PlayerState.FISHING;
         }
@@ -533,7 +535,7 @@ public class FishingPlayer : MonoBehaviour
             case PlayerState.NORMAL:
             case PlayerState.IDLE:
                 SetGameplayInput(!currentHands || !currentHands.baitWasThrown || currentHands.fishingRod.isOnRodStand);
-                if (newState == PlayerState.NORMAL && gameController && gameController.iceLevel)
+                if (backToNormal && gameController && gameController.iceLevel)
                 {
                     // Drilling put the UFPS motor in its "Stop" preset; walking on the ice again.
                     if (ufpsController)

@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J17: on the frozen lake the ice player walks with the auger; DRILLING (refused without the
-// USE_DRILLER_1 skill) bores a hole where the player stands and sits him down to fish through
-// it; the holes controller saves the finished hole as JSON. The skill is unlocked by the test's
-// own call (J13's screen). Physics finds no ice surface headless (raycasts hit nothing), so the
-// hole is placed where HolesController puts a spot without ice: the origin.
+// J17: on the frozen lake the ice player walks with the auger (and may travel by the map);
+// DRILLING (refused without the USE_DRILLER_1 skill) bores a hole where the player stands and sits
+// him down to fish through it; the holes controller saves the finished hole as JSON. The skill is
+// unlocked by the test's own call (J13's screen). Physics finds no ice surface headless (raycasts
+// hit nothing), so the hole is placed where HolesController puts a spot without ice: the origin.
 public class IceFishingTests
 {
     static string SaveHoles()
@@ -33,7 +33,12 @@ public class IceFishingTests
             Assert.Same(gameController.icePlayer, player);
             Assert.False(gameController.normalPlayer.gameObject.activeSelf);
             Assert.Contains(gameController.iceFishSpawners[0].GetComponent<FishSpawner>(), gameController.fishSpawners);
-            Assert.Equal(FishingPlayer.PlayerState.NORMAL, player.currentState);
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+
+            // The walking player may travel by the map.
+            game.Do("press PAUSE", "click Help", "click ShowMap");
+            Assert.True(MapController.Instance.mapButtons[0].button.interactable);
+            game.Do("click CloseMap", "click Resume");
 
             game.Do("press DRILLING", "wait 0.5");
             Assert.Equal("HUD_MESSAGE/NO_SKILL", HUDManager.Instance.fishingMessageText.text);
@@ -57,7 +62,7 @@ public class IceFishingTests
             Assert.True(player.currentHands.baitWasThrown);
 
             game.Do("press STOP_FISHING", "wait 0.5");
-            Assert.Equal(FishingPlayer.PlayerState.NORMAL, player.currentState);
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
             Assert.False(player.currentHands.baitWasThrown);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
