@@ -40,6 +40,10 @@ public class EncyclopediaTests
             game.Do("click SelectFish 2");
             Assert.Equal("FISH/" + encyclopedia.widgetsList[1].fishDefinition.species, encyclopedia.fishNameText.text);
 
+            game.Do("click EncyclopediaShowFish");
+            Assert.StartsWith("Fish_" + fish.species, MenuManager.Instance.modelViewerManager.currentObject.name);
+            game.Do("click ModelViewerBack");
+
             game.Do("value FishScope 1");
             Assert.Equal(4, encyclopedia.widgetsList.Count);
             Assert.DoesNotContain(encyclopedia.widgetsList, w => w.fishDefinition.fromDLC.Count > 0);
