@@ -41,7 +41,7 @@ public class EncyclopediaTests
             Assert.Equal("FISH/" + encyclopedia.widgetsList[1].fishDefinition.species, encyclopedia.fishNameText.text);
 
             game.Do("click EncyclopediaShowFish");
-            Assert.StartsWith("Fish_" + fish.species, MenuManager.Instance.modelViewerManager.currentObject.name);
+            Assert.StartsWith("Fish_" + encyclopedia.widgetsList[1].fishDefinition.species, MenuManager.Instance.modelViewerManager.currentObject.name);
             game.Do("click ModelViewerBack");
 
             game.Do("value FishScope 1");
