@@ -29,10 +29,8 @@ public class FisheryCatchTests
             Assert.InRange(lineLength - Vector3.Distance(tip, hands.throwObject.transform.position), 0f, 1f);
             Assert.Equal(FishingLine.LineState.IDLE, hands.fishingLine.lineState);
 
-            // The spawners show their fish to a player near them (their trigger needs physics:
-            // the distance check it starts is run here). One of them sees the bait, swims to it,
-            // hovers and takes it.
-            gameController.CheckBehaviorDistanceQuick();
+            // The spawner nearby has shown its fish to the player walking into its zone. One of
+            // them sees the bait, swims to it, hovers and takes it.
             for (int i = 0; i < 120 && !player.fish; i++)
                 game.Do("wait 0.5");
             Fish fish = player.fish;

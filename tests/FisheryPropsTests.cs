@@ -177,12 +177,10 @@ public class FisheryPropsTests
             FishingHands hands = player.currentHands;
             RodStand pod = FishingHands.rodStand;
 
-            // The pod goes down where a ray from above finds ground; the stand-in's ray finds none.
+            // The pod goes down in front of the player where a ray from above finds the ground.
             game.Do("press ROD_STAND");
-            Assert.Equal("HUD_MESSAGE/ROD_POD_CANT_PLACE", Message());
-            Assert.False(pod.gameObject.activeSelf);
-            pod.transform.position = player.transform.position + player.GetForwardVector() * pod.distanceFromPlayer;
-            pod.gameObject.SetActive(true);     // where PutStand puts it on ground
+            Assert.True(pod.gameObject.activeSelf);
+            Assert.Equal(player.transform.position.y, pod.transform.position.y, 3);
 
             game.Do("press THROW_NEAR");
             hands.ThrowBaitNear();             // animation event of the cast

@@ -1,3 +1,4 @@
+using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -59,6 +60,45 @@ public class FisherySessionTests
             {
                 Assert.Equal((float)stats.timeSpent, reader.Read<float>("PINAS_BAY_Stats_timeSpent"));
             }
+        }
+    }
+
+    // J5 on foot: the look axis turns the player; walking back from the bank into the exit zone
+    // shows the countdown, stepping out stops it, and staying in sends the player back.
+    [Fact]
+    public void WalkIntoTheExitZoneAndOut()
+    {
+        using (TestGame game = new TestGame())
+        {
+            EnterFishery(game);
+            GameController gameController = GameController.Instance;
+            FishingPlayer player = gameController.fishingPlayer;
+            GameObject exitInfo = gameController.hudManager.infoFisheryExit;
+            Vector3 start = player.transform.position;
+
+            game.Do("axis LOOK_HORIZONTAL 0.5", "axis LOOK_VERTICAL 0.5", "wait 0.5", "axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL 0");
+            Assert.InRange(Vector3.Angle(Vector3.forward, player.transform.forward), 1f, 179f);
+            Assert.True(player.ufpsCamera.transform.forward.y > 0.1f);
+            Assert.Equal(start, player.transform.position);
+            game.Do("axis LOOK_HORIZONTAL -0.5", "wait 0.5", "axis LOOK_HORIZONTAL 0");
+            Assert.True(Vector3.Angle(Vector3.forward, player.transform.forward) < 0.1f);
+
+            game.Do("axis MOVE_VERTICAL -1");
+            for (int i = 0; i < 60 && !exitInfo.activeSelf; i++)
+                game.Do("wait 0.5");
+            Assert.True(exitInfo.activeSelf);
+            Assert.Equal(start.y, player.transform.position.y, 3);
+            game.Do("axis MOVE_VERTICAL 1", "wait 1.5", "axis MOVE_VERTICAL 0");
+            Assert.False(exitInfo.activeSelf);
+            Assert.Equal(0, gameController.fisheryExitCounter);
+
+            game.Do("axis MOVE_VERTICAL -1", "wait 2", "axis MOVE_VERTICAL 0", "wait 2");
+            Assert.True(exitInfo.activeSelf);
+            Assert.NotEqual("", gameController.hudManager.infoFisheryExitTimer.text);
+            game.Do("wait 5");
+            Assert.False(exitInfo.activeSelf);
+            Assert.True(Vector3.Distance(start, player.transform.position) < 1f);
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 }

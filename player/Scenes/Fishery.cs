@@ -33,6 +33,8 @@ public static partial class Scenes
     static class FisheryScene
     {
         public const string PlayerTag = "PLAYER";
+        // Zones and the player's own body are out of the way of the game's rays.
+        public static readonly int IgnoreRaycastLayer = LayerMask.NameToLayer("Ignore Raycast");
         public const int HandSets = 5;
 
         public static void Build(string sceneName)
@@ -55,6 +57,7 @@ public static partial class Scenes
             FitEquipmentPrefabs();
             MakeSky(root);
             MakeSpawnPoint(root);
+            MakeGround(sceneName, root);
             MakeFisheryExit(root, new Vector3(0f, 0f, -60f));
 
             gameController.waterEffectsManager = MakeWaterEffects(root);
@@ -62,6 +65,8 @@ public static partial class Scenes
             gameController.normalPlayer = MakePlayer("Player", root, true);
             gameController.normalPlayerVR = MakePlayer("PlayerVR", root, false);
 
+            // The spawners fill as the player walks into their zones.
+            gameController.spawnAllAtStart = false;
             GameObject spawners = Node("FishSpawners", root);
             gameController.fishSpawnersParent = spawners;
             Fish.Species species = FisherySpecies();
@@ -122,11 +127,32 @@ public static partial class Scenes
         {
             GameObject zone = Node("FisheryExit", root);
             zone.transform.position = position;
+            zone.layer = IgnoreRaycastLayer;
             zone.AddComponent<MeshRenderer>();
             BoxCollider box = zone.AddComponent<BoxCollider>();
             box.isTrigger = true;
             box.size = new Vector3(40f, 10f, 4f);
             zone.AddComponent<FisheryExit>();
+        }
+
+        // The bank the player walks on, a flat terrain at his height up to the water's edge, and the
+        // pier out to the boats; on the frozen lake the ice is the ground.
+        static void MakeGround(string sceneName, Transform root)
+        {
+            if (IsIceFishery(sceneName))
+            {
+                return;
+            }
+            GameObject bank = Node("Terrain", root);
+            bank.layer = LayerMask.NameToLayer("Terrain");
+            bank.tag = "Terrain";
+            bank.transform.position = new Vector3(-100f, 1f, -100f);
+            bank.AddComponent<Terrain>().terrainData = new TerrainData { size = new Vector3(200f, 600f, 103f) };
+            bank.AddComponent<TerrainCollider>();
+
+            GameObject pier = Node("Pier", root);
+            pier.transform.position = new Vector3(0f, 0.5f, 5.5f);
+            pier.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 5f);
         }
 
         static WaterEffectsManager MakeWaterEffects(Transform root)
@@ -347,8 +373,12 @@ public static partial class Scenes
             GameObject node = Node(name, root);
             node.SetActive(active);
             node.tag = PlayerTag;
+            node.layer = IgnoreRaycastLayer;
             Transform t = node.transform;
 
+            CharacterController body = node.AddComponent<CharacterController>();
+            body.center = new Vector3(0f, 1f, 0f);
+            body.radius = 0.4f;
             node.AddComponent<vp_FPController>();
             node.AddComponent<vp_FPInput>();
             node.AddComponent<vp_FPWeaponHandler>();
@@ -846,7 +876,10 @@ public static partial class Scenes
             GameObject node = Node(name, parent);
             node.tag = "FISH_SPAWNER";
             node.transform.position = position;
-            node.AddComponent<SphereCollider>().isTrigger = true;
+            node.layer = IgnoreRaycastLayer;
+            SphereCollider zone = node.AddComponent<SphereCollider>();
+            zone.isTrigger = true;
+            zone.radius = 25f;
             // The marker mesh the spawner removes when the level starts.
             Node("Marker", node.transform).AddComponent<MeshRenderer>();
             FishSpawner spawner = node.AddComponent<FishSpawner>();

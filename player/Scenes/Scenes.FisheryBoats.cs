@@ -246,6 +246,8 @@ public static partial class Scenes
             gameController.iceTop.tag = "Ice";
             gameController.iceTop.AddComponent<MeshRenderer>();
             gameController.iceTop.AddComponent<BoxCollider>().size = new Vector3(200f, 0.1f, 200f);
+            // Not ground for the fish's depth rays nor for the driller's terrain check.
+            gameController.iceTop.layer = LayerMask.NameToLayer("Water");
             gameController.iceBottom = Node("IceBottom", ice.transform);
             gameController.iceBottom.AddComponent<MeshRenderer>();
             gameController.iceBottom.transform.localPosition = new Vector3(0f, -0.6f, 0f);
@@ -383,7 +385,10 @@ public static partial class Scenes
             GameObject node = Node("IceFishSpawner_" + species, parent);
             node.tag = "FISH_SPAWNER";
             node.transform.position = new Vector3(0f, -4f, 6f);
-            node.AddComponent<SphereCollider>().isTrigger = true;
+            node.layer = FisheryScene.IgnoreRaycastLayer;
+            SphereCollider zone = node.AddComponent<SphereCollider>();
+            zone.isTrigger = true;
+            zone.radius = 25f;
             Node("Marker", node.transform).AddComponent<MeshRenderer>();
             FishSpawner spawner = node.AddComponent<FishSpawner>();
             spawner.fishPrefab = FisheryScene.MakeFishPrefab(species);

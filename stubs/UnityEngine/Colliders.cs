@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Collider family (Box, Sphere, Capsule, Mesh) and PhysicMaterial: shapes held, world bounds computed; nothing collides.
+// Stand-in for Unity's UnityEngine.Collider family (Box, Sphere, Capsule, Mesh, CharacterController) and PhysicMaterial: shapes held, world bounds computed; nothing collides.
 namespace UnityEngine
 {
     public class PhysicMaterial : Object
@@ -7,6 +7,21 @@ namespace UnityEngine
 
     public class Collider : Component
     {
+        // Every collider made, prefabs' too, for the trigger and ray queries; destroyed ones drop out there.
+        internal static readonly System.Collections.Generic.List<Collider> s_all = new System.Collections.Generic.List<Collider>();
+
+        public Collider()
+        {
+            s_all.Add(this);
+        }
+
+        internal override Object CloneShallow()
+        {
+            Object copy = base.CloneShallow();
+            s_all.Add((Collider)copy);
+            return copy;
+        }
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public PhysicMaterial sharedMaterial { get; set; }
@@ -17,6 +32,12 @@ namespace UnityEngine
         internal virtual Bounds WorldBounds()
         {
             return new Bounds(transform.position, Vector3.zero);
+        }
+
+        // Whether there is a shape to meet (a mesh collider without a mesh has none).
+        internal virtual bool HasShape
+        {
+            get { return true; }
         }
 
         public Vector3 ClosestPointOnBounds(Vector3 position)
@@ -65,6 +86,11 @@ namespace UnityEngine
         }
     }
 
+    // The walking player's upright capsule; UFPS's controller moves it.
+    public class CharacterController : CapsuleCollider
+    {
+    }
+
     public class MeshCollider : Collider
     {
         public Mesh sharedMesh { get; set; }
@@ -72,6 +98,11 @@ namespace UnityEngine
         internal override Bounds WorldBounds()
         {
             return IsNull(sharedMesh) ? base.WorldBounds() : HolderMath.WorldBounds(transform, sharedMesh.bounds);
+        }
+
+        internal override bool HasShape
+        {
+            get { return !IsNull(sharedMesh); }
         }
     }
 }

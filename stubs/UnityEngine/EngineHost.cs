@@ -383,6 +383,7 @@ namespace UnityEngine
                 try
                 {
                     RunMessage(m => m.FixedUpdate);
+                    Triggers.Step();
                 }
                 finally
                 {

@@ -60,6 +60,9 @@ namespace UnityEngine
         public MethodInfo OnApplicationQuit;
         public MethodInfo OnApplicationPause;
         public MethodInfo OnApplicationFocus;
+        public MethodInfo OnTriggerEnter;
+        public MethodInfo OnTriggerStay;
+        public MethodInfo OnTriggerExit;
 
         internal static Messages For(Type type)
         {
@@ -80,6 +83,9 @@ namespace UnityEngine
             m.OnApplicationQuit = Find(type, "OnApplicationQuit", 0);
             m.OnApplicationPause = Find(type, "OnApplicationPause", 1);
             m.OnApplicationFocus = Find(type, "OnApplicationFocus", 1);
+            m.OnTriggerEnter = Find(type, "OnTriggerEnter", 1);
+            m.OnTriggerStay = Find(type, "OnTriggerStay", 1);
+            m.OnTriggerExit = Find(type, "OnTriggerExit", 1);
             s_cache[type] = m;
             return m;
         }

@@ -12,6 +12,9 @@ namespace UnityEngine
             m_Direction = direction.normalized;
         }
 
+        internal Vector3 Origin { get { return m_Origin; } }
+        internal Vector3 Direction { get { return m_Direction; } }
+
         public override string ToString() => "Origin: " + m_Origin + ", Dir: " + m_Direction;
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Terrain, TerrainData and SplatPrototype: terrain settings held; no heightfield is simulated.
+// Stand-in for Unity's UnityEngine.Terrain, TerrainData, TerrainCollider and SplatPrototype: terrain settings held; the ground is flat at the terrain's height.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -13,6 +13,19 @@ namespace UnityEngine
         public Vector3 size { get; set; } = new Vector3(1000f, 600f, 1000f);
         public int heightmapResolution { get; set; } = 513;
         public SplatPrototype[] splatPrototypes { get; set; } = new SplatPrototype[0];
+    }
+
+    // The terrain's ground for rays: its area at the height of the terrain's object.
+    public sealed class TerrainCollider : Collider
+    {
+        internal override Bounds WorldBounds()
+        {
+            Terrain terrain = GetComponent<Terrain>();
+            Vector3 size = (object)terrain != null && (object)terrain.terrainData != null ? terrain.terrainData.size : Vector3.zero;
+            Bounds b = new Bounds(transform.position, Vector3.zero);
+            b.Encapsulate(transform.position + new Vector3(size.x, 0f, size.z));
+            return b;
+        }
     }
 
     public sealed class Terrain : Behaviour
