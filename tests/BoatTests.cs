@@ -5,9 +5,8 @@ using Xunit;
 
 // J16: a boat at the pier of the first fishery is boarded with BOAT_ENTER (refused without the
 // USE_BOATS_1 skill), driven with BOAT_DRIVE and the MOVE axes, and left again; the ocean level
-// starts in its boat and returns to the harbour in it. The look at the boat is UFPS's gaze ray,
-// which hits nothing headless: the tests give it through UpdateSeeing, as the interact manager
-// does when its ray meets the boat. The skill is unlocked by the test's own call (J13's screen).
+// starts in its boat and returns to the harbour in it. The player walks out on the pier and
+// looks down at the boat. The skill is unlocked by the test's own call (J13's screen).
 public class BoatTests
 {
     static BoatSimulator Boat(bool kayak)
@@ -24,7 +23,12 @@ public class BoatTests
             FishingPlayer player = GameController.Instance.fishingPlayer;
             BoatSimulator boat = Boat(false);
             Rigidbody hull = boat.GetComponent<Rigidbody>();
-            boat.interactiveEnter.UpdateSeeing(true);
+            game.Do("axis MOVE_VERTICAL 1", "wait 2", "axis MOVE_VERTICAL 0", "axis MOVE_HORIZONTAL 1", "wait 0.5", "axis MOVE_HORIZONTAL 0");
+            Assert.True(boat.interactiveEnter.isSeeingMe == false);
+            game.Do("axis LOOK_HORIZONTAL 0.3", "axis LOOK_VERTICAL -0.1");
+            for (int i = 0; i < 100 && !boat.interactiveEnter.isSeeingMe; i++)
+                game.Do("wait 0.05");
+            game.Do("axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL 0");
             Assert.True(HUDManager.Instance.cursorEnterBoat.gameObject.activeSelf);
 
             game.Do("press BOAT_ENTER", "wait 1");

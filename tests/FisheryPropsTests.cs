@@ -201,7 +201,11 @@ public class FisheryPropsTests
             RodStand.RodPlace place = pod.rodPlaces.Find(p => p.fishingRod == hands.fishingRod);
             game.Do("press ROD_STAND_TAKE_ROD");
             Assert.True(hands.fishingRod.isOnRodStand);                // not looked at
-            place.rodStandTrigger.UpdateSeeing(true);
+            // A look down at the rod's place (the pod's two places sit either side of its middle).
+            game.Do("wait 0.5", "axis LOOK_HORIZONTAL -0.2", "wait 0.1", "axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL -0.2");
+            for (int i = 0; i < 60 && !place.rodStandTrigger.isSeeingMe; i++)
+                game.Do("wait 0.05");
+            game.Do("axis LOOK_VERTICAL 0");
             Assert.True(HUDManager.Instance.cursorRodStand.gameObject.activeSelf);
             game.Do("press ROD_STAND_TAKE_ROD");
             Assert.False(hands.fishingRod.isOnRodStand);
@@ -271,7 +275,9 @@ public class FisheryPropsTests
 
             game.Do("press BOAT_ENTER");
             Assert.True(light.activeSelf);     // not looked at
-            lampSwitch.UpdateSeeing(true);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            game.Do("axis MOVE_VERTICAL 1", "wait 0.7", "axis MOVE_VERTICAL 0");
+            LookAround(game, player, 0.3f, () => lampSwitch.isSeeingMe);
             Assert.True(cursor.activeSelf);
             game.Do("press BOAT_ENTER");
             Assert.False(light.activeSelf);
@@ -283,9 +289,23 @@ public class FisheryPropsTests
             // The radio on the pier switches the music radio off (used through UFPS's interaction).
             RadioManager.Instance.TurnOn(true);
             RadioInteractive radio = Object.FindObjectOfType<RadioInteractive>();
-            Assert.True(radio.TryInteract(GameController.Instance.fishingPlayer.GetComponent<vp_PlayerEventHandler>()));
+            LookAround(game, player, -0.3f, () => radio.isSeeingMe);
+            game.Do("press INTERACT");
             Assert.False(RadioManager.Instance.isPlaying);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
+    }
+
+    // Looks a little down, to the height of the things on the pier's posts, then turns (by the
+    // axis, right when positive) until the thing is looked at.
+    static void LookAround(TestGame game, FishingPlayer player, float turn, System.Func<bool> seen)
+    {
+        game.Do("axis LOOK_VERTICAL -0.1");
+        for (int i = 0; i < 100 && player.ufpsCamera.transform.forward.y > -0.2f; i++)
+            game.Do("wait 0.02");
+        game.Do("axis LOOK_VERTICAL 0", "axis LOOK_HORIZONTAL " + turn.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        for (int i = 0; i < 200 && !seen(); i++)
+            game.Do("wait 0.02");
+        game.Do("axis LOOK_HORIZONTAL 0");
     }
 }

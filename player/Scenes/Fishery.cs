@@ -381,6 +381,7 @@ public static partial class Scenes
             body.radius = 0.4f;
             node.AddComponent<vp_FPController>();
             node.AddComponent<vp_FPInput>();
+            node.AddComponent<vp_FPInteractManager>();
             node.AddComponent<vp_FPWeaponHandler>();
             node.AddComponent<vp_FootstepManager>();
             node.AddComponent<DrillingController>().DrillPoint = Node("DrillPoint", t).transform;

@@ -394,7 +394,7 @@ public static partial class Scenes
             };
 
             GameObject switchNode = Part("LampSwitch", props.transform);
-            switchNode.transform.position = new Vector3(1.5f, 1.2f, 3f);
+            switchNode.transform.position = new Vector3(1.5f, 2.4f, 3f);
             switchNode.AddComponent<MeshRenderer>();
             switchNode.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0.1f);
             LampSwitchController lampSwitch = switchNode.AddComponent<LampSwitchController>();
@@ -402,7 +402,7 @@ public static partial class Scenes
             Set(lampSwitch, "_cursorTurnLights", cursor);
 
             GameObject radio = Part("Radio", props.transform);
-            radio.transform.position = new Vector3(-1.5f, 1f, 3f);
+            radio.transform.position = new Vector3(-1.5f, 2.4f, 3f);
             radio.AddComponent<MeshRenderer>();
             radio.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.25f, 0.15f);
             RadioInteractive radioInteractive = radio.AddComponent<RadioInteractive>();
