@@ -8,8 +8,7 @@ using Xunit;
 // J17: on the frozen lake the ice player walks with the auger; DRILLING (refused without the
 // USE_DRILLER_1 skill) bores a hole where the player stands and sits him down to fish through
 // it; the holes controller saves the finished hole as JSON. The skill is unlocked by the test's
-// own call (J13's screen). Physics finds no ice surface headless (raycasts hit nothing), so the
-// hole is placed where HolesController puts a spot without ice: the origin.
+// own call (J13's screen). The hole is bored in the ice where the player has walked to.
 public class IceFishingTests
 {
     static string SaveHoles()
@@ -40,8 +39,13 @@ public class IceFishingTests
             Assert.Empty(UnityEngine.Object.FindObjectsOfType<Hole>());
 
             GlobalSettings.Instance.skillsManager.UnlockSkill(SkillsManager.SkillType.USE_DRILLER_1);
+            game.Do("axis MOVE_VERTICAL 1", "wait 1", "axis MOVE_VERTICAL 0");
+            Vector3 feet = player.transform.position;
+            Assert.True(feet.z > 2f);
+            Assert.Equal(gameController.iceTop.GetComponent<Collider>().bounds.max.y, feet.y, 3);
             game.Do("hold DRILLING 3", "wait 0.5");
             Hole hole = Assert.Single(UnityEngine.Object.FindObjectsOfType<Hole>());
+            Assert.True(Vector3.Distance(feet, hole.transform.position) < 0.01f);
             Assert.Same(hole, player.drillingController.currentHole);
             Assert.True(hole.Data.IsFinished);
             Assert.Equal(0.6f, hole.Data.Depth, 3);

@@ -8,8 +8,7 @@ using Xunit;
 // aquarium wing stays shut without the aquarium pack.
 // J19: with the pack (set by the test's own call), an aquarium is made, stocked with a kept fish,
 // the fish looked at and sold. Kept fish come from the game's AquariumUtilities (no catch in src
-// keeps one). The look at a plate or a tank is UFPS's gaze ray, which hits nothing headless: the
-// tests give it through UpdateSeeing, as the interact manager does when its ray meets the object.
+// keeps one). The player walks up to a plate or a tank and looks at it.
 public class TrophyRoomTests
 {
     // Back from the fishery list after a level has no previous panel, so the game-modes panel
@@ -49,10 +48,13 @@ public class TrophyRoomTests
             Assert.False(room.aquariumRoom.activeSelf);
             Assert.Empty(Object.FindObjectsOfType<AquariumController>());
 
-            mount.UpdateSeeing(true);
+            WalkUpTo(game, mount.transform.position);
+            Assert.False(room.trophyRoomGUI.infoFishParent.activeSelf);
+            LookFor(game, -0.3f, () => mount.isSeeingMe);
+            Assert.True(room.trophyRoomGUI.infoFishParent.activeSelf);
             Assert.Equal(record.fishPrefab.fishName, room.trophyRoomGUI.infoFishName.text);
             Assert.Contains(record.fishery, room.trophyRoomGUI.infoFishFishery.text);
-            mount.UpdateSeeing(false);
+            game.Do("axis LOOK_HORIZONTAL 1", "wait 0.2", "axis LOOK_HORIZONTAL 0");
             Assert.False(room.trophyRoomGUI.infoFishParent.activeSelf);
 
             game.Do("press PAUSE", "wait 0.1");
@@ -77,7 +79,8 @@ public class TrophyRoomTests
             Assert.True(TrophyRoomManager.Instance.aquariumRoom.activeSelf);
 
             AquariumController aquarium = Aquarium(0);
-            aquarium.UpdateSeeing(true);
+            WalkUpTo(game, aquarium.transform.position);
+            LookFor(game, 0.3f, () => aquarium.isSeeingMe);
             game.Do("press THROW_NEAR", "wait 1.2");
             game.Do("value AquariumName Trout tank", "value WaterType 0", "value Environment 1", "click CreateAquarium", "wait 0.1");
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
@@ -127,7 +130,8 @@ public class TrophyRoomTests
             EnterTrophyRoom(game);
 
             // The small tank (5 kg a fish) made as a saltwater tank: the freshwater fish is refused.
-            Aquarium(1).UpdateSeeing(true);
+            WalkUpTo(game, Aquarium(1).transform.position);
+            LookFor(game, -0.3f, () => Aquarium(1).isSeeingMe);
             game.Do("press THROW_NEAR", "wait 1.2", "value WaterType 1", "click CreateAquarium");
             game.Do("click FishRow(Clone)", "click PutInAquarium");
             Assert.Contains("nothing to click: PutInAquarium", game.Output.ToString());
@@ -141,6 +145,28 @@ public class TrophyRoomTests
             Assert.Equal(0, Aquarium(1).GetFishNumber());
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
+    }
+
+    // Walks forward (or back) to the thing's depth, then sideways to 1.5 m from it.
+    static void WalkUpTo(TestGame game, Vector3 target)
+    {
+        Transform player = TrophyRoomManager.Instance.trophyPlayer.transform;
+        game.Do("axis MOVE_VERTICAL " + (target.z > player.position.z ? "1" : "-1"));
+        for (int i = 0; i < 600 && Mathf.Abs(target.z - player.position.z) > 0.1f; i++)
+            game.Do("wait 0.02");
+        game.Do("axis MOVE_VERTICAL 0", "axis MOVE_HORIZONTAL " + (target.x > player.position.x ? "1" : "-1"));
+        for (int i = 0; i < 600 && Mathf.Abs(target.x - player.position.x) > 1.5f; i++)
+            game.Do("wait 0.02");
+        game.Do("axis MOVE_HORIZONTAL 0");
+    }
+
+    // Turns by the look axis until the thing is looked at.
+    static void LookFor(TestGame game, float turn, System.Func<bool> seen)
+    {
+        game.Do("axis LOOK_HORIZONTAL " + turn.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        for (int i = 0; i < 300 && !seen(); i++)
+            game.Do("wait 0.02");
+        game.Do("axis LOOK_HORIZONTAL 0");
     }
 
     static string Text(string name)

@@ -63,6 +63,10 @@ public static partial class Scenes
             manager.trophyRoomGUI = MakeGUI(root, out uiAquarium);
 
             GameObject hall = Child(root, "Hall");
+            // The floor the player walks on, the hall's and the aquarium wing's.
+            BoxCollider floor = Child(hall, "Floor").AddComponent<BoxCollider>();
+            floor.center = new Vector3(0f, -0.05f, 10f);
+            floor.size = new Vector3(20f, 0.1f, 40f);
             manager.doors.Add(Child(hall, "DoorLeft").transform);
             manager.doors.Add(Child(hall, "DoorRight").transform);
             GameObject exit = Child(hall, "Exit");
@@ -72,7 +76,7 @@ public static partial class Scenes
             GameObject walls = Child(hall, "Mounts");
             List<FishManager.FishDefinition> definitions = GlobalSettings.Instance.fishManager.fishDefinitions;
             for (int i = 0; i < definitions.Count; i++)
-                MakeHolder(walls, definitions[i].species, new Vector3(-4f, 1.5f, 2f * i));
+                MakeHolder(walls, definitions[i].species, new Vector3(-4f, 1.75f, 2f * i));
             manager.fishDLCParent = Child(hall, "FishDLC");
             Child(manager.fishDLCParent, "FishDLCMounts");
             MakePond(hall, definitions);
@@ -91,6 +95,7 @@ public static partial class Scenes
             GameObject node = Child(root, name, active);
             node.AddComponent<vp_FPController>();
             node.AddComponent<vp_FPInput>();
+            node.AddComponent<vp_FPInteractManager>();
             TrophyRoomPlayer player = node.AddComponent<TrophyRoomPlayer>();
             GameObject camera = Child(node, "FPSCamera");
             camera.transform.localPosition = new Vector3(0f, 1.75f, 0.1f);
@@ -143,7 +148,9 @@ public static partial class Scenes
         {
             GameObject node = Child(parent, "Aquarium" + id);
             node.transform.position = position;
-            node.AddComponent<BoxCollider>();
+            BoxCollider tank = node.AddComponent<BoxCollider>();
+            tank.center = new Vector3(0f, 0.5f, 0f);
+            tank.size = new Vector3(2f, 2f, 1f);
             AquariumController aquarium = node.AddComponent<AquariumController>();
 
             AquariumSettings settings = (AquariumSettings)RuntimeHelpers.GetUninitializedObject(typeof(AquariumSettings));
