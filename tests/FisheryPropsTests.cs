@@ -5,8 +5,7 @@ using Xunit;
 // and J36 (world props) in the first fishery. Headless nothing flies or falls (the Rigidbody
 // stand-in does not simulate) and no clip plays, so where the game waits for an animation event
 // the test calls that event as the clip would, and where a throw would carry a ball, charge or
-// bait into the water the test puts it there. Gaze (UFPS's interaction raycast, not in src) is
-// the test's call of the game's UpdateSeeing / TryInteract.
+// bait into the water the test puts it there. The player looks at things by the look axes.
 public class FisheryPropsTests
 {
     // The shop (J9) buys and equips through these calls of the equipment manager.
@@ -143,9 +142,11 @@ public class FisheryPropsTests
             Assert.True(floating.enabled);
             Assert.True(charge == null);
 
-            // Picked up as UFPS's interaction does: the catch is shown and paid.
-            Assert.True(floating.TryInteract(player.GetComponent<vp_PlayerEventHandler>()));
-            game.Do("wait 0.1");
+            // Walked up to on the pier, looked at and picked up: the catch is shown and paid.
+            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL -0.1");
+            for (int i = 0; i < 100 && !floating.isSeeingMe; i++)
+                game.Do("wait 0.02");
+            game.Do("axis LOOK_VERTICAL 0", "press INTERACT", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
             Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);

@@ -308,7 +308,10 @@ public static partial class Scenes
             {
                 if (fish && !fish.GetComponent<FishInteractive>())
                 {
-                    fish.gameObject.AddComponent<FishInteractive>().enabled = false;
+                    // Reached from the pier's end where it floats up out in the lake.
+                    FishInteractive interactive = fish.gameObject.AddComponent<FishInteractive>();
+                    interactive.enabled = false;
+                    interactive.InteractDistance = 5f;
                     Ensure<UltimateWater.WaterFloat>(fish.gameObject).enabled = false;
                 }
             }

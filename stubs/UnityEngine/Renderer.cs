@@ -161,18 +161,18 @@ namespace UnityEngine
 
     internal static class HolderMath
     {
-        // The world-space box around a local box carried by a transform (all eight corners).
+        // The world-space box around a local box carried by a transform: its centre and the
+        // three edge vectors mapped to the world (the eight corners' box).
         internal static Bounds WorldBounds(Transform t, Bounds local)
         {
             Vector3 c = local.center;
             Vector3 e = local.extents;
-            Bounds b = new Bounds(t.TransformPoint(c + new Vector3(-e.x, -e.y, -e.z)), Vector3.zero);
-            for (int i = 1; i < 8; i++)
-            {
-                Vector3 corner = new Vector3((i & 1) != 0 ? e.x : -e.x, (i & 2) != 0 ? e.y : -e.y, (i & 4) != 0 ? e.z : -e.z);
-                b.Encapsulate(t.TransformPoint(c + corner));
-            }
-            return b;
+            Vector3 center = t.TransformPoint(c);
+            Vector3 x = t.TransformPoint(c + new Vector3(e.x, 0f, 0f)) - center;
+            Vector3 y = t.TransformPoint(c + new Vector3(0f, e.y, 0f)) - center;
+            Vector3 z = t.TransformPoint(c + new Vector3(0f, 0f, e.z)) - center;
+            Vector3 extents = new Vector3(Mathf.Abs(x.x) + Mathf.Abs(y.x) + Mathf.Abs(z.x), Mathf.Abs(x.y) + Mathf.Abs(y.y) + Mathf.Abs(z.y), Mathf.Abs(x.z) + Mathf.Abs(y.z) + Mathf.Abs(z.z));
+            return new Bounds(center, extents * 2f);
         }
     }
 }

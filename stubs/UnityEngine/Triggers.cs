@@ -21,8 +21,12 @@ namespace UnityEngine
             }
             for (int i = 0; anyTrigger && i < count; i++)
             {
-                bounds[i] = colliders[i].bounds;
                 bodies[i] = Body(colliders[i]);
+                // Two colliders without a body never touch: only these need their bounds.
+                if (colliders[i].isTrigger || (object)bodies[i] != null)
+                {
+                    bounds[i] = colliders[i].bounds;
+                }
             }
             for (int i = 0; anyTrigger && i < count; i++)
             {
