@@ -5,8 +5,7 @@ using Xunit;
 // and J36 (world props) in the first fishery. Headless nothing flies or falls (the Rigidbody
 // stand-in does not simulate) and no clip plays, so where the game waits for an animation event
 // the test calls that event as the clip would, and where a throw would carry a ball, charge or
-// bait into the water the test puts it there. Gaze (UFPS's interaction raycast, not in src) is
-// the test's call of the game's UpdateSeeing / TryInteract.
+// bait into the water the test puts it there. The player looks at things by the look axes.
 public class FisheryPropsTests
 {
     // The shop (J9) buys and equips through these calls of the equipment manager.
@@ -134,9 +133,11 @@ public class FisheryPropsTests
             Assert.True(floating.enabled);
             Assert.True(charge == null);
 
-            // Picked up as UFPS's interaction does: the catch is shown and paid.
-            Assert.True(floating.TryInteract(player.GetComponent<vp_PlayerEventHandler>()));
-            game.Do("wait 0.1");
+            // Walked up to on the pier, looked at and picked up: the catch is shown and paid.
+            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL -0.1");
+            for (int i = 0; i < 100 && !floating.isSeeingMe; i++)
+                game.Do("wait 0.02");
+            game.Do("axis LOOK_VERTICAL 0", "press INTERACT", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
             Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
@@ -160,12 +161,10 @@ public class FisheryPropsTests
             FishingHands hands = player.currentHands;
             RodStand pod = FishingHands.rodStand;
 
-            // The pod goes down where a ray from above finds ground; the stand-in's ray finds none.
+            // The pod goes down in front of the player where a ray from above finds the ground.
             game.Do("press ROD_STAND");
-            Assert.Equal("HUD_MESSAGE/ROD_POD_CANT_PLACE", Message());
-            Assert.False(pod.gameObject.activeSelf);
-            pod.transform.position = player.transform.position + player.GetForwardVector() * pod.distanceFromPlayer;
-            pod.gameObject.SetActive(true);     // where PutStand puts it on ground
+            Assert.True(pod.gameObject.activeSelf);
+            Assert.Equal(player.transform.position.y, pod.transform.position.y, 3);
 
             game.Do("press THROW_NEAR");
             hands.ThrowBaitNear();             // animation event of the cast
@@ -186,7 +185,11 @@ public class FisheryPropsTests
             RodStand.RodPlace place = pod.rodPlaces.Find(p => p.fishingRod == hands.fishingRod);
             game.Do("press ROD_STAND_TAKE_ROD");
             Assert.True(hands.fishingRod.isOnRodStand);                // not looked at
-            place.rodStandTrigger.UpdateSeeing(true);
+            // A look down at the rod's place (the pod's two places sit either side of its middle).
+            game.Do("wait 0.5", "axis LOOK_HORIZONTAL -0.2", "wait 0.1", "axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL -0.2");
+            for (int i = 0; i < 60 && !place.rodStandTrigger.isSeeingMe; i++)
+                game.Do("wait 0.05");
+            game.Do("axis LOOK_VERTICAL 0");
             Assert.True(HUDManager.Instance.cursorRodStand.gameObject.activeSelf);
             game.Do("press ROD_STAND_TAKE_ROD");
             Assert.False(hands.fishingRod.isOnRodStand);
@@ -256,7 +259,9 @@ public class FisheryPropsTests
 
             game.Do("press BOAT_ENTER");
             Assert.True(light.activeSelf);     // not looked at
-            lampSwitch.UpdateSeeing(true);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            game.Do("axis MOVE_VERTICAL 1", "wait 0.7", "axis MOVE_VERTICAL 0");
+            LookAround(game, player, 0.3f, () => lampSwitch.isSeeingMe);
             Assert.True(cursor.activeSelf);
             game.Do("press BOAT_ENTER");
             Assert.False(light.activeSelf);
@@ -268,9 +273,23 @@ public class FisheryPropsTests
             // The radio on the pier switches the music radio off (used through UFPS's interaction).
             RadioManager.Instance.TurnOn(true);
             RadioInteractive radio = Object.FindObjectOfType<RadioInteractive>();
-            Assert.True(radio.TryInteract(GameController.Instance.fishingPlayer.GetComponent<vp_PlayerEventHandler>()));
+            LookAround(game, player, -0.3f, () => radio.isSeeingMe);
+            game.Do("press INTERACT");
             Assert.False(RadioManager.Instance.isPlaying);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
+    }
+
+    // Looks a little down, to the height of the things on the pier's posts, then turns (by the
+    // axis, right when positive) until the thing is looked at.
+    static void LookAround(TestGame game, FishingPlayer player, float turn, System.Func<bool> seen)
+    {
+        game.Do("axis LOOK_VERTICAL -0.1");
+        for (int i = 0; i < 100 && player.ufpsCamera.transform.forward.y > -0.2f; i++)
+            game.Do("wait 0.02");
+        game.Do("axis LOOK_VERTICAL 0", "axis LOOK_HORIZONTAL " + turn.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        for (int i = 0; i < 200 && !seen(); i++)
+            game.Do("wait 0.02");
+        game.Do("axis LOOK_HORIZONTAL 0");
     }
 }

@@ -308,7 +308,10 @@ public static partial class Scenes
             {
                 if (fish && !fish.GetComponent<FishInteractive>())
                 {
-                    fish.gameObject.AddComponent<FishInteractive>().enabled = false;
+                    // Reached from the pier's end where it floats up out in the lake.
+                    FishInteractive interactive = fish.gameObject.AddComponent<FishInteractive>();
+                    interactive.enabled = false;
+                    interactive.InteractDistance = 5f;
                     Ensure<UltimateWater.WaterFloat>(fish.gameObject).enabled = false;
                 }
             }
@@ -394,7 +397,7 @@ public static partial class Scenes
             };
 
             GameObject switchNode = Part("LampSwitch", props.transform);
-            switchNode.transform.position = new Vector3(1.5f, 1.2f, 3f);
+            switchNode.transform.position = new Vector3(1.5f, 2.4f, 3f);
             switchNode.AddComponent<MeshRenderer>();
             switchNode.AddComponent<BoxCollider>().size = new Vector3(0.2f, 0.3f, 0.1f);
             LampSwitchController lampSwitch = switchNode.AddComponent<LampSwitchController>();
@@ -402,7 +405,7 @@ public static partial class Scenes
             Set(lampSwitch, "_cursorTurnLights", cursor);
 
             GameObject radio = Part("Radio", props.transform);
-            radio.transform.position = new Vector3(-1.5f, 1f, 3f);
+            radio.transform.position = new Vector3(-1.5f, 2.4f, 3f);
             radio.AddComponent<MeshRenderer>();
             radio.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.25f, 0.15f);
             RadioInteractive radioInteractive = radio.AddComponent<RadioInteractive>();

@@ -390,6 +390,7 @@ namespace UnityEngine
                 {
                     RunMessage(m => m.FixedUpdate);
                     Rigidbody.Simulate(Time.fixedDeltaTime);
+                    Triggers.Step();
                 }
                 finally
                 {
