@@ -120,6 +120,7 @@ public class FisheryPropsTests
             game.Do("wait 2");
             Assert.True(charge.isThrown);
             Assert.True(charge.hitWater, charge.transform.position.ToString());
+            Assert.InRange(charge.transform.position.z, 9f, 15f);
             fish.transform.position = charge.transform.position + Vector3.down;
 
             game.Do("wait 5");

@@ -394,10 +394,11 @@ public static partial class Scenes
             node.AddComponent<vp_FootstepManager>();
             node.AddComponent<DrillingController>().DrillPoint = Node("DrillPoint", t).transform;
             FishingPlayer player = node.AddComponent<FishingPlayer>();
-            // A near cast lobs the tackle a few metres out.
+            // A near cast lobs the tackle a few metres out; a ball or a charge flies a dozen.
             FishingController fishingController = node.AddComponent<FishingController>();
             fishingController.throwNearVector = new Vector3(0f, 0.5f, 1f);
             fishingController.throwStrengthNear = 200f;
+            fishingController.throwStrengthExplosive = 600f;
 
             GameObject cameraNode = Node("FPSCamera", t);
             cameraNode.transform.localPosition = new Vector3(0f, 1.75f, 0.1f);
