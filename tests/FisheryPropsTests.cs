@@ -167,12 +167,7 @@ public class FisheryPropsTests
             Assert.True(pod.gameObject.activeSelf);
             Assert.Equal(player.transform.position.y, pod.transform.position.y, 3);
 
-            game.Do("press THROW_NEAR");
-            hands.ThrowBaitNear();             // animation event of the cast
-            // Near the bank: the line has no rope physics headless, so a bait farther out than
-            // the break threshold would snap it as soon as a fish pulls.
-            hands.bait.transform.position = new Vector3(0f, -0.05f, 2.4f);
-            game.Do("wait 0.1", "press ROD_STAND", "wait 1");
+            game.Do("press THROW_NEAR", "wait 3", "press ROD_STAND", "wait 1");
             Assert.True(hands.fishingRod.isOnRodStand);
             Assert.Equal(1, pod.rodPlacesOccupied);
             Assert.True(player.ufpsInput.AllowGameplayInput);

@@ -60,9 +60,8 @@ public class IceFishingTests
             Assert.Contains("\"State\": 1", json);
 
             // Sitting down plays the hands' ice-fishing clip, whose event lowers the bait into the
-            // hole; no clip plays headless, so the test calls that event as the animator would.
-            player.currentHands.InitIceEquipment();
-            game.Do("wait 0.5");
+            // hole.
+            game.Do("wait 2");
             Assert.True(player.currentHands.baitWasThrown);
 
             game.Do("press STOP_FISHING", "wait 0.5");
