@@ -342,12 +342,13 @@ public class Bait : MonoBehaviour
         SetFish(null);
         if (rigidbody)
         {
-            // Back in the hands the bait is held at the rod until the next cast.
+            // Back in the hands the bait is held at the rod until the next cast, under its float
+            // by the float's depth.
             rigidbody.isKinematic = true;
             rigidbody.velocity = Vector3.zero;
             if (fishingHands && fishingHands.fishingRod)
             {
-                transform.position = fishingHands.fishingRod.baitThrowPosition.position;
+                transform.position = fishingHands.fishingRod.baitThrowPosition.position + Vector3.down * (fishingHands.fishingFloat ? fishingHands.floatRopeDepth : 0f);
             }
             rigidbody.angularVelocity = Vector3.zero;
         }

@@ -1040,11 +1040,10 @@ public class FishingController : MonoBehaviour
 	/// </summary>
 	private void FishCanBePulled()
 	{
-		if (!this.fishingPlayer.fish && !this.fishingPlayer.junk)
+		if (!this.fishingPlayer.fish)
 		{
 			return;
 		}
-		// Here a fish is assumed; junk without a fish reaches this line with fish null.
 		if (this.fishingPlayer.fish.isWatchingFish)
 		{
 			return;

@@ -47,14 +47,18 @@ public class BoatTests
             Assert.False(hull.isKinematic);
 
             // Throttle and wheel (a stick at exactly +-1 on both axes is dropped as a bad reading
-            // by UtilitiesInput). The game pushes the hull through its Rigidbody, which the
-            // stand-in does not simulate, so the boat keeps its place; the engine, the drag and
-            // the wheel are the game's own.
-            game.Do("axis MOVE_VERTICAL 1", "axis MOVE_HORIZONTAL -0.8", "wait 1");
+            // by UtilitiesInput): the engine pushes the hull ahead and the wheel turns it.
+            Vector3 start = hull.transform.position;
+            float heading = hull.transform.eulerAngles.y;
+            game.Do("axis MOVE_VERTICAL 1", "wait 2");
             Assert.True(boat.engineForce > 0.3f);
             Assert.Equal(boat.dragEngine.x, hull.drag);
+            Assert.True(Vector3.Dot(hull.transform.position - start, hull.transform.forward) > 1f, (hull.transform.position - start).ToString());
+            game.Do("axis MOVE_HORIZONTAL -0.8", "wait 1");
             Assert.True(boat.currentWheelRotation > 0f);
             Assert.True(boat.steeringWheel.transform.localEulerAngles.z > 0f);
+            Assert.True(Quaternion.Angle(Quaternion.Euler(0f, heading, 0f), hull.transform.rotation) > 5f, hull.transform.eulerAngles.ToString());
+            Assert.Equal(start.y, hull.transform.position.y, 3);
 
             game.Do("axis MOVE_VERTICAL 0", "axis MOVE_HORIZONTAL 0", "press BOAT_DRIVE", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);

@@ -7,7 +7,7 @@ using Xunit;
 // from the shop's Show button, J10: the equipment preview scene.
 public class ShopTests
 {
-    static readonly string[] OpenShop = { "click Equipment", "wait 0.1" };
+    public static readonly string[] OpenShop = { "click Equipment", "wait 0.1" };
 
     static int Money
     {

@@ -47,7 +47,7 @@ public static partial class Scenes
             GameController gameController = gameControllerObject.AddComponent<GameController>();
             gameControllerObject.AddComponent<WeatherLevelManager>();
             TournamentManager tournamentManager = gameControllerObject.AddComponent<TournamentManager>();
-            gameControllerObject.AddComponent<JunkManager>();
+            MakeJunk(gameControllerObject.AddComponent<JunkManager>());
 
             gameController.hudManagerPrefab = MakeHudPrefab();
             tournamentManager.tournamentPlayerPrefab = MakeTournamentPlayerPrefab();
@@ -153,6 +153,33 @@ public static partial class Scenes
             GameObject pier = Node("Pier", root);
             pier.transform.position = new Vector3(0f, 0.5f, 5.5f);
             pier.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 5f);
+        }
+
+        // What a cast may hook now and then instead of a fish: a little of each kind, one of them
+        // a live grenade.
+        static void MakeJunk(JunkManager junkManager)
+        {
+            junkManager.drawJunkChance = 0.3f;
+            junkManager.junkNeutral.Add(JunkPrefab("JUNK_BOOT", Junk.JunkType.NEUTRAL, Junk.JunkItem.NONE, 1f, 5f));
+            junkManager.junkGood.Add(JunkPrefab("JUNK_WALLET", Junk.JunkType.GOOD, Junk.JunkItem.NONE, 0.3f, 50f));
+            junkManager.junkBad.Add(JunkPrefab("JUNK_TIRE", Junk.JunkType.BAD, Junk.JunkItem.NONE, 3f, 1f));
+            Junk grenade = JunkPrefab("JUNK_GRENADE", Junk.JunkType.BAD, Junk.JunkItem.GRENADE, 0.5f, 0f);
+            grenade.particleExplosion = ParticlePrefab("JunkExplosion");
+            junkManager.junkBad.Add(grenade);
+            junkManager.junkHookMaterial.Add(JunkPrefab("JUNK_HOOK_MATERIAL", Junk.JunkType.HOOK_MATERIAL, Junk.JunkItem.HOOK_MATERIAL, 0.1f, 5f));
+        }
+
+        static Junk JunkPrefab(string name, Junk.JunkType type, Junk.JunkItem item, float weight, float price)
+        {
+            Junk junk = EngineHost.NewPrefab(name).AddComponent<Junk>();
+            junk.junkName = "JUNK/" + name;
+            junk.junkType = type;
+            junk.junkItem = item;
+            junk.weight = weight;
+            junk.price = price;
+            junk.hookPosition = Node("HookPosition", junk.transform).transform;
+            Node("Model", junk.transform).AddComponent<MeshRenderer>();
+            return junk;
         }
 
         static WaterEffectsManager MakeWaterEffects(Transform root)
@@ -561,6 +588,8 @@ public static partial class Scenes
         static void HandsClips(Animator animator)
         {
             Clip(animator, "StartFishing", 0.5f);
+            Clip(animator, "EndFishing", 0.8f, ("HideLeftArm", 0.7f));
+            Clip(animator, "QuickEndFishing", 0.4f, ("DestroyArmJointQuick", 0.1f), ("HideLeftArm", 0.3f));
             Clip(animator, "Throw", 1f, ("ThrowBait", 0.5f), ("RestAnimSpeed", 0.95f));
             Clip(animator, "ThrowNear", 1f, ("PrepareBaitNear", 0.2f), ("ThrowBaitNear", 0.7f));
             Clip(animator, "ThrowFly", 1.2f, ("InitFlyCasting", 1f));
@@ -597,6 +626,8 @@ public static partial class Scenes
             // A line of a gram a metre that floats: its weight is taken off, and the water damps it.
             rope.segPropertiesCylinder.massPerUnitLength = 0.001f;
             rope.segPropertiesCylinder.linearDamping = 5f;
+            rope.segPropertiesCylinder.length = 0.25f;
+            rope.segPropertiesCylinder.radius = 0.02f;
             rope.gravity = 0f;
             rope.kinematic = false;
             // Its own two ends until the hands tie it to the rod and the bait. Both are attached:

@@ -106,8 +106,11 @@ public static partial class Scenes
             GameObject node = Node(name, root);
             node.transform.position = position;
             Transform t = node.transform;
+            // The hull floats on the flat water: it moves and turns on the surface only.
             Rigidbody body = node.AddComponent<Rigidbody>();
             body.isKinematic = true;
+            body.useGravity = false;
+            body.constraints = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
             BoxCollider hull = node.AddComponent<BoxCollider>();
             hull.size = kayak ? new Vector3(0.8f, 0.5f, 3.5f) : new Vector3(2.2f, 1f, 5.5f);
 
