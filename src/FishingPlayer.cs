@@ -125,6 +125,9 @@ public class FishingPlayer : MonoBehaviour
     public bool isHunterVisionOn;
     [ReadOnly]
     public float drunkLevel;
+    // Each beer adds this much (drunkLevel runs 0 to 1); it wears off at the speed a second.
+    public float drunkLevelPerBeer = 0.25f;
+    public float drunkLevelDecreaseSpeed = 0.005f;
     #endregion
 
     #region Movement
@@ -200,6 +203,7 @@ public class FishingPlayer : MonoBehaviour
     private bool isShowingCatchObject;
     private bool isChatting;
     private bool isChangingBoat;
+    private bool isFrying;
     private float strengthUsedTimer;
     private float currentLean;
     private Vector3 startCameraOffset = new Vector3(0f, 1.75f, 0.1f);
@@ -356,6 +360,10 @@ public class FishingPlayer : MonoBehaviour
 
         UpdateDistances();
         UpdateHUD();
+        if (drunkLevel > 0f)
+        {
+            drunkLevel = Mathf.MoveTowards(drunkLevel, 0f, drunkLevelDecreaseSpeed * Time.deltaTime);
+        }
 
         if (isChatting || IsInputBlocked())
         {
@@ -375,6 +383,7 @@ public class FishingPlayer : MonoBehaviour
                 }
                 else if (currentHands)
                 {
+                    UpdateFoodAndDrink();
                     UpdateGroundBaitAndRodPod();
                     fishingController.UpdateFishing();
                     UpdateBoatExit();
@@ -944,6 +953,7 @@ public class FishingPlayer : MonoBehaviour
         }
 
         float timer = watchFishDuration;
+        bool fishTaken = false;
         while (timer > 0f)
         {
             timer -= Time.deltaTime;
@@ -959,12 +969,33 @@ public class FishingPlayer : MonoBehaviour
             {
                 break;
             }
+            // The watched fish may be kept for the aquarium or filleted instead of let go.
+            if (isFish && fish && Time.timeScale > 0f && UtilitiesInput.GetButtonDown("KEEP_FISH") && KeepFish(fish))
+            {
+                fishTaken = true;
+                break;
+            }
+            if (isFish && fish && Time.timeScale > 0f && UtilitiesInput.GetButtonDown("FILLET_FISH") && CanFillet(fish))
+            {
+                yield return StartCoroutine(FilletFish(fish));
+                fishTaken = true;
+                break;
+            }
             yield return null;
         }
 
         if (isFish && fish)
         {
-            ReleaseWatchedFish(fish);
+            if (fishTaken)
+            {
+                // Its spawner puts a new fish of its kind at the spawn point in its place.
+                fish.ChangeMaterial(false);
+                fish.ReleaseFish(true, Vector3.zero, Vector3.zero);
+            }
+            else
+            {
+                ReleaseWatchedFish(fish);
+            }
         }
         fish = null;
         ResetJunk();
@@ -1083,6 +1114,61 @@ public class FishingPlayer : MonoBehaviour
         position.y = -0.3f;
         Vector3 rotation = new Vector3(0f, transform.eulerAngles.y, 0f);
         released.ReleaseFish(false, position, rotation);
+    }
+
+    // Kept fish wait for the aquarium (the aquarium pack's) in no tank yet.
+    private bool KeepFish(Fish kept)
+    {
+        if (!DLCManager.Instance || !DLCManager.Instance.IsDLCInstalled(DLCManager.DLC_ID.AQUARIUM))
+        {
+            gameController.hudManager.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/AQUARIUM_DLC"), 3.5f);
+            return false;
+        }
+        LevelsManager.FisheryDefinition fishery = GlobalSettings.Instance.levelsManager.GetCurrentFishery();
+        FishManager fishManager = GlobalSettings.Instance.fishManager;
+        fishManager.fishKeep.Add(new FishManager.FishKept(kept.species, kept.Weight, kept.Length, fishery != null ? fishery.name : string.Empty, -1));
+        fishManager.SaveFishKeep();
+        return true;
+    }
+
+    private bool CanFillet(Fish filleted)
+    {
+        if (!filleted.canFillet || !GlobalSettings.Instance)
+        {
+            return false;
+        }
+        if (!GlobalSettings.Instance.skillsManager.GetSkill(SkillsManager.SkillType.FILLET_1).isUnlocked)
+        {
+            gameController.hudManager.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/NO_SKILL"), 3.5f);
+            return false;
+        }
+        return true;
+    }
+
+    // The hands' fillet clip (knife, fillet and their sound by its events); the fish's money
+    // becomes fillets.
+    private IEnumerator FilletFish(Fish filleted)
+    {
+        int fishMoney = filleted.GetMoneyPrize();
+        yield return StartCoroutine(PlayHandsClip("Fillet"));
+        EquipmentManager equipment = GlobalSettings.Instance.equipmentManager;
+        equipment.AddFillets(fishMoney);
+        equipment.Save();
+        TutorialManager.Instance.ShowTutorial(TutorialManager.TutorialsId.BEER_FOOD_01, 1f);
+    }
+
+    // Starts the hands' clip by its bool and waits for its end.
+    private IEnumerator PlayHandsClip(string clip)
+    {
+        Animator animator = currentHands.animator;
+        currentHands.ShowLeftArm();
+        animator.SetBool(clip, true);
+        yield return null;
+        while (animator.GetCurrentAnimatorStateInfo(0).IsName(clip))
+        {
+            yield return null;
+        }
+        animator.SetBool(clip, false);
     }
 
     // Back to fishing after a catch: on ice the bait goes down the hole again.
@@ -1359,6 +1445,77 @@ public class FishingPlayer : MonoBehaviour
         {
             UseRodPod();
         }
+    }
+
+    // With free hands DRINK opens a beer, EAT eats a fillet (a fried one first) and FRY fries a
+    // fillet on the gas stove; each takes one from the stock.
+    private void UpdateFoodAndDrink()
+    {
+        if (!GlobalSettings.Instance || isDrinking || isEating || isFrying || isThrowingExplosive || fish || junk)
+        {
+            return;
+        }
+        if (currentHands.baitWasThrown && !currentHands.fishingRod.isOnRodStand)
+        {
+            return;
+        }
+        EquipmentManager equipment = GlobalSettings.Instance.equipmentManager;
+        EquipmentObject fillet = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET, "FILLET_01");
+        EquipmentObject fried = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET_FRIED, "FILLET_FRIED_01");
+        if (UtilitiesInput.GetButtonDown("DRINK"))
+        {
+            EquipmentObject beer = equipment.FindEquipment(EquipmentObject.EquipmentSubType.BEER, "BEER_01");
+            if (beer.amount > 0)
+            {
+                beer.amount--;
+                equipment.Save();
+                currentHands.ShowLeftArm();
+                StartCoroutine(currentHands.Drink());
+                drunkLevel = Mathf.Clamp01(drunkLevel + drunkLevelPerBeer);
+            }
+        }
+        else if (UtilitiesInput.GetButtonDown("EAT"))
+        {
+            EquipmentObject food = fried.amount > 0 ? fried : fillet;
+            if (food.amount > 0)
+            {
+                food.amount--;
+                equipment.Save();
+                currentHands.ShowLeftArm();
+                currentHands.Eat();
+            }
+        }
+        else if (UtilitiesInput.GetButtonDown("FRY") && fillet.amount > 0 && equipment.FindEquipment(EquipmentObject.EquipmentSubType.GAS_STOVE, "GAS_STOVE_01").isBought)
+        {
+            if (GlobalSettings.Instance.skillsManager.GetSkill(SkillsManager.SkillType.FRY_1).isUnlocked)
+            {
+                StartCoroutine(FryFillet(fillet, fried));
+            }
+            else
+            {
+                gameController.hudManager.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/NO_SKILL"), 3.5f);
+            }
+        }
+    }
+
+    // The stove burns and the fillet fries in its pan for the hands' fry clip.
+    private IEnumerator FryFillet(EquipmentObject fillet, EquipmentObject fried)
+    {
+        isFrying = true;
+        fillet.amount--;
+        GasStove stove = currentHands.gasStove;
+        stove.gameObject.SetActive(true);
+        stove.fryingPanParent.gameObject.SetActive(true);
+        if (stove.fillet)
+        {
+            stove.fillet.SetActive(true);
+        }
+        stove.PlayParticles(true);
+        yield return StartCoroutine(PlayHandsClip("Fry"));
+        stove.PlayParticles(false);
+        fried.amount++;
+        GlobalSettings.Instance.equipmentManager.Save();
+        isFrying = false;
     }
 
     private void UseRodPod()

@@ -240,7 +240,11 @@ public class HUDManager : MonoBehaviour
 
         List<string> actions = new List<string>();
         FishingHands hands = fishingPlayer.currentHands;
-        if (fishingPlayer.fish)
+        if (fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH && fishingPlayer.fish)
+        {
+            actions.AddRange(new string[] { "KEEP_FISH", "FILLET_FISH", "RESET_THROW" });
+        }
+        else if (fishingPlayer.fish)
         {
             actions.AddRange(new string[] { "REEL_IN", "REEL_OUT", "PUMP", "DRAG_INC", "DRAG_DEC" });
             if (cursorNetFish && cursorNetFish.gameObject.activeSelf)

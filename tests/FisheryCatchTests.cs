@@ -105,6 +105,25 @@ public class FisheryCatchTests
         }
     }
 
+    // The catch above without its checks, for the jobs after it: cast, a bite, the strike and the
+    // fight; the landed fish is shown (WATCH_FISH) for the player's choice.
+    public static Fish LandAFish(TestGame game)
+    {
+        FishingPlayer player = GameController.Instance.fishingPlayer;
+        Cast(game);
+        Vector3 tip = player.currentHands.fishingRod.ropeStartPosition.position;
+        for (int i = 0; i < 120 && !player.fish; i++)
+            game.Do("wait 0.5");
+        Fish fish = player.fish;
+        game.Do("wait 2.5", "press PUMP");
+        for (int i = 0; i < 6; i++)
+            game.Do("press DRAG_INC");
+        for (int i = 0; i < 120 && player.currentState == FishingPlayer.PlayerState.FISHING; i++)
+            game.Do(Vector3.Distance(tip, fish.transform.position) < player.fishingController.catchAreaRadius ? "wait 1" : "hold REEL_IN 2");
+        Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
+        return fish;
+    }
+
     // Holding the button charges the cast; letting go starts the throw clip, whose animation
     // event lets the tackle go (called here as the clip would); the float lands out in the lake.
     static FishingHands Cast(TestGame game)

@@ -7,19 +7,19 @@ using Xunit;
 // record, scaled to the record, the plate's info on a look, and PAUSE back to the menu. The
 // aquarium wing stays shut without the aquarium pack.
 // J19: with the pack (set by the test's own call), an aquarium is made, stocked with a kept fish,
-// the fish looked at and sold. Kept fish come from the game's AquariumUtilities (no catch in src
-// keeps one). The player walks up to a plate or a tank and looks at it.
+// the fish looked at and sold. Kept fish come from the game's AquariumUtilities here (a catch
+// keeps one in AfterTheCatchTests). The player walks up to a plate or a tank and looks at it.
 public class TrophyRoomTests
 {
     // Back from the fishery list after a level has no previous panel, so the game-modes panel
     // is opened as its main-menu button would.
-    static void EnterTrophyRoom(TestGame game)
+    internal static void EnterTrophyRoom(TestGame game)
     {
         MenuManager.Instance.ChangeState("GAME_MODES_1");
         game.Do("click MoreGameModes", "click TrophyRoom", "wait 0.1");
     }
 
-    static AquariumController Aquarium(int id)
+    internal static AquariumController Aquarium(int id)
     {
         return Object.FindObjectsOfType<AquariumController>().First(a => a.Settings.id == id);
     }
@@ -148,7 +148,7 @@ public class TrophyRoomTests
     }
 
     // Walks forward (or back) to the thing's depth, then sideways to 1.5 m from it.
-    static void WalkUpTo(TestGame game, Vector3 target)
+    internal static void WalkUpTo(TestGame game, Vector3 target)
     {
         Transform player = TrophyRoomManager.Instance.trophyPlayer.transform;
         game.Do("axis MOVE_VERTICAL " + (target.z > player.position.z ? "1" : "-1"));
@@ -161,7 +161,7 @@ public class TrophyRoomTests
     }
 
     // Turns by the look axis until the thing is looked at.
-    static void LookFor(TestGame game, float turn, System.Func<bool> seen)
+    internal static void LookFor(TestGame game, float turn, System.Func<bool> seen)
     {
         game.Do("axis LOOK_HORIZONTAL " + turn.ToString(System.Globalization.CultureInfo.InvariantCulture));
         for (int i = 0; i < 300 && !seen(); i++)

@@ -542,6 +542,7 @@ public static partial class Scenes
             GameObject stove = Node("GasStove", hands.leftArm.transform);
             hands.gasStove = stove.AddComponent<GasStove>();
             hands.gasStove.fryingPanParent = Node("FryingPan", stove.transform).transform;
+            hands.gasStove.fillet = Node("Fillet", hands.gasStove.fryingPanParent);
 
             hands.kayakHandsParent = Node("KayakHands", t);
             GameObject kayakAnimation = Node("KayakHandsAnimation", hands.kayakHandsParent.transform);
@@ -570,6 +571,8 @@ public static partial class Scenes
             Clip(animator, "ThrowExplosive", 1.3f, ("RemovePinEvent", 0.3f), ("ThrowExplosiveEvent", 1f));
             Clip(animator, "Drink", 2.5f, ("DrinkStartEvent", 0.2f), ("DrinkFinishEvent", 2f), ("HideLeftArm", 2.5f));
             Clip(animator, "Eat", 2.5f, ("EatStartEvent", 0.2f), ("EatFinishEvent", 2f), ("HideLeftArm", 2.5f));
+            Clip(animator, "Fillet", 3f, ("ShowKnife", 0.2f), ("PlaySoundFillet", 1f), ("ShowFillet", 1.5f), ("HideKnife", 2f), ("HideFillet", 2.8f), ("HideLeftArm", 3f));
+            Clip(animator, "Fry", 5f, ("HideLeftArm", 5f));
         }
 
         static void Clip(Animator animator, string startBool, float length, params (string function, float time)[] events)

@@ -12,8 +12,9 @@ namespace Rewired
         private static readonly string[] actionNames =
         {
             "BOAT_DRIVE", "BOAT_ENTER", "CHANGE_CATEGORY_LEFT", "CHANGE_CATEGORY_RIGHT", "CHAT_SHOW_HIDE", "CHAT_USE",
-            "DRAG_CHANGE", "DRAG_DEC", "DRAG_INC", "DRILLING", "FLOAT_LINE_DECREASE", "FLOAT_LINE_INCREASE", "FREEZE_GAME", "INTERACT",
-            "LOOK_HORIZONTAL", "LOOK_VERTICAL", "MOVE_HORIZONTAL", "MOVE_VERTICAL", "NET_DOWN", "NET_START", "NET_UP",
+            "DRAG_CHANGE", "DRAG_DEC", "DRAG_INC", "DRILLING", "DRINK", "EAT", "FILLET_FISH", "FLOAT_LINE_DECREASE",
+            "FLOAT_LINE_INCREASE", "FREEZE_GAME", "FRY", "INTERACT", "KEEP_FISH", "LOOK_HORIZONTAL", "LOOK_VERTICAL",
+            "MOVE_HORIZONTAL", "MOVE_VERTICAL", "NET_DOWN", "NET_START", "NET_UP",
             "PAUSE", "PUMP", "REEL_ARCH", "REEL_DEC", "REEL_IN", "REEL_INC", "REEL_OUT", "RESET_THROW", "ROD_STAND_TAKE_ROD",
             "RUN", "SCROLLBAR_AXIS", "START_TOURNAMENT", "STOP_FISHING", "THROW_FAR", "THROW_NEAR", "TUTORIAL_HIDE",
             "UICancel", "UIHorizontal", "UISubmit", "UIVertical", "VR_BOAT_THROTTLE_DOWN", "VR_BOAT_THROTTLE_UP",
@@ -26,7 +27,8 @@ namespace Rewired
         {
             "BOAT_DRIVE F", "BOAT_ENTER E", "CHANGE_CATEGORY_LEFT Q", "CHANGE_CATEGORY_RIGHT E", "CHAT_SHOW_HIDE T",
             "CHAT_USE Return", "DRAG_CHANGE PageUp PageDown", "DRAG_DEC Alpha1", "DRAG_INC Alpha2", "DRILLING Space",
-            "FLOAT_LINE_DECREASE Alpha3", "FLOAT_LINE_INCREASE Alpha4", "FREEZE_GAME P", "LOOK_HORIZONTAL RightArrow LeftArrow",
+            "DRINK Alpha6", "EAT Alpha7", "FILLET_FISH L", "FLOAT_LINE_DECREASE Alpha3", "FLOAT_LINE_INCREASE Alpha4", "FREEZE_GAME P",
+            "FRY Alpha8", "KEEP_FISH K", "LOOK_HORIZONTAL RightArrow LeftArrow",
             "LOOK_VERTICAL UpArrow DownArrow", "MOVE_HORIZONTAL D A", "MOVE_VERTICAL W S", "NET_DOWN G", "NET_START N",
             "NET_UP H", "PAUSE Escape", "PUMP C", "REEL_ARCH Alpha5", "REEL_DEC Minus", "REEL_IN I", "REEL_INC Equals",
             "REEL_OUT O", "RESET_THROW Backspace", "ROD_STAND_TAKE_ROD J", "RUN LeftShift", "SCROLLBAR_AXIS Home End",
