@@ -1,11 +1,15 @@
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
 // J2: a profile is created on the PROFILES screen with a name and a difficulty, saved, and loaded.
 public class ProfileTests
 {
-    public static readonly string[] CreateProfile = { "key Space", "wait 0.1", "click Profile1", "value ProfileName Anna", "value Difficulty 1", "click Accept", "wait 0.1" };
+    public static readonly string[] CreateProfileWithTutorials = { "key Space", "wait 0.1", "click Profile1", "value ProfileName Anna", "value Difficulty 1", "click Accept", "wait 0.1" };
+
+    // The tutorials (they stop time until closed) switched off in the options, back on the fishery list.
+    public static readonly string[] CreateProfile = CreateProfileWithTutorials.Concat(new[] { "click Options", "click SkipTutorials", "click Missions" }).ToArray();
 
     [Fact]
     public void ANewProfileIsSavedAndLoaded()

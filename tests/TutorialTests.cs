@@ -11,7 +11,7 @@ public class TutorialTests
     {
         using (TestGame game = new TestGame())
         {
-            game.Do(ProfileTests.CreateProfile);
+            game.Do(ProfileTests.CreateProfileWithTutorials);
             TutorialManager tutorials = TutorialManager.Instance;
             game.Do("click Help");
             HelpManager help = Object.FindObjectOfType<HelpManager>();
@@ -64,7 +64,7 @@ public class TutorialTests
     {
         using (TestGame game = new TestGame())
         {
-            game.Do(ProfileTests.CreateProfile);
+            game.Do(ProfileTests.CreateProfileWithTutorials);
             TutorialManager tutorials = TutorialManager.Instance;
             game.Do("click Options", "click SkipTutorials", "click Help", "wait 1");
             Assert.False(tutorials.isActive);
@@ -80,6 +80,29 @@ public class TutorialTests
                 Assert.True(reader.Read<bool>("tutorialsActive"));
                 Assert.False(reader.Read<bool>("tutorial_shown_1"));
             }
+        }
+    }
+
+    // In the fishery: the cast's landing shows REEL_01, which stops time until the player closes
+    // it with the tutorial key; then the game runs on.
+    [Fact]
+    public void AFisheryTutorialStopsTimeUntilClosed()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfileWithTutorials);
+            game.Do("value GameType 0", "click Play", "wait 0.1");
+            TutorialManager tutorials = TutorialManager.Instance;
+            game.Do("hold THROW_FAR 1.5", "wait 5");
+            TutorialPanel reel = tutorials.FindTutorial(TutorialManager.TutorialsId.REEL_01);
+            Assert.Same(reel, tutorials.GetCurrentTutorial());
+            Assert.Equal(0f, Time.timeScale);
+
+            game.Do("wait 2", "press TUTORIAL_HIDE");
+            Assert.False(reel.IsVisible());
+            Assert.Null(tutorials.GetCurrentTutorial());
+            Assert.Equal(1f, Time.timeScale);
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 }

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu scene's extras: the tutorial panels under the TutorialManager (the HELP chain
-/// START_01 -> START_02) and the tutorial options, the top-bar button to the friends list, the
+/// START_01 -> START_02, and one panel for each other tutorial the game shows) and the tutorial options, the top-bar button to the friends list, the
 /// pause menu's button to the online tournament, the cheat buttons (they hide themselves unless
 /// cheats are on), the online tournament's definition, Steam side and screen, and the PLAYERS panel.
 /// </summary>
@@ -17,6 +17,11 @@ public static partial class Scenes
         TutorialManager tutorials = Pending<TutorialManager>();
         Tutorial(tutorials.gameObject, TutorialManager.TutorialsId.START_01, TutorialManager.TutorialsId.START_02, TutorialManager.TutorialsId.NONE);
         Tutorial(tutorials.gameObject, TutorialManager.TutorialsId.START_02, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.START_01);
+        // The single panels that the game looks up or shows: the menu's, then the fishery's.
+        foreach (TutorialManager.TutorialsId id in menuTutorials)
+            Tutorial(tutorials.gameObject, id, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.NONE);
+        foreach (TutorialManager.TutorialsId id in fisheryTutorials)
+            Tutorial(tutorials.gameObject, id, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.NONE).isMenuTutorial = false;
 
         MenuManager menu = Pending<MenuManager>();
         TutorialOptions(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].GetComponent<OptionsManager>().tabs[(int)OptionsManager.OptionsTabs.OPTIONS]);
@@ -39,6 +44,20 @@ public static partial class Scenes
         BuildGlobalTournamentScreen(menu.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().globalTournamentInfoWindow);
     }
 
+    static readonly TutorialManager.TutorialsId[] menuTutorials =
+    {
+        TutorialManager.TutorialsId.EQUIPMENT_01, TutorialManager.TutorialsId.SKILLS_01, TutorialManager.TutorialsId.FLOAT_PARAMS_01,
+    };
+
+    static readonly TutorialManager.TutorialsId[] fisheryTutorials =
+    {
+        TutorialManager.TutorialsId.THROW_NEAR_01, TutorialManager.TutorialsId.THROW_FAR_01, TutorialManager.TutorialsId.REEL_01,
+        TutorialManager.TutorialsId.STRIKE_01, TutorialManager.TutorialsId.FIGHT_01, TutorialManager.TutorialsId.FISHING_NET_START,
+        TutorialManager.TutorialsId.FISHING_NET, TutorialManager.TutorialsId.WATCH_FISH_01, TutorialManager.TutorialsId.FLY_FISHING_01,
+        TutorialManager.TutorialsId.FLY_FISHING_02, TutorialManager.TutorialsId.BOAT_01, TutorialManager.TutorialsId.DRILL_01,
+        TutorialManager.TutorialsId.ICE_FISHING_01,
+    };
+
     /// <summary>The component on a root of the scene being built (not yet awake).</summary>
     static T Pending<T>() where T : Component
     {
@@ -52,7 +71,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A menu tutorial: its text, the continue hint (fades in once it can be closed), "TutorialClose"
+    /// A tutorial (a menu one unless the caller says otherwise): its text, the continue hint (fades in once it can be closed), "TutorialClose"
     /// and "TutorialSkip" (turns all tutorials off).
     /// </summary>
     static TutorialPanel Tutorial(GameObject manager, TutorialManager.TutorialsId id, TutorialManager.TutorialsId next, TutorialManager.TutorialsId prev)
