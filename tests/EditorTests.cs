@@ -63,4 +63,56 @@ public class EditorTests
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
+
+    static void OpenEditor(TestGame game)
+    {
+        game.Do(ProfileTests.CreateProfile);
+        game.Do("click Back", "click GameModes", "click MoreGameModes", "click Editor", "wait 0.1");
+    }
+
+    // The editor's help: Next and Previous turn its pages, each button hidden at its end.
+    [Fact]
+    public void TurnTheEditorHelpPages()
+    {
+        using (TestGame game = new TestGame())
+        {
+            OpenEditor(game);
+            game.Do("click ShowEditorHelp");
+            FisheryEditorHelp help = Object.FindObjectOfType<FisheryEditorHelp>();
+            Assert.True(help.helpPages[0].activeSelf);
+            Assert.False(help.prevBtn.gameObject.activeSelf);
+
+            game.Do("click EditorHelpNext", "click EditorHelpNext");
+            Assert.False(help.helpPages[1].activeSelf);
+            Assert.True(help.helpPages[2].activeSelf);
+            Assert.False(help.nextBtn.gameObject.activeSelf);
+            game.Do("click EditorHelpPrev");
+            Assert.True(help.helpPages[1].activeSelf);
+            Assert.True(help.nextBtn.gameObject.activeSelf);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // The water settings' sliders turn the waves' direction and set their directionality; the
+    // saved level's test play has them.
+    [Fact]
+    public void TheWaterDirectionSlidersSetTheLevelsWaves()
+    {
+        using (TestGame game = new TestGame())
+        {
+            OpenEditor(game);
+            WaterSettings water = FisheryEditor.Instance.waterSettings;
+            game.Do("click PlaceSpawnPoint", "click PlaceWater", "click WaterSettings", "value WaterDirection 90", "value WaterDirectionality 0.5");
+            Assert.Equal(90f, water.GetDirection());
+            Assert.Equal(90f, water.waterDirectionPointer.eulerAngles.y, 3);
+            Assert.Contains("WaterDirectionLabel: 90°", game.Session.ScreenText());
+            Assert.Contains("WaterDirectionalityLabel: 50 %", game.Session.ScreenText());
+
+            game.Do("click CloseWater", "click Save", "click Play", "wait 1");
+            Assert.Equal("FisheryEditor_Game", SceneManager.GetActiveScene().name);
+            Assert.Equal(90f, GameController.Instance.fisheryEditorGame.waterSettings.GetDirection());
+            Assert.Equal(0.5f, GameController.Instance.fisheryEditorGame.waterSettings.GetDirectionality());
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
 }

@@ -107,9 +107,9 @@ public class MiscTests
         }
     }
 
-    // J23: in a game the TOURNAMENT panel shows the online tournament; a level limit hides the
-    // sign-up; signing up is kept in the profile, but without Steam no ranking arrives, so no
-    // reward is ever offered.
+    // J23: in a game the pause menu's button and the TOURNAMENT panel show the online
+    // tournament; a level limit hides the sign-up; signing up is kept in the profile, but without
+    // Steam no ranking arrives, so no reward is ever offered.
     [Fact]
     public void OnlineTournamentSignUpButNoRewardWithoutSteam()
     {
@@ -119,7 +119,11 @@ public class MiscTests
             int money = GlobalSettings.Instance.playerSettings.playersMoney;
             GlobalTournamentManager.GlobalTournamentDefinition tournament = GlobalTournamentManager.Instance.currentTournament;
             tournament.playerLevel = new Vector2(5f, 666f);
-            game.Do("press PAUSE", "click OnlineTournament");
+            // The pause menu's tournament button shows the tournament and its time left.
+            game.Do("press PAUSE");
+            Assert.Contains("OnlineTournamentName: TOURNAMENT/WEEKLY", game.Session.ScreenText());
+            Assert.Contains("OnlineTournamentStatus: TOURNAMENT/TIME_LEFT:\n", game.Session.ScreenText());
+            game.Do("click OnlineTournament");
             GlobalTournamentScreen screen = Object.FindObjectOfType<GlobalTournamentScreen>();
             Assert.True(screen.isVisible);
             Assert.Contains("TOURNAMENT/TIME_LEFT", screen.wholeInfoText.text);

@@ -132,7 +132,12 @@ public static partial class Scenes
         editor.fisheryVersionText = Label(ui, "EditorVersion");
         editor.rightNavBg = Child<uMyGUI_TabBox>(ui, "RightNav");
         editor.objectEditButtons = Child(ui, "ObjectEditButtons");
-        editor.helpWindow = Child(ui, "EditorHelp", false);
+        editor.helpWindow = EditorHelpWindow(ui);
+        ui.AddComponent<FisheryEditor_SceneChecker>();
+        // The foliage goes back from its edit layer as the editor starts.
+        GameObject foliage = Root("Foliage");
+        foliage.AddComponent<StartEditGrass>().foliageManager = Child(foliage, "FoliageManager");
+        TerrainTools(ui);
 
         editor.fisheryEditorParams = FisheryParamsWindow(ui, editor);
         editor.fisheryNameIF = editor.fisheryEditorParams.nameInputField;
@@ -211,7 +216,39 @@ public static partial class Scenes
         return setting;
     }
 
-    /// <summary>The water colours, "UnderwaterEffect" and "CloseWater".</summary>
+    /// <summary>
+    /// The help window ("ShowEditorHelp" opens it): three pages turned by "EditorHelpNext" and
+    /// "EditorHelpPrev"; "CloseEditorHelp".
+    /// </summary>
+    static GameObject EditorHelpWindow(GameObject ui)
+    {
+        GameObject window = Child(ui, "EditorHelp", false);
+        FisheryEditorHelp help = window.AddComponent<FisheryEditorHelp>();
+        for (int i = 1; i <= 3; i++)
+            help.helpPages.Add(Label(window, "EditorHelpPage" + i, "EDITOR/HELP_" + i).gameObject);
+        help.nextBtn = MakeButton(window, "EditorHelpNext", "Next", help.NextPage);
+        help.prevBtn = MakeButton(window, "EditorHelpPrev", "Previous", help.PrevPage);
+        MakeButton(window, "CloseEditorHelp", "OK", () => window.SetActive(false));
+        MakeButton(ui, "ShowEditorHelp", "Help", () => window.SetActive(true));
+        return window;
+    }
+
+    /// <summary>The terrain brush's sliders, each with its value text: "TerrainSize", "TerrainStrength", "TerrainHeight", "TerrainPaint".</summary>
+    static void TerrainTools(GameObject ui)
+    {
+        GameObject node = Child(ui, "TerrainTools");
+        string[] names = { "TerrainSize", "TerrainStrength", "TerrainHeight", "TerrainPaint" };
+        for (int i = 0; i < names.Length; i++)
+        {
+            Slider slider = Child<Slider>(node, names[i]);
+            TerrainSlider terrainSlider = slider.gameObject.AddComponent<TerrainSlider>();
+            terrainSlider.sliderType = (TerrainSlider.SliderType)i;
+            terrainSlider.valueText = Label(slider.gameObject, names[i] + "Text");
+            slider.onValueChanged.AddListener(v => terrainSlider.UpdateValue());
+        }
+    }
+
+    /// <summary>The water colours, the wave direction and directionality, "UnderwaterEffect" and "CloseWater".</summary>
     static WaterSettings WaterWindow(GameObject ui, Transform directionPointer, FisheryEditor editor)
     {
         GameObject node = Child(ui, "WaterWindow", false);
@@ -222,8 +259,21 @@ public static partial class Scenes
         settings.colorPickerAbsorptionUnderwater = Child<UIWidgets.ColorPicker>(node, "WaterAbsorptionUnderwater");
         settings.underwaterEffectToggle = Child<Toggle>(node, "UnderwaterEffect");
         settings.underwaterEffectToggle.onValueChanged.AddListener(on => settings.UpdateUnderwaterEffect());
+        WaterDirection(node, "WaterDirection", WaterDirectionSlider.SettingType.DIRECTION, 360f, settings);
+        WaterDirection(node, "WaterDirectionality", WaterDirectionSlider.SettingType.DIRECTIONALITY, 1f, settings);
         MakeButton(node, "CloseWater", "OK", () => editor.ShowWaterSettings(false));
         return settings;
+    }
+
+    static void WaterDirection(GameObject parent, string name, WaterDirectionSlider.SettingType type, float max, WaterSettings settings)
+    {
+        WaterDirectionSlider setting = Child(parent, name + "Setting").AddComponent<WaterDirectionSlider>();
+        setting.settingType = type;
+        setting.waterSettings = settings;
+        setting.label = Label(setting.gameObject, name + "Label");
+        setting.slider = Child<Slider>(setting.gameObject, name);
+        setting.slider.maxValue = max;
+        setting.slider.onValueChanged.AddListener(v => setting.UpdateValue());
     }
 
     // The editor's default water, the same in the editor and in its test level.

@@ -19,7 +19,8 @@ public static partial class Scenes
         {
             int tab = i;
             options.tabs.Add(Child(panel, tabNames[i] + "Tab", false));
-            MakeButton(panel, "Tab" + tabNames[i], tabNames[i], () => options.ChangeTab(tab));
+            Button tabButton = MakeButton(panel, "Tab" + tabNames[i], tabNames[i], () => options.ChangeTab(tab));
+            tabButton.gameObject.AddComponent<MyTabButton>().iconImage = Picture(tabButton.gameObject, "Tab" + tabNames[i] + "Icon");
         }
 
         GameObject general = options.tabs[(int)OptionsManager.OptionsTabs.OPTIONS];

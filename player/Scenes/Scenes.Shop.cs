@@ -239,6 +239,8 @@ public static partial class Scenes
             tile.AddComponent<Image>();
             Button tileButton = tile.AddComponent<Button>();
             EquipmentTileViewComponent component = tile.AddComponent<EquipmentTileViewComponent>();
+            tile.AddComponent<UIWidgets.Resizable>();
+            Set(tile.AddComponent<EquipmentTileViewResizeHelper>(), "Tiles", view);
             component.icon = Picture(tile, "TileIcon");
             component.iconEquiped = Picture(tile, "TileEquipped");
             component.iconBought = Picture(tile, "TileBought");

@@ -27,7 +27,7 @@ public static partial class Scenes
         TutorialOptions(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].GetComponent<OptionsManager>().tabs[(int)OptionsManager.OptionsTabs.OPTIONS]);
         MakeButton(menu.topPanel, "Friends", "Friends", () => menu.ChangeState("PLAYERS"));
         // The online tournament's info shows in TOURNAMENT only in a fishery: the button is in the pause menu.
-        MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
+        Button onlineTournament = MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
 
         GameObject cheats = Root("CheatCanvas");
         cheats.AddComponent<Canvas>();
@@ -41,7 +41,8 @@ public static partial class Scenes
 
         FillOnlineTournament(Pending<GlobalTournamentManager>().currentTournament);
         Root("GlobalTournamentSteamworks").AddComponent<GlobalTournamentSteamworks>();
-        BuildGlobalTournamentScreen(menu.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().globalTournamentInfoWindow);
+        GlobalTournamentScreen screen = BuildGlobalTournamentScreen(menu.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().globalTournamentInfoWindow);
+        BuildMenuWidgets(menu, onlineTournament, screen);
     }
 
     static readonly TutorialManager.TutorialsId[] menuTutorials =
@@ -128,7 +129,7 @@ public static partial class Scenes
     /// during a game): the info texts, "TournamentSignIn", "TournamentRewards" and the reward
     /// windows, the ranking list and the player's own row.
     /// </summary>
-    static void BuildGlobalTournamentScreen(GameObject infoWindow)
+    static GlobalTournamentScreen BuildGlobalTournamentScreen(GameObject infoWindow)
     {
         GameObject node = Child(infoWindow, "GlobalTournamentScreen");
         GlobalTournamentScreen screen = node.AddComponent<GlobalTournamentScreen>();
@@ -161,6 +162,7 @@ public static partial class Scenes
         screen.widgetsParent = screen.scrollWindow.content;
         screen.widgetPrefab = TournamentRow(EngineHost.NewPrefab("TournamentScreenWidget", typeof(RectTransform)));
         screen.myWidget = TournamentRow(Child(node, "MyTournamentRow"));
+        return screen;
     }
 
     static TournamentScreenWidget TournamentRow(GameObject node)
@@ -179,12 +181,16 @@ public static partial class Scenes
         return row;
     }
 
-    /// <summary>A scroll view: the content rows go under its "Content" RectTransform.</summary>
+    /// <summary>
+    /// A scroll view (moved by the wheel only, its scrollbar starting at the top): the content rows
+    /// go under its "Content" RectTransform.
+    /// </summary>
     static ScrollRect ScrollList(GameObject parent, string name)
     {
-        ScrollRect scroll = Child<ScrollRect>(parent, name);
+        ScrollRect scroll = Child<MyScrollRect>(parent, name);
         scroll.content = Child(scroll.gameObject, name + "Content").AddComponent<RectTransform>();
         scroll.verticalScrollbar = Child<Scrollbar>(scroll.gameObject, name + "Scrollbar");
+        scroll.verticalScrollbar.gameObject.AddComponent<FixScrollbar>();
         return scroll;
     }
 
