@@ -5,9 +5,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu scene's extras: the tutorial panels under the TutorialManager (the HELP chain
-/// START_01 -> START_02, and one panel for each other tutorial the game shows) and the tutorial options, the top-bar button to the friends list, the
-/// pause menu's button to the online tournament, the cheat buttons (they hide themselves unless
-/// cheats are on), the online tournament's definition, Steam side and screen, and the PLAYERS panel.
+/// START_01 -> START_02, and one panel for each other tutorial the game shows) and the tutorial
+/// options, the top-bar button to the friends list, the pause menu's button to the online
+/// tournament, the cheat buttons (they hide themselves unless cheats are on), the online
+/// tournament's definition, Steam side and screen, and the PLAYERS panel.
 /// </summary>
 public static partial class Scenes
 {
@@ -72,8 +73,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A tutorial (a menu one unless the caller says otherwise): its text, the continue hint (fades in once it can be closed), "TutorialClose"
-    /// and "TutorialSkip" (turns all tutorials off).
+    /// A tutorial (a menu one unless the caller says otherwise): its text, the continue hint (fades
+    /// in once it can be closed), "TutorialClose" and "TutorialSkip" (turns all tutorials off).
     /// </summary>
     static TutorialPanel Tutorial(GameObject manager, TutorialManager.TutorialsId id, TutorialManager.TutorialsId next, TutorialManager.TutorialsId prev)
     {
