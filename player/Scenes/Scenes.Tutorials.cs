@@ -5,9 +5,10 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The menu scene's extras: the tutorial panels under the TutorialManager (the HELP chain
-/// START_01 -> START_02) and the tutorial options, the top-bar button to the friends list, the
-/// pause menu's button to the online tournament, the cheat buttons (they hide themselves unless
-/// cheats are on), the online tournament's definition, Steam side and screen, and the PLAYERS panel.
+/// START_01 -> START_02, and one panel for each other tutorial the game shows) and the tutorial
+/// options, the top-bar button to the friends list, the pause menu's button to the online
+/// tournament, the cheat buttons (they hide themselves unless cheats are on), the online
+/// tournament's definition, Steam side and screen, and the PLAYERS panel.
 /// </summary>
 public static partial class Scenes
 {
@@ -17,12 +18,17 @@ public static partial class Scenes
         TutorialManager tutorials = Pending<TutorialManager>();
         Tutorial(tutorials.gameObject, TutorialManager.TutorialsId.START_01, TutorialManager.TutorialsId.START_02, TutorialManager.TutorialsId.NONE);
         Tutorial(tutorials.gameObject, TutorialManager.TutorialsId.START_02, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.START_01);
+        // The single panels that the game looks up or shows: the menu's, then the fishery's.
+        foreach (TutorialManager.TutorialsId id in menuTutorials)
+            Tutorial(tutorials.gameObject, id, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.NONE);
+        foreach (TutorialManager.TutorialsId id in fisheryTutorials)
+            Tutorial(tutorials.gameObject, id, TutorialManager.TutorialsId.NONE, TutorialManager.TutorialsId.NONE).isMenuTutorial = false;
 
         MenuManager menu = Pending<MenuManager>();
         TutorialOptions(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].GetComponent<OptionsManager>().tabs[(int)OptionsManager.OptionsTabs.OPTIONS]);
         MakeButton(menu.topPanel, "Friends", "Friends", () => menu.ChangeState("PLAYERS"));
         // The online tournament's info shows in TOURNAMENT only in a fishery: the button is in the pause menu.
-        MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
+        Button onlineTournament = MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
 
         GameObject cheats = Root("CheatCanvas");
         cheats.AddComponent<Canvas>();
@@ -36,8 +42,23 @@ public static partial class Scenes
 
         FillOnlineTournament(Pending<GlobalTournamentManager>().currentTournament);
         Root("GlobalTournamentSteamworks").AddComponent<GlobalTournamentSteamworks>();
-        BuildGlobalTournamentScreen(menu.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().globalTournamentInfoWindow);
+        GlobalTournamentScreen screen = BuildGlobalTournamentScreen(menu.gamePanels[(int)MenuManager.MenuState.TOURNAMENT].GetComponent<FisherySettings>().globalTournamentInfoWindow);
+        BuildMenuWidgets(menu, onlineTournament, screen);
     }
+
+    static readonly TutorialManager.TutorialsId[] menuTutorials =
+    {
+        TutorialManager.TutorialsId.EQUIPMENT_01, TutorialManager.TutorialsId.SKILLS_01, TutorialManager.TutorialsId.FLOAT_PARAMS_01,
+    };
+
+    static readonly TutorialManager.TutorialsId[] fisheryTutorials =
+    {
+        TutorialManager.TutorialsId.THROW_NEAR_01, TutorialManager.TutorialsId.THROW_FAR_01, TutorialManager.TutorialsId.REEL_01,
+        TutorialManager.TutorialsId.STRIKE_01, TutorialManager.TutorialsId.FIGHT_01, TutorialManager.TutorialsId.FISHING_NET_START,
+        TutorialManager.TutorialsId.FISHING_NET, TutorialManager.TutorialsId.WATCH_FISH_01, TutorialManager.TutorialsId.FLY_FISHING_01,
+        TutorialManager.TutorialsId.FLY_FISHING_02, TutorialManager.TutorialsId.BOAT_01, TutorialManager.TutorialsId.DRILL_01,
+        TutorialManager.TutorialsId.ICE_FISHING_01,
+    };
 
     /// <summary>The component on a root of the scene being built (not yet awake).</summary>
     static T Pending<T>() where T : Component
@@ -52,8 +73,8 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// A menu tutorial: its text, the continue hint (fades in once it can be closed), "TutorialClose"
-    /// and "TutorialSkip" (turns all tutorials off).
+    /// A tutorial (a menu one unless the caller says otherwise): its text, the continue hint (fades
+    /// in once it can be closed), "TutorialClose" and "TutorialSkip" (turns all tutorials off).
     /// </summary>
     static TutorialPanel Tutorial(GameObject manager, TutorialManager.TutorialsId id, TutorialManager.TutorialsId next, TutorialManager.TutorialsId prev)
     {
@@ -109,7 +130,7 @@ public static partial class Scenes
     /// during a game): the info texts, "TournamentSignIn", "TournamentRewards" and the reward
     /// windows, the ranking list and the player's own row.
     /// </summary>
-    static void BuildGlobalTournamentScreen(GameObject infoWindow)
+    static GlobalTournamentScreen BuildGlobalTournamentScreen(GameObject infoWindow)
     {
         GameObject node = Child(infoWindow, "GlobalTournamentScreen");
         GlobalTournamentScreen screen = node.AddComponent<GlobalTournamentScreen>();
@@ -142,6 +163,7 @@ public static partial class Scenes
         screen.widgetsParent = screen.scrollWindow.content;
         screen.widgetPrefab = TournamentRow(EngineHost.NewPrefab("TournamentScreenWidget", typeof(RectTransform)));
         screen.myWidget = TournamentRow(Child(node, "MyTournamentRow"));
+        return screen;
     }
 
     static TournamentScreenWidget TournamentRow(GameObject node)
@@ -160,12 +182,16 @@ public static partial class Scenes
         return row;
     }
 
-    /// <summary>A scroll view: the content rows go under its "Content" RectTransform.</summary>
+    /// <summary>
+    /// A scroll view (moved by the wheel only, its scrollbar starting at the top): the content rows
+    /// go under its "Content" RectTransform.
+    /// </summary>
     static ScrollRect ScrollList(GameObject parent, string name)
     {
-        ScrollRect scroll = Child<ScrollRect>(parent, name);
+        ScrollRect scroll = Child<MyScrollRect>(parent, name);
         scroll.content = Child(scroll.gameObject, name + "Content").AddComponent<RectTransform>();
         scroll.verticalScrollbar = Child<Scrollbar>(scroll.gameObject, name + "Scrollbar");
+        scroll.verticalScrollbar.gameObject.AddComponent<FixScrollbar>();
         return scroll;
     }
 
