@@ -24,6 +24,7 @@ public static partial class Scenes
     // map, world props) and boats, ice and the multiplayer/tournament parts.
     static partial void BuildFisheryProps(string sceneName, Transform root, GameController gameController);
     static partial void BuildFisheryBoatsAndIce(string sceneName, Transform root, GameController gameController);
+    static partial void BuildFisheryWorld(string sceneName, Transform root, GameController gameController);
 
     /// <summary>
     /// Builds a level as the editor-made scene holds it: everything under one root that is switched
@@ -74,6 +75,7 @@ public static partial class Scenes
 
             BuildFisheryProps(sceneName, root, gameController);
             BuildFisheryBoatsAndIce(sceneName, root, gameController);
+            BuildFisheryWorld(sceneName, root, gameController);
 
             level.SetActive(true);
         }

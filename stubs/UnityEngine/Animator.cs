@@ -1,4 +1,5 @@
-// Stand-in for Unity's UnityEngine.Animator: a parameter store and a one-layer state machine that plays the clips the scene builders give it, as a controller asset would: a bool set true (or Play) starts a state's clip, its events are sent to the GameObject at their times, and at its end the animator goes back to "Idle".
+// Stand-in for Unity's UnityEngine.Animator: a parameter store and a one-layer state machine that plays the clips the scene builders give it, as a controller asset would: a bool set true (or Play) starts a state's clip, its events are sent to the GameObject at their times, its curves move the transforms below it, and at its end (a looping clip: when its bool goes false) the animator goes back to "Idle".
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -24,6 +25,7 @@ namespace UnityEngine
         private Dictionary<string, bool> m_bools = new Dictionary<string, bool>();
         private Dictionary<string, AnimationClip> m_clips = new Dictionary<string, AnimationClip>();
         private Dictionary<string, string> m_triggers = new Dictionary<string, string>();
+        private HashSet<string> m_loops = new HashSet<string>();
         private string m_state = IdleState;
         private string m_pending;
         private AnimationClip m_clip;
@@ -34,13 +36,18 @@ namespace UnityEngine
         public bool isInitialized { get { return true; } }
 
         /// <summary>The controller asset's part: the state named after the clip plays it, entered
-        /// when the bool parameter startBool is set true (or by Play).</summary>
-        public void AddState(AnimationClip clip, string startBool)
+        /// when the bool parameter startBool is set true (or by Play); a looping state plays on
+        /// until startBool is set false.</summary>
+        public void AddState(AnimationClip clip, string startBool, bool loop = false)
         {
             m_clips[clip.name] = clip;
             if (startBool != null)
             {
                 m_triggers[startBool] = clip.name;
+            }
+            if (loop)
+            {
+                m_loops.Add(clip.name);
             }
         }
 
@@ -49,9 +56,16 @@ namespace UnityEngine
             bool old = GetBool(name);
             m_bools[name] = value;
             string state;
-            if (value && !old && m_triggers.TryGetValue(name, out state))
+            if (value != old && m_triggers.TryGetValue(name, out state))
             {
-                Enter(state);
+                if (value)
+                {
+                    Enter(state);
+                }
+                else if (m_loops.Contains(state) && (m_pending ?? m_state) == state)
+                {
+                    Enter(IdleState);
+                }
             }
         }
 
@@ -122,6 +136,15 @@ namespace UnityEngine
                 return false;
             }
             AnimationClip clip = m_clip;
+            if (m_loops.Contains(m_state) && clip.length > 0f && m_clipTime >= clip.length)
+            {
+                m_clipTime %= clip.length;
+                m_nextEvent = 0;
+            }
+            foreach (AnimationClip.Curve curve in clip.curves)
+            {
+                curve.Apply(transform, m_clipTime);
+            }
             while (m_clip == clip && m_pending == null && m_nextEvent < clip.events.Count && clip.events[m_nextEvent].time <= m_clipTime)
             {
                 AnimationEvent e = clip.events[m_nextEvent++];
@@ -136,11 +159,39 @@ namespace UnityEngine
         }
     }
 
-    // Stand-in for Unity's UnityEngine.AnimationClip: its length and its events, in time order.
+    // Stand-in for Unity's UnityEngine.AnimationClip: its length, its events in time order and its curves (a transform's localPosition.x/y/z).
     public class AnimationClip : Object
     {
         public float length;
         public readonly List<AnimationEvent> events = new List<AnimationEvent>();
+        internal readonly List<Curve> curves = new List<Curve>();
+
+        internal class Curve
+        {
+            public string path;
+            public int axis;
+            public AnimationCurve values;
+
+            public void Apply(Transform root, float time)
+            {
+                Transform target = string.IsNullOrEmpty(path) ? root : root.Find(path);
+                if (target != null)
+                {
+                    Vector3 position = target.localPosition;
+                    float value = values.Evaluate(time);
+                    target.localPosition = new Vector3(axis == 0 ? value : position.x, axis == 1 ? value : position.y, axis == 2 ? value : position.z);
+                }
+            }
+        }
+
+        public void SetCurve(string relativePath, Type type, string propertyName, AnimationCurve curve)
+        {
+            int axis = Array.IndexOf(new[] { "localPosition.x", "localPosition.y", "localPosition.z" }, propertyName);
+            if (type == typeof(Transform) && axis >= 0)
+            {
+                curves.Add(new Curve { path = relativePath, axis = axis, values = curve });
+            }
+        }
 
         public AnimationClip(string name, float length)
         {
