@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J15: Ctrl with '+' or '-' moves the sky's time of day by half an hour; FREEZE_GAME stops and
-// restarts time.
+// restarts time. The hills take the hour's colour and the reeds glow by the hour.
 public class FisheryTimeTests
 {
     [Fact]
@@ -25,6 +25,19 @@ public class FisheryTimeTests
             Assert.Equal(0f, Time.timeScale);
             game.Do("press FREEZE_GAME");
             Assert.Equal(1f, Time.timeScale);
+
+            ColorDayTime hills = Object.FindObjectOfType<ColorDayTime>();
+            Color noon = hills.GetComponent<MeshRenderer>().sharedMaterial.color;
+            ParameterPerHour reeds = Object.FindObjectOfType<ParameterPerHour>();
+            float glow = reeds.material.GetFloat("_DetailEmissiveness");
+            game.Do("key LeftControl+KeypadPlus", "key LeftControl+KeypadPlus", "wait 0.1");
+            int later = GameController.Instance.weatherLevelManager.GetHour();
+            Assert.Equal((int)hour + 1, later);
+            Assert.NotEqual(noon, hills.GetComponent<MeshRenderer>().sharedMaterial.color);
+            Assert.Equal(hills.timeColor.Evaluate(sky.TIME_of_DAY / 24f), hills.GetComponent<MeshRenderer>().sharedMaterial.color);
+            float height = GameController.Instance.fishingPlayer.transform.position.y;
+            Assert.NotEqual(glow, reeds.material.GetFloat("_DetailEmissiveness"));
+            Assert.Equal(reeds.curve.Evaluate(later) * reeds.heightCurve.Evaluate(height), reeds.material.GetFloat("_DetailEmissiveness"), 4);
         }
     }
 }

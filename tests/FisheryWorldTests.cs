@@ -5,9 +5,25 @@ using Xunit;
 
 // The level's world: on the frozen lake the walking player leaves footprints in the snow on the
 // ice (his feet step as he walks, not while he stands), the ice tent stands there instead of the
-// reeds and the trees are snowy.
+// reeds and the trees are snowy. On the ocean a ship sails along its course.
 public class FisheryWorldTests
 {
+    [Fact]
+    public void AShipSailsOnTheOcean()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click NextFishery", "value GameType 0", "click Play", "wait 0.5");
+            Transform ship = GameObject.Find("Ship").transform;
+            Vector3 start = ship.position;
+            game.Do("wait 2");
+            Assert.InRange(Vector3.Distance(start, ship.position), 8f, 12f);
+            Assert.Equal(200f, ship.position.z, 2);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
     [Fact]
     public void WalkingOnTheFrozenLakeLeavesFootprints()
     {
