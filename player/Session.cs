@@ -144,7 +144,10 @@ public class Session
         IEnumerable<string> texts = UnityEngine.Object.FindObjectsOfType<Text>()
             .Where(t => t.isActiveAndEnabled && !string.IsNullOrEmpty(t.text))
             .Select(t => t.gameObject.name + ": " + t.text);
-        return "[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]\n" + string.Join("\n", texts);
+        // Where the picture is taken from and which way it looks.
+        Camera camera = Camera.main;
+        string view = camera ? "\ncamera at " + camera.transform.position + " looking " + camera.transform.forward : "";
+        return "[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]" + view + "\n" + string.Join("\n", texts);
     }
 
     /// <summary>Like Unity's EventSystem, a handler's exception is logged and the frame goes on.</summary>

@@ -430,6 +430,7 @@ public static partial class Scenes
             fishingController.throwStrengthExplosive = 600f;
 
             GameObject cameraNode = Node("FPSCamera", t);
+            cameraNode.tag = "MainCamera";
             cameraNode.transform.localPosition = new Vector3(0f, 1.75f, 0.1f);
             Transform cameraTransform = cameraNode.transform;
             player.ufpsCameraCamera = cameraNode.AddComponent<Camera>();
