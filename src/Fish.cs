@@ -1194,6 +1194,7 @@ public class Fish : MonoBehaviour
 
 
         UpdateTargetPosition();
+        SwimToBoilieOrPlant();
 
         if(firstUpdate)
         {
@@ -2722,6 +2723,20 @@ public class Fish : MonoBehaviour
             transform.position = outPos;
 		}
 		yield break;
+	}
+
+	// A fish whose target is a ball or a plant swims along targetDirection at targetSpeed (the
+	// boilie and plant tasks steer it there).
+	private void SwimToBoilieOrPlant()
+	{
+		GameObject target = ((SharedGameObject)bt.GetVariable("Target")).Value;
+		if (isFighting || isWatchingFish || isJumping || target == null || !(MultiTagsHelperMethods.HasTag(target, "BOILIE") || MultiTagsHelperMethods.HasTag(target, "WATER_PLANT")))
+		{
+			return;
+		}
+		currentSpeed = Mathf.MoveTowards(currentSpeed, targetSpeed, fishSpeed.y * Time.deltaTime);
+		transform.position += targetDirection.normalized * currentSpeed * Time.deltaTime;
+		transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(targetDirection), TurnRate);
 	}
 
 	private void CalcSpeedForce()

@@ -1,11 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
 // J7 (boilies, feeder, charges), J8 (rod pod and bite alarm), J14 (map, travel, fishery stats)
-// and J36 (world props) in the first fishery. Headless nothing flies or falls (the Rigidbody
-// stand-in does not simulate) and no clip plays, so where the game waits for an animation event
-// the test calls that event as the clip would, and where a throw would carry a ball, charge or
-// bait into the water the test puts it there. The player looks at things by the look axes.
+// and J36 (world props) in the first fishery, driven by input commands: the hands' clips throw,
+// the bodies fly, and the player looks at things by the look axes.
 public class FisheryPropsTests
 {
     // The shop (J9) buys and equips through these calls of the equipment manager.
@@ -37,10 +36,19 @@ public class FisheryPropsTests
         {
             game.Do(ProfileTests.CreateProfile);
             EquipmentObject boilies = Buy("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, 1);
+            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
             Play(game);
-            FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            FishingHands hands = player.currentHands;
 
-            game.Do("press THROW_BOILIE");
+            // The cast rod rests on the pod (a fish keeps to a ball only while the player fishes);
+            // the ball is thrown from the pier's end, out where the level's fish are.
+            game.Do("press ROD_STAND", "press THROW_NEAR", "wait 3", "press ROD_STAND", "wait 1");
+            Assert.True(hands.fishingRod.isOnRodStand);
+            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL 0.1");
+            for (int i = 0; i < 100 && player.ufpsCamera.transform.forward.y < 0f; i++)
+                game.Do("wait 0.02");
+            game.Do("axis LOOK_VERTICAL 0", "press THROW_BOILIE");
             Boilie ball = hands.currentBoilie;
             Assert.NotNull(ball);
             game.Do("wait 3");                 // the throw clip lets it go; it flies and lands
@@ -51,6 +59,14 @@ public class FisheryPropsTests
             Assert.True(Vector3.Distance(ball.transform.position, hands.transform.position) > 5f, ball.transform.position.ToString());
             Assert.True(ball.hitWater);
             Assert.True(ball.attractCollider.gameObject.activeSelf);
+            // A fish of the level that sees the ball (its sight check looks now and then) swims
+            // to it and feeds inside its attract trigger.
+            List<Fish> fishes = GameController.Instance.fishSpawners[0].fishList;
+            for (int i = 0; i < 40 && ball != null && !fishes.Exists(f => f.isInBoilieTrigger); i++)
+                game.Do("wait 0.5");
+            Fish feeding = fishes.Find(f => f.isInBoilieTrigger);
+            Assert.NotNull(feeding);
+            Assert.Same(ball.attractCollider.gameObject, ((BehaviorDesigner.Runtime.SharedGameObject)feeding.bt.GetVariable("Target")).Value);
             game.Do("wait 20");
             Assert.True(ball == null);
 

@@ -16,7 +16,12 @@ public static partial class Scenes
     //     FishCanSeeObject finds a liked bait on the Bait layer and writes it to "Target" (and
     //     keeps watching it there) -> FishHoverNearTarget swims at it -> FishCatchBait copies
     //     "Target" to "Bait" and takes the bait -> FishFight runs until the fish is landed or lost.
-    //  2. FishCheckDirection: wandering, which never ends by itself.
+    //  2. Boilie branch (aborts lower priority likewise): FishCanSeeBoilie finds a liked ball's
+    //     attract trigger on the Boilie layer and writes it to "Target" -> FishCheckDirectionBoilie
+    //     swims to it and eats while inside, until the ball is gone.
+    //  3. Plant branch: FishCanSeePlant writes a liked plant to "Target" -> FishCheckDirectionPlant
+    //     claims it (the sight check never searches, so a fish keeps to its own plant).
+    //  4. FishCheckDirection: wandering, which never ends by itself.
     // "Bait" is the variable Fish.BreakFree clears; "ViewDistance" and "TurnRate" are set by the fish.
     static void AssembleFishTree(BehaviorTree tree)
     {
@@ -42,7 +47,24 @@ public static partial class Scenes
         FishFight fight = new FishFight { bait = Shared(new SharedGameObject(), "Bait") };
         baitBranch.children = new List<Task> { canSee, hover, catchBait, fight };
 
-        tree.tasks = new List<Task> { baitBranch, new FishCheckDirection() };
+        tree.tasks = new List<Task>
+        {
+            baitBranch,
+            TargetBranch("FishCanSeeBoilie", LayerMask.GetMask("Boilie"), new FishCheckDirectionBoilie { target = Shared(new SharedGameObject(), "Target") }),
+            TargetBranch("FishCanSeePlant", 0, new FishCheckDirectionPlant { target = Shared(new SharedGameObject(), "Target") }),
+            new FishCheckDirection()
+        };
+    }
+
+    // A sight check that watches "Target", then the task that heads for what it found.
+    static Sequence TargetBranch(string sightTask, int layerMask, Task goTo)
+    {
+        CanSeeObject canSee = (CanSeeObject)GameTask(sightTask);
+        canSee.objectLayerMask = layerMask;
+        canSee.targetObject = Shared(new SharedGameObject(), "Target");
+        canSee.returnedObject = Shared(new SharedGameObject(), "Target");
+        canSee.viewDistance = Shared(new SharedFloat(), "ViewDistance");
+        return new Sequence { abortType = AbortType.LowerPriority, children = new List<Task> { canSee, goTo } };
     }
 
     // The species bites at any hour and in any weather. The prefabs' curves are Inspector data;

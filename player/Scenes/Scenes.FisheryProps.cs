@@ -36,6 +36,8 @@ public static partial class Scenes
             foreach (GameObject prefab in Prefabs(equipment, EquipmentObject.EquipmentType.BOILIE))
             {
                 FitBoilie(Ensure<Boilie>(prefab), 1f);
+                // Lighter than a charge: thrown alike, a ball flies farther.
+                prefab.GetComponent<Rigidbody>().mass = 0.7f;
             }
             foreach (GameObject prefab in Prefabs(equipment, EquipmentObject.EquipmentType.FEEDER_BAIT))
             {
@@ -80,11 +82,8 @@ public static partial class Scenes
         static void FitBoilie(Boilie boilie, float size)
         {
             GameObject node = boilie.gameObject;
+            // Its only collider is the attract trigger, which fish see on the Boilie layer.
             Ensure<Rigidbody>(node).isKinematic = true;
-            if (!node.GetComponent<Collider>())
-            {
-                node.AddComponent<SphereCollider>().radius = 0.05f * size;
-            }
             if (!boilie.ballModel)
             {
                 boilie.ballModel = Part("Ball", node.transform);
@@ -112,6 +111,7 @@ public static partial class Scenes
             if (boilie.fishLikesParams.fishInterests.Count == 0)
             {
                 boilie.fishLikesParams.fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.BROWN_TROUT, 0.7f));
+                boilie.fishLikesParams.fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.RAINBOW_TROUT, 0.7f));
                 boilie.fishLikesParams.fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.LAKE_TROUT, 0.5f));
             }
         }
@@ -125,6 +125,10 @@ public static partial class Scenes
                 return;
             }
             FitBoilie(Ensure<Boilie>(feeder.gameObject), 1f);
+            if (!feeder.GetComponent<SphereCollider>())
+            {
+                feeder.gameObject.AddComponent<SphereCollider>().radius = 0.05f;
+            }
             if (!feeder.baitRenderer)
             {
                 feeder.baitRenderer = Part("FeederBait", feeder.transform).AddComponent<MeshRenderer>();
