@@ -894,7 +894,7 @@ public static partial class Scenes
             if (!node.GetComponent<Rigidbody>())
             {
                 Rigidbody body = node.AddComponent<Rigidbody>();
-                body.mass = 0.001f;
+                body.mass = 0.01f;
                 body.drag = 3f;
                 body.isKinematic = true;
             }
