@@ -128,28 +128,11 @@ public static partial class Scenes
         equipment.equipmentBaits.Add(worm);
         equipment.equipmentBaits.Add(Item("BAIT_MAGGOT_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart), typeof(FishLikesParams)));
 
-        EquipmentObject fillet = Item("FILLET_01", EquipmentObject.EquipmentType.OTHER);
-        fillet.equipmentSubType = EquipmentObject.EquipmentSubType.FILLET;
-        fillet.price = 10;
-        equipment.equipmentOther.Add(fillet);
-        EquipmentObject friedFillet = Item("FILLET_FRIED_01", EquipmentObject.EquipmentType.OTHER);
-        friedFillet.equipmentSubType = EquipmentObject.EquipmentSubType.FILLET_FRIED;
-        friedFillet.price = 15;
-        equipment.equipmentOther.Add(friedFillet);
-        EquipmentObject beer = Item("BEER_01", EquipmentObject.EquipmentType.OTHER);
-        beer.equipmentSubType = EquipmentObject.EquipmentSubType.BEER;
-        beer.price = 5;
-        equipment.equipmentOther.Add(beer);
-        EquipmentObject stove = Item("GAS_STOVE_01", EquipmentObject.EquipmentType.OTHER);
-        stove.equipmentSubType = EquipmentObject.EquipmentSubType.GAS_STOVE;
-        stove.hasAmount = false;
-        stove.price = 40;
-        equipment.equipmentOther.Add(stove);
-        EquipmentObject net = Item("FISHING_NET_01", EquipmentObject.EquipmentType.OTHER);
-        net.equipmentSubType = EquipmentObject.EquipmentSubType.FISHING_NET;
-        net.hasAmount = false;
-        net.price = 60;
-        equipment.equipmentOther.Add(net);
+        equipment.equipmentOther.Add(OtherItem("FILLET_01", EquipmentObject.EquipmentSubType.FILLET, 10, true));
+        equipment.equipmentOther.Add(OtherItem("FILLET_FRIED_01", EquipmentObject.EquipmentSubType.FILLET_FRIED, 15, true));
+        equipment.equipmentOther.Add(OtherItem("BEER_01", EquipmentObject.EquipmentSubType.BEER, 5, true));
+        equipment.equipmentOther.Add(OtherItem("GAS_STOVE_01", EquipmentObject.EquipmentSubType.GAS_STOVE, 40, false));
+        equipment.equipmentOther.Add(OtherItem("FISHING_NET_01", EquipmentObject.EquipmentSubType.FISHING_NET, 60, false));
         equipment.equipmentOther.Add(Item("DRILLER_01", EquipmentObject.EquipmentType.OTHER));
         // Loose float weights: the tackle box's float-weight slider goes up to the number owned.
         EquipmentObject floatWeights = Item("FLOAT_WEIGHT_01", EquipmentObject.EquipmentType.OTHER, typeof(FloatWeight));
@@ -215,6 +198,16 @@ public static partial class Scenes
     /// A shop item with a placeholder prefab and a blank icon; counted items start with none. Its
     /// gear has the parts that the level and the model viewer use; a bait part knows its item.
     /// </summary>
+    // An item of the tackle box's Other tab: counted (food, drink) or bought once (gear).
+    static EquipmentObject OtherItem(string id, EquipmentObject.EquipmentSubType subType, int price, bool hasAmount)
+    {
+        EquipmentObject item = Item(id, EquipmentObject.EquipmentType.OTHER);
+        item.equipmentSubType = subType;
+        item.price = price;
+        item.hasAmount = hasAmount;
+        return item;
+    }
+
     static EquipmentObject Item(string id, EquipmentObject.EquipmentType type, params Type[] components)
     {
         GameObject prefab = Prefab(id, components);
