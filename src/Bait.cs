@@ -420,7 +420,7 @@ public class Bait : MonoBehaviour
         }
 
         isNearPlayer = false;
-        if (isOnWater && fishingHands.fishingRod && fishingHands.fishingRod.ropeStartPosition)
+        if (isOnWater && !UnderIce() && fishingHands.fishingRod && fishingHands.fishingRod.ropeStartPosition)
         {
             Vector3 toRod = fishingHands.fishingRod.ropeStartPosition.position - transform.position;
             toRod.y = 0f;
@@ -446,8 +446,8 @@ public class Bait : MonoBehaviour
             return;
         }
         // Floats hold the bait at their depth; a free bait is pushed toward its sink height,
-        // or its swim height while it is retrieved.
-        if (!fishingHands.fishingFloat)
+        // or its swim height while it is retrieved. Under the ice it hangs on the line let down.
+        if (!fishingHands.fishingFloat && !UnderIce())
         {
             float target = UtilitiesInput.isReelingIn ? targetSwimHeight : targetHeight;
             rigidbody.AddForce(Vector3.up * (target - transform.position.y) * heightForce);
@@ -472,6 +472,13 @@ public class Bait : MonoBehaviour
         }
         thrown.transform.position = fake.transform.position;
         body.velocity = fake.velocity;
+    }
+
+    // On the frozen lake the bait hangs in the hole right under the player's rod, on the line let
+    // down through it.
+    static bool UnderIce()
+    {
+        return GameController.Instance && GameController.Instance.iceLevel;
     }
 
     void HitWater()

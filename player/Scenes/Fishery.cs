@@ -583,6 +583,9 @@ public static partial class Scenes
 
             hands.normalRope = MakeRope("RopeNormal", t, prefabs.lineMaterial);
             hands.iceRope = MakeRope("RopeIce", t, prefabs.lineMaterial);
+            // The ice line hangs free down the hole: its segments do not block the ray under the
+            // rod tip that looks for ice beneath it (FishingController.CanLowerIceLine).
+            hands.iceRope.useColliders = false;
             hands.floatRope = MakeRope("RopeFloat", t, prefabs.lineMaterial);
         }
 
@@ -747,6 +750,16 @@ public static partial class Scenes
         {
             Transform t = rod.transform;
             rod.isIceRod = rod.rodType == FishingRod.RodType.ICE_FISHING;
+            if (rod.isIceRod && rod.rodLength > 0.7f)
+            {
+                // A short ice rod: held by the player sitting at a hole, its tip is over the
+                // hole's centre (Hole.sitDistance). The menu data's rod got its tip before its type.
+                rod.rodLength = 0.7f;
+                if (rod.rodEndPosition)
+                {
+                    rod.rodEndPosition.localPosition = new Vector3(0f, 0f, rod.rodLength);
+                }
+            }
             if (!rod.rodEndPosition)
             {
                 rod.rodEndPosition = Node("RodEnd", t).transform;

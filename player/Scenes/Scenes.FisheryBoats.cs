@@ -348,6 +348,9 @@ public static partial class Scenes
         {
             GameObject prefab = EngineHost.NewPrefab("Hole");
             prefab.tag = "Hole";
+            // On the ice's layer: not ground for the ray under the ice rod's tip
+            // (FishingController.CanLowerIceLine), so the line goes down through it.
+            prefab.layer = LayerMask.NameToLayer("Water");
             Transform t = prefab.transform;
             SphereCollider hitCollider = prefab.AddComponent<SphereCollider>();
             hitCollider.isTrigger = true;
@@ -379,7 +382,9 @@ public static partial class Scenes
         }
 
         // Under the ice the level keeps its own spawners (GameController.iceFishSpawners); the
-        // open-water levels destroy them.
+        // open-water levels destroy them. Its fish wait beside the level's own spawner's, 20 m out,
+        // so a hole drilled a few metres beyond finds fish of either (the level keeps a random
+        // part of its spawners).
         static void MakeIceFishSpawner(string sceneName, Transform root, GameController gameController)
         {
             Transform parent = gameController.fishSpawnersParent ? gameController.fishSpawnersParent.transform : root;
@@ -387,7 +392,7 @@ public static partial class Scenes
             Fish.Species species = fishery.fishSpecies[fishery.fishSpecies.Count - 1];
             GameObject node = Node("IceFishSpawner_" + species, parent);
             node.tag = "FISH_SPAWNER";
-            node.transform.position = new Vector3(0f, -4f, 6f);
+            node.transform.position = new Vector3(0f, -4f, 20f);
             node.layer = FisheryScene.IgnoreRaycastLayer;
             SphereCollider zone = node.AddComponent<SphereCollider>();
             zone.isTrigger = true;

@@ -125,6 +125,8 @@ public static partial class Scenes
         EquipmentObject worm = Item("BAIT_WORM_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart), typeof(FishLikesParams));
         worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.RAINBOW_TROUT, 0.8f));
         worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.BROWN_TROUT, 0.6f));
+        worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.LAKE_TROUT, 0.6f));
+        worm.prefab.GetComponent<FishLikesParams>().fishInterests.Add(new FishLikesParams.FishInterest(Fish.Species.BROOK_TROUT, 0.6f));
         equipment.equipmentBaits.Add(worm);
         equipment.equipmentBaits.Add(Item("BAIT_MAGGOT_01", EquipmentObject.EquipmentType.BAIT, typeof(BaitPart), typeof(FishLikesParams)));
 
