@@ -6,7 +6,8 @@ using Xunit;
 // J16: a boat at the pier of the first fishery is boarded with BOAT_ENTER (refused without the
 // USE_BOATS_1 skill), driven with BOAT_DRIVE and the MOVE axes, and left again; the ocean level
 // starts in its boat and returns to the harbour in it. The player walks out on the pier and
-// looks down at the boat. The skill is unlocked by the test's own call (J13's screen).
+// looks down at the boat; the kayak on the other side is paddled likewise. The skill is unlocked
+// by the test's own call (J13's screen).
 public class BoatTests
 {
     static BoatSimulator Boat(bool kayak)
@@ -69,6 +70,45 @@ public class BoatTests
             Assert.Equal(BoatSimulator.BoatState.IDLE, boat.currentState);
             Assert.True(player.transform.parent == null);
             Assert.Equal(boat.exitPosition.position, player.transform.position);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // The kayak, moored left of the pier, is paddled: the throttle pushes it ahead and the stick
+    // alone turns it in place.
+    [Fact]
+    public void BoardPaddleAndLeaveTheKayak()
+    {
+        using (TestGame game = new TestGame())
+        {
+            FisherySessionTests.EnterFishery(game);
+            GlobalSettings.Instance.skillsManager.UnlockSkill(SkillsManager.SkillType.USE_BOATS_1);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            BoatSimulator kayak = Boat(true);
+            Rigidbody hull = kayak.GetComponent<Rigidbody>();
+            game.Do("axis MOVE_VERTICAL 1", "wait 2", "axis MOVE_VERTICAL 0", "axis MOVE_HORIZONTAL -1", "wait 0.5", "axis MOVE_HORIZONTAL 0");
+            game.Do("axis LOOK_HORIZONTAL -0.3", "axis LOOK_VERTICAL -0.1");
+            for (int i = 0; i < 100 && !kayak.interactiveEnter.isSeeingMe; i++)
+                game.Do("wait 0.05");
+            game.Do("axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL 0");
+            game.Do("press BOAT_ENTER", "wait 1", "press BOAT_DRIVE");
+            Assert.Same(kayak, player.boatSimulator);
+            Assert.Equal(BoatSimulator.BoatState.PLAYER_DRIVING, kayak.currentState);
+            Assert.True(player.currentHands.kayakHandsParent.activeSelf);
+
+            Vector3 start = hull.transform.position;
+            game.Do("axis MOVE_VERTICAL 1", "wait 2", "axis MOVE_VERTICAL 0");
+            Assert.True(Vector3.Dot(hull.transform.position - start, hull.transform.forward) > 1f, (hull.transform.position - start).ToString());
+            game.Do("wait 3");
+            Vector3 stopped = hull.transform.position;
+            float heading = hull.transform.eulerAngles.y;
+            game.Do("axis MOVE_HORIZONTAL 0.8", "wait 1.5");
+            Assert.True(Quaternion.Angle(Quaternion.Euler(0f, heading, 0f), hull.transform.rotation) > 5f, hull.transform.eulerAngles.ToString());
+            Assert.True(Vector3.Distance(stopped, hull.transform.position) < 0.5f, (hull.transform.position - stopped).ToString());
+
+            game.Do("axis MOVE_HORIZONTAL 0", "press BOAT_DRIVE", "wait 0.1", "press BOAT_ENTER", "wait 1");
+            Assert.True(player.boatSimulator == null);
+            Assert.Equal(BoatSimulator.BoatState.IDLE, kayak.currentState);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
