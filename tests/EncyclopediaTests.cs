@@ -15,7 +15,7 @@ public class EncyclopediaTests
         {
             // A catch in the first fishery (J6) makes a record, then back to the menu.
             FisherySessionTests.EnterFishery(game);
-            Fish fish = FisherySessionTests.CatchAFish();
+            Fish fish = FisheryCatchTests.LandAFish(game);
             game.Do("wait 6", "press PAUSE", "click ExitLevel", "wait 0.1");
             int exceptions = UnityEngine.EngineHost.ExceptionCount;
             game.Do("click Encyclopedia");

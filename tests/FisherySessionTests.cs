@@ -14,18 +14,6 @@ public class FisherySessionTests
         game.Do("value GameType 0", "click Play", "wait 0.1");
     }
 
-    // The end of a catch (J6, FisheryCatchTests): a fish of the level takes the bait and is landed.
-    public static Fish CatchAFish()
-    {
-        FishingPlayer player = GameController.Instance.fishingPlayer;
-        Fish fish = GameController.Instance.fishSpawners[0].fishList[0];
-        fish.gameObject.SetActive(true);
-        fish.storedBait = player.currentHands.bait;
-        fish.CatchBait();
-        player.FishCatch(null);
-        return fish;
-    }
-
     [Fact]
     public void PlayPauseAndLeaveTheFishery()
     {

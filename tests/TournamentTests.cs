@@ -43,8 +43,7 @@ public class TournamentTests
 
             // The player's own catch counts: a fish of the level takes the bait and is landed, as
             // in FisheryCatchTests.
-            FisherySessionTests.CatchAFish();
-            game.Do("wait 0.1");
+            FisheryCatchTests.LandAFish(game);
             Assert.Equal(1, tournament.players[0].GetFishAmount());
 
             // The strongest of the four AI players catches every 60 to 100 seconds.

@@ -31,7 +31,7 @@ public class TrophyRoomTests
         {
             // A catch in the first fishery (J6) makes the record, then back to the menu.
             FisherySessionTests.EnterFishery(game);
-            Fish fish = FisherySessionTests.CatchAFish();
+            Fish fish = FisheryCatchTests.LandAFish(game);
             game.Do("wait 6", "press PAUSE", "click ExitLevel", "wait 0.1");
             FishManager.FishDefinition record = GlobalSettings.Instance.fishManager.GetFishDefinition(fish.species);
             Assert.Equal(1, record.caughtCount);
