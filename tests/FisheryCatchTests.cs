@@ -3,7 +3,8 @@ using Xunit;
 
 // J6, the core loop, from the player's input: the cast is charged with THROW_FAR, a fish of the
 // level finds the bait through its own behaviour tree, is struck with PUMP, fought with the drag
-// and REEL_IN, and landed; the catch pays, counts in the fishery stats and becomes the record.
+// and REEL_IN, and landed; the catch pays, counts in the fishery stats and becomes the record,
+// which the profile screen and the map's stats show.
 public class FisheryCatchTests
 {
     [Fact]
@@ -59,6 +60,9 @@ public class FisheryCatchTests
             Assert.True(fish.GetMoneyPrize() > 0);
             Assert.Equal(money + fish.GetMoneyPrize(), (int)settings.playersMoney);
             Assert.Equal(experience + fish.GetExpPrize(), (int)settings.playersExperience);
+            money = settings.playersMoney;
+            experience = settings.playersExperience;
+            string weight = UtilitiesUnits.GetWeightString(fish.Weight);
             Assert.Equal(1, (int)stats.fishCaught);
             Assert.Equal(fish.Weight, (float)stats.biggestWeight);
             FishManager.FishDefinition record = GlobalSettings.Instance.fishManager.GetFishDefinition(fish.species);
@@ -77,6 +81,18 @@ public class FisheryCatchTests
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
             Assert.True(player.fish == null);
             Assert.False(hands.baitWasThrown);
+
+            // The pause menu's profile screen shows the money and the experience the catch brought;
+            // its Help page's map shows the fishery's stats with the catch.
+            game.Do("press PAUSE", "click Profile");
+            string screen = game.Session.ScreenText();
+            Assert.Contains("StatsMoney: " + money + " $", screen);
+            Assert.Contains("StatsExperience: " + experience + " / ", screen);
+            game.Do("click Help", "click ShowMap");
+            screen = game.Session.ScreenText();
+            Assert.Contains("ENCYCLOPEDIA/CAUGHT</i>\n1 (" + weight + ")", screen);
+            Assert.Contains("ENCYCLOPEDIA/FIGHTS</i>\n1 (100% ENCYCLOPEDIA/WON)", screen);
+            Assert.Contains("ENCYCLOPEDIA/BIGGEST_CAUGHT</i>\n" + fish.fishName + "\n" + weight + "\n", screen);
         }
     }
 
