@@ -1078,7 +1078,7 @@ public class BoatSimulator : MonoBehaviour
 
 		// The boat's height is always pinned to startPosition, and sits 0.5 lower while the player
 		// watches a fish in the boat style.
-		if (fishingPlayer && fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH && fishingPlayer.fish.watchStyle == Fish.WatchStyle.BOAT )
+		if (fishingPlayer && fishingPlayer.currentState == FishingPlayer.PlayerState.WATCH_FISH && fishingPlayer.fish && fishingPlayer.fish.watchStyle == Fish.WatchStyle.BOAT )
 		{
 			transform.position = new Vector3(transform.position.x, startPosition.position.y - 0.5f, transform.position.z);
 		}

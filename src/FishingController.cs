@@ -1040,11 +1040,11 @@ public class FishingController : MonoBehaviour
 	/// </summary>
 	private void FishCanBePulled()
 	{
-		if (!this.fishingPlayer.fish)
+		if (!this.fishingPlayer.fish && !this.fishingPlayer.junk)
 		{
 			return;
 		}
-		if (this.fishingPlayer.fish.isWatchingFish)
+		if (this.fishingPlayer.fish && this.fishingPlayer.fish.isWatchingFish)
 		{
 			return;
 		}
@@ -1056,7 +1056,7 @@ public class FishingController : MonoBehaviour
 		a2.y = 0f;
 		float magnitude2 = a2.magnitude;
 		bool flag = false;
-		if (magnitude < ((this.fishingPlayer.fish.watchStyle == Fish.WatchStyle.HANDS) ? this.netAreaRadius : this.catchAreaRadius) || this.fishingPlayer.fish.isInNetArea)
+		if (magnitude < ((this.fishingPlayer.fish && this.fishingPlayer.fish.watchStyle == Fish.WatchStyle.HANDS) ? this.netAreaRadius : this.catchAreaRadius) || (this.fishingPlayer.fish && this.fishingPlayer.fish.isInNetArea))
 		{
 			flag = true;
 		}
@@ -1071,6 +1071,11 @@ public class FishingController : MonoBehaviour
 		}
 		this.fishCanBePulled = flag;
 		this.fishCanBePulledNet = false;
+		// Junk is pulled out as soon as it is near, without the net.
+		if (!this.fishingPlayer.fish)
+		{
+			return;
+		}
 		if (!this.fishingPlayer.fish.isInNetArea && this.fishingPlayer.fish.watchStyle == Fish.WatchStyle.HANDS)
 		{
 			this.fishingPlayer.fish.isInNetArea = (flag && this.fishingHands.fishingLine.looseLength < 0.05f);
