@@ -365,6 +365,12 @@ public class FishingPlayer : MonoBehaviour
             drunkLevel = Mathf.MoveTowards(drunkLevel, 0f, drunkLevelDecreaseSpeed * Time.deltaTime);
         }
 
+        // The attractor is updated every frame by its owner: its effects fade in while it is on.
+        if (currentHands && currentHands.attractor)
+        {
+            currentHands.attractor.MakeUpdate();
+        }
+
         if (isChatting || IsInputBlocked())
         {
             return;
@@ -408,8 +414,11 @@ public class FishingPlayer : MonoBehaviour
                 }
                 break;
             case PlayerState.IDLE:
+                UpdateWalking();
+                break;
             case PlayerState.ATTRACTOR:
                 UpdateWalking();
+                UpdateAttractor();
                 break;
         }
     }
@@ -1485,6 +1494,10 @@ public class FishingPlayer : MonoBehaviour
                 currentHands.Eat();
             }
         }
+        else if (UtilitiesInput.GetButtonDown("ATTRACTOR") && currentHands.attractor)
+        {
+            currentHands.ShowAttractor();
+        }
         else if (UtilitiesInput.GetButtonDown("FRY") && fillet.amount > 0 && equipment.FindEquipment(EquipmentObject.EquipmentSubType.GAS_STOVE, "GAS_STOVE_01").isBought)
         {
             if (GlobalSettings.Instance.skillsManager.GetSkill(SkillsManager.SkillType.FRY_1).isUnlocked)
@@ -1494,6 +1507,30 @@ public class FishingPlayer : MonoBehaviour
             else
             {
                 gameController.hudManager.ShowMessage(Utilities.GetTranslation("HUD_MESSAGE/NO_SKILL"), 3.5f);
+            }
+        }
+    }
+
+    // ATTRACTOR takes the attractor in the left hand and switches it on: it shakes and hums, the
+    // camera's aura, anomaly and contrast fade in, and the fish it points at within its reach are
+    // told; ATTRACTOR again puts it away.
+    private void UpdateAttractor()
+    {
+        Attractor attractor = currentHands.attractor;
+        attractor.useAttractor = !UtilitiesInput.GetButtonDown("ATTRACTOR");
+        if (!attractor.useAttractor)
+        {
+            currentHands.HideAttractor();
+            currentHands.HideLeftArm();
+            return;
+        }
+        Vector3 origin = ufpsCamera.transform.position;
+        foreach (RaycastHit hit in Physics.CapsuleCastAll(origin, origin, attractor.radius, ufpsCamera.transform.forward, attractor.distance, attractor.fishLayer))
+        {
+            Fish attracted = hit.collider.GetComponentInParent<Fish>();
+            if (attracted)
+            {
+                attracted.UpdateAttractor();
             }
         }
     }

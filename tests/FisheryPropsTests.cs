@@ -81,6 +81,36 @@ public class FisheryPropsTests
     }
 
     [Fact]
+    public void TheAttractorIsTakenOutSwitchedOnAndPutAway()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            Play(game);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            FishingHands hands = player.currentHands;
+            CameraFilterPack_Vision_AuraDistortion aura = player.ufpsWeaponCamera.GetComponent<CameraFilterPack_Vision_AuraDistortion>();
+            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "press ATTRACTOR", "wait 2");
+            // Out in the left hand, it shakes and hums and the camera's aura fades in.
+            Assert.Equal(FishingPlayer.PlayerState.ATTRACTOR, player.currentState);
+            Assert.True(hands.attractor.gameObject.activeInHierarchy);
+            Assert.True(hands.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Attractor"));
+            Assert.True(aura.enabled && aura.Twist > 0.1f, aura.Twist.ToString());
+            // Pointed down at the level's fish, it tells them (their indicator turns magenta).
+            game.Do("axis LOOK_VERTICAL -0.1");
+            for (int i = 0; i < 100 && player.ufpsCamera.transform.forward.y > -0.4f; i++)
+                game.Do("wait 0.02");
+            game.Do("axis LOOK_VERTICAL 0", "wait 0.1");
+            Assert.Contains(GameController.Instance.fishSpawners[0].fishList, f => f.stateIndicator.material.color == Color.magenta);
+            game.Do("press ATTRACTOR", "wait 0.5");
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+            Assert.False(hands.attractor.gameObject.activeInHierarchy);
+            Assert.False(aura.enabled);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    [Fact]
     public void AFeederReleasesItsBaitInTheWaterAndIsRefilled()
     {
         using (TestGame game = new TestGame())

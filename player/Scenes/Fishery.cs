@@ -436,6 +436,10 @@ public static partial class Scenes
             player.ufpsCameraCamera = cameraNode.AddComponent<Camera>();
             player.ufpsCamera = cameraNode.AddComponent<vp_FPCamera>();
             player.ufpsWeaponCamera = Node("WeaponCamera", cameraTransform).AddComponent<Camera>();
+            // The attractor's effects, off until it is used.
+            player.ufpsWeaponCamera.gameObject.AddComponent<CameraFilterPack_Vision_AuraDistortion>().enabled = false;
+            player.ufpsWeaponCamera.gameObject.AddComponent<CameraFilterPack_3D_Anomaly>().enabled = false;
+            player.ufpsWeaponCamera.gameObject.AddComponent<CameraFilterPack_Color_Contrast>().enabled = false;
             player.baitIndicatorCamera = Node("BaitIndicatorCamera", cameraTransform).AddComponent<Camera>();
 
             GameObject hunter = Node("HunterCamera", cameraTransform);
@@ -605,6 +609,7 @@ public static partial class Scenes
             Clip(animator, "Eat", 2.5f, ("EatStartEvent", 0.2f), ("EatFinishEvent", 2f), ("HideLeftArm", 2.5f));
             Clip(animator, "Fillet", 3f, ("ShowKnife", 0.2f), ("PlaySoundFillet", 1f), ("ShowFillet", 1.5f), ("HideKnife", 2f), ("HideFillet", 2.8f), ("HideLeftArm", 3f));
             Clip(animator, "Fry", 5f, ("HideLeftArm", 5f));
+            animator.AddState(new AnimationClip("Attractor", 1f), "Attractor", true);
         }
 
         static void Clip(Animator animator, string startBool, float length, params (string function, float time)[] events)

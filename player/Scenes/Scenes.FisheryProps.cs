@@ -239,6 +239,7 @@ public static partial class Scenes
         public static void FitPlayers(GameController gameController)
         {
             Explosive explosive = MakeExplosivePrefab();
+            Attractor attractor = MakeAttractorPrefab();
             foreach (FishingPlayer player in new[] { gameController.normalPlayer, gameController.normalPlayerVR })
             {
                 if (player == null)
@@ -251,6 +252,10 @@ public static partial class Scenes
                     if (!hands.explosivePrefab)
                     {
                         hands.explosivePrefab = explosive;
+                    }
+                    if (!hands.attractorPrefab)
+                    {
+                        hands.attractorPrefab = attractor;
                     }
                     FitRodModel(hands.fishingRodPrefab);
                     Animator animator = hands.GetComponent<Animator>();
@@ -281,6 +286,18 @@ public static partial class Scenes
             explosive.particleExplosionWater = Effect("ExplosionWater");
             explosive.particleHitWater = Effect("ExplosiveHitWater");
             return explosive;
+        }
+
+        // The attractor held in the left hand by its grip, below its model.
+        static Attractor MakeAttractorPrefab()
+        {
+            GameObject prefab = EngineHost.NewPrefab("Attractor");
+            Attractor attractor = prefab.AddComponent<Attractor>();
+            attractor.model = Part("Model", prefab.transform);
+            attractor.model.AddComponent<MeshRenderer>();
+            attractor.grabPosition = Part("GrabPosition", prefab.transform).transform;
+            attractor.grabPosition.localPosition = new Vector3(0f, -0.1f, 0f);
+            return attractor;
         }
 
         static ParticleSystem Effect(string name)

@@ -8,7 +8,8 @@ namespace Rewired
 {
     public static class ReInput
     {
-        // Every action name the game passes to Rewired; ids follow this order.
+        // Every action name the game passes to Rewired; ids follow this order (a new one goes last,
+        // so saved maps keep their ids).
         private static readonly string[] actionNames =
         {
             "BOAT_DRIVE", "BOAT_ENTER", "CHANGE_CATEGORY_LEFT", "CHANGE_CATEGORY_RIGHT", "CHAT_SHOW_HIDE", "CHAT_USE",
@@ -18,7 +19,7 @@ namespace Rewired
             "PAUSE", "PUMP", "REEL_ARCH", "REEL_DEC", "REEL_IN", "REEL_INC", "REEL_OUT", "RESET_THROW", "ROD_STAND_TAKE_ROD",
             "RUN", "SCROLLBAR_AXIS", "START_TOURNAMENT", "STOP_FISHING", "THROW_FAR", "THROW_NEAR", "TUTORIAL_HIDE",
             "UICancel", "UIHorizontal", "UISubmit", "UIVertical", "VR_BOAT_THROTTLE_DOWN", "VR_BOAT_THROTTLE_UP",
-            "VR_REEL_GRIP", "VR_TURN_LEFT", "VR_TURN_RIGHT", "ZOOM"
+            "VR_REEL_GRIP", "VR_TURN_LEFT", "VR_TURN_RIGHT", "ZOOM", "ATTRACTOR"
         };
 
         // The project's default keyboard map ("Default" category and layout): an action, its key and,
@@ -33,7 +34,7 @@ namespace Rewired
             "NET_UP H", "PAUSE Escape", "PUMP C", "REEL_ARCH Alpha5", "REEL_DEC Minus", "REEL_IN I", "REEL_INC Equals",
             "REEL_OUT O", "RESET_THROW Backspace", "ROD_STAND_TAKE_ROD J", "RUN LeftShift", "SCROLLBAR_AXIS Home End",
             "START_TOURNAMENT Y", "STOP_FISHING X", "THROW_FAR B", "THROW_NEAR V", "TUTORIAL_HIDE F1", "UICancel Escape",
-            "UIHorizontal RightArrow LeftArrow", "UISubmit Return", "UIVertical UpArrow DownArrow", "ZOOM Z"
+            "UIHorizontal RightArrow LeftArrow", "UISubmit Return", "UIVertical UpArrow DownArrow", "ZOOM Z", "ATTRACTOR M"
         };
 
         public static PlayerHelper players { get; } = new PlayerHelper();
