@@ -167,6 +167,12 @@ public static partial class Scenes
         boatHolders.price = 120;
         equipment.equipmentRodStands.Add(boatHolders);
         equipment.equipmentFeeders.Add(Item("FEEDER_01", EquipmentObject.EquipmentType.FEEDER, typeof(Feeder)));
+        // A plain weight on the ground rig: it feeds nothing (the shop lists no duration or
+        // effectiveness); its FeederWeight holds its model and weight (no code sizes it).
+        EquipmentObject weight = Item("FEEDER_WEIGHT_01", EquipmentObject.EquipmentType.FEEDER, typeof(Feeder), typeof(FeederWeight));
+        weight.prefab.GetComponent<Feeder>().feederType = Feeder.FeederType.WEIGHT;
+        weight.prefab.GetComponent<FeederWeight>().model = Child<MeshRenderer>(weight.prefab, "Model").gameObject;
+        equipment.equipmentFeeders.Add(weight);
         equipment.equipmentFeederBaits.Add(Item("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT, typeof(FishLikesParams)));
         EquipmentObject bell = Item("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, typeof(BiteIndicator));
         bell.prefab.GetComponent<BiteIndicator>().indicatorType = BiteIndicator.IndicatorType.BELL;
