@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J15: Ctrl with '+' or '-' moves the sky's time of day by half an hour; FREEZE_GAME stops and
-// restarts time. The hills take the hour's colour and the reeds glow by the hour.
+// restarts time. The hills take the hour's colour and the reeds glow by the hour (and sway).
 public class FisheryTimeTests
 {
     [Fact]
@@ -38,6 +38,10 @@ public class FisheryTimeTests
             float height = GameController.Instance.fishingPlayer.transform.position.y;
             Assert.NotEqual(glow, reeds.material.GetFloat("_DetailEmissiveness"));
             Assert.Equal(reeds.curve.Evaluate(later) * reeds.heightCurve.Evaluate(height), reeds.material.GetFloat("_DetailEmissiveness"), 4);
+            // They sway in the wind (their Waver).
+            float sway = reeds.transform.eulerAngles.z;
+            game.Do("wait 0.5");
+            Assert.NotEqual(sway, reeds.transform.eulerAngles.z);
         }
     }
 }

@@ -66,12 +66,21 @@ public static partial class Scenes
             gameController.normalPlayer = MakePlayer("Player", root, true);
             gameController.normalPlayerVR = MakePlayer("PlayerVR", root, false);
 
-            // The spawners fill as the player walks into their zones.
+            // The spawners fill as the player walks into their group's zone. The level holds the
+            // queue and the pool its spawners use when it sets FishSpawner.useWelteriaSpawn and
+            // useFishesPool; this one leaves both off.
             gameController.spawnAllAtStart = false;
             GameObject spawners = Node("FishSpawners", root);
             gameController.fishSpawnersParent = spawners;
+            spawners.AddComponent<FishDelaySpawner>();
+            spawners.AddComponent<ObjectPool>().objects = new List<ObjectPool.stObject>();
+            FishSpawnersGroupCollider group = MakeFishSpawnersGroup(spawners.transform, new Vector3(0f, -3f, 20f));
             Fish.Species species = FisherySpecies();
-            MakeFishSpawner("FishSpawner_" + species, spawners.transform, new Vector3(0f, -3f, 20f), MakeFishPrefab(species), 3);
+            MakeFishSpawner("FishSpawner_" + species, group.transform, new Vector3(0f, -3f, 20f), MakeFishPrefab(species), 3);
+            // The group's editor buttons: its spawners use its trigger instead of their own.
+            group.spawners.Add(group.GetComponentInChildren<FishSpawner>(true));
+            group.InitilizeSpawners();
+            group.GetSphereCollider();
 
             BuildFisheryProps(sceneName, root, gameController);
             BuildFisheryBoatsAndIce(sceneName, root, gameController);
@@ -962,6 +971,18 @@ public static partial class Scenes
 
         #region Fish
 
+        // One zone for a grid of spawners; it reaches the bank, so its fish show as the level starts.
+        static FishSpawnersGroupCollider MakeFishSpawnersGroup(Transform parent, Vector3 position)
+        {
+            GameObject node = Node("FishSpawnersGroup", parent);
+            node.transform.position = position;
+            node.layer = IgnoreRaycastLayer;
+            SphereCollider zone = node.AddComponent<SphereCollider>();
+            zone.isTrigger = true;
+            zone.radius = 25f;
+            return node.AddComponent<FishSpawnersGroupCollider>();
+        }
+
         static void MakeFishSpawner(string name, Transform parent, Vector3 position, Fish fishPrefab, int count)
         {
             GameObject node = Node(name, parent);
@@ -995,6 +1016,8 @@ public static partial class Scenes
             swim.enabled = false;
             FishAnimationController animation = prefab.AddComponent<FishAnimationController>();
             animation.fishAnimSwim = swim;
+            // The watch animation's timer (the controller switches it off on each change).
+            animation.fishWatchAnims.Add(prefab.AddComponent<FishPartAnimParent>());
 
             Fish fish = prefab.AddComponent<Fish>();
             fish.species = species;

@@ -53,6 +53,11 @@ public static partial class Scenes
             reeds.transform.position = new Vector3(-8f, 0f, 3f);
             reeds.AddComponent<MeshRenderer>().sharedMaterial = Colored("Reeds", Color.green);
             reeds.AddComponent<ParameterPerHour>().updateEmission = true;
+            // They sway in the wind, a few degrees to and fro.
+            Waver sway = reeds.AddComponent<Waver>();
+            sway.RotationZ = true;
+            sway.Amplitude = 6f;
+            sway.Duration = 2f;
 
             GameObject tent = Node("IceTent", root);
             tent.transform.position = new Vector3(8f, 0f, 4f);
