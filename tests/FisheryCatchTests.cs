@@ -45,6 +45,10 @@ public class FisheryCatchTests
             // Struck once the float has gone under, then fought: drag up, reel in and rest.
             game.Do("wait 2.5", "press PUMP");
             Assert.True(fish.isJerked);
+            // The hour can't be moved while a fish is hooked.
+            float hour = gameController.azureSkyController.TIME_of_DAY;
+            game.Do("key LeftControl+KeypadPlus");
+            Assert.Equal(hour, gameController.azureSkyController.TIME_of_DAY, 2);
             for (int i = 0; i < 6; i++)
                 game.Do("press DRAG_INC");
             for (int i = 0; i < 120 && player.currentState == FishingPlayer.PlayerState.FISHING; i++)
