@@ -57,7 +57,7 @@ public static partial class Scenes
         TutorialManager.TutorialsId.STRIKE_01, TutorialManager.TutorialsId.FIGHT_01, TutorialManager.TutorialsId.FISHING_NET_START,
         TutorialManager.TutorialsId.FISHING_NET, TutorialManager.TutorialsId.WATCH_FISH_01, TutorialManager.TutorialsId.FLY_FISHING_01,
         TutorialManager.TutorialsId.FLY_FISHING_02, TutorialManager.TutorialsId.BOAT_01, TutorialManager.TutorialsId.DRILL_01,
-        TutorialManager.TutorialsId.ICE_FISHING_01,
+        TutorialManager.TutorialsId.ICE_FISHING_01, TutorialManager.TutorialsId.BEER_FOOD_01,
     };
 
     /// <summary>The component on a root of the scene being built (not yet awake).</summary>
