@@ -37,22 +37,26 @@ namespace UnityEngine
         // more, a kinematic end not at all; passes to and fro settle a chain such as a rope.
         internal static void Solve(List<Joint> joints)
         {
+            Rigidbody[] bodies = new Rigidbody[joints.Count];
+            for (int i = 0; i < joints.Count; i++)
+            {
+                bodies[i] = joints[i].GetComponent<Rigidbody>();
+            }
             for (int pass = 0; pass < Iterations; pass++)
             {
-                for (int i = 0; i < joints.Count; i++)
+                for (int k = 0; k < joints.Count; k++)
                 {
-                    joints[pass % 2 == 0 ? i : joints.Count - 1 - i].Hold();
+                    int i = pass % 2 == 0 ? k : joints.Count - 1 - k;
+                    if (!IsNull(bodies[i]))
+                    {
+                        joints[i].Hold(bodies[i]);
+                    }
                 }
             }
         }
 
-        private void Hold()
+        private void Hold(Rigidbody body)
         {
-            Rigidbody body = GetComponent<Rigidbody>();
-            if (Object.IsNull(body))
-            {
-                return;
-            }
             Rigidbody other = IsNull(connectedBody) ? null : connectedBody;
             Transform a = transform;
             Vector3 pa = a.position;
