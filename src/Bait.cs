@@ -323,6 +323,11 @@ public class Bait : MonoBehaviour
     public void ThrowBait()
     {
         isOnWater = false;
+        // On a float rig the bait is let go hanging under its float by the float's depth.
+        if (fishingHands && fishingHands.fishingFloat)
+        {
+            transform.position = fishingHands.fishingFloat.transform.position + Vector3.down * fishingHands.floatRopeDepth;
+        }
         prevPosition = transform.position;
         if (rigidbody)
         {
@@ -340,6 +345,10 @@ public class Bait : MonoBehaviour
         isNearPlayer = false;
         isVisibleToFishTimer = 0f;
         SetFish(null);
+        if (fishingHands)
+        {
+            transform.parent = fishingHands.transform;
+        }
         if (rigidbody)
         {
             // Back in the hands the bait is held at the rod until the next cast, under its float
@@ -484,6 +493,12 @@ public class Bait : MonoBehaviour
     void HitWater()
     {
         isVisibleToFishTimer = visibleToFishDelay;
+        // In the water the bait leaves the hands, as ChangeBait leaves it under the GameController:
+        // hands put away (the rod on its pod) or walking off don't take it along.
+        if (!UnderIce())
+        {
+            transform.parent = GameController.Instance.transform;
+        }
         if (rigidbody)
         {
             rigidbody.velocity = Vector3.zero;

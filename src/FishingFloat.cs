@@ -56,6 +56,10 @@ public class FishingFloat : MonoBehaviour
     public void ResetFloat()
     {
         isOnWater = false;
+        if (fishingHands)
+        {
+            transform.parent = fishingHands.transform;
+        }
         if (rigidbody)
         {
             // Back in the hands the float is held until the next cast.
@@ -86,6 +90,11 @@ public class FishingFloat : MonoBehaviour
         if (isOnWater && !wasOnWater && rigidbody)
         {
             rigidbody.velocity = Vector3.zero;
+        }
+        // On the water the float leaves the hands, as the bait does.
+        if (isOnWater && !wasOnWater && !GameController.Instance.iceLevel)
+        {
+            transform.parent = GameController.Instance.transform;
         }
         if (isOnWater && !wasOnWater && fishingHands.throwObject == gameObject)
         {

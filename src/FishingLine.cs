@@ -185,14 +185,19 @@ public class FishingLine : MonoBehaviour
         }
     }
 
-    // During a fight the bait hangs no further than maxFloatDistFight under the float.
+    // During a fight the bait hangs no further than maxFloatDistFight under the float: a longer
+    // line under the float is shortened, a shorter one kept.
     public void FixFloatDistance()
     {
         if (!floatRope || !fishingHands)
         {
             return;
         }
-        floatRope.setLength(Mathf.Min(fishingHands.floatRopeDepth, fishingHands.maxFloatDistFight));
+        float length = Mathf.Min(fishingHands.floatRopeDepth, fishingHands.maxFloatDistFight);
+        if (floatRope.getLengthColliders() > length)
+        {
+            floatRope.setLength(length);
+        }
     }
 
     void PayOut(float length)

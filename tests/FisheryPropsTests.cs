@@ -199,9 +199,8 @@ public class FisheryPropsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
-            Buy("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, 1);
-            GlobalSettings.Instance.equipmentManager.UnequipObject(EquipmentObject.EquipmentType.FLOAT);
+            game.Do(ShopTests.OpenShop);
+            game.Do("click RodStands", "click ROD_STAND_01", "click Buy", "click Equip", "click BiteIndicators", "click BITE_INDICATOR_01", "click Buy", "click Equip", "click Back", "click Missions");
             Play(game);
             GameController gameController = GameController.Instance;
             FishingPlayer player = gameController.fishingPlayer;
@@ -213,15 +212,18 @@ public class FisheryPropsTests
             Assert.True(pod.gameObject.activeSelf);
             Assert.Equal(player.transform.position.y, pod.transform.position.y, 3);
 
-            game.Do("press THROW_NEAR", "wait 3", "press ROD_STAND", "wait 1");
+            // The player looks up from the pod again, casts far and puts the rod on the pod.
+            game.Do("wait 1", "axis LOOK_VERTICAL 0.3", "wait 0.3", "axis LOOK_VERTICAL 0");
+            game.Do("hold THROW_FAR 1.5", "wait 3", "press ROD_STAND", "wait 1");
             Assert.True(hands.fishingRod.isOnRodStand);
             Assert.Equal(1, pod.rodPlacesOccupied);
             Assert.True(player.ufpsInput.AllowGameplayInput);
 
-            Fish fish = gameController.fishSpawners[0].fishList[0];
-            fish.gameObject.SetActive(true);
-            fish.storedBait = hands.bait;
-            fish.CatchBait();
+            // A fish of the level finds the bait of the rod resting on the pod and takes it.
+            for (int i = 0; i < 120 && !player.fish; i++)
+                game.Do("wait 0.5");
+            Fish fish = player.fish;
+            Assert.NotNull(fish);
             Assert.True(hands.biteIndicator.isIndicating);
 
             RodStand.RodPlace place = pod.rodPlaces.Find(p => p.fishingRod == hands.fishingRod);

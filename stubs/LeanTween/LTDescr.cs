@@ -177,6 +177,15 @@ public class LTDescr
             case Kind.AlphaText: from = new Vector3(GetUIColor(true).a, 0f, 0f); break;
             case Kind.ColorUI: fromColor = GetUIColor(false); break;
         }
+        // A rotation turns the short way round: each target angle is taken within half a turn
+        // of its start.
+        if (kind == Kind.RotateLocal || kind == Kind.RotateZ)
+            to = new Vector3(ClosestAngle(from.x, to.x), ClosestAngle(from.y, to.y), ClosestAngle(from.z, to.z));
+    }
+
+    static float ClosestAngle(float from, float to)
+    {
+        return to + 360f * Mathf.Round((from - to) / 360f);
     }
 
     void Apply(float e)
