@@ -397,7 +397,13 @@ public class HUDManager : MonoBehaviour
     //-------------------------------------------------------
     public void ShowNetFishCursor(bool show)
     {
+        // The controls list offers NET_START while the net cursor shows.
+        bool changed = cursorNetFish && cursorNetFish.gameObject.activeSelf != show;
         ShowCursor(cursorNetFish, show);
+        if (changed)
+        {
+            UpdateControls();
+        }
     }
 
     //-------------------------------------------------------

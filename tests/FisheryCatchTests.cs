@@ -125,6 +125,56 @@ public class FisheryCatchTests
         }
     }
 
+    // A heavy fish (over 8 kg: the ocean's brown trout, fished from the boat) needs the landing
+    // net: it is bought in the shop with the bigger hook taken; once the fish is reeled in to the
+    // rod's tip the HUD offers NET_START, the net comes out (manual netting, the options' default),
+    // MOVE_VERTICAL pushes it out and its trigger lands the fish.
+    [Fact]
+    public void AHeavyFishIsLandedWithTheNet()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do(ShopTests.OpenShop);
+            game.Do("click Other", "click FISHING_NET_01", "click Buy", "click Hooks", "click HOOK_01", "value HookSize 1", "click Equip");
+            game.Do("click Back", "click Missions", "click NextFishery", "value GameType 0", "click Play", "wait 1");
+            Assert.Equal(150 - 60, (int)GlobalSettings.Instance.playerSettings.playersMoney);
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            FishingNet net = player.currentHands.fishingNet;
+            Vector3 tip = player.currentHands.fishingRod.ropeStartPosition.position;
+
+            Cast(game);
+            for (int i = 0; i < 120 && !player.fish; i++)
+                game.Do("wait 0.5");
+            Fish fish = player.fish;
+            Assert.True(fish.Weight > 8f);
+            Assert.Equal(Fish.WatchStyle.HANDS, fish.watchStyle);
+            game.Do("wait 2.5", "press PUMP");
+            for (int i = 0; i < 6; i++)
+                game.Do("press DRAG_INC");
+            for (int i = 0; i < 120 && player.currentState == FishingPlayer.PlayerState.FISHING; i++)
+            {
+                bool near = Vector3.Distance(tip, fish.transform.position) < player.fishingController.catchAreaRadius;
+                game.Do(HUDManager.Instance.controlsText.text.Contains("NET_START") ? "press NET_START" : (near ? "wait 1" : "hold REEL_IN 2"));
+            }
+            Assert.Equal(FishingPlayer.PlayerState.FISHING_NET, player.currentState);
+
+            // The net slides in short of the fish; pushed out, it takes it.
+            game.Do("wait 1.5");
+            Assert.Equal(FishingPlayer.PlayerState.FISHING_NET, player.currentState);
+            game.Do("axis MOVE_VERTICAL 1");
+            for (int i = 0; i < 12 && player.currentState == FishingPlayer.PlayerState.FISHING_NET; i++)
+                game.Do("wait 0.25");
+            game.Do("axis MOVE_VERTICAL 0");
+            Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
+            Assert.Same(fish, player.fish);
+            // The trigger landed it, not the net's time-out (after about 17 s of netting).
+            Assert.True(net.fishCanBePulledTimer > 15f);
+            Assert.Equal(1, (int)GameController.Instance.fisheryDefinition.fisheryStats.fishCaught);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
     // The catch above without its checks, for the jobs after it: cast, a bite, the strike and the
     // fight; the landed fish is shown (WATCH_FISH) for the player's choice.
     public static Fish LandAFish(TestGame game)

@@ -592,7 +592,7 @@ public static partial class Scenes
             kayakAnimation.AddComponent<Animator>();
             hands.kayakHandsAnimation = kayakAnimation.transform;
 
-            hands.fishingNet = MakeFishingNet(t);
+            hands.fishingNet = MakeFishingNet(hands, t);
             hands.fishingNetMountPosition = Node("FishingNetMount", t).transform;
 
             hands.normalRope = MakeRope("RopeNormal", t, prefabs.lineMaterial);
@@ -661,29 +661,49 @@ public static partial class Scenes
             return rope;
         }
 
-        static FishingNet MakeFishingNet(Transform parent)
+        // The hand net: the mount, right of and below the eyes, turns the stick (MOVE_HORIZONTAL,
+        // NET_UP/NET_DOWN); the arm slides it out along the mount's z (MOVE_VERTICAL); the hoop at
+        // the stick's end holds the trigger that lands a hooked fish and the in-net indicator.
+        static FishingNet MakeFishingNet(FishingHands hands, Transform parent)
         {
+            hands.netRotateSpeed = 120f;
+            hands.netMoveMaxX = new Vector2(-20f, 45f);
+            hands.netMoveMaxY = new Vector2(-30f, 30f);
+            hands.netMoveMaxZ = new Vector2(1.7f, 1f);
             GameObject node = Node("FishingNet", parent);
             FishingNet net = node.AddComponent<FishingNet>();
             GameObject mount = Node("Mount", node.transform);
+            mount.transform.localPosition = new Vector3(0.4f, -0.15f, 0f);
             net.rigidbodyMount = mount.AddComponent<Rigidbody>();
+            net.rigidbodyMount.angularDrag = 4f;
             GameObject arm = Node("Arm", mount.transform);
             net.rigidbodyArm = arm.AddComponent<Rigidbody>();
             net.rightArm = Node("RightArm", arm.transform).transform;
             net.handMountPosition = Node("HandMount", arm.transform).transform;
-            net.fishCatchPosition = Node("FishCatchPosition", arm.transform).transform;
-            net.net = Node("Net", arm.transform).AddComponent<MeshRenderer>();
             net.stick = Node("Stick", arm.transform).AddComponent<MeshRenderer>();
+            net.net = Node("Net", arm.transform).AddComponent<MeshRenderer>();
+            net.net.transform.localPosition = new Vector3(0f, 0f, 1.5f);
+            net.fishCatchPosition = Node("FishCatchPosition", net.net.transform).transform;
+            Mesh hoop = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(0.6f, 0.5f, 0.6f)) };
 
             GameObject trigger = Node("NetTrigger", net.net.transform);
-            trigger.AddComponent<MeshCollider>();
+            MeshCollider triggerShape = trigger.AddComponent<MeshCollider>();
+            triggerShape.sharedMesh = hoop;
+            triggerShape.isTrigger = true;
+            trigger.AddComponent<MeshRenderer>();
             net.fishingNetTrigger = trigger.AddComponent<FishingNetTrigger>();
             GameObject indicator = Node("NetIndicator", net.net.transform);
-            indicator.AddComponent<MeshCollider>();
+            MeshCollider indicatorShape = indicator.AddComponent<MeshCollider>();
+            indicatorShape.sharedMesh = hoop;
+            indicatorShape.isTrigger = true;
             indicator.AddComponent<MeshRenderer>();
             FishingNetIndicator netIndicator = indicator.AddComponent<FishingNetIndicator>();
             netIndicator.renderer = Node("InNetMarker", indicator.transform).AddComponent<MeshRenderer>();
             net.fishingNetIndicator = netIndicator;
+            // The hoop's solid rim (its script switches it off).
+            GameObject rim = Node("NetCollider", net.net.transform);
+            rim.AddComponent<MeshCollider>().sharedMesh = hoop;
+            rim.AddComponent<FishingNetCollider>().fishingNet = net;
             return net;
         }
 
@@ -1034,6 +1054,8 @@ public static partial class Scenes
 
             Fish fish = prefab.AddComponent<Fish>();
             fish.species = species;
+            // The HUD shows the net cursor (and NET_START) when a heavy one can be netted.
+            fish.useFishingNet = true;
             FishBitesAnyTime(fish);
             fish.modelNormal = Node("Model", t);
             fish.modelRig = Node("ModelRig", t);

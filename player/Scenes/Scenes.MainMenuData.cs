@@ -17,7 +17,8 @@ public static partial class Scenes
     {
         // The first fishery is free for ever; its ocean part shares its entries (FisheryManager).
         levels.fisheryDefinitions.Add(Fishery(0, "PinasBay", "PINAS_BAY", 0, Fish.Species.RAINBOW_TROUT, Fish.Species.BROWN_TROUT));
-        levels.fisheryDefinitions.Add(Fishery(1, "PinasBayOcean", "PINAS_BAY_OCEAN", 0, Fish.Species.LAKE_TROUT));
+        // The ocean's brown trout are all heavy enough for the landing net (over 8 kg).
+        levels.fisheryDefinitions.Add(Fishery(1, "PinasBayOcean", "PINAS_BAY_OCEAN", 0, Fish.Species.BROWN_TROUT));
         levels.fisheryDefinitions.Add(Fishery(2, "MountainLake", "MOUNTAIN_LAKE", 100, Fish.Species.BROWN_TROUT, Fish.Species.BROOK_TROUT));
         LevelsManager.FisheryDefinition dlcFishery = Fishery(3, "KaribaDam", "KARIBA_DAM", 150, Fish.Species.LAKE_TROUT);
         dlcFishery.fromDLC.Add(DLCManager.DLC_ID.KARIBA_DAM);
@@ -47,7 +48,7 @@ public static partial class Scenes
 
     static void FillFish(FishManager fishManager)
     {
-        Vector2[] weights = { new Vector2(0.3f, 8f), new Vector2(0.3f, 12f), new Vector2(1f, 25f), new Vector2(0.2f, 4f), new Vector2(0.5f, 15f) };
+        Vector2[] weights = { new Vector2(0.3f, 8f), new Vector2(9f, 15f), new Vector2(1f, 25f), new Vector2(0.2f, 4f), new Vector2(0.5f, 15f) };
         Vector2[] lengths = { new Vector2(0.25f, 0.9f), new Vector2(0.25f, 1f), new Vector2(0.4f, 1.2f), new Vector2(0.2f, 0.6f), new Vector2(0.3f, 1f) };
         for (int i = 0; i < species.Length; i++)
         {
