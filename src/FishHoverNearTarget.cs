@@ -53,9 +53,11 @@ class FishHoverNearTarget : FishMove
         transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(fish.pullDirection), turnRate.Value);
         
         
+        // After its hoverTime the fish takes the bait only if it still holds it: meanwhile the
+        // ticket logic may have taken it back (the cast reset or reeled in, a closer fish).
         if(timer < Time.time)
         {
-            return TaskStatus.Success;
+            return fish.storedBait ? TaskStatus.Success : TaskStatus.Failure;
         }
 
         return TaskStatus.Running;

@@ -86,6 +86,22 @@ public class FisheryCatchTests
             Assert.True(player.fish == null);
             Assert.False(hands.baitWasThrown);
 
+            // A cast is taken back with RESET_THROW: a fish coming for the bait gives it up (and
+            // doesn't take it when its hover ends); a fish on the line is let go.
+            Cast(game);
+            for (int i = 0; i < 120 && !Fish.ticket; i++)
+                game.Do("wait 0.5");
+            game.Do("press RESET_THROW", "wait 0.5");
+            Cast(game);
+            for (int i = 0; i < 120 && !player.fish; i++)
+                game.Do("wait 0.5");
+            Fish letGo = player.fish;
+            game.Do("press RESET_THROW");
+            Assert.True(player.fish == null);
+            Assert.True(letGo.storedBait == null);
+            Assert.False(letGo.isFighting);
+            Assert.False(hands.baitWasThrown);
+
             // The pause menu's profile screen shows the money and the experience the catch brought;
             // its Help page's map shows the fishery's stats with the catch.
             game.Do("press PAUSE", "click Profile");
@@ -95,8 +111,9 @@ public class FisheryCatchTests
             game.Do("click Help", "click ShowMap");
             screen = game.Session.ScreenText();
             Assert.Contains("ENCYCLOPEDIA/CAUGHT</i>\n1 (" + weight + ")", screen);
-            Assert.Contains("ENCYCLOPEDIA/FIGHTS</i>\n1 (100% ENCYCLOPEDIA/WON)", screen);
+            Assert.Contains("ENCYCLOPEDIA/FIGHTS</i>\n2 (50% ENCYCLOPEDIA/WON)", screen);
             Assert.Contains("ENCYCLOPEDIA/BIGGEST_CAUGHT</i>\n" + fish.fishName + "\n" + weight + "\n", screen);
+            Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
 

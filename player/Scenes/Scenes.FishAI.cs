@@ -14,8 +14,11 @@ public static partial class Scenes
     // Root selector:
     //  1. Bait branch (aborts the lower-priority wandering as soon as its sight check passes):
     //     FishCanSeeObject finds a liked bait on the Bait layer and writes it to "Target" (and
-    //     keeps watching it there) -> FishHoverNearTarget swims at it -> FishCatchBait copies
+    //     keeps watching it there) -> FishHoverNearTarget swims at it for its hoverTime (and
+    //     fails if the ticket logic took the bait from the fish meanwhile) -> FishCatchBait copies
     //     "Target" to "Bait" and takes the bait -> FishFight runs until the fish is landed or lost.
+    //     Nothing re-checks the sight while the fish hovers: at the bait, under or over it, the
+    //     fish's view cone no longer holds it.
     //  2. Boilie branch (aborts lower priority likewise): FishCanSeeBoilie finds a liked ball's
     //     attract trigger on the Boilie layer and writes it to "Target" -> FishCheckDirectionBoilie
     //     swims to it and eats while inside, until the ball is gone.
