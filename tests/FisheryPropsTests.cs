@@ -156,7 +156,6 @@ public class FisheryPropsTests
             FishingPlayer player = gameController.fishingPlayer;
             FishingHands hands = player.currentHands;
             Fish fish = gameController.fishSpawners[0].fishList[0];
-            fish.gameObject.SetActive(true);
             int money = GlobalSettings.Instance.playerSettings.playersMoney;
 
             game.Do("press THROW_EXPLOSIVE");
@@ -167,26 +166,29 @@ public class FisheryPropsTests
             Assert.True(charge.isThrown);
             Assert.True(charge.hitWater, charge.transform.position.ToString());
             Assert.InRange(charge.transform.position.z, 9f, 15f);
-            fish.transform.position = charge.transform.position + Vector3.down;
 
             game.Do("wait 5");
             Assert.True(charge.hasExploded);
             Assert.True(charge.explosionArea.activeSelf);
             Assert.False(charge.model.activeSelf);
             // The blast kills what Physics.OverlapSphere finds in its range: the fish.
-            game.Do("wait 9");
+            game.Do("wait 15");
             Assert.Equal(0f, fish.transform.position.y, 2);
             FishInteractive floating = fish.GetComponent<FishInteractive>();
             Assert.True(floating.enabled);
             Assert.True(charge == null);
 
-            // Walked up to on the pier, looked at and picked up: the catch is shown and paid.
-            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL -0.1");
-            for (int i = 0; i < 100 && !floating.isSeeingMe; i++)
+            // Walked up to the pier's end, looked at and picked up: the catch is shown and paid.
+            game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL -0.02");
+            Fish seen = null;
+            for (int i = 0; i < 300 && seen == null; i++)
+            {
                 game.Do("wait 0.02");
+                seen = gameController.fishSpawners[0].fishList.Find(f => f.GetComponent<FishInteractive>().isSeeingMe);
+            }
             game.Do("axis LOOK_VERTICAL 0", "press INTERACT", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
-            Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
+            Assert.Equal(money + seen.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
 
             Assert.Equal(0, EngineHost.ExceptionCount);

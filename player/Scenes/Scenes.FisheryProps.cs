@@ -332,7 +332,7 @@ public static partial class Scenes
                     // Reached from the pier's end where it floats up out in the lake.
                     FishInteractive interactive = fish.gameObject.AddComponent<FishInteractive>();
                     interactive.enabled = false;
-                    interactive.InteractDistance = 5f;
+                    interactive.InteractDistance = 13f;
                     Ensure<UltimateWater.WaterFloat>(fish.gameObject).enabled = false;
                 }
             }

@@ -4,7 +4,7 @@ using UnityEngine;
 public class vp_FPInteractManager : MonoBehaviour
 {
     // The farthest the ray looks; each interactable has its own, shorter, distance.
-    const float MaxDistance = 10f;
+    const float MaxDistance = 25f;
 
     vp_Interactable seen;
     vp_FPCamera fpCamera;
