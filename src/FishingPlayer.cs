@@ -843,10 +843,12 @@ public class FishingPlayer : MonoBehaviour
         }
     }
 
-    // Junk drawn by the JunkManager hangs on the bait until it is reeled in.
+    // Junk drawn by the JunkManager hangs on the bait until it is reeled in. None is caught while
+    // a fish is there: on the line, or on its way to the bait (the fish holding the ticket for it,
+    // which goes on to take it).
     public void OnCatchJunk(Junk newJunk)
     {
-        if (junk || fish || currentHands == null || currentHands.bait == null)
+        if (junk || fish || currentHands == null || currentHands.bait == null || (Fish.ticket && Fish.ticket.storedBait == currentHands.bait))
         {
             Destroy(newJunk.gameObject);
             return;
