@@ -201,8 +201,8 @@ public class FisheryPropsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            game.Do(ShopTests.OpenShop);
-            game.Do("click RodStands", "click ROD_STAND_01", "click Buy", "click Equip", "click BiteIndicators", "click BITE_INDICATOR_01", "click Buy", "click Equip", "click Back", "click Missions");
+            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
+            Buy("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, 1);
             Play(game);
             GameController gameController = GameController.Instance;
             FishingPlayer player = gameController.fishingPlayer;
