@@ -485,7 +485,7 @@ public class Bait : MonoBehaviour
 
     // On the frozen lake the bait hangs in the hole right under the player's rod, on the line let
     // down through it.
-    static bool UnderIce()
+    internal static bool UnderIce()
     {
         return GameController.Instance && GameController.Instance.iceLevel;
     }

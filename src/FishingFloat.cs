@@ -92,7 +92,7 @@ public class FishingFloat : MonoBehaviour
             rigidbody.velocity = Vector3.zero;
         }
         // On the water the float leaves the hands, as the bait does.
-        if (isOnWater && !wasOnWater && !GameController.Instance.iceLevel)
+        if (isOnWater && !wasOnWater && !Bait.UnderIce())
         {
             transform.parent = GameController.Instance.transform;
         }

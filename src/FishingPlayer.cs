@@ -1471,8 +1471,6 @@ public class FishingPlayer : MonoBehaviour
             return;
         }
         EquipmentManager equipment = GlobalSettings.Instance.equipmentManager;
-        EquipmentObject fillet = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET, "FILLET_01");
-        EquipmentObject fried = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET_FRIED, "FILLET_FRIED_01");
         if (UtilitiesInput.GetButtonDown("DRINK"))
         {
             EquipmentObject beer = equipment.FindEquipment(EquipmentObject.EquipmentSubType.BEER, "BEER_01");
@@ -1487,7 +1485,8 @@ public class FishingPlayer : MonoBehaviour
         }
         else if (UtilitiesInput.GetButtonDown("EAT"))
         {
-            EquipmentObject food = fried.amount > 0 ? fried : fillet;
+            EquipmentObject fried = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET_FRIED, "FILLET_FRIED_01");
+            EquipmentObject food = fried.amount > 0 ? fried : equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET, "FILLET_01");
             if (food.amount > 0)
             {
                 food.amount--;
@@ -1500,11 +1499,16 @@ public class FishingPlayer : MonoBehaviour
         {
             currentHands.ShowAttractor();
         }
-        else if (UtilitiesInput.GetButtonDown("FRY") && fillet.amount > 0 && equipment.FindEquipment(EquipmentObject.EquipmentSubType.GAS_STOVE, "GAS_STOVE_01").isBought)
+        else if (UtilitiesInput.GetButtonDown("FRY"))
         {
+            EquipmentObject fillet = equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET, "FILLET_01");
+            if (fillet.amount <= 0 || !equipment.FindEquipment(EquipmentObject.EquipmentSubType.GAS_STOVE, "GAS_STOVE_01").isBought)
+            {
+                return;
+            }
             if (GlobalSettings.Instance.skillsManager.GetSkill(SkillsManager.SkillType.FRY_1).isUnlocked)
             {
-                StartCoroutine(FryFillet(fillet, fried));
+                StartCoroutine(FryFillet(fillet, equipment.FindEquipment(EquipmentObject.EquipmentSubType.FILLET_FRIED, "FILLET_FRIED_01")));
             }
             else
             {
