@@ -147,6 +147,9 @@ public class Session
         // Where the picture is taken from and which way it looks.
         Camera camera = Camera.main;
         string view = camera ? "\ncamera at " + camera.transform.position + " looking " + camera.transform.forward : "";
+        // The object the keyboard's selection is on (the menu's arrows and Return).
+        GameObject selected = UnityEngine.EventSystems.EventSystem.current ? UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject : null;
+        view += selected && selected.activeInHierarchy ? "\nselected: " + selected.name : "";
         return "[" + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name + "]" + view + "\n" + string.Join("\n", texts);
     }
 

@@ -1,7 +1,7 @@
 using Xunit;
 
-// J3: moving between the menu panels with the top-bar buttons and back, and quitting. The pause
-// menu's buttons are not in the main menu.
+// J3: moving between the menu panels with the top-bar buttons and back, with the arrows and Return,
+// the review and forum links, and quitting. The pause menu's buttons are not in the main menu.
 public class MenuTests
 {
     [Fact]
@@ -30,7 +30,16 @@ public class MenuTests
             Assert.Equal(string.Empty, menu.lblPanelName.text);
             Assert.True(menu.logo.activeSelf);
 
-            game.Do("click Fisheries");
+            string log = EncyclopediaTests.CapturedLog(() => game.Do("click Review", "click Forum"));
+            Assert.Contains("OpenURL: https://store.steampowered.com/recommended/recommendgame/468920", log);
+            Assert.Contains("OpenURL: https://steamcommunity.com/app/468920/discussions/", log);
+
+            // The first arrow selects the panel's first button, the next ones (or W/S) move on; Return clicks.
+            game.Do("key DownArrow", "key S");
+            Assert.Contains("selected: GameModes", game.Session.ScreenText());
+            game.Do("key UpArrow");
+            Assert.Contains("selected: Fisheries", game.Session.ScreenText());
+            game.Do("key Return");
             Assert.Equal(MenuManager.MenuState.LEVELS, menu.currentState);
             Assert.Equal("Missions", menu.lblPanelName.text);
 

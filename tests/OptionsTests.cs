@@ -131,16 +131,20 @@ public class OptionsTests
         }
     }
 
-    // J31: the language source holds two languages; a choice switches the language, is saved and
-    // comes back with the profile.
+    // J31: the language source holds two languages; a choice switches the language (the top bar's
+    // and main menu's buttons change their text), is saved and comes back with the profile.
     [Fact]
     public void AChosenLanguageIsSavedWithTheProfile()
     {
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            game.Do("click Options", "value Language 1");
-            Assert.Equal(2, Widget<Dropdown>("Language").options.Count);
+            game.Do("click Options");
+            Assert.Equal(new[] { "English", "Deutsch" }, Widget<Dropdown>("Language").options.Select(o => o.text));
+            Assert.Contains("MissionsText: Missions", game.Session.ScreenText());
+            game.Do("value Language 1");
+            Assert.Contains("MissionsText: Missionen", game.Session.ScreenText());
+            Assert.Contains("FisheriesText: ANGELGEWÄSSER", game.Do("click Back").Session.ScreenText());
             Assert.Equal("German", LocalizationManager.CurrentLanguage);
             Assert.Equal("de", LocalizationManager.CurrentLanguageCode);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))

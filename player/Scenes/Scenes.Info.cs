@@ -212,7 +212,7 @@ public static partial class Scenes
         widget.dlcBanner = banner.AddComponent<Image>();
         widget.dlcBannerBorder = Picture(banner, "DLCBorder_" + dlcId);
         banner.AddComponent<Button>().onClick.AddListener(widget.OpenDLCUrl);
-        MakeButton(banner, "DLCInfo_" + dlcId, "GUI/DLC_INFO", () => menu.ShowDLCWindow(dlcId));
+        Localized(MakeButton(banner, "DLCInfo_" + dlcId, "GUI/DLC_INFO", () => menu.ShowDLCWindow(dlcId)));
     }
 
     #endregion

@@ -18,6 +18,8 @@ public static partial class Scenes
         tutorialManager.buildInfoParent = Child(tutorials, "BuildInfo").transform;
 
         Root("SteamStatsManager").AddComponent<SteamStatsManager>();
+        // The Steam manager (kept across scenes) holds the game's app id, its forum's: the review link names it.
+        SteamManager.Instance.gameId = 468920;
 
         // The input manager keeps itself across scenes and refuses a second copy, as Rewired's does.
         if (Object.FindObjectOfType<UtilitiesInput>() == null)
@@ -80,10 +82,13 @@ public static partial class Scenes
             renderSettings.qualityDefinitionsVR[i] = Quality((RenderSettingsMy.RenderQuality)i);
         }
 
-        // The scene's language source: the languages' names only; a term still reads as itself.
+        // The scene's language source: two languages, the language names and the main menu's and
+        // top bar's buttons; every other term reads as itself.
         I2.Loc.LanguageSource languages = root.AddComponent<I2.Loc.LanguageSource>();
         languages.mLanguages.Add(new I2.Loc.LanguageData { Name = "English", Code = "en" });
         languages.mLanguages.Add(new I2.Loc.LanguageData { Name = "German", Code = "de" });
+        foreach (string[] term in menuTerms)
+            languages.mTerms.Add(new I2.Loc.TermData { Term = term[0], Languages = new[] { term[1], term[2] } });
 
         root.AddComponent<SoundSettings>().startVolumes = new float[] { 1f, 0.5f, 1f, 1f };
         root.AddComponent<WeatherSettings>();
@@ -114,6 +119,30 @@ public static partial class Scenes
         bugReporter.descriptionInput = TextField(bugReporter.reportWindow, "BugDescription");
         MakeButton(bugReporter.reportWindow, "SendBugReport", "Send", bugReporter.ReportBug);
     }
+
+    static readonly string[][] menuTerms =
+    {
+        new[] { "GUI/OPTIONS_LANGUAGE_NAME", "English", "Deutsch" },
+        new[] { "GUI/BTN_FISHERIES", "Fisheries", "Angelgewässer" },
+        new[] { "GUI/BTN_GAMEMODES", "Game modes", "Spielmodi" },
+        new[] { "GUI/BTN_PROFILES", "Profiles", "Profile" },
+        new[] { "GUI/BTN_CREDITS", "Credits", "Mitwirkende" },
+        new[] { "GUI/BTN_CHANGELOG", "Changelog", "Änderungen" },
+        new[] { "GUI/BTN_REVIEW", "Review", "Bewerten" },
+        new[] { "GUI/BTN_FORUM", "Forum", "Forum" },
+        new[] { "GUI/BTN_QUIT", "Quit", "Beenden" },
+        new[] { "GUI/DLC_INFO", "Info", "Info" },
+        new[] { "GUI/BTN_MISSIONS", "Missions", "Missionen" },
+        new[] { "GUI/BTN_EQUIPMENT", "Equipment", "Ausrüstung" },
+        new[] { "GUI/BTN_PROFILE", "Profile", "Profil" },
+        new[] { "GUI/BTN_ENCYCLOPEDIA", "Encyclopedia", "Lexikon" },
+        new[] { "GUI/BTN_ACHIEVEMENTS", "Achievements", "Erfolge" },
+        new[] { "GUI/BTN_LEADERBOARDS", "Leaderboards", "Bestenlisten" },
+        new[] { "GUI/BTN_OPTIONS", "Options", "Optionen" },
+        new[] { "GUI/BTN_HELP", "Help", "Hilfe" },
+        new[] { "GUI/BTN_BACK", "Back", "Zurück" },
+        new[] { "GUI/BTN_FRIENDS", "Friends", "Freunde" },
+    };
 
     static RenderSettingsMy.QualityDefinition Quality(RenderSettingsMy.RenderQuality quality)
     {

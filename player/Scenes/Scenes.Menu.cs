@@ -32,8 +32,8 @@ public static partial class Scenes
         Category(menu, topPanel, "Achievements", MenuManager.MenuState.ACHIEVEMENTS);
         Category(menu, topPanel, "Leaderboards", MenuManager.MenuState.LEADERBOARDS);
         Category(menu, topPanel, "Options", MenuManager.MenuState.OPTIONS);
-        MakeButton(topPanel, "Help", "Help", () => menu.ChangeState("HELP"));
-        MakeButton(topPanel, "Back", "Back", () => menu.ChangeState("BACK"));
+        Localized(MakeButton(topPanel, "Help", "GUI/BTN_HELP", () => menu.ChangeState("HELP")));
+        Localized(MakeButton(topPanel, "Back", "GUI/BTN_BACK", () => menu.ChangeState("BACK")));
 
         GameObject viewer = Child(root, "ModelViewer", false);
         ModelViewerManager modelViewer = viewer.AddComponent<ModelViewerManager>();
@@ -48,6 +48,10 @@ public static partial class Scenes
             Canvas panel = Panel(root, state + "Panel");
             menu.gamePanels[i] = panel;
             FillPanel(menu, state, panel.gameObject);
+            // Keyboard and gamepad focus: the first active of the panel's buttons is selected.
+            MenuState focus = panel.gameObject.AddComponent<MenuState>();
+            foreach (Button button in panel.GetComponentsInChildren<Button>(true))
+                focus.firstSelected.Add(button.gameObject);
         }
 
         // The pause menu in a fishery is the INVENTORY panel with these three buttons; they sit on
@@ -81,8 +85,16 @@ public static partial class Scenes
     static void Category(MenuManager menu, GameObject topPanel, string name, MenuManager.MenuState state)
     {
         string stateName = state.ToString();
-        menu.categoryButtons.Add(MakeButton(topPanel, name, name, () => menu.ChangeState(stateName)));
+        menu.categoryButtons.Add(Localized(MakeButton(topPanel, name, "GUI/BTN_" + name.ToUpper(), () => menu.ChangeState(stateName))));
         menu.categoryToState.Add(state);
+    }
+
+    /// <summary>A button whose caption is a term: I2's Localize shows its text in the current language.</summary>
+    static Button Localized(Button button)
+    {
+        Text caption = button.GetComponentInChildren<Text>(true);
+        caption.gameObject.AddComponent<I2.Loc.Localize>().mTerm = caption.text;
+        return button;
     }
 
     static void FillPanel(MenuManager menu, MenuManager.MenuState state, GameObject panel)
@@ -90,12 +102,14 @@ public static partial class Scenes
         switch (state)
         {
             case MenuManager.MenuState.MAIN_MENU:
-                MakeButton(panel, "Fisheries", "Fisheries", () => menu.ChangeState("LEVELS"));
-                MakeButton(panel, "GameModes", "Game modes", () => menu.ChangeState("GAME_MODES_1"));
-                MakeButton(panel, "Profiles", "Profiles", menu.ChangeProfile);
-                MakeButton(panel, "Credits", "Credits", () => menu.ChangeState("CREDITS"));
-                MakeButton(panel, "Changelog", "Changelog", () => menu.ChangeState("CHANGELOG"));
-                MakeButton(panel, "Quit", "Quit", menu.ExitGame);
+                Localized(MakeButton(panel, "Fisheries", "GUI/BTN_FISHERIES", () => menu.ChangeState("LEVELS")));
+                Localized(MakeButton(panel, "GameModes", "GUI/BTN_GAMEMODES", () => menu.ChangeState("GAME_MODES_1")));
+                Localized(MakeButton(panel, "Profiles", "GUI/BTN_PROFILES", menu.ChangeProfile));
+                Localized(MakeButton(panel, "Credits", "GUI/BTN_CREDITS", () => menu.ChangeState("CREDITS")));
+                Localized(MakeButton(panel, "Changelog", "GUI/BTN_CHANGELOG", () => menu.ChangeState("CHANGELOG")));
+                Localized(MakeButton(panel, "Review", "GUI/BTN_REVIEW", menu.OpenReviewUrl));
+                Localized(MakeButton(panel, "Forum", "GUI/BTN_FORUM", menu.OpenForumUrl));
+                Localized(MakeButton(panel, "Quit", "GUI/BTN_QUIT", menu.ExitGame));
                 break;
             case MenuManager.MenuState.PROFILES:
                 BuildProfilesPanel(panel);

@@ -26,7 +26,7 @@ public static partial class Scenes
 
         MenuManager menu = Pending<MenuManager>();
         TutorialOptions(menu.gamePanels[(int)MenuManager.MenuState.OPTIONS].GetComponent<OptionsManager>().tabs[(int)OptionsManager.OptionsTabs.OPTIONS]);
-        MakeButton(menu.topPanel, "Friends", "Friends", () => menu.ChangeState("PLAYERS"));
+        Localized(MakeButton(menu.topPanel, "Friends", "GUI/BTN_FRIENDS", () => menu.ChangeState("PLAYERS")));
         // The online tournament's info shows in TOURNAMENT only in a fishery: the button is in the pause menu.
         Button onlineTournament = MakeButton(menu.pauseBackground.gameObject, "OnlineTournament", "Tournament", () => menu.ChangeState("TOURNAMENT"));
 

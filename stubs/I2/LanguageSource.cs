@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's I2.Loc.LanguageSource: a scene's languages (names and codes, no translations), known to LocalizationManager while the object lives.
+// Stand-in for I2 Localization's I2.Loc.LanguageSource: a scene's languages (names and codes) and its terms with a text per language, known to LocalizationManager while the object lives.
 using System.Collections.Generic;
 
 namespace I2.Loc
@@ -6,6 +6,8 @@ namespace I2.Loc
     public class LanguageSource : UnityEngine.MonoBehaviour
     {
         public List<LanguageData> mLanguages = new List<LanguageData>();
+        // A term's Languages follow mLanguages.
+        public List<TermData> mTerms = new List<TermData>();
 
         private void Awake()
         {

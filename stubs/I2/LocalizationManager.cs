@@ -1,4 +1,4 @@
-// Stand-in for I2 Localization's I2.Loc.LocalizationManager: the languages of the live sources and the current one; no translation tables, so a term translates to itself.
+// Stand-in for I2 Localization's I2.Loc.LocalizationManager: the languages and terms of the live sources and the current language; a term with no text in it reads as itself.
 using System;
 using System.Collections.Generic;
 
@@ -41,7 +41,7 @@ namespace I2.Loc
                 int index = FindLanguage(value, true);
                 if (index >= 0)
                 {
-                    currentLanguage = AllLanguageData()[index].Name;
+                    SetLanguage(AllLanguageData()[index].Name);
                 }
             }
         }
@@ -58,7 +58,7 @@ namespace I2.Loc
                 LanguageData data = AllLanguageData().Find(l => l.Code == value);
                 if (data != null)
                 {
-                    currentLanguage = data.Name;
+                    SetLanguage(data.Name);
                 }
             }
         }
@@ -73,25 +73,45 @@ namespace I2.Loc
             return FindLanguage(language, allowDiscardingRegion) >= 0;
         }
 
+        // The term's text in the current language from the first source that has one; else the term itself.
         public static string GetTermTranslation(string term, bool fixForRTL = true, int maxLineLengthForRTL = 0, bool ignoreRTLnumbers = true, bool applyParameters = false, UnityEngine.GameObject localParametersRoot = null, string overrideLanguage = null)
         {
+            string language = CurrentLanguage;
+            foreach (LanguageSource source in sources)
+            {
+                TermData data = source.mTerms.Find(t => t.Term == term);
+                int index = source.mLanguages.FindIndex(l => l.Name == language);
+                if (data != null && index >= 0 && index < data.Languages.Length && !string.IsNullOrEmpty(data.Languages[index]))
+                {
+                    return data.Languages[index];
+                }
+            }
             return term;
         }
 
+        // The term as the first source that holds it has it; null when none does.
         public static TermData GetTermData(string term)
         {
-            if (string.IsNullOrEmpty(term))
+            foreach (LanguageSource source in sources)
             {
-                return null;
+                TermData data = source.mTerms.Find(t => t.Term == term);
+                if (data != null)
+                {
+                    return data;
+                }
             }
-            TermData data = new TermData();
-            data.Term = term;
-            data.Languages = new string[AllLanguageData().Count];
-            for (int i = 0; i < data.Languages.Length; i++)
+            return null;
+        }
+
+        // As the plug-in, a change of language localizes the active Localize texts again; the
+        // others take it when they are enabled.
+        private static void SetLanguage(string language)
+        {
+            currentLanguage = language;
+            foreach (Localize localize in UnityEngine.Object.FindObjectsOfType<Localize>())
             {
-                data.Languages[i] = term;
+                localize.OnLocalize();
             }
-            return data;
         }
 
         // Matches the full name ("English") or, when allowed, the name without a region

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current system and the selected object, with select/deselect events.
+// Stand-in for Unity's UnityEngine.EventSystems.EventSystem: the current system and the selected object, with select/deselect events; its input module moves the selection up and down and submits it.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -10,6 +10,7 @@ namespace UnityEngine.EventSystems
 
         private GameObject m_CurrentSelected;
         private bool m_SelectionGuard;
+        private float m_LastVertical;
 
         public static EventSystem current
         {
@@ -46,6 +47,35 @@ namespace UnityEngine.EventSystems
         {
             s_Systems.Remove(this);
             base.OnDisable();
+        }
+
+        // The input module's part, as the game's Rewired module: the arrows or W/S (the UIVertical
+        // action as it turns away from zero) move the selection to the next or previous button of
+        // its panel, Return or UISubmit submits it.
+        private void Update()
+        {
+            Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
+            float vertical = player.GetAxisRaw("UIVertical");
+            bool up = Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || (vertical > 0f && m_LastVertical <= 0f);
+            bool down = Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S) || (vertical < 0f && m_LastVertical >= 0f);
+            m_LastVertical = vertical;
+            UI.Selectable selectable = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.Selectable>() : null;
+            if (selectable == null || !selectable.IsActive())
+            {
+                return;
+            }
+            UI.Selectable next = up ? selectable.FindSelectableOnUp() : down ? selectable.FindSelectableOnDown() : null;
+            if (next != null)
+            {
+                SetSelectedGameObject(next.gameObject);
+            }
+            else if (Input.GetKeyDown(KeyCode.Return) || player.GetButtonDown("UISubmit"))
+            {
+                foreach (ISubmitHandler h in Handlers<ISubmitHandler>(m_CurrentSelected))
+                {
+                    h.OnSubmit(new BaseEventData(this));
+                }
+            }
         }
 
         public void SetSelectedGameObject(GameObject selected)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Selectable and its settings (ColorBlock, Navigation, SpriteState, AnimationTriggers).
+// Stand-in for Unity's UnityEngine.UI.Selectable (with up/down navigation between a panel's buttons) and its settings (ColorBlock, Navigation, SpriteState, AnimationTriggers).
 using System;
 using UnityEngine.EventSystems;
 
@@ -40,6 +40,31 @@ namespace UnityEngine.UI
         public virtual bool IsInteractable()
         {
             return m_Interactable;
+        }
+
+        // Navigation without a layout: the next or previous active, interactable button under the
+        // same canvas (the panel), in hierarchy order; none past the ends.
+        public Selectable FindSelectableOnDown()
+        {
+            return FindSelectable(1);
+        }
+
+        public Selectable FindSelectableOnUp()
+        {
+            return FindSelectable(-1);
+        }
+
+        private Selectable FindSelectable(int step)
+        {
+            Button[] all = GetComponentInParent<Canvas>().GetComponentsInChildren<Button>();
+            for (int i = Array.IndexOf(all, this) + step; i >= 0 && i < all.Length; i += step)
+            {
+                if (all[i].IsActive() && all[i].IsInteractable())
+                {
+                    return all[i];
+                }
+            }
+            return null;
         }
     }
 
