@@ -127,6 +127,7 @@ public class DLCWindow : MonoBehaviour
 
     public void BuyDLC ()
     {
+        DLCManager.Instance.BuyDLC(currentDlcId);
     }
 
     public void BackButton ()

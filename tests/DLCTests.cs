@@ -1,8 +1,8 @@
 using Xunit;
 
 // J34: a pack's banner on the main menu leads to the DLC window (its fisheries and species) and to
-// the store page (Steam not running: the browser's, logged); buying happens in the store, so the
-// pack stays not owned and its fishery locked.
+// the store page (Steam not running: the browser's, logged), as does the window's Buy; buying
+// happens in the store, so the pack stays not owned and its fishery locked.
 public class DLCTests
 {
     [Fact]
@@ -19,6 +19,7 @@ public class DLCTests
             Assert.Contains("FISH/AFRICAN_TIGERFISH", SkillsTests.Text("DLCSpecies"));
 
             Assert.True(menu.gamePanels[(int)MenuManager.MenuState.DLC].GetComponent<DLCWindow>().buyButton.gameObject.activeSelf);
+            Assert.Contains("OpenURL: https://store.steampowered.com/app/", EncyclopediaTests.CapturedLog(() => game.Do("click BuyDLCWindow")));
 
             game.Do("click DLCBack");
             Assert.Equal(MenuManager.MenuState.MAIN_MENU, menu.currentState);

@@ -202,7 +202,7 @@ public static partial class Scenes
 
     /// <summary>
     /// J34: a pack's banner ("DLC_ID" opens its store page) with an info button ("DLCInfo_ID") that
-    /// opens the DLC window, where "BuyDLCWindow" is the window's own (empty) Buy.
+    /// opens the DLC window, where "BuyDLCWindow" is the window's own Buy.
     /// </summary>
     static void AddDLCBanner(MenuManager menu, GameObject panel, DLCManager.DLC_ID dlcId)
     {
