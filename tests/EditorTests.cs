@@ -70,9 +70,10 @@ public class EditorTests
         game.Do("click Back", "click GameModes", "click MoreGameModes", "click Editor", "wait 0.1");
     }
 
-    // The editor's help: Next and Previous turn its pages, each button hidden at its end.
+    // The editor's help: Next and Previous turn its pages, each button hidden at its end. The
+    // terrain brush's target height shows metres of the level's terrain.
     [Fact]
-    public void TurnTheEditorHelpPages()
+    public void TurnTheEditorHelpPagesAndSetTheTerrainHeight()
     {
         using (TestGame game = new TestGame())
         {
@@ -89,6 +90,9 @@ public class EditorTests
             game.Do("click EditorHelpPrev");
             Assert.True(help.helpPages[1].activeSelf);
             Assert.True(help.nextBtn.gameObject.activeSelf);
+
+            game.Do("value TerrainHeight 0.25");
+            Assert.Contains("TerrainHeightText: 50 m", game.Session.ScreenText());
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

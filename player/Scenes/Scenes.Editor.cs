@@ -88,6 +88,10 @@ public static partial class Scenes
         LE_LevelEditorMain main = levelEditor.AddComponent<LE_LevelEditorMain>();
         levelEditor.AddComponent<LE_GUIInterface>();
         LE_GUIInterface_uGUIimpl gui = levelEditor.AddComponent<LE_GUIInterface_uGUIimpl>();
+        // The level's terrain, as the level editor gives one: flat, 500 m square, up to 200 m high.
+        Terrain terrain = Root("Terrain").AddComponent<Terrain>();
+        terrain.terrainData = new TerrainData { size = new Vector3(500f, 200f, 500f) };
+        main.m_logicTerrain.m_GUI3dTerrain.TerrainInstance = terrain;
         MakeButton(levelEditor, "Load", "Load", () => main.m_logicLevel.LoadLevel());
         Transform spawnPose = Child(levelEditor, "SpawnPointPose").transform;
         spawnPose.position = new Vector3(0f, 1f, 0f);
