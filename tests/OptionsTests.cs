@@ -29,7 +29,7 @@ public class OptionsTests
             Assert.Equal(1, render.currentTextureQuality);
             Assert.False(render.useAO);
             Assert.Equal(0f, render.cameraContrast);
-            game.Do("value Quality 1", "value Vsync true", "value FOV 80", "value Brightness 20", "value Resolution 2");
+            game.Do("value Quality 1", "value Vsync true", "value FOV 80", "value Brightness 20", "value Resolution 2", "click Fullscreen");
             Assert.Equal(RenderSettingsMy.RenderQuality.LOW, render.currentQuality);
             Assert.Equal(1, QualitySettings.GetQualityLevel());
             Assert.Equal(1, QualitySettings.vSyncCount);
@@ -38,6 +38,7 @@ public class OptionsTests
             Assert.Equal(20f, filter.Brightness);
             Assert.True(filter.gameObject.activeSelf);
             Assert.Equal(1280, Screen.width);
+            Assert.False(Screen.fullScreen);
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
                 Assert.Equal((int)RenderSettingsMy.RenderQuality.VERY_HIGH, reader.Read<int>("currentQuality"));
 
@@ -60,6 +61,7 @@ public class OptionsTests
             Assert.Equal(RenderSettingsMy.RenderQuality.LOW, GlobalSettings.Instance.renderSettings.currentQuality);
             Assert.Equal(1, Widget<Dropdown>("Quality").value);
             Assert.Equal(80f, Widget<Slider>("FOV").value);
+            Assert.False(Widget<Toggle>("Fullscreen").isOn);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

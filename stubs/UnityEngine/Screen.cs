@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; the window opens at the size kept in the player's PlayerPrefs keys (else the monitor's) and keeps its size there.
+// Stand-in for Unity's UnityEngine.Screen and Resolution: a 1920x1080 monitor; the window opens at the size and mode kept in the player's PlayerPrefs keys (else the monitor's, fullscreen) and keeps them there.
 namespace UnityEngine
 {
     public struct Resolution
@@ -22,7 +22,8 @@ namespace UnityEngine
 
         public static int width { get; private set; } = 1920;
         public static int height { get; private set; } = 1080;
-        public static bool fullScreen { get; set; } = true;
+        private static bool s_fullScreen = true;
+        public static bool fullScreen { get { return s_fullScreen; } set { s_fullScreen = value; KeepSize(); } }
         public static Resolution currentResolution { get { return Make(1920, 1080); } }
         public static Resolution[] resolutions { get { return (Resolution[])s_resolutions.Clone(); } }
 
@@ -44,17 +45,20 @@ namespace UnityEngine
         {
             width = PlayerPrefs.GetInt(WidthKey, currentResolution.width);
             height = PlayerPrefs.GetInt(HeightKey, currentResolution.height);
+            s_fullScreen = PlayerPrefs.GetInt(FullscreenKey, 1) == 1;
             KeepSize();
         }
 
         private const string WidthKey = "Screenmanager Resolution Width";
         private const string HeightKey = "Screenmanager Resolution Height";
+        private const string FullscreenKey = "Screenmanager Is Fullscreen mode";
 
-        // The player keeps the window size in these PlayerPrefs keys, as Unity's does.
+        // The player keeps the window size and mode in these PlayerPrefs keys, as Unity's does.
         private static void KeepSize()
         {
             PlayerPrefs.SetInt(WidthKey, width);
             PlayerPrefs.SetInt(HeightKey, height);
+            PlayerPrefs.SetInt(FullscreenKey, fullScreen ? 1 : 0);
         }
 
         private static Resolution Make(int w, int h)
