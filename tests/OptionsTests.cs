@@ -159,7 +159,7 @@ public class OptionsTests
 
     // J32: a clicked key button waits for a key; a pressed key becomes the binding, the wait times
     // out after 5 s; the bindings are saved when the tab closes and loaded at the next start, and
-    // Default brings the default map back.
+    // Default brings the default map back. In a fishery the new key casts, the default one no more.
     [Fact]
     public void RebindAKey()
     {
@@ -171,20 +171,26 @@ public class OptionsTests
             Assert.True(controls.pressParent.activeSelf);
             Assert.Equal("HUD_CONTROLS/CHANGING_KEY 5", controls.pressText.text);
 
-            game.Do("key K", "wait 1");
-            Assert.Equal("K", Widget<Text>("ThrowFarText").text);
-            Assert.Equal("K", UtilitiesInput.GetActionKeyName("THROW_FAR"));
+            game.Do("key U", "wait 1");
+            Assert.Equal("U", Widget<Text>("ThrowFarText").text);
+            Assert.Equal("U", UtilitiesInput.GetActionKeyName("THROW_FAR"));
             Assert.False(controls.pressParent.activeSelf);
 
             game.Do("click ThrowFar", "wait 6");
             Assert.False(controls.pressParent.activeSelf);
-            Assert.Equal("K", Widget<Text>("ThrowFarText").text);
+            Assert.Equal("U", Widget<Text>("ThrowFarText").text);
 
-            game.Do("click TabOptions");
+            game.Do("click TabOptions", "click Missions", "value GameType 0", "click Play", "wait 0.1");
+            FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
+            game.Do("key B 1.5", "wait 3");
+            Assert.False(hands.bait.isOnWater);
+            game.Do("key U 1.5", "wait 3");
+            Assert.True(hands.bait.isOnWater);
+
             Session again = new Session(game.DataDir, game.Output);
             foreach (string command in SelectProfile.Concat(new[] { "click Options", "click TabControls" }))
                 again.Execute(command);
-            Assert.Contains("ThrowFarText: K", again.ScreenText());
+            Assert.Contains("ThrowFarText: U", again.ScreenText());
 
             again.Execute("click ResetControls");
             Assert.Contains("ThrowFarText: B", again.ScreenText());

@@ -1,4 +1,4 @@
-// Stand-in for Rewired's Player: buttons and axes read from the injected input, input event delegates, vibration values and the controller/map helpers.
+// Stand-in for Rewired's Player: buttons and axes read from the injected input and the keys its keyboard map binds, input event delegates, vibration values and the controller/map helpers.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -33,16 +33,31 @@ namespace Rewired
         // ---------------------------------------------------------------- buttons and axes
 
         // An axis set away from zero also counts as the button held.
-        public bool GetButton(string actionName) { return ReInput.ButtonHeld(actionName) || ReInput.AxisValue(actionName) != 0f; }
-        public bool GetButtonDown(string actionName) { return ReInput.ButtonDown(actionName); }
-        public bool GetButtonUp(string actionName) { return ReInput.ButtonUp(actionName); }
+        public bool GetButton(string actionName) { return ReInput.ButtonHeld(actionName) || ReInput.AxisValue(actionName) != 0f || Keys(actionName, Input.GetKey) != 0f; }
+        public bool GetButtonDown(string actionName) { return ReInput.ButtonDown(actionName) || Keys(actionName, Input.GetKeyDown) != 0f; }
+        public bool GetButtonUp(string actionName) { return ReInput.ButtonUp(actionName) || Keys(actionName, Input.GetKeyUp) != 0f; }
         public float GetAxis(string actionName) { return GetAxisRaw(actionName); }
 
         // A held button adds +1 to the axis, clamped to [-1, 1] like several bound elements.
         public float GetAxisRaw(string actionName)
         {
-            float value = ReInput.AxisValue(actionName) + (ReInput.ButtonHeld(actionName) ? 1f : 0f);
+            float value = ReInput.AxisValue(actionName) + (ReInput.ButtonHeld(actionName) ? 1f : 0f) + Keys(actionName, Input.GetKey);
             return Mathf.Clamp(value, -1f, 1f);
+        }
+
+        // The keys of the player's keyboard map bound to the action that pass the test: +1 each on
+        // the positive pole, -1 on the negative one.
+        private float Keys(string actionName, Func<KeyCode, bool> test)
+        {
+            float value = 0f;
+            foreach (ActionElementMap element in controllers.maps.GetMap(ControllerType.Keyboard, 0, "Default", "Default").ElementMapsWithAction(ReInput.mapping.IdOf(actionName)))
+            {
+                if (test((KeyCode)Enum.Parse(typeof(KeyCode), element.elementIdentifierName)))
+                {
+                    value += element.axisContribution == Pole.Negative ? -1f : 1f;
+                }
+            }
+            return value;
         }
 
         // ---------------------------------------------------------------- input events
