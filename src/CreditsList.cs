@@ -19,7 +19,7 @@ public class CreditsList : MonoBehaviour
 	public void Refresh ()
 	{
 		// Every child Text is destroyed, including any not made by this method.
-		Text[] allTextsOld = GetComponentsInChildren<Text> ();
+		Text[] allTextsOld = GetComponentsInChildren<Text> (true);
 		foreach (var c in allTextsOld)
 		{
 			Destroy (c.gameObject);

@@ -1,7 +1,7 @@
 using Xunit;
 
-// J35: the credits (the team's jobs and names, then the backers in three columns) and the
-// changelog (the last entries, newest first).
+// J35: the credits (the team's jobs and names, then the backers in three columns; reopened, the
+// team's tab again) and the changelog (the last entries, newest first).
 public class CreditsTests
 {
     [Fact]
@@ -21,6 +21,11 @@ public class CreditsTests
             Assert.Equal("Backer 3\n", SkillsTests.Text("BackersColumn3"));
             game.Do("click CreditsPrev");
             Assert.Equal("Team member", SkillsTests.Text("CreditsName(Clone)"));
+            // Reopened from the backers' tab: the team once, and the Next button keeps its caption.
+            game.Do("click CreditsNext", "click Back", "click Credits");
+            string screen = game.Session.ScreenText();
+            Assert.Single(screen.Split('\n'), line => line.StartsWith("CreditsName(Clone)"));
+            Assert.Contains("CreditsNextText: >", screen);
 
             game.Do("click Back", "click Changelog");
             Assert.Equal("v1.2 - new fishery\n\nv1.1 - fixes", SkillsTests.Text("ChangelogText"));

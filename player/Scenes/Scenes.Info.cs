@@ -220,8 +220,8 @@ public static partial class Scenes
     #region Credits and changelog
 
     /// <summary>
-    /// J35: two tabs: the team ("CreditsNext" to the next tab) and the backers in three columns
-    /// ("CreditsPrev" back).
+    /// J35: two tabs: the team's list with "CreditsNext" (to the next tab) beside it, and the
+    /// backers in three columns ("CreditsPrev" back).
     /// </summary>
     static partial void FillCreditsPanel(MenuManager menu, GameObject panel)
     {
@@ -230,8 +230,8 @@ public static partial class Scenes
         credits.nameTextPrefab = Prefab("CreditsName", typeof(Text)).GetComponent<Text>();
 
         GameObject team = Child(panel, "CreditsTeam");
-        CreditsList list = team.AddComponent<CreditsList>();
-        list.listParent = Child<RectTransform>(team, "CreditsTeamList");
+        CreditsList list = Child<CreditsList>(team, "CreditsTeamList");
+        list.listParent = list.transform;
         CreditsManager.JobGroup group = new CreditsManager.JobGroup();
         group.jobNames.Add("CREDITS/PROGRAMMING");
         group.jobNames.Add("CREDITS/DESIGN");
