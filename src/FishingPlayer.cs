@@ -506,8 +506,19 @@ public class FishingPlayer : MonoBehaviour
             return;
         }
         HUDFishing hudFishing = gameController.hudManager.hudFishing;
+        FishingReel reel = currentHands.reel;
+        bool fishOn = HasFishOnCurrentRod();
         hudFishing.UpdateDistance(distanceToBait);
         hudFishing.UpdateDepth(currentHands.bait.transform.position.y);
+        // The fight's gauges: the line's tension and length, the reel's drag (in percent) and
+        // speed, and the stamina and catch style of the fish on this rod.
+        hudFishing.UpdateTension(currentHands.fishingLine.currentTension);
+        hudFishing.UpdateDrag(reel.currentDrag * 100f, reel.isDragActive);
+        hudFishing.UpdateLineLength(currentHands.currentRope.getLengthColliders(), distanceToBait);
+        hudFishing.UpdateMaxLineLength(reel.maxLineLength);
+        hudFishing.UpdateReelSpeed(currentHands.currentUserReelSpeed);
+        hudFishing.UpdateFishDurability(fishOn ? fish.DurabilityCurrentRatio : 1f);
+        hudFishing.UpdateFishState(fishOn ? fish.catchStyleCurrent.ToString() : string.Empty);
     }
     #endregion
 

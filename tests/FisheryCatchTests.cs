@@ -42,7 +42,8 @@ public class FisheryCatchTests
             Assert.True(Vector3.Distance(fish.mouth.position, hands.bait.transform.position) < 1f);
             Assert.Equal(1, (int)stats.bitesAmount);
 
-            // Struck once the float has gone under, then fought: drag up, reel in and rest.
+            // Struck once the float has gone under, then fought: drag up, reel in and rest, the
+            // HUD's gauges following.
             game.Do("wait 2.5", "press PUMP");
             Assert.True(fish.isJerked);
             // The hour can't be moved while a fish is hooked.
@@ -51,6 +52,14 @@ public class FisheryCatchTests
             Assert.Equal(hour, gameController.azureSkyController.TIME_of_DAY, 2);
             for (int i = 0; i < 6; i++)
                 game.Do("press DRAG_INC");
+            game.Do("hold REEL_IN 1");
+            string screen = game.Session.ScreenText();
+            Assert.True(hands.reel.currentDrag > 0f);
+            Assert.Contains("Drag: " + Mathf.RoundToInt(hands.reel.currentDrag * 100f) + "\n", screen);
+            Assert.Matches("TensionValue: [1-9]", screen);
+            Assert.Contains("ReelSpeedValue: 60/100", screen);
+            HUDFishing hud = gameController.hudManager.hudFishing;
+            Assert.Contains(" / ", hud.lineLengthValue.text);
             for (int i = 0; i < 120 && player.currentState == FishingPlayer.PlayerState.FISHING; i++)
             {
                 bool near = Vector3.Distance(tip, fish.transform.position) < player.fishingController.catchAreaRadius;
@@ -58,6 +67,7 @@ public class FisheryCatchTests
             }
             Assert.True(fish.DurabilityCurrent < fish.DurabilityStart);
             Assert.True(hands.currentRope.getLengthColliders() < lineLength);
+            Assert.Equal(fish.DurabilityCurrentRatio, hud.fishDurability.value, 3);
 
             // Near the bank the tired fish is lifted out and shown.
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
@@ -105,7 +115,7 @@ public class FisheryCatchTests
             // The pause menu's profile screen shows the money and the experience the catch brought;
             // its Help page's map shows the fishery's stats with the catch.
             game.Do("press PAUSE", "click Profile");
-            string screen = game.Session.ScreenText();
+            screen = game.Session.ScreenText();
             Assert.Contains("StatsMoney: " + money + " $", screen);
             Assert.Contains("StatsExperience: " + experience + " / ", screen);
             game.Do("click Help", "click ShowMap");

@@ -287,6 +287,7 @@ public static partial class Scenes
             hudFishing.throwStrengthBar = Node("ThrowStrengthBar", t).AddComponent<EnergyBar>();
             hudFishing.flyCastSlider = Bar("FlyCast", t);
             hudFishing.reelSpeedEnergyBar = Node("ReelSpeedBar", t).AddComponent<EnergyBar>();
+            hudFishing.reelSpeedEnergyBar.gameObject.AddComponent<EnergyBarToolkit.FilledRendererUGUI>().label = Label("ReelSpeedValue", hudFishing.reelSpeedEnergyBar.transform);
 
             hudFishing.tensionEnergyBarsParent = Node("TensionBars", t).transform;
             hudFishing.tensionEnergyBar = TensionBar("Straight", hudFishing.tensionEnergyBarsParent, out hudFishing.filledRendererUGUI);
@@ -314,6 +315,7 @@ public static partial class Scenes
             GameObject holder = Node(name, parent);
             GameObject bar = Node(name + "Bar", holder.transform);
             filledRenderer = bar.AddComponent<EnergyBarToolkit.FilledRendererUGUI>();
+            filledRenderer.label = Label("TensionValue", bar.transform);
             return bar.AddComponent<EnergyBar>();
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for Energy Bar Toolkit's EnergyBar and its uGUI filled renderer: bar values and renderer flags are held, nothing is drawn.
+// Stand-in for Energy Bar Toolkit's EnergyBar and its uGUI filled renderer: bar values and renderer flags are held, nothing is drawn but the renderer's label, which shows the bar's value as "current/max".
 using UnityEngine;
 
 public class EnergyBar : MonoBehaviour
@@ -29,5 +29,15 @@ namespace EnergyBarToolkit
     {
         public bool forceBlinking;
         public bool effectSmoothChange;
+        public UnityEngine.UI.Text label;
+
+        void LateUpdate()
+        {
+            if (label)
+            {
+                EnergyBar bar = GetComponent<EnergyBar>();
+                label.text = bar.valueCurrent + "/" + bar.valueMax;
+            }
+        }
     }
 }
