@@ -207,6 +207,7 @@ public class FishingPlayer : MonoBehaviour
     private float strengthUsedTimer;
     private float currentLean;
     private Vector3 startCameraOffset = new Vector3(0f, 1.75f, 0.1f);
+    private Vector4 startBobAmplitude = Vector4.zero;
     private float startFieldOfView = 60f;
     private float defaultSpringStiffness = 0.02f;
     private Vector2 defaultMouseSensitivity = new Vector2(5f, 5f);
@@ -248,6 +249,8 @@ public class FishingPlayer : MonoBehaviour
 
         if (ufpsCamera)
             startCameraOffset = ufpsCamera.PositionOffset;
+        if (ufpsCamera)
+            startBobAmplitude = ufpsCamera.BobAmplitude;
         if (ufpsCameraCamera)
             startFieldOfView = ufpsCameraCamera.fieldOfView;
         if (ufpsWeapon)
@@ -452,6 +455,11 @@ public class FishingPlayer : MonoBehaviour
             float fov = GlobalSettings.Instance ? GlobalSettings.Instance.renderSettings.fov : startFieldOfView;
             ufpsCameraCamera.fieldOfView = fov * ZoomFieldOfView;
         }
+        // The head bob follows its option: off, the camera keeps still as the player walks.
+        if (ufpsCamera && GlobalSettings.Instance)
+        {
+            ufpsCamera.BobAmplitude = GlobalSettings.Instance.playerSettings.headBob ? startBobAmplitude : Vector4.zero;
+        }
     }
 
     private bool IsInputBlocked()
@@ -519,6 +527,7 @@ public class FishingPlayer : MonoBehaviour
         hudFishing.UpdateReelSpeed(currentHands.currentUserReelSpeed);
         hudFishing.UpdateFishDurability(fishOn ? fish.DurabilityCurrentRatio : 1f);
         hudFishing.UpdateFishState(fishOn ? fish.catchStyleCurrent.ToString() : string.Empty);
+        gameController.hudManager.UpdateHookPrompt(fishOn && !fish.isJerked && !currentHands.fishingRod.isOnRodStand);
     }
     #endregion
 

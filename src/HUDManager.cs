@@ -367,6 +367,23 @@ public class HUDManager : MonoBehaviour
     }
 
     //-------------------------------------------------------
+    // The hook prompt: while the fish that took the bait waits to be struck, the HUD tells the
+    // strike's key, unless the option is off. It stays until the strike or the end of the cast;
+    // a timed message goes first.
+    public void UpdateHookPrompt(bool waitsForStrike)
+    {
+        if (!waitsForStrike || (GlobalSettings.Instance && !GlobalSettings.Instance.playerSettings.showHookPrompt))
+        {
+            HideEndlessMessage();
+        }
+        else if (!isEndlessMessage && messageTimer <= 0f)
+        {
+            ShowMessage(UtilitiesInput.GetActionKeyName("PUMP") + " - " + Utilities.GetTranslation("HUD_CONTROLS/PUMP"), 0f);
+            isEndlessMessage = true;
+        }
+    }
+
+    //-------------------------------------------------------
     void UpdateHookSizeInfo()
     {
         if (Mathf.Abs(hookSizeInfoCounter) < hookSizeInfoLimit)

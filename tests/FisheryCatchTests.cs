@@ -42,9 +42,11 @@ public class FisheryCatchTests
             Assert.True(Vector3.Distance(fish.mouth.position, hands.bait.transform.position) < 1f);
             Assert.Equal(1, (int)stats.bitesAmount);
 
-            // Struck once the float has gone under, then fought: drag up, reel in and rest, the
-            // HUD's gauges following.
-            game.Do("wait 2.5", "press PUMP");
+            // Struck once the float has gone under (the HUD prompts it with PUMP's key), then
+            // fought: drag up, reel in and rest, the HUD's gauges following.
+            game.Do("wait 2.5");
+            Assert.Contains("FishingMessage: C - HUD_CONTROLS/PUMP", game.Session.ScreenText());
+            game.Do("press PUMP");
             Assert.True(fish.isJerked);
             // The hour can't be moved while a fish is hooked.
             float hour = gameController.azureSkyController.TIME_of_DAY;
@@ -54,6 +56,7 @@ public class FisheryCatchTests
                 game.Do("press DRAG_INC");
             game.Do("hold REEL_IN 1");
             string screen = game.Session.ScreenText();
+            Assert.DoesNotContain("FishingMessage: C - HUD_CONTROLS/PUMP", screen);
             Assert.True(hands.reel.currentDrag > 0f);
             Assert.Contains("Drag: " + Mathf.RoundToInt(hands.reel.currentDrag * 100f) + "\n", screen);
             Assert.Matches("TensionValue: [1-9]", screen);
@@ -97,7 +100,9 @@ public class FisheryCatchTests
             Assert.False(hands.baitWasThrown);
 
             // A cast is taken back with RESET_THROW: a fish coming for the bait gives it up (and
-            // doesn't take it when its hover ends); a fish on the line is let go.
+            // doesn't take it when its hover ends); a fish on the line is let go. The hook prompt,
+            // turned off in the pause menu's options, no longer shows.
+            game.Do("press PAUSE", "click Options", "click HookPrompt", "click Resume");
             Cast(game);
             for (int i = 0; i < 120 && !Fish.ticket; i++)
                 game.Do("wait 0.5");
@@ -106,6 +111,8 @@ public class FisheryCatchTests
             for (int i = 0; i < 120 && !player.fish; i++)
                 game.Do("wait 0.5");
             Fish letGo = player.fish;
+            game.Do("wait 0.1");
+            Assert.DoesNotContain("FishingMessage: C - HUD_CONTROLS/PUMP", game.Session.ScreenText());
             game.Do("press RESET_THROW");
             Assert.True(player.fish == null);
             Assert.True(letGo.storedBait == null);

@@ -64,7 +64,8 @@ public class OptionsTests
         }
     }
 
-    // J29: in a fishery's pause menu the HUD follows at once; a casual player sees the bait indicator.
+    // J29: in a fishery's pause menu the HUD and the camera follow at once; a casual player sees
+    // the bait indicator, and the camera bobs as he walks until the head bob is turned off.
     [Fact]
     public void GameplayOptionsAreSavedAtOnceAndReachTheFishery()
     {
@@ -72,10 +73,13 @@ public class OptionsTests
         {
             game.Do("key Space", "wait 0.1", "click Profile1", "value ProfileName Anna", "value Difficulty 0", "click Accept", "wait 0.1");
             Assert.True(GlobalSettings.Instance.playerSettings.IsCasual());
-            game.Do("value GameType 0", "click Play", "wait 0.1", "press PAUSE");
+            game.Do("value GameType 0", "click Play", "wait 0.1", "axis MOVE_VERTICAL 1", "wait 0.1");
+            FishingPlayer player = GameController.Instance.fishingPlayer;
+            float eyes = player.ufpsCamera.PositionOffset.y;
+            Assert.True(player.ufpsCamera.transform.localPosition.y - eyes > 0.01f);
+            game.Do("axis MOVE_VERTICAL 0", "press PAUSE");
             int exceptions = EngineHost.ExceptionCount;
             game.Do("click Options");
-            FishingPlayer player = GameController.Instance.fishingPlayer;
             Assert.True(player.baitIndicatorCamera.enabled);
             float look = player.ufpsInput.MouseLookSensitivity.x;
 
@@ -90,6 +94,11 @@ public class OptionsTests
                 Assert.False(reader.Read<bool>("headBob"));
                 Assert.Equal(2f, reader.Read<float>("floatSizeMultiplier"));
             }
+            // Without the head bob the camera keeps still as the player walks.
+            Vector3 stood = player.transform.position;
+            game.Do("click Resume", "axis MOVE_VERTICAL 1", "wait 0.1", "axis MOVE_VERTICAL 0");
+            Assert.NotEqual(stood, player.transform.position);
+            Assert.Equal(eyes, player.ufpsCamera.transform.localPosition.y, 3);
             Assert.Equal(exceptions, EngineHost.ExceptionCount);
         }
     }

@@ -446,6 +446,7 @@ public static partial class Scenes
             Transform cameraTransform = cameraNode.transform;
             player.ufpsCameraCamera = cameraNode.AddComponent<Camera>();
             player.ufpsCamera = cameraNode.AddComponent<vp_FPCamera>();
+            player.ufpsCamera.BobAmplitude = new Vector4(0f, 0.05f, 0f, 0f);
             player.ufpsWeaponCamera = Node("WeaponCamera", cameraTransform).AddComponent<Camera>();
             // The attractor's effects, off until it is used.
             player.ufpsWeaponCamera.gameObject.AddComponent<CameraFilterPack_Vision_AuraDistortion>().enabled = false;
