@@ -287,6 +287,7 @@ public static partial class Scenes
             hudFishing.throwStrengthBar = Node("ThrowStrengthBar", t).AddComponent<EnergyBar>();
             hudFishing.flyCastSlider = Bar("FlyCast", t);
             hudFishing.reelSpeedEnergyBar = Node("ReelSpeedBar", t).AddComponent<EnergyBar>();
+            hudFishing.reelSpeedEnergyBar.gameObject.AddComponent<EnergyBarToolkit.FilledRendererUGUI>().label = Label("ReelSpeedValue", hudFishing.reelSpeedEnergyBar.transform);
 
             hudFishing.tensionEnergyBarsParent = Node("TensionBars", t).transform;
             hudFishing.tensionEnergyBar = TensionBar("Straight", hudFishing.tensionEnergyBarsParent, out hudFishing.filledRendererUGUI);
@@ -314,6 +315,7 @@ public static partial class Scenes
             GameObject holder = Node(name, parent);
             GameObject bar = Node(name + "Bar", holder.transform);
             filledRenderer = bar.AddComponent<EnergyBarToolkit.FilledRendererUGUI>();
+            filledRenderer.label = Label("TensionValue", bar.transform);
             return bar.AddComponent<EnergyBar>();
         }
 
@@ -444,6 +446,7 @@ public static partial class Scenes
             Transform cameraTransform = cameraNode.transform;
             player.ufpsCameraCamera = cameraNode.AddComponent<Camera>();
             player.ufpsCamera = cameraNode.AddComponent<vp_FPCamera>();
+            player.ufpsCamera.BobAmplitude = new Vector4(0f, 0.05f, 0f, 0f);
             player.ufpsWeaponCamera = Node("WeaponCamera", cameraTransform).AddComponent<Camera>();
             // The attractor's effects, off until it is used.
             player.ufpsWeaponCamera.gameObject.AddComponent<CameraFilterPack_Vision_AuraDistortion>().enabled = false;
