@@ -402,12 +402,12 @@ public class TournamentManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only the master client decides when goals are met. Every goal type compares the score
-	/// against goalAmount. Any goal type without its own branch, or the TIME condition, never ends
-	/// the match here.
+	/// In multiplayer only the master client decides when goals are met; a local match decides
+	/// itself. Every goal type compares the score against goalAmount. Any goal type without its
+	/// own branch, or the TIME condition, never ends the match here.
 	/// </summary>
 	public bool CheckFinishCondition(){
-        if (!PhotonNetwork.isMasterClient)
+        if (gameController.isMultiplayer && !PhotonNetwork.isMasterClient)
         {
             return false;
         }

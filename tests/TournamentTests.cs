@@ -6,8 +6,8 @@ using Xunit;
 // J20: a local tournament against AI players. Game modes > Tournament opens the fishery list in
 // tournament mode; Play opens the TOURNAMENT panel, whose controls set the definition, and
 // StartTournament loads the fishery. The AI players catch on their timers, so does the player, the
-// HUD ranks them and counts down, and when the time is up the results screen shows; its Exit leads
-// back to the main menu.
+// HUD ranks them and counts down, and when the time is up (or a player reaches the goal) the
+// results screen shows; its Exit leads back to the main menu.
 public class TournamentTests
 {
     [Fact]
@@ -60,6 +60,32 @@ public class TournamentTests
             Assert.True(HUDManager.Instance.tournamentFinishScreen.activeSelf);
             Assert.Equal(tournament.sortedPlayers[0].playerName, hud.playerWidgetsFinish[0].playerNameText.text);
             Assert.True(hud.playerWidgetsFinish[0].gameObject.activeInHierarchy);
+
+            game.Do("click ExitTournament", "wait 1");
+            Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
+    // A match to a goal ends as soon as a player reaches it: here the strongest of seven AI
+    // players lands the one fish, in 60 to 100 seconds.
+    [Fact]
+    public void AGoalMatchEndsWhenTheGoalIsReached()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do("click Back", "click GameModes", "click Tournament", "value GameType 0", "click Play");
+            game.Do("value FinishCondition 1", "value Players 8", "value GoalAmount 1", "click StartTournament", "wait 0.5");
+            TournamentManager tournament = GameController.Instance.tournamentManager;
+            Assert.Equal(TournamentManager.TournamentDefinition.FinishCondition.GOAL_FIRST, tournament.tournamentDefinition.finishCondition);
+            Assert.Equal(8, tournament.players.Count);
+
+            for (int i = 0; i < 110 && tournament.tournamentActive; i++)
+                game.Do("wait 1");
+            Assert.False(tournament.tournamentActive);
+            Assert.Equal(1, tournament.sortedPlayers[0].GetFishAmount());
+            Assert.True(HUDManager.Instance.tournamentFinishScreen.activeSelf);
 
             game.Do("click ExitTournament", "wait 1");
             Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
