@@ -98,6 +98,7 @@ public class HUDMultiplayer : MonoBehaviour
             }
             else if (!chatInputField.isFocused && !VRManager.IsVROn())
             {
+                GameController.Instance.fishingPlayer.EnterChat(false);
                 EnterInputMode(false);
             }
         }

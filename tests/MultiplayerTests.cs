@@ -28,7 +28,18 @@ public class MultiplayerTests
             Assert.Equal("Network: Disconnected", hud.connectionState.text);
             Assert.Equal(string.Empty, hud.statusText.text);
             Assert.False(hud.chatParent.activeInHierarchy);
-            Assert.Equal(FishingPlayer.PlayerState.FISHING, gameController.fishingPlayer.currentState);
+            FishingPlayer player = gameController.fishingPlayer;
+            Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+
+            // CHAT_USE opens the chat's field; it has no focus while the chat is hidden, so the
+            // next frame closes it, and the player has his controls back: he walks and casts.
+            game.Do("press CHAT_USE", "wait 0.1");
+            Assert.False(hud.isInInputMode);
+            Vector3 start = player.transform.position;
+            game.Do("axis MOVE_VERTICAL 1", "wait 0.5", "axis MOVE_VERTICAL 0");
+            Assert.True(player.transform.position.z > start.z + 0.5f, player.transform.position.ToString());
+            game.Do("hold THROW_FAR 1.5", "wait 3");
+            Assert.True(player.currentHands.baitWasThrown);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
