@@ -55,6 +55,8 @@ public class BoatTests
             Assert.True(boat.engineForce > 0.3f);
             Assert.Equal(boat.dragEngine.x, hull.drag);
             Assert.True(Vector3.Dot(hull.transform.position - start, hull.transform.forward) > 1f, (hull.transform.position - start).ToString());
+            // On throttle alone it keeps its heading: the engine stands straight.
+            Assert.True(Quaternion.Angle(Quaternion.Euler(0f, heading, 0f), hull.transform.rotation) < 1f, hull.transform.eulerAngles.ToString());
             game.Do("axis MOVE_HORIZONTAL -0.8", "wait 1");
             Assert.True(boat.currentWheelRotation > 0f);
             Assert.True(boat.steeringWheel.transform.localEulerAngles.z > 0f);

@@ -32,8 +32,10 @@ public class FisherySessionTests
             LevelsManager.FisheryStats stats = gameController.fisheryDefinition.fisheryStats;
             float start = stats.timeSpent;
 
-            game.Do("wait 2");
+            log += EncyclopediaTests.CapturedLog(() => game.Do("wait 2"));
             Assert.InRange(stats.timeSpent - start, 1.95f, 2.05f);
+            // The level's data is whole: its start logs no errors (the fish's mouth, the boats' water).
+            Assert.DoesNotContain("Error:", log.Substring(log.IndexOf("LoadScene: MainMenu -> PinasBay")));
 
             game.Do("press PAUSE");
             Assert.Equal(HUDManager.HUDState.PAUSE, HUDManager.Instance.currentHudState);

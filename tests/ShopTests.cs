@@ -167,6 +167,9 @@ public class ShopTests
             // Every item has its own model: a reel after the stand.
             game.Do("click Reels", "click REEL_01", "click Show");
             Assert.StartsWith("REEL_01", viewer.currentObject.name);
+            // A boilie is built whole in the menu too (its attract trigger).
+            game.Do("click ModelViewerBack", "click Boilies", "click BOILIE_01", "click Show");
+            Assert.StartsWith("BOILIE_01", viewer.currentObject.name);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }

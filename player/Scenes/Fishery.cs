@@ -59,6 +59,7 @@ public static partial class Scenes
             MakeSky(root);
             MakeSpawnPoint(root);
             MakeGround(sceneName, root);
+            MakeWater(root);
             MakeFisheryExit(root, new Vector3(0f, 0f, -60f));
 
             gameController.waterEffectsManager = MakeWaterEffects(root);
@@ -126,6 +127,9 @@ public static partial class Scenes
             AzureSky_Controller controller = sky.AddComponent<AzureSky_Controller>();
             controller.TIME_of_DAY = 12f;
             controller.SunShaftTransform = Node("SunShaft", sky.transform).transform;
+            // The caustics on the water, by the sun and by the moon.
+            controller.sunLightWaterEffects = Child<Light>(sky, "SunLightWaterEffects");
+            controller.moonLightWaterEffects = Child<Light>(sky, "MoonLightWaterEffects");
             LevelSoundManager sounds = sky.AddComponent<LevelSoundManager>();
             sounds.ambientsDay.Add("Ambient_Day_01");
             sounds.ambientsNight.Add("Ambient_Night_01");
@@ -164,6 +168,14 @@ public static partial class Scenes
             GameObject pier = Node("Pier", root);
             pier.transform.position = new Vector3(0f, 0.5f, 5.5f);
             pier.AddComponent<BoxCollider>().size = new Vector3(2f, 1f, 5f);
+        }
+
+        // The lake's surface (the boats cut their hulls out of it), under the ice as well.
+        static void MakeWater(Transform root)
+        {
+            GameObject water = Node("Water", root);
+            water.AddComponent<WaterParameters>();
+            water.AddComponent<UltimateWater.Water>();
         }
 
         // What a cast may hook now and then instead of a fish: a little of each kind, one of them
@@ -1064,6 +1076,8 @@ public static partial class Scenes
             fish.modelRig.SetActive(false);
             fish.mouth = Node("Mouth", t).transform;
             fish.mouth.localPosition = new Vector3(0f, 0f, 0.5f);
+            // The mouth part the controller switches on while the fish tries the bait or is shown.
+            animation.mouth = fish.mouth.gameObject.AddComponent<FishPartAnim>();
             fish.stateIndicator = Node("StateIndicator", t).AddComponent<MeshRenderer>();
             GameObject ripples = Node("WaterInteractive", t);
             ripples.AddComponent<MeshRenderer>();

@@ -131,6 +131,8 @@ public static partial class Scenes
             boat.centerParent = center;
             boat.engineParent = engine;
             boat.objectsParent = objects;
+            // The engine turns either way from straight ahead (left up to .y, right down to .x).
+            boat.engineParentMaxRotationZ = new Vector2(-5f, 5f);
             boat.modelParent = objects.Find("Model").gameObject;
             boat.enterPosition = Pose("EnterPosition", objects, new Vector3(0f, 0.3f, kayak ? 0f : -1.5f));
             boat.startPosition = Pose("StartPosition", t, Vector3.zero);

@@ -79,7 +79,7 @@ public static partial class Scenes
 
         // A ball that sinks and dissolves: its model, the attract trigger it stretches up to the
         // surface, the stain on the water and what fish think of it.
-        static void FitBoilie(Boilie boilie, float size)
+        public static void FitBoilie(Boilie boilie, float size)
         {
             GameObject node = boilie.gameObject;
             // Its only collider is the attract trigger, which fish see on the Boilie layer.

@@ -143,7 +143,9 @@ public static partial class Scenes
         floatWeights.price = 1;
         equipment.equipmentOther.Add(floatWeights);
 
-        equipment.equipmentBoilies.Add(Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie), typeof(FishLikesParams)));
+        EquipmentObject boilie = Item("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, typeof(Boilie), typeof(FishLikesParams));
+        FisheryProps.FitBoilie(boilie.prefab.GetComponent<Boilie>(), 1f);
+        equipment.equipmentBoilies.Add(boilie);
         EquipmentObject stand = Item("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, typeof(RodStand));
         stand.hasAmount = false;
         equipment.equipmentRodStands.Add(stand);
