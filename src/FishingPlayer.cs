@@ -1070,14 +1070,14 @@ public class FishingPlayer : MonoBehaviour
         watched.transform.localEulerAngles = watched.watchRotation;
     }
 
-    // Money, experience, fishery statistics, species records and the tournament.
+    // Experience, fishery statistics, species records and the tournament (the money is paid when
+    // the fish is let go: a kept fish is paid when sold, a filleted one in fillets).
     private void RewardFish(Fish caught)
     {
         if (GlobalSettings.Instance && !(gameController && gameController.fisheryEditorGame))
         {
             GlobalSettings settings = GlobalSettings.Instance;
             int expPrize = caught.GetExpPrize();
-            settings.playerSettings.AddMoney(caught.GetMoneyPrize());
             settings.playerSettings.AddExperience(expPrize);
             settings.playerSettings.AddScore(expPrize);
 
@@ -1117,9 +1117,14 @@ public class FishingPlayer : MonoBehaviour
     }
 
     // The fish goes back into the water in front of the player (its spawner decides if that
-    // spot is too shallow).
+    // spot is too shallow), and its money is paid.
     private void ReleaseWatchedFish(Fish released)
     {
+        if (GlobalSettings.Instance && !(gameController && gameController.fisheryEditorGame))
+        {
+            GlobalSettings.Instance.playerSettings.AddMoney(released.GetMoneyPrize());
+            GlobalSettings.Instance.playerSettings.Save();
+        }
         released.ChangeMaterial(false);
         Vector3 position = transform.position + GetForwardVector() * releaseFishDistance;
         position.y = -0.3f;

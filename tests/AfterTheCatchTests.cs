@@ -27,6 +27,7 @@ public class AfterTheCatchTests
         {
             FisherySessionTests.EnterFishery(game);
             FishingPlayer player = GameController.Instance.fishingPlayer;
+            int money = GlobalSettings.Instance.playerSettings.playersMoney;
             Fish fish = FisheryCatchTests.LandAFish(game);
             Assert.Contains("HUD_CONTROLS/FILLET_FISH", HUDManager.Instance.controlsText.text);
 
@@ -42,6 +43,8 @@ public class AfterTheCatchTests
             game.Do("wait 3");
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
             Assert.Equal(fillets, Other("FILLET_01").amount);
+            // The fish's money became the fillets: it isn't paid as well.
+            Assert.Equal(money, (int)GlobalSettings.Instance.playerSettings.playersMoney);
 
             game.Do("press PAUSE", "click Other", "click FILLET_01");
             Assert.Equal(fillets.ToString(), SkillsTests.Text("ItemAmount"));
@@ -109,6 +112,7 @@ public class AfterTheCatchTests
             FisherySessionTests.EnterFishery(game);
             FishingPlayer player = GameController.Instance.fishingPlayer;
             FishManager fishManager = GlobalSettings.Instance.fishManager;
+            int money = GlobalSettings.Instance.playerSettings.playersMoney;
             Fish fish = FisheryCatchTests.LandAFish(game);
             game.Do("press KEEP_FISH", "wait 0.1");
             Assert.Equal("HUD_MESSAGE/AQUARIUM_DLC", HUDManager.Instance.fishingMessageText.text);
@@ -119,6 +123,8 @@ public class AfterTheCatchTests
             string weight = UtilitiesUnits.GetWeightString(fish.Weight);
             game.Do("press KEEP_FISH", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+            // A kept fish is paid when the aquarium sells it, not at the catch.
+            Assert.Equal(money, (int)GlobalSettings.Instance.playerSettings.playersMoney);
 
             // The next start: the pack is the test's own call again; the new tank lists the fish.
             new Session(game.DataDir, game.Output);

@@ -61,10 +61,10 @@ public class FisheryCatchTests
 
             // Near the bank the tired fish is lifted out and shown.
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
-            Assert.True(fish.GetMoneyPrize() > 0);
-            Assert.Equal(money + fish.GetMoneyPrize(), (int)settings.playersMoney);
+            int prize = fish.GetMoneyPrize();
+            Assert.True(prize > 0);
+            Assert.Equal(money, (int)settings.playersMoney);
             Assert.Equal(experience + fish.GetExpPrize(), (int)settings.playersExperience);
-            money = settings.playersMoney;
             experience = settings.playersExperience;
             string weight = UtilitiesUnits.GetWeightString(fish.Weight);
             Assert.Equal(1, (int)stats.fishCaught);
@@ -80,9 +80,11 @@ public class FisheryCatchTests
             }
 
 
-            // After the look at the fish it is let go and the rod is ready again.
+            // After the look at the fish it is let go, which pays it, and the rod is ready again.
             game.Do("wait 6");
             Assert.Equal(FishingPlayer.PlayerState.FISHING, player.currentState);
+            Assert.Equal(money + prize, (int)settings.playersMoney);
+            money = settings.playersMoney;
             Assert.True(player.fish == null);
             Assert.False(hands.baitWasThrown);
 

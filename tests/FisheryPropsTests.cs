@@ -178,7 +178,8 @@ public class FisheryPropsTests
             Assert.True(floating.enabled);
             Assert.True(charge == null);
 
-            // Walked up to the pier's end, looked at and picked up: the catch is shown and paid.
+            // Walked up to the pier's end, looked at and picked up: the catch is shown, then let go
+            // and paid.
             game.Do("axis MOVE_VERTICAL 1", "wait 3", "axis MOVE_VERTICAL 0", "axis LOOK_VERTICAL -0.02");
             Fish seen = null;
             for (int i = 0; i < 300 && seen == null; i++)
@@ -188,8 +189,10 @@ public class FisheryPropsTests
             }
             game.Do("axis LOOK_VERTICAL 0", "press INTERACT", "wait 0.1");
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
-            Assert.Equal(money + seen.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
+            int prize = seen.GetMoneyPrize();
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
+            game.Do("wait 6");
+            Assert.Equal(money + prize, (int)GlobalSettings.Instance.playerSettings.playersMoney);
 
             Assert.Equal(0, EngineHost.ExceptionCount);
         }

@@ -85,10 +85,11 @@ public class IceFishingTests
             for (int i = 0; i < 60 && player.currentState == FishingPlayer.PlayerState.ICE_FISHING; i++)
                 game.Do("hold REEL_IN 1");
             Assert.Equal(FishingPlayer.PlayerState.WATCH_FISH, player.currentState);
-            Assert.Equal(money + fish.GetMoneyPrize(), (int)GlobalSettings.Instance.playerSettings.playersMoney);
+            int prize = fish.GetMoneyPrize();
             Assert.Equal(1, (int)gameController.fisheryDefinition.fisheryStats.fishCaught);
             game.Do("wait 6");
             Assert.Equal(FishingPlayer.PlayerState.ICE_FISHING, player.currentState);
+            Assert.Equal(money + prize, (int)GlobalSettings.Instance.playerSettings.playersMoney);
             Assert.True(player.fish == null);
 
             game.Do("press STOP_FISHING", "wait 0.5");
