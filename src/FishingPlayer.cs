@@ -469,7 +469,7 @@ public class FishingPlayer : MonoBehaviour
 
     private void UpdateWalking()
     {
-        if (!ufpsInput || boatSimulator)
+        if (!ufpsInput)
         {
             return;
         }

@@ -42,6 +42,14 @@ public class BoatTests
             Assert.Equal(BoatSimulator.BoatState.PLAYER_FISHING, boat.currentState);
             Assert.Same(boat.enterPosition, player.transform.parent);
 
+            // Aboard, the LOOK axes turn the view round and up; the MOVE axes walk nowhere.
+            Quaternion view = player.ufpsCamera.transform.rotation;
+            Vector3 seat = player.transform.localPosition;
+            game.Do("axis LOOK_HORIZONTAL 0.3", "axis LOOK_VERTICAL 0.1", "axis MOVE_VERTICAL 1", "wait 0.5");
+            game.Do("axis LOOK_HORIZONTAL 0", "axis LOOK_VERTICAL 0", "axis MOVE_VERTICAL 0");
+            Assert.True(Quaternion.Angle(view, player.ufpsCamera.transform.rotation) > 20f);
+            Assert.Equal(seat, player.transform.localPosition);
+
             game.Do("press BOAT_DRIVE");
             Assert.Equal(FishingPlayer.PlayerState.DRIVING_BOAT, player.currentState);
             Assert.Equal(BoatSimulator.BoatState.PLAYER_DRIVING, boat.currentState);

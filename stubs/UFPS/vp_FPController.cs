@@ -1,4 +1,4 @@
-// Stand-in for UFPS's vp_FPController: walks the player over the ground below him (a ray down), at a speed of its motor acceleration; SetPosition moves the transform, Stop clears the velocity, SetState presets are no-ops.
+// Stand-in for UFPS's vp_FPController: walks the player over the ground below him (a ray down), at a speed of its motor acceleration, while enabled; SetPosition moves the transform, Stop clears the velocity, SetState presets are no-ops.
 using UnityEngine;
 
 public class vp_FPController : MonoBehaviour
@@ -37,9 +37,14 @@ public class vp_FPController : MonoBehaviour
     }
 
     // One frame's walk by the move input (x right, y forward), kept on the ground below: where
-    // the ground ends (open water, a drop-off too high to step up) the player stays.
+    // the ground ends (open water, a drop-off too high to step up) the player stays. A disabled
+    // controller (the player in a boat) moves nothing.
     internal void Move(Vector2 input, bool run)
     {
+        if (!enabled)
+        {
+            return;
+        }
         Vector3 move = Vector3.zero;
         if (AllowMoveInput && input != Vector2.zero)
         {
