@@ -7,16 +7,22 @@ using Xunit;
 // the bodies fly, and the player looks at things by the look axes.
 public class FisheryPropsTests
 {
-    // The shop (J9) buys and equips through these calls of the equipment manager.
-    static EquipmentObject Buy(string id, EquipmentObject.EquipmentType type, int amount)
+    // A new player's 150 $ don't pay for two props of the shop (J9): the spare reel of the start
+    // gear (its stock beside the one equipped) is sold first, +189 $.
+    static readonly string[] SellTheSpareReel = { "click Reels", "click REEL_01", "click Sell" };
+
+    // The gear is bought and equipped in the main menu's shop, back to the fishery list.
+    static void Shop(TestGame game, params string[] clicks)
     {
-        EquipmentManager equipment = GlobalSettings.Instance.equipmentManager;
-        EquipmentObject item = equipment.FindEquipment(type, id);
-        for (int i = 0; i < amount; i++)
-            equipment.BuyObject(item);
-        equipment.EquipObject(item);
-        equipment.Save();
-        return item;
+        game.Do(ShopTests.OpenShop);
+        game.Do(SellTheSpareReel);
+        game.Do(clicks);
+        game.Do("click Back", "click Missions");
+    }
+
+    static EquipmentObject Item(EquipmentObject.EquipmentType type, string id)
+    {
+        return GlobalSettings.Instance.equipmentManager.FindEquipment(type, id);
     }
 
     static void Play(TestGame game)
@@ -35,9 +41,12 @@ public class FisheryPropsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            EquipmentObject boilies = Buy("BOILIE_01", EquipmentObject.EquipmentType.BOILIE, 1);
-            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
             Play(game);
+            // The boilies and the pod are bought and equipped in the pause menu's tackle box.
+            game.Do("press PAUSE", "wait 0.1");
+            game.Do(SellTheSpareReel);
+            game.Do("click Boilies", "click BOILIE_01", "click Buy", "click Equip", "click RodStands", "click ROD_STAND_01", "click Buy", "click Equip", "click Resume", "wait 0.1");
+            EquipmentObject boilies = Item(EquipmentObject.EquipmentType.BOILIE, "BOILIE_01");
             FishingPlayer player = GameController.Instance.fishingPlayer;
             FishingHands hands = player.currentHands;
 
@@ -53,7 +62,10 @@ public class FisheryPropsTests
             Assert.NotNull(ball);
             game.Do("wait 3");                 // the throw clip lets it go; it flies and lands
             Assert.Null(ball.transform.parent);
+            // The bag bought was taken from the stock when equipped: this ball was its last, and
+            // the boilies are unequipped.
             Assert.Equal(0, boilies.amount);
+            Assert.False(GlobalSettings.Instance.equipmentManager.HasBoilieEquiped());
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
                 Assert.Equal(0, reader.Read<int>("BOILIE_01_amount"));
             Assert.True(Vector3.Distance(ball.transform.position, hands.transform.position) > 5f, ball.transform.position.ToString());
@@ -70,11 +82,8 @@ public class FisheryPropsTests
             game.Do("wait 20");
             Assert.True(ball == null);
 
-            // With the stock used up the next ball is the last: boilies are unequipped and the
-            // button throws no more.
-            game.Do("press THROW_BOILIE", "wait 1");
-            Assert.False(GlobalSettings.Instance.equipmentManager.HasBoilieEquiped());
-            game.Do("wait 3", "press THROW_BOILIE");
+            // With none left the button throws no more.
+            game.Do("press THROW_BOILIE");
             Assert.Null(hands.currentBoilie);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
@@ -116,9 +125,11 @@ public class FisheryPropsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            Buy("FEEDER_01", EquipmentObject.EquipmentType.FEEDER, 1);
-            EquipmentObject feederBait = Buy("FEEDER_BAIT_01", EquipmentObject.EquipmentType.FEEDER_BAIT, 2);
-            GlobalSettings.Instance.equipmentManager.UnequipObject(EquipmentObject.EquipmentType.FLOAT);
+            // The float is taken off (the hook comes off with it) for the feeder, and the hook
+            // put on again.
+            Shop(game, "click FeederBaits", "click FEEDER_BAIT_01", "click Buy", "click Buy", "click Equip", "click RemoveFLOAT",
+                "click Feeders", "click FEEDER_01", "click Buy", "click Equip", "click Hooks", "click HOOK_01", "click Equip");
+            EquipmentObject feederBait = Item(EquipmentObject.EquipmentType.FEEDER_BAIT, "FEEDER_BAIT_01");
             Play(game);
             FishingHands hands = GameController.Instance.fishingPlayer.currentHands;
             Feeder feeder = hands.feeder;
@@ -137,11 +148,12 @@ public class FisheryPropsTests
             game.Do("press RESET_THROW", "wait 0.2");
             Assert.False(hands.baitWasThrown);
             Assert.Equal(feeder.duration, feeder.timer);
-            Assert.Equal(1, feederBait.amount);
+            // Of the two bought, one was taken into the feeder when equipped, the other refills it.
+            Assert.Equal(0, feederBait.amount);
             game.Do("wait 5");                 // told once the empty message has been read
             Assert.Equal("HUD_MESSAGE/FEEDER_REFILL", Message());
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
-                Assert.Equal(1, reader.Read<int>("FEEDER_BAIT_01_amount"));
+                Assert.Equal(0, reader.Read<int>("FEEDER_BAIT_01_amount"));
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
@@ -204,8 +216,7 @@ public class FisheryPropsTests
         using (TestGame game = new TestGame())
         {
             game.Do(ProfileTests.CreateProfile);
-            Buy("ROD_STAND_01", EquipmentObject.EquipmentType.ROD_STAND, 1);
-            Buy("BITE_INDICATOR_01", EquipmentObject.EquipmentType.BITE_INDICATOR, 1);
+            Shop(game, "click RodStands", "click ROD_STAND_01", "click Buy", "click Equip", "click BiteIndicators", "click BITE_INDICATOR_01", "click Buy", "click Equip");
             Play(game);
             GameController gameController = GameController.Instance;
             FishingPlayer player = gameController.fishingPlayer;
