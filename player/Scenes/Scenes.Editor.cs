@@ -309,7 +309,7 @@ public static partial class Scenes
 
     /// <summary>
     /// The saved level played as a fishery: the fishery level of the start (player, HUD, exits)
-    /// with the editor level's loader, sky and water settings; its own spawn point, fish and sky
+    /// with the editor level's loader, sky and water settings; its own spawn point, fish, sky and water
     /// give way to the saved level's.
     /// </summary>
     static void BuildFisheryEditorGame()
@@ -342,7 +342,7 @@ public static partial class Scenes
 
         BuildFishery(FisheryEditorGameScene);
         Transform level = GameController.Instance.transform.parent;
-        foreach (string part in new[] { "SpawnPoint", "FishSpawners", "AzureSky_Controller" })
+        foreach (string part in new[] { "SpawnPoint", "FishSpawners", "AzureSky_Controller", "Water" })
         {
             Object.DestroyImmediate(level.Find(part).gameObject);
         }
