@@ -49,15 +49,15 @@ namespace UnityEngine.EventSystems
             base.OnDisable();
         }
 
-        // The input module's part, as the game's Rewired module: the arrows or W/S (the UIVertical
-        // action as it turns away from zero) move the selection to the next or previous button of
-        // its panel, Return or UISubmit submits it.
+        // The input module's part, as the game's Rewired module: the UIVertical action as it turns
+        // away from zero (the arrows in the keyboard map) or W/S move the selection to the next or
+        // previous button of its panel, UISubmit (Return) submits it.
         private void Update()
         {
             Rewired.Player player = Rewired.ReInput.players.GetPlayer(0);
             float vertical = player.GetAxisRaw("UIVertical");
-            bool up = Input.GetKeyDown(KeyCode.UpArrow) || Input.GetKeyDown(KeyCode.W) || (vertical > 0f && m_LastVertical <= 0f);
-            bool down = Input.GetKeyDown(KeyCode.DownArrow) || Input.GetKeyDown(KeyCode.S) || (vertical < 0f && m_LastVertical >= 0f);
+            bool up = Input.GetKeyDown(KeyCode.W) || (vertical > 0f && m_LastVertical <= 0f);
+            bool down = Input.GetKeyDown(KeyCode.S) || (vertical < 0f && m_LastVertical >= 0f);
             m_LastVertical = vertical;
             UI.Selectable selectable = m_CurrentSelected != null ? m_CurrentSelected.GetComponent<UI.Selectable>() : null;
             if (selectable == null || !selectable.IsActive())
@@ -69,7 +69,7 @@ namespace UnityEngine.EventSystems
             {
                 SetSelectedGameObject(next.gameObject);
             }
-            else if (Input.GetKeyDown(KeyCode.Return) || player.GetButtonDown("UISubmit"))
+            else if (player.GetButtonDown("UISubmit"))
             {
                 foreach (ISubmitHandler h in Handlers<ISubmitHandler>(m_CurrentSelected))
                 {
