@@ -90,9 +90,9 @@ public class BaitAnimation : MonoBehaviour {
             if (animParts[i].animationParent) {
                 animParts[i].startEulerAngles =animParts[i].animationParent.transform.localEulerAngles;
             } else {
-                // A part without an animationParent ends Awake here, so joints and
-                // baitAnimationParent stay unset for every later entry.
-                return;
+                // A part without an animationParent has no start angles to cache, so it is
+                // skipped.
+                continue;
             }
         }
 
@@ -101,9 +101,8 @@ public class BaitAnimation : MonoBehaviour {
         }
 
         for (int i = 0; i < animParts.Count; i++) {
-            // Assumes every animationParent is assigned; the loop above guarantees that only if it
-            // did not return early.
-            if(animParts[i].animationParent.GetComponent<Rigidbody>()!=null) {
+            // Parts without an animationParent are skipped here as well.
+            if(animParts[i].animationParent && animParts[i].animationParent.GetComponent<Rigidbody>()!=null) {
                 baitAnimationParent = animParts[i].animationParent.transform;
                 baitAnimationParentStartPos = baitAnimationParent.localPosition;
                 baitAnimationParentStartRot= baitAnimationParent.localEulerAngles;
