@@ -77,7 +77,7 @@ public class Boilie : MonoBehaviour
 			if (onWaterMesh) onWaterMesh.transform.rotation = Quaternion.identity;
 
 			// While the fade-in tween runs, neither alpha nor amount changes; the completion
-			// callback sets direction to 0 to let dissolving begin.
+			// callback clears the tween reference to let dissolving begin.
 			if (tweenOnWaterMesh == null || tweenOnWaterMesh.direction == 0f)
 			{
 				if (onWaterMesh) onWaterMesh.material.color = new Color(
@@ -162,7 +162,7 @@ public class Boilie : MonoBehaviour
 			// Fade starts 2 seconds after the splash and takes 6 seconds, so dissolving starts
 			// about 8 seconds after hitting water.
 			tweenOnWaterMesh = LeanTween.alpha( onWaterMesh.gameObject, 1f, 6f )
-				.setOnComplete( () => { tweenOnWaterMesh.setDirection(0f); })
+				.setOnComplete( () => { tweenOnWaterMesh = null; })
 				.setDelay(2f);
 		}
 
