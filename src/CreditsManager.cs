@@ -85,7 +85,7 @@ public class CreditsManager : MonoBehaviour
 			t.SetActive (false);
 		}
 
-		// currentTab is not clamped, so ChangeTab past either end makes this index out of range.
+		// ChangeTab clamps currentTab, so this index stays within creditsTabs.
 		creditsTabs[currentTab].SetActive (true);
 	}
 
@@ -97,6 +97,7 @@ public class CreditsManager : MonoBehaviour
 			currentTab--;
 		}
 
+		currentTab = Mathf.Clamp (currentTab, 0, creditsTabs.Count - 1);
 		RefreshTabs ();
 	}
 
