@@ -55,8 +55,8 @@ public class EquipmentCurrentObject : MonoBehaviour
             equipmentObject.amount--;
         }
 
-        // The slot's bait index is passed only on refresh; a real equip passes -1.
-        equipmentGUI.equipmentManager.EquipObject(equipmentObject, -1, onlyRefresh ? baitId : -1);
+        // The slot's bait index is passed on both refresh and a real equip.
+        equipmentGUI.equipmentManager.EquipObject(equipmentObject, -1, baitId);
 
         if (equipmentType == EquipmentObject.EquipmentType.FLOAT)
         {

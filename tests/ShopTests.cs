@@ -121,6 +121,21 @@ public class ShopTests
         }
     }
 
+    // A bait equipped with a slot's button goes to that slot, though an earlier one is free.
+    [Fact]
+    public void ABaitGoesToTheSlotItIsEquippedIn()
+    {
+        using (TestGame game = new TestGame())
+        {
+            game.Do(ProfileTests.CreateProfile);
+            game.Do(OpenShop);
+            game.Do("click RemoveBAIT1", "click Baits", "click BAIT_WORM_01", "click EquipBait3", "click Back");
+            Assert.Equal("BAIT_WORM_01", GlobalSettings.Instance.equipmentManager.GetCurrentEquipmentBaits()[2].id);
+            Assert.Equal("BAIT_WORM_01", Saved<string>("currentBaits_2"));
+            Assert.Equal(0, EngineHost.ExceptionCount);
+        }
+    }
+
     [Fact]
     public void InAFisheryTheNewHookReachesTheHands()
     {
