@@ -504,7 +504,8 @@ public class EquipmentGUI : MonoBehaviour
 	{
 		for (int i = 0; i < equipmentCurrentObjects.Count; i++)
 		{
-			equipmentCurrentObjects[i].RemoveObject(false);
+			if (equipmentCurrentObjects[i])
+				equipmentCurrentObjects[i].RemoveObject(false);
 		}
 
 		for (int i = 0; i < equipmentCurrentBaits.Count; i++)
@@ -520,7 +521,8 @@ public class EquipmentGUI : MonoBehaviour
 	{
 		for (int i = 0; i < equipmentCurrentObjects.Count; i++)
 		{
-			equipmentCurrentObjects[i].Refresh();
+			if (equipmentCurrentObjects[i])
+				equipmentCurrentObjects[i].Refresh();
 		}
 
 		for (int i = 0; i < equipmentCurrentBaits.Count; i++)
@@ -1453,6 +1455,10 @@ public class EquipmentGUI : MonoBehaviour
 					}
 				}
 			}
+			else
+			{
+				infoParameters[i].gameObject.SetActive(false);
+			}
 		}
 
 		if (equipmentObject.equipmentType == EquipmentObject.EquipmentType.BAIT || equipmentObject.equipmentType == EquipmentObject.EquipmentType.BOILIE || equipmentObject.equipmentType == EquipmentObject.EquipmentType.FEEDER_BAIT
@@ -1538,7 +1544,8 @@ public class EquipmentGUI : MonoBehaviour
 	{
 		for (int i = 0; i < equipmentCurrentObjects.Count; i++)
 		{
-			equipmentCurrentObjects[i].ShowEquipmentChanged(false);
+			if (equipmentCurrentObjects[i])
+				equipmentCurrentObjects[i].ShowEquipmentChanged(false);
 		}
 
 		for (int i = 0; i < equipmentCurrentBaits.Count; i++)
