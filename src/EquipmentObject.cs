@@ -291,9 +291,9 @@ public class EquipmentObject
                     }
                     string weightString = UtilitiesUnits.GetWeightString(weightFrom.x) + " - " + UtilitiesUnits.GetWeightString(weightTo.y);
 
-                    parameter = refresh ? parameters[2] : new Parameter(); parameter.parameterName = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/HOOK_TO_WEIGHT"); parameter.type = Parameter.ParameterType.STRING;
+                    parameter = refresh && parameters.Count > 2 ? parameters[2] : new Parameter(); parameter.parameterName = Utilities.GetTranslation("EQUIPMENT_PARAMETERS/HOOK_TO_WEIGHT"); parameter.type = Parameter.ParameterType.STRING;
                     parameter.parameterString = weightString;
-                    if (!refresh) parameters.Add(parameter);
+                    if (!parameters.Contains(parameter)) parameters.Add(parameter);
                 }
             }
             else if (parameters.Count > 2)
