@@ -95,7 +95,7 @@ public class EquipmentSizeSlider : MonoBehaviour
     private void SetHookToWeightParameter()
     {
         Bait bait = equipmentObject.prefab.GetComponent<Bait>();
-        if (bait == null)
+        if (bait == null || equipmentObject.sizes.Count == 0)
         {
             hookToWeightParameter.gameObject.SetActive(false);
             return;
