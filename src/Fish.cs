@@ -561,7 +561,10 @@ public class Fish : MonoBehaviour
 		}
 
 		// Icon scale runs from 0.02 at length 0 to 0.085 at length 3.5.
-		fishMapIcon.itsDataMapIcon.itsIconScale = Mathf.Lerp(0.02f, 0.085f, Length / 3.5f);
+		if (fishMapIcon != null)
+		{
+			fishMapIcon.itsDataMapIcon.itsIconScale = Mathf.Lerp(0.02f, 0.085f, Length / 3.5f);
+		}
 		StartStrength = Strength;
 
 		transform.localScale = Vector3.one * Length;
@@ -1619,7 +1622,8 @@ public class Fish : MonoBehaviour
 		// After breaking free, the fish heads back toward its origin.
 		targetDirection = (Origin - transform.position).normalized;
 		
-		fishMapIcon.SetColor(gameController.hudManager.fishMapIconPrefab.GetColor());
+		if (fishMapIcon != null)
+			fishMapIcon.SetColor(gameController.hudManager.fishMapIconPrefab.GetColor());
 		UpdateTargetSpeed(-1);
 
 		transform.parent = fishSpawner.transform;
@@ -1648,7 +1652,8 @@ public class Fish : MonoBehaviour
             this.DurabilityCurrent = DurabilityMin;
         }
 
-        fishMapIcon.SetColor(Color.red);
+        if (fishMapIcon != null)
+            fishMapIcon.SetColor(Color.red);
         UpdateTargetSpeed(-1);
     }
 
@@ -2078,10 +2083,10 @@ public class Fish : MonoBehaviour
 		{
 			// The info counter moves 2 steps toward zero on each correctly sized evaluation. A
 			// successful bite sets it straight to 0.
-			HUDManager.Instance.hookSizeInfoCounter += HUDManager.Instance.hookSizeInfoCounter > 0 ? -2 : 2;
+			HUDManager.Instance.hookSizeInfoCounter = (int)Mathf.MoveTowards(HUDManager.Instance.hookSizeInfoCounter, 0, 2);
 		}
 		//on jig
-		else if (!!bait.fishingHands.fishingFloat && bait.baitParts.Count == 0 && !gameController.alwaysWantBait)
+		if (!!bait.fishingHands.fishingFloat && bait.baitParts.Count == 0 && !gameController.alwaysWantBait)
 		{
 			welteriaDontLike = "bait.fishingHands.fishingFloat && bait.baitParts.Count == 0";
 			result = false;
@@ -2787,7 +2792,9 @@ public class Fish : MonoBehaviour
 		}
         else
         {
-			rigRenderer.sharedMaterials[mainMaterialId] = watch ? watchMaterial : mainMaterial;
+			Material[] materials = rigRenderer.sharedMaterials;
+			materials[mainMaterialId] = watch ? watchMaterial : mainMaterial;
+			rigRenderer.sharedMaterials = materials;
 		}
 
 		if (transparentMaterial != null)
