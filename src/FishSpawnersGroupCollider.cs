@@ -25,14 +25,14 @@ public class FishSpawnersGroupCollider : MonoBehaviour
     float randomizer = 3f;
     void Start()
     {
-        // Only the first active spawner gets the group reference and Start then returns, so
-        // GetSphereCollider only runs when none are active.
+        // Every active spawner gets the group reference, then GetSphereCollider runs when the
+        // collider was not assigned.
         for (int i = 0; i < spawners.Count; i++)
         {
             if (spawners[i].isActiveAndEnabled)
             {
                 spawners[i].spawnersGroup = this;
-                return;
+                continue;
             }
         }
         if (sphereCollider == null)
@@ -101,9 +101,9 @@ public class FishSpawnersGroupCollider : MonoBehaviour
                     for (int i = 0; i < s.count; i++)
                         FishDelaySpawner.Instance.AddFish(s);
                     FishDelaySpawner.Instance.isLock = false;
-                    // The queued path hands every fish to FishDelaySpawner and ends the coroutine
-                    // after the first spawner handled.
-                    yield break;
+                    // The queued path hands every fish to FishDelaySpawner and moves on to the
+                    // next spawner.
+                    continue;
                 }
                 else
                 {
@@ -122,9 +122,9 @@ public class FishSpawnersGroupCollider : MonoBehaviour
             }
             else
             {
-                // Stops at the first spawner already used or empty; later spawners in the list are
-                // left as they were.
-                yield break;
+                // Skips a spawner already used or empty and moves on to the later spawners in the
+                // list.
+                continue;
             }
         }
     }
@@ -153,15 +153,14 @@ public class FishSpawnersGroupCollider : MonoBehaviour
         int spawnersCount = spawners.Count;
         // Integer division: 10 spawners in 3 rows gives 3 columns, and the grid is centred on
         // -columns/2 steps.
-        int columns = spawnersCount / rows;
+        int columns = Mathf.Max(1, spawnersCount / Mathf.Max(1, rows));
         Vector3 firstPosition = new Vector3(-columns / 2 * distanceX, 0, -columns / 2 * distanceY);
         Vector3 currentPos = firstPosition;
         int totalSpawners = 0;
-        // Every row places columns spawners, so an index runs past the list unless the count
-        // divides evenly by rows.
+        // Every row places columns spawners; the last row stops at the end of the list.
         while (totalSpawners < spawnersCount)
         {
-            for (int j = 0; j < columns; j++)
+            for (int j = 0; j < columns && totalSpawners < spawnersCount; j++)
             {
                 spawners[totalSpawners].transform.localPosition = currentPos;
                 currentPos.x += distanceX;
