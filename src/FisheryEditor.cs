@@ -381,9 +381,10 @@ public class FisheryEditor : MonoBehaviour
 		// The flag comes from whether GetIceOnLevel finds an ice object at save time.
 		p_args.LevelMetaData.Add("IsIceFishing", GetIceOnLevel() != null ? "1" : "0");
 
-        // A new random id is made on every save, so saving the same venue twice gives it two ids.
+        // A new random id is made only when the venue has none yet, so later saves keep the same id.
         // Range's integer form excludes the maximum, so ids run from 10000 to 999998.
-        fisheryId = UnityEngine.Random.Range(10000, 999999);
+        if (fisheryId == -1)
+            fisheryId = UnityEngine.Random.Range(10000, 999999);
         p_args.LevelMetaData.Add("FisheryId", fisheryId.ToString());
 
         Debug.Log("MetaDataSave FisheryId: " + fisheryId.ToString());
@@ -647,11 +648,11 @@ public class FisheryEditor : MonoBehaviour
         {
             return null;
         }
-        // Exactly one ice object is returned as is, and more than two return the first one. None,
-        // or exactly two, give null, which is saved as not ice fishing.
+        // Exactly one ice object is returned as is, and more than one return the first one. None
+        // gives null, which is saved as not ice fishing.
         if (iceObjects.Length == 1)
             return iceObjects[0];
-        if(iceObjects.Length>2)
+        if(iceObjects.Length>1)
             return iceObjects[0];
         return null;
 	}
