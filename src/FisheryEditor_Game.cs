@@ -89,7 +89,10 @@ public class FisheryEditor_Game : MonoBehaviour
                 Debug.LogError("ExampleGame_Game: No saved level found!");
             }
 
-            LoadMetaData(p_levelData[1]);
+            if (p_levelData != null && p_levelData.Length > 1 && p_levelData[1] != null)
+            {
+                LoadMetaData(p_levelData[1]);
+            }
 
             m_isLoading = false;
             Debug.Log("Editor Level Load - Finish");
