@@ -626,7 +626,7 @@ public class FishingHands : MonoBehaviour {
 	public void ChangeReel () {
 		bool alreadyChanged = reel == null ? false : true;
 
-		if (alreadyChanged) {
+		if (alreadyChanged && reel != fishingRod.mountedReel) {
 			DestroyImmediate (reel.gameObject);
 		}
 
