@@ -360,10 +360,10 @@ public class GameController : MonoBehaviour {
 
         if (azureSkyController_NORMAL && !iceLevel) {
             azureSkyController_NORMAL.gameObject.SetActive(true);
-            azureSkyController_WINTER.gameObject.SetActive(false);
+            if (azureSkyController_WINTER) azureSkyController_WINTER.gameObject.SetActive(false);
             azureSkyController = azureSkyController_NORMAL;
         } else if (azureSkyController_WINTER && iceLevel) {
-            azureSkyController_NORMAL.gameObject.SetActive(false);
+            if (azureSkyController_NORMAL) azureSkyController_NORMAL.gameObject.SetActive(false);
             azureSkyController_WINTER.gameObject.SetActive(true);
             azureSkyController = azureSkyController_WINTER;
         } else {
