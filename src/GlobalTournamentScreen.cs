@@ -244,7 +244,7 @@ public class GlobalTournamentScreen : MonoBehaviour
                 {
                     restrictionsValue.text += PlayerSettingsMy.GetDifficultyTranslation(tournamentDefinition.difficulties[i]);
                 }
-                restrictionsValue.text += "\n";
+                restrictionsValue.text += ",\n";
             }
             // Techniques are listed only when at least one is disabled, and then the allowed ones
             // are listed.
@@ -293,10 +293,11 @@ public class GlobalTournamentScreen : MonoBehaviour
                 }
                 restrictionsValue.text += string.Empty + Mathf.RoundToInt(tournamentDefinition.hours.x) + ":00-" + Mathf.RoundToInt(tournamentDefinition.hours.y) + ":00, ";
             }
-            // Removes the last two characters, which every entry except the difficulty line ends
-            // with ", ". If the difficulty line is the only one appended, its "\n" and final
-            // character are cut instead.
-            restrictionsValue.text = restrictionsValue.text.Remove(restrictionsValue.text.Length - 2, 2);
+            // Removes the last two characters, which every entry ends with as ", " or ",\n".
+            if (restrictionsValue.text.Length >= 2)
+            {
+                restrictionsValue.text = restrictionsValue.text.Remove(restrictionsValue.text.Length - 2, 2);
+            }
         }
         wholeInfoText.text += MakeHeaderString(Utilities.GetTranslation("TOURNAMENT/RESTRICTIONS")) + ":\n";
         wholeInfoText.text += MakeValueString(restrictionsValue.text) + "\n\n";
@@ -367,7 +368,7 @@ public class GlobalTournamentScreen : MonoBehaviour
 
         int currentPlace = 0;
         int currentScore = -1;
-        int myScore = -1;
+        int myRank = -1;
         int counter = 0;
         myPlace = 0;
         string nickname = string.Empty;
@@ -403,6 +404,10 @@ public class GlobalTournamentScreen : MonoBehaviour
             widget.transform.localScale = Vector3.one;
 
             widget.RefreshWidget(steamID, nickname, widgetData, currentPlace, currentScore);
+            if (steamID == GlobalSettings.Instance.GetPlatformProfileID())
+            {
+                myRank = currentPlace;
+            }
             // The player's own entry counts for myPlace only when detail slot 2 is positive.
             if (steamID == GlobalSettings.Instance.GetPlatformProfileID() && SteamStatsManager.Instance.GetMySteamUser() != null && widgetData[2] > 0)
             {
@@ -427,10 +432,10 @@ public class GlobalTournamentScreen : MonoBehaviour
             }            
         }
 
-        // myScore is still -1 here, since nothing in this method assigns it.
+        // myRank stays -1 here when the player's own entry was not in the downloaded list.
         if (myWidget)
         {
-            myWidget.RefreshMyWidget(myScore);
+            myWidget.RefreshMyWidget(myRank);
         }
         scrollWindow.verticalNormalizedPosition = 1;
         // The reward button needs a finished tournament, a place that has a money reward, and the

@@ -139,6 +139,11 @@ public class MiscTests
             Assert.Empty(screen.widgetsList);
             Assert.False(screen.getRewardButton.gameObject.activeSelf);
             Assert.Equal(money, (int)GlobalSettings.Instance.playerSettings.playersMoney);
+
+            // A difficulty alone as the restriction is shown whole.
+            tournament.difficulties.Add(PlayerSettingsMy.Difficulty.CASUAL);
+            game.Do("press PAUSE", "press PAUSE", "click OnlineTournament");
+            Assert.Equal("GUI/PROFILES_DIFFICULTY: GUI/PROFILES_DIFFICULTY_NORMAL", screen.restrictionsValue.text);
             Assert.Equal(0, EngineHost.ExceptionCount);
         }
     }
