@@ -23,6 +23,10 @@ public class HUDBaits : MonoBehaviour
         }
 
         this.gameObject.SetActive(fishingHands.bait && fishingHands.bait.equipmentObject != null && fishingHands.bait.equipmentObject.prefab != null && !fishingHands.fishingRod.isOnRodStand);
+        if (!fishingHands.bait)
+        {
+            return;
+        }
         
         // Stops when an icon is not loaded; IsIconOk schedules a retry.
         if (!IsIconOk(fishingHands.bait.equipmentObject))
