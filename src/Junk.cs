@@ -67,7 +67,10 @@ public class Junk : MonoBehaviour
         {
             // Whole child objects are deactivated rather than only their renderers, so anything
             // else on them stops as well.
-            renderers[i].gameObject.SetActive(false);
+            if (renderers[i].gameObject == gameObject)
+                renderers[i].enabled = false;
+            else
+                renderers[i].gameObject.SetActive(false);
         }
 
         // This needs particleExplosion to be assigned, because the instance is used straight after
