@@ -74,7 +74,7 @@ public class JunkManager : MonoBehaviour
 		if(junkGood.Count == 0 && junkBad.Count == 0)
         {
             // With luck at 0.33 this gives 0.34, which lands in the neutral band.
-            numberRandom = luck + 0.01f;      // force draw neutral
+            numberRandom = Mathf.Clamp(luck + 0.01f, 0.33f, 0.65f);      // force draw neutral
         }
 
 
