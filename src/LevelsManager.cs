@@ -433,7 +433,7 @@ public class LevelsManager : MonoBehaviour
             // Negative counts are skipped, so unlimited fisheries stay unlimited.
             if (fisheryDefinitions[i].availableEntries >= 0)
             {
-                fisheryDefinitions[i].availableEntries = amount;
+                fisheryDefinitions[i].availableEntries += amount;
             }
         }
         Save();
