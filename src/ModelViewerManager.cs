@@ -200,6 +200,7 @@ public class ModelViewerManager : MonoBehaviour
 
 				if (rotate == true &&
 				    Mathf.Abs(lookSide) < 0.1f &&
+				    currentObject &&
 				    MultiTagsHelperMethods.HasTag(currentObject.gameObject, "FISH") == false)
 				{
 					modelParent.localEulerAngles += modelParent.up * rotateSpeed * Time.unscaledDeltaTime;
@@ -209,6 +210,7 @@ public class ModelViewerManager : MonoBehaviour
 			{
 				if (rotate == true &&
 				    Input.GetKey(KeyCode.Mouse2) == false &&
+				    currentObject &&
 				    MultiTagsHelperMethods.HasTag(currentObject.gameObject, "FISH") == false)
 				{
 					modelParent.localEulerAngles += modelParent.up * rotateSpeed * Time.unscaledDeltaTime;
