@@ -316,6 +316,7 @@ public class ObjectJsonSerializer : MonoBehaviour
         // this component.
         if (serializedObject != null)
         {
+            serializedObject.source = transform;
             DeserializeTarget(serializedObject);
         }	
     }
@@ -323,13 +324,12 @@ public class ObjectJsonSerializer : MonoBehaviour
     public void DeserializeTarget(MyGameObject target)
     {
         DeserializeComponents(target);
-        // Children are read from the live hierarchy again, not from target.children, so stored
-        // data for the children is never applied; only the root's own components are restored.
-        foreach (Transform child in target.source)
+        // Stored children are paired with the live children at the same index, since they were
+        // captured in hierarchy order and source is not kept across reloads.
+        for (int i = 0; i < target.children.Count && i < target.source.childCount; i++)
         {
-            // The new node comes from the constructor, so all its component fields are null and
-            // DeserializeComponents leaves that child unchanged.
-            MyGameObject g = new MyGameObject(child);
+            MyGameObject g = target.children[i];
+            g.source = target.source.GetChild(i);
             DeserializeTarget(g);
         }
     }
@@ -339,7 +339,7 @@ public class ObjectJsonSerializer : MonoBehaviour
     /// </summary>
     public void DeserializeComponents(MyGameObject target)
     {
-        if (target.cButtonMyComponent != null)
+        if (target.cButtonMyComponent != null && target.cButtonMyComponent.created)
         {
             // Reuses an existing component and adds one only when it is missing, so running this
             // again does not create duplicates.
@@ -351,7 +351,7 @@ public class ObjectJsonSerializer : MonoBehaviour
             DeserializeButton(target.cButtonMyComponent, button);
         }
 
-        if (target.cTextMyComponent != null)
+        if (target.cTextMyComponent != null && target.cTextMyComponent.created)
         {
             Text text = target.source.gameObject.GetComponent<Text>();
             if (text == null)
@@ -361,7 +361,7 @@ public class ObjectJsonSerializer : MonoBehaviour
             DeserializeText(target.cTextMyComponent, text);
         }
 
-        if (target.cImageMyComponent != null)
+        if (target.cImageMyComponent != null && target.cImageMyComponent.created)
         {
             Image image = target.source.gameObject.GetComponent<Image>();
             if (image == null)
