@@ -291,7 +291,7 @@ public class ObjectPool : MonoBehaviour
             }
 
             fishList[fishIndex] = GetFish(fishCopies[fishIndex]);       
-            fishCopies[fishIndex] = new stFishCopy();
+            fishCopies[fishIndex] = new stFishCopy { objectGroupID = -1 };
         }
         else 
         {
