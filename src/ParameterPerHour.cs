@@ -41,7 +41,7 @@ public class ParameterPerHour : MonoBehaviour
 
         // Emission follows the hour through curve, scaled by the player's height; with the
         // defaults, y 0 gives full strength and y 5 or above gives none.
-        if (gameController && updateEmission)
+        if (gameController && weatherLevelManager != null && updateEmission)
             material.SetFloat("_DetailEmissiveness", curve.Evaluate((float)weatherLevelManager.GetHour()) 
                 * heightCurve.Evaluate( gameController.fishingPlayer.transform.position.y ));
     }
