@@ -593,7 +593,7 @@ public class Rope: MonoBehaviour
 	void generateMeshForTrajectory(List<PosOri> trajectory, Bezier interpolator, float totalLen, ref float lengthCovered, ref int lastVertId, ref int lastIndexID)
 	{
 		//get a circular crossection
-		float rad = segPropertyType==SegmentProperties.Type.BOX?segPropertiesCylinder.radius:segPropertiesBox.width;
+		float rad = segPropertyType==SegmentProperties.Type.BOX?segPropertiesBox.width:segPropertiesCylinder.radius;
 		rad *= radiusFactor;
 		float angle = 6.28318f/numCirclePt;
 		// store unit vertices in local frame of each control point
@@ -621,9 +621,9 @@ public class Rope: MonoBehaviour
 		float lengthCovered1 = 0;
 		Vector3 prevPos = trajectory[0].pos;
 		int numPts = trajectory.Count*4;
-		// The step is set from the total length of all trajectories, so each one is sampled with
-		// the same spacing along the rope.
-		float delLen = totalLen/(numPts-1);
+		// The step is set from the length of this trajectory, so its samples are spread evenly
+		// along it.
+		float delLen = interpolator.TotalLength()/(numPts-1);
 		for(int i=0; i<numPts; i++)
 		{
 			Vector3 pos;
@@ -1187,9 +1187,9 @@ public class Rope: MonoBehaviour
 		
 		{
 			minStretchLen = segprop.length * minSegSclFac;
-			// This cast assumes the cylinder properties type; with the box type selected the cast
-			// throws.
-			minSqueezeLen = ((SegmentPropertiesCylinder) (segprop)).radius * 2.0f;
+			// The squeeze length is twice the cylinder radius, or twice the box width for the box
+			// type.
+			minSqueezeLen = (segprop is SegmentPropertiesCylinder ? ((SegmentPropertiesCylinder) (segprop)).radius : segPropertiesBox.width) * 2.0f;
 		}
 		
 		// Above this scale the first segment is reset to half length and new segments are inserted
