@@ -601,6 +601,7 @@ public class PlayerSettingsMy : MonoBehaviour
 		float tPow = Mathf.Pow(1 - t, powerMoney);
 
 		float money = Mathf.Lerp(minMaxMoney.x, minMaxMoney.y, 1 - tPow);
+		money *= moneyFactor;
 
 		if (!IsCasual())
 			money *= realisticMultiplier;
@@ -617,6 +618,7 @@ public class PlayerSettingsMy : MonoBehaviour
 		float tPow = Mathf.Pow(1 - t, powerExp);
 
 		float exp = Mathf.Lerp(minMaxExp.x, minMaxExp.y, 1 - tPow);
+		exp *= expFactor;
 
 		if (!IsCasual())
 			exp *= realisticMultiplier;
