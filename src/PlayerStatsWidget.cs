@@ -63,9 +63,8 @@ public class PlayerStatsWidget : MonoBehaviour
 		{
 			playerNameText.text = playerSettings.playersName;
 		}
-        // This block reads playerSettings without the null check used above, so it expects
-        // settings to be loaded.
-        if (difficultyValueText)
+        // This block reads playerSettings, so it runs only when settings are loaded.
+        if (difficultyValueText && playerSettings)
         {
             difficultyValueText.text = PlayerSettingsMy.GetDifficultyTranslation(playerSettings.difficulty);
             // Colours are borrowed from the first profile widget on the profiles screen so both
