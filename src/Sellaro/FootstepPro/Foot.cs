@@ -233,7 +233,7 @@ namespace Sellaro.FootstepPro
                 // triggered.
                 var dir = (trigger.transform.position - GetTriggerPlanePosition()).normalized;
                 var dot = Vector3.Dot(dir, -Controller.Up.normalized);
-                if (dot < 0)
+                if (dot > 0)
                 {
                     trigger.IsTriggered = true;
                 }
