@@ -108,6 +108,11 @@ namespace Sellaro.FootstepPro
         {
             if (Singleton<FootprintSystem>.IsInitialized)
                 Singleton<FootprintSystem>.Instance.Unregister(this);
+            if (_UniqueMaterial && _Material != null)
+            {
+                if (Application.isPlaying) Destroy(_Material);
+                else DestroyImmediate(_Material);
+            }
         }
 
         private void OnDrawGizmos()
@@ -122,12 +127,14 @@ namespace Sellaro.FootstepPro
 
         public void PlaceRight(Vector3 position)
         {
+            transform.position = position;
             Transform();
         }
 
         public void PlaceLeft(Vector3 position)
         {
             Flip = true;
+            transform.position = position;
             Transform();
         }
 
