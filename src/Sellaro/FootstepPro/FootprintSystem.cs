@@ -89,9 +89,10 @@ namespace Sellaro.FootstepPro
         /// </summary>
         public void Register(Footprint footprint)
         {
-            // When the count limit is reached, the new footprint is not registered at all and the
-            // oldest one is destroyed, so the list shrinks by one per rejected registration.
-            if (RemoveByCount() || _Footprints.Contains(footprint)) return;
+            // When the count limit is reached, the oldest footprint is destroyed before the new one
+            // is registered.
+            RemoveByCount();
+            if (_Footprints.Contains(footprint)) return;
             HierarchyHide(footprint);
             AddToRenderQueue(footprint);
         }
@@ -127,9 +128,9 @@ namespace Sellaro.FootstepPro
                 // limit applies only once Count exceeds FadeCount.
                 if (_Footprints.Count > FadeCount && _Footprints.Count > 0)
                 {
-                    // This destroys the Footprint component, not its GameObject, and its OnDestroy
+                    // This destroys the footprint's GameObject, and the component's OnDestroy
                     // removes it from the list.
-                    Destroy(_Footprints[0]);
+                    Destroy(_Footprints[0].gameObject);
                     return true;
                 }
             }
@@ -155,13 +156,13 @@ namespace Sellaro.FootstepPro
             // multiple render target set below must come after it.
             RenderMaskTexture(commandBuffer, maskID);
 
-            // The current camera target is copied before decals write onto it so the decal shader
+            // The normals buffer is copied before decals write onto it so the decal shader
             // can read the unmodified normals.
-            commandBuffer.Blit(BuiltinRenderTextureType.CameraTarget, normalsID);
-            RenderTargetIdentifier[] mrt = { BuiltinRenderTextureType.GBuffer0, BuiltinRenderTextureType.CameraTarget };
-            // The decals write diffuse into GBuffer0 and normals into the camera target, keeping
-            // the current depth.
-            commandBuffer.SetRenderTarget(mrt, BuiltinRenderTextureType.CurrentActive);
+            commandBuffer.Blit(BuiltinRenderTextureType.GBuffer2, normalsID);
+            RenderTargetIdentifier[] mrt = { BuiltinRenderTextureType.GBuffer0, BuiltinRenderTextureType.GBuffer2 };
+            // The decals write diffuse into GBuffer0 and normals into GBuffer2, using the
+            // camera depth.
+            commandBuffer.SetRenderTarget(mrt, BuiltinRenderTextureType.CameraTarget);
 
             for (int i = 0; i < _Footprints.Count; i++)
             {
