@@ -128,10 +128,16 @@ namespace Sellaro.IceFishing
                 yield return drillCoroutine.Current;
             }
 
+			if (newHole == null && Auger.Depth > 0)
+			{
+				newHole = HolesController.Instance.Create(holeData);
+				newHole.StartDrilling();
+				newHole.SetProgress(Auger.Depth, iceThickness);
+			}
+
 			Auger.SetParticles(null);
 
-			// Relies on the loop having made the hole; a thickness of zero or less ends the loop
-			// before any hole exists.
+			// Relies on a hole having been made; a thickness of zero or less leaves no hole.
 			newHole.FinishDrilling();
 
 			currentHole = newHole;
