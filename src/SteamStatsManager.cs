@@ -88,6 +88,18 @@ public class SteamStatsManager : MonoBehaviour {
 		}
 	}
 
+	private void OnDisable() {
+		if (onUserStatsReceived_t != null) {
+			onUserStatsReceived_t.Dispose();
+		}
+		if (onUserStatsReceivedResult_t != null) {
+			onUserStatsReceivedResult_t.Dispose();
+		}
+		if (onGameRichPresenceJoinRequested_t != null) {
+			onGameRichPresenceJoinRequested_t.Dispose();
+		}
+	}
+
 	private void Start() {
 		if (SteamManager.Initialized) {
 			Steamworks.SteamUserStats.RequestCurrentStats();

@@ -1,4 +1,4 @@
-// Stand-in for Steamworks.NET's Callback<T> and CallResult<T>: the delegates are kept but never called, since Steam sends nothing.
+// Stand-in for Steamworks.NET's Callback<T> and CallResult<T>: the delegates are kept until disposed but never called, since Steam sends nothing.
 namespace Steamworks
 {
     public sealed class Callback<T> where T : struct
@@ -10,6 +10,8 @@ namespace Steamworks
         private Callback(DispatchDelegate func) { this.func = func; }
 
         public static Callback<T> Create(DispatchDelegate func) { return new Callback<T>(func); }
+
+        public void Dispose() { func = null; }
     }
 
     public sealed class CallResult<T> where T : struct
@@ -22,6 +24,8 @@ namespace Steamworks
         private CallResult(APIDispatchDelegate func) { this.func = func; }
 
         public static CallResult<T> Create(APIDispatchDelegate func = null) { return new CallResult<T>(func); }
+
+        public void Dispose() { func = null; }
 
         public void Set(SteamAPICall_t hAPICall, APIDispatchDelegate func = null)
         {
