@@ -117,7 +117,7 @@ public class UIManageAquarium : MonoBehaviour
     void FilterVisibleFish()
     {
         foreach (UIFish fish in _fishKeep)
-            fish.gameObject.SetActive(IsFishTypeMatch(fish));
+            fish.gameObject.SetActive(IsFishTypeMatch(fish) && IsFishWaterMatch(fish.FishKept) && IsFishMatching(fish.FishKept));
     }
 
     void SortFish()

@@ -136,6 +136,11 @@ public class TrophyRoomTests
             game.Do("click FishRow(Clone)", "click PutInAquarium");
             Assert.Contains("nothing to click: PutInAquarium", game.Output.ToString());
             Assert.Equal("GUI/AQUARIUM/CANT_INSERT_HABITAT", Text("CanNotInsertReason"));
+            // The water filter hides the fish that can't live in this tank.
+            UIManageAquarium manage = Object.FindObjectOfType<UIManageAquarium>();
+            game.Do("value WaterFilter true");
+            Assert.False(manage.GetFish(first).gameObject.activeSelf);
+            game.Do("value WaterFilter false");
 
             // Made again as freshwater, the fish is still too heavy for it.
             game.Do("click EditAquarium", "value WaterType 0", "click CreateAquarium", "click FishRow(Clone)");
