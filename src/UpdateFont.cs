@@ -40,7 +40,7 @@ public class UpdateFont : MonoBehaviour
 			foreach (Text txt in txts)
 			{
 				// Children with their own enabled UpdateFont are left to that component.
-				if (txt.GetComponent<UpdateFont>() && txt.GetComponent<UpdateFont>().enabled)
+				if (txt.gameObject != gameObject && txt.GetComponent<UpdateFont>() && txt.GetComponent<UpdateFont>().enabled)
 					continue;
 				txt.font = updateFont;
 			}
