@@ -182,6 +182,13 @@ public class UtilitiesInput : MonoBehaviour
 
             // Left thumbstick
             isLThumbstickUp = (tempPrevVRMoveAxis.y < axisAsButtonThreshold && tempVRMoveAxis.y >= axisAsButtonThreshold && Mathf.Abs(tempVRMoveAxis.x) < axisAsButtonThreshold_Inverted);
+            isLThumbstickDown = (tempPrevVRMoveAxis.y > -axisAsButtonThreshold && tempVRMoveAxis.y <= -axisAsButtonThreshold && Mathf.Abs(tempVRMoveAxis.x) < axisAsButtonThreshold_Inverted);
+            isLThumbstickLeft = (tempPrevVRMoveAxis.x > -axisAsButtonThreshold && tempVRMoveAxis.x <= -axisAsButtonThreshold && Mathf.Abs(tempVRMoveAxis.y) < axisAsButtonThreshold_Inverted);
+            isLThumbstickRight = (tempPrevVRMoveAxis.x < axisAsButtonThreshold && tempVRMoveAxis.x >= axisAsButtonThreshold && Mathf.Abs(tempVRMoveAxis.y) < axisAsButtonThreshold_Inverted);
+
+            // Right thumbstick
+            isRThumbstickUp = (prevLookAxis.y < axisAsButtonThreshold && lookAxis.y >= axisAsButtonThreshold && Mathf.Abs(lookAxis.x) < axisAsButtonThreshold_Inverted);
+            isRThumbstickDown = (prevLookAxis.y > -axisAsButtonThreshold && lookAxis.y <= -axisAsButtonThreshold && Mathf.Abs(lookAxis.x) < axisAsButtonThreshold_Inverted);
             isRThumbstickLeft = (prevLookAxis.x > -axisAsButtonThreshold && lookAxis.x <= -axisAsButtonThreshold && Mathf.Abs(lookAxis.y) < axisAsButtonThreshold_Inverted);
             isRThumbstickRight = (prevLookAxis.x < axisAsButtonThreshold && lookAxis.x >= axisAsButtonThreshold && Mathf.Abs(lookAxis.y) < axisAsButtonThreshold_Inverted);
 
