@@ -1,6 +1,6 @@
 using Xunit;
 
-// J25: a level-up moves the player-level achievements on (AddExperience ->
+// A level-up moves the player-level achievements on (AddExperience ->
 // SetPlayersLevelProgress); the ACHIEVEMENTS panel shows the chosen one's progress. Steam is not
 // running, so nothing reaches its stats; the tester's controls stay hidden without cheats.
 public class AchievementTests

@@ -3,11 +3,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J16: a boat at the pier of the first fishery is boarded with BOAT_ENTER (refused without the
+// A boat at the pier of the first fishery is boarded with BOAT_ENTER (refused without the
 // USE_BOATS_1 skill), driven with BOAT_DRIVE and the MOVE axes, and left again; the ocean level
 // starts in its boat and returns to the harbour in it. The player walks out on the pier and
 // looks down at the boat; the kayak on the other side is paddled likewise. The skill is unlocked
-// by the test's own call (J13's screen).
+// by the test's own call (the skills screen's).
 public class BoatTests
 {
     static BoatSimulator Boat(bool kayak)

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J35: the credits (the team's jobs and names, then the backers in three columns; reopened, the
+// The credits (the team's jobs and names, then the backers in three columns; reopened, the
 // team's tab again) and the changelog (the last entries, newest first).
 public class CreditsTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J34: a pack's banner on the main menu leads to the DLC window (its fisheries and species) and to
+// A pack's banner on the main menu leads to the DLC window (its fisheries and species) and to
 // the store page (Steam not running: the browser's, logged), as does the window's Buy; buying
 // happens in the store, so the pack stays not owned and its fishery locked.
 public class DLCTests

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J26: the fishery editor. It hides the menu and makes the test game local; Play needs a save
+// The fishery editor. It hides the menu and makes the test game local; Play needs a save
 // newer than the last edit and a spawn point; the saved level is played with its name and spawn
 // point; leaving the test goes back to the editor, and leaving the editor restores the menu's
 // multiplayer choice.

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using Xunit;
 
-// J12: the encyclopedia lists the species of the chosen scope, one row each, with the player's
+// The encyclopedia lists the species of the chosen scope, one row each, with the player's
 // records, and a row picked shows its species' details; a pack's species is listed locked under
 // "all" and its pack, hidden under the base game, and picking it opens the pack's store page
 // instead of its details.
@@ -13,7 +13,7 @@ public class EncyclopediaTests
     {
         using (TestGame game = new TestGame())
         {
-            // A catch in the first fishery (J6) makes a record, then back to the menu.
+            // A catch in the first fishery makes a record, then back to the menu.
             FisherySessionTests.EnterFishery(game);
             Fish fish = FisheryCatchTests.LandAFish(game);
             game.Do("wait 6", "press PAUSE", "click ExitLevel", "wait 0.1");

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J6, the core loop, from the player's input: the cast is charged with THROW_FAR, a fish of the
+// The core loop, from the player's input: the cast is charged with THROW_FAR, a fish of the
 // level finds the bait through its own behaviour tree, is struck with PUMP, fought with the drag
 // and REEL_IN, and landed; the catch pays, counts in the fishery stats and becomes the record,
 // which the profile screen and the map's stats show.

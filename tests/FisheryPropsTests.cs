@@ -2,12 +2,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J7 (boilies, feeder, charges), J8 (rod pod and bite alarm), J14 (map, travel, fishery stats)
-// and J36 (world props) in the first fishery, driven by input commands: the hands' clips throw,
+// Boilies, feeder, charges, the rod pod and bite alarm, the map (travel, fishery stats)
+// and the world props in the first fishery, driven by input commands: the hands' clips throw,
 // the bodies fly, and the player looks at things by the look axes.
 public class FisheryPropsTests
 {
-    // A new player's 150 $ don't pay for two props of the shop (J9): the spare reel of the start
+    // A new player's 150 $ don't pay for two props of the shop: the spare reel of the start
     // gear (its stock beside the one equipped) is sold first, +189 $.
     static readonly string[] SellTheSpareReel = { "click Reels", "click REEL_01", "click Sell" };
 

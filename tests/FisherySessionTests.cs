@@ -2,12 +2,12 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J5: a session in the first fishery: the level starts with the tackle on the HUD, the fishery's
+// A session in the first fishery: the level starts with the tackle on the HUD, the fishery's
 // clock runs, PAUSE opens the pause menu and stops time, and leaving saves the stats and goes back
 // to the menu.
 public class FisherySessionTests
 {
-    // From the menu (J2, J4): a local game in the free first fishery.
+    // From the menu: a local game in the free first fishery.
     public static void EnterFishery(TestGame game)
     {
         game.Do(ProfileTests.CreateProfile);
@@ -58,7 +58,7 @@ public class FisherySessionTests
         }
     }
 
-    // J5 on foot: the look axis turns the player; walking back from the bank into the exit zone
+    // On foot: the look axis turns the player; walking back from the bank into the exit zone
     // shows the countdown, stepping out stops it, and staying in sends the player back.
     [Fact]
     public void WalkIntoTheExitZoneAndOut()

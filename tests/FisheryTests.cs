@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J4: choosing a fishery, buying its licence and starting it; the DLC check stays in force.
+// Choosing a fishery, buying its licence and starting it; the DLC check stays in force.
 public class FisheryTests
 {
     [Fact]

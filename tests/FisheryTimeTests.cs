@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J15: Ctrl with '+' or '-' moves the sky's time of day by half an hour; FREEZE_GAME stops and
+// Ctrl with '+' or '-' moves the sky's time of day by half an hour; FREEZE_GAME stops and
 // restarts time. The hills take the hour's colour and the reeds glow by the hour (and sway).
 public class FisheryTimeTests
 {

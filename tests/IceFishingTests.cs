@@ -5,11 +5,11 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J17: on the frozen lake the ice player walks with the auger (and may travel by the map); DRILLING (refused without the
+// On the frozen lake the ice player walks with the auger (and may travel by the map); DRILLING (refused without the
 // USE_DRILLER_1 skill) bores a hole where the player stands and sits him down to fish through
 // it; the holes controller saves the finished hole as JSON; REEL_OUT lets the bait down the hole
 // and a fish of the level is caught through it. The skill is unlocked by the test's own call
-// (J13's screen). The hole is bored in the ice where the player has walked to, over the fish.
+// (the skills screen's). The hole is bored in the ice where the player has walked to, over the fish.
 public class IceFishingTests
 {
     static string SaveHoles()

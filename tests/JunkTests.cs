@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J6, junk: now and then a cast draws junk (JunkManager): once its timer has run out while the bait
+// Junk: now and then a cast draws junk (JunkManager): once its timer has run out while the bait
 // is deep and far enough, reeling in hooks it on the bait, unless a fish is on its way to it. A
 // cast that draws none (or whose fish bites first) is taken back with RESET_THROW. The junk is
 // reeled in and landed: it is shown and pays its price and experience, or, a grenade, goes off

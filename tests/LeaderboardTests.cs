@@ -1,6 +1,6 @@
 using Xunit;
 
-// J24: the leaderboards panel with Steam not running: every board type can be chosen, no entry is
+// The leaderboards panel with Steam not running: every board type can be chosen, no entry is
 // downloaded and the player's own row stays blank.
 public class LeaderboardTests
 {

@@ -1,6 +1,6 @@
 using Xunit;
 
-// J3: moving between the menu panels with the top-bar buttons and back, with the arrows and Return,
+// Moving between the menu panels with the top-bar buttons and back, with the arrows and Return,
 // the review and forum links, and quitting. The pause menu's buttons are not in the main menu.
 public class MenuTests
 {

@@ -2,11 +2,11 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// J37 report a bug, J38 the cheat guards, J39 save backups, J22 friends and J23 the online
+// Report a bug, the cheat guards, save backups, friends and the online
 // tournament with Steam not running.
 public class MiscTests
 {
-    // J37: F5 opens the report window (the menu ignores its input meanwhile), Send writes the file.
+    // F5 opens the report window (the menu ignores its input meanwhile), Send writes the file.
     [Fact]
     public void F5ReportsABug()
     {
@@ -27,7 +27,7 @@ public class MiscTests
         }
     }
 
-    // J38: with the Inspector's cheat switches off, F6 grants nothing and the cheat buttons hide.
+    // With the Inspector's cheat switches off, F6 grants nothing and the cheat buttons hide.
     [Fact]
     public void CheatsDoNothingWhileSwitchedOff()
     {
@@ -50,7 +50,7 @@ public class MiscTests
         }
     }
 
-    // J39: every start copies the played profiles and the editor levels to BACKUPS; a corrupt save
+    // Every start copies the played profiles and the editor levels to BACKUPS; a corrupt save
     // is dropped at start, and the backup brings it back.
     [Fact]
     public void StartBacksUpSavesAndABackupRecoversACorruptSave()
@@ -89,7 +89,7 @@ public class MiscTests
         }
     }
 
-    // J22: offline the friends list stays empty and the room's player list is not offered.
+    // Offline the friends list stays empty and the room's player list is not offered.
     [Fact]
     public void NoFriendsListedWithoutSteam()
     {
@@ -107,7 +107,7 @@ public class MiscTests
         }
     }
 
-    // J23: in a game the pause menu's button and the TOURNAMENT panel show the online
+    // In a game the pause menu's button and the TOURNAMENT panel show the online
     // tournament; a level limit hides the sign-up; signing up is kept in the profile, but without
     // Steam no ranking arrives, so no reward is ever offered.
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J21: an online game type is chosen and the fishery starts. Without Steam the profile counts as
+// An online game type is chosen and the fishery starts. Without Steam the profile counts as
 // cracked (GlobalSettings.IsMyProfileCracked), so MultiplayerManager.Connect returns before it
 // asks Photon for a connection: the player fishes alone, the multiplayer HUD reads
 // "Disconnected" and never "connecting", and there is no chat.

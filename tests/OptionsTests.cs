@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// J28-J33: the OPTIONS panel. Each widget applies its value at once; the gameplay options are saved
+// The OPTIONS panel. Each widget applies its value at once; the gameplay options are saved
 // at once, sound (with the radio) and render settings when leaving OPTIONS, VR settings then only
 // with a headset.
 public class OptionsTests
@@ -16,7 +16,6 @@ public class OptionsTests
         return Object.FindObjectsOfType<T>().First(c => c.gameObject.name == name);
     }
 
-    // J28
     [Fact]
     public void GraphicsOptionsApplyAndAreSavedWhenLeavingOptions()
     {
@@ -66,7 +65,7 @@ public class OptionsTests
         }
     }
 
-    // J29: in a fishery's pause menu the HUD and the camera follow at once; a casual player sees
+    // In a fishery's pause menu the HUD and the camera follow at once; a casual player sees
     // the bait indicator, and the camera bobs as he walks until the head bob is turned off.
     [Fact]
     public void GameplayOptionsAreSavedAtOnceAndReachTheFishery()
@@ -105,7 +104,7 @@ public class OptionsTests
         }
     }
 
-    // J30: RADIO is opened from OPTIONS and Back returns there.
+    // RADIO is opened from OPTIONS and Back returns there.
     [Fact]
     public void VolumesAndTheRadioAreSavedWhenLeavingOptions()
     {
@@ -142,7 +141,7 @@ public class OptionsTests
         }
     }
 
-    // J31: the language source holds two languages; a choice switches the language (the top bar's
+    // The language source holds two languages; a choice switches the language (the top bar's
     // and main menu's buttons change their text), is saved and comes back with the profile.
     [Fact]
     public void AChosenLanguageIsSavedWithTheProfile()
@@ -170,7 +169,7 @@ public class OptionsTests
         }
     }
 
-    // J32: a clicked key button waits for a key; a pressed key becomes the binding, the wait times
+    // A clicked key button waits for a key; a pressed key becomes the binding, the wait times
     // out after 5 s; the bindings are saved when the tab closes and loaded at the next start, and
     // Default brings the default map back. In a fishery the new key casts, the default one no more.
     [Fact]
@@ -212,7 +211,7 @@ public class OptionsTests
         }
     }
 
-    // J33: the VR tab works without a headset, but leaving OPTIONS saves VR settings only with one;
+    // The VR tab works without a headset, but leaving OPTIONS saves VR settings only with one;
     // the tab's Save button saves them.
     [Fact]
     public void AVRStyleIsSetButNotSavedWithoutAHeadset()

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J2: a profile is created on the PROFILES screen with a name and a difficulty, saved, and loaded.
+// A profile is created on the PROFILES screen with a name and a difficulty, saved, and loaded.
 public class ProfileTests
 {
     public static readonly string[] CreateProfileWithTutorials = { "key Space", "wait 0.1", "click Profile1", "value ProfileName Anna", "value Difficulty 1", "click Accept", "wait 0.1" };

@@ -2,9 +2,9 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J9: the shop and tackle box (buy, equip, unequip, sell; the level and price checks; gear sets;
-// hook size and float depth; the change reaching the hands in a fishery), J11: the model viewer
-// from the shop's Show button, J10: the equipment preview scene.
+// The shop and tackle box (buy, equip, unequip, sell; the level and price checks; gear sets;
+// hook size and float depth; the change reaching the hands in a fishery), the model viewer
+// from the shop's Show button, the equipment preview scene.
 public class ShopTests
 {
     public static readonly string[] OpenShop = { "click Equipment", "wait 0.1" };
@@ -151,7 +151,6 @@ public class ShopTests
         }
     }
 
-    // J11
     [Fact]
     public void TheShowButtonOpensTheModelViewer()
     {
@@ -189,7 +188,7 @@ public class ShopTests
         }
     }
 
-    // J11: while time stands still (a fishery's pause menu) the mouse moved with its middle button
+    // While time stands still (a fishery's pause menu) the mouse moved with its middle button
     // held turns the model; the viewer's own turning waits meanwhile.
     [Fact]
     public void TheMouseTurnsTheModelInThePauseMenu()
@@ -207,7 +206,6 @@ public class ShopTests
         }
     }
 
-    // J10
     [Fact]
     public void TheEquipmentPreviewSceneAndBackToTheProfiles()
     {

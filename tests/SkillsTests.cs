@@ -1,6 +1,6 @@
 using Xunit;
 
-// J13: experience raises the level, each level gives a skill point (saved), and a point unlocks a
+// Experience raises the level, each level gives a skill point (saved), and a point unlocks a
 // skill on the profile screen once the level allows it; without points or below the skill's level
 // the unlock is refused.
 public class SkillsTests
@@ -19,7 +19,7 @@ public class SkillsTests
             game.Do("click Skill_FILLET_1");
             Assert.Contains("nothing to click: Skill_FILLET_1", game.Output.ToString());
 
-            // A catch's experience (J6) reaches level 4: three points, saved with the level.
+            // A catch's experience reaches level 4: three points, saved with the level.
             game.Do("click Back");
             settings.AddExperience(settings.GetThresholdExperience(3));
             Assert.Equal(4, (int)settings.playersLevel);

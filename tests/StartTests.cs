@@ -1,7 +1,7 @@
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J1: the game starts with the logo splash and goes on to the main menu; a command that cannot be
+// The game starts with the logo splash and goes on to the main menu; a command that cannot be
 // read is reported and the start goes on.
 public class StartTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J20: a local tournament against AI players. Game modes > Tournament opens the fishery list in
+// A local tournament against AI players. Game modes > Tournament opens the fishery list in
 // tournament mode; Play opens the TOURNAMENT panel, whose controls set the definition, and
 // StartTournament loads the fishery. The AI players catch on their timers, so does the player, the
 // HUD ranks them and counts down, and when the time is up (or a player reaches the goal) the

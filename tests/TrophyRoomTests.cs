@@ -3,10 +3,10 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// J18: the trophy room, reached from the menu's game modes: a mount for each species with a
+// The trophy room, reached from the menu's game modes: a mount for each species with a
 // record, scaled to the record, the plate's info on a look, and PAUSE back to the menu. The
 // aquarium wing stays shut without the aquarium pack.
-// J19: with the pack (set by the test's own call), an aquarium is made, stocked with a kept fish,
+// With the pack (set by the test's own call), an aquarium is made, stocked with a kept fish,
 // the fish looked at and sold. Kept fish come from the game's AquariumUtilities here (a catch
 // keeps one in AfterTheCatchTests). The player walks up to a plate or a tank and looks at it.
 public class TrophyRoomTests
@@ -29,13 +29,13 @@ public class TrophyRoomTests
     {
         using (TestGame game = new TestGame())
         {
-            // A catch in the first fishery (J6) makes the record, then back to the menu.
+            // A catch in the first fishery makes the record, then back to the menu.
             FisherySessionTests.EnterFishery(game);
             Fish fish = FisheryCatchTests.LandAFish(game);
             game.Do("wait 6", "press PAUSE", "click ExitLevel", "wait 0.1");
             FishManager.FishDefinition record = GlobalSettings.Instance.fishManager.GetFishDefinition(fish.species);
             Assert.Equal(1, record.caughtCount);
-            EngineHost.ExceptionCount = 0; // the fishery is J5/J6's; from here the room's path
+            EngineHost.ExceptionCount = 0; // the fishery has tests of its own; from here the room's path
 
             EnterTrophyRoom(game);
             Assert.Equal("TrophyRoom", SceneManager.GetActiveScene().name);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J27: the help pages, and the tutorial chain the first visit to HELP shows: it freezes time, can
+// The help pages, and the tutorial chain the first visit to HELP shows: it freezes time, can
 // be closed only after its delay, leads to the next panel, and skipping turns tutorials off; what
 // was shown and the switch are kept in the profile.
 public class TutorialTests

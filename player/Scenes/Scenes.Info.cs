@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The panels that show the player's progress and the game's info: ENCYCLOPEDIA (J12), the skills
-/// and stats on PROFILE_SCREEN (J13), LEADERBOARDS (J24), ACHIEVEMENTS (J25), the DLC banners of
-/// MAIN_MENU that lead to the DLC window and the store (J34), CREDITS and CHANGELOG (J35).
+/// The panels that show the player's progress and the game's info: ENCYCLOPEDIA, the skills
+/// and stats on PROFILE_SCREEN, LEADERBOARDS, ACHIEVEMENTS, the DLC banners of
+/// MAIN_MENU that lead to the DLC window and the store, CREDITS and CHANGELOG.
 /// </summary>
 public static partial class Scenes
 {
@@ -29,7 +29,7 @@ public static partial class Scenes
     #region Encyclopedia
 
     /// <summary>
-    /// J12: the scope choice "FishScope" (0 all, 1 base game, 2.. one pack each), a row per listed
+    /// The scope choice "FishScope" (0 all, 1 base game, 2.. one pack each), a row per listed
     /// species ("SelectFish" picks it, or offers the pack of a locked one) and the chosen species'
     /// details ("EncyclopediaFishName", "EncyclopediaCaught", "EncyclopediaWeight" ...).
     /// </summary>
@@ -98,7 +98,7 @@ public static partial class Scenes
     #region Experience and skills
 
     /// <summary>
-    /// J13: the player's stats ("StatsLevel", "StatsExperience", "StatsSkillPoints" ...) and the
+    /// The player's stats ("StatsLevel", "StatsExperience", "StatsSkillPoints" ...) and the
     /// experience bar the spawner makes ("ExperienceLevel").
     /// </summary>
     static void AddPlayerStats(GameObject panel)
@@ -126,7 +126,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// J13: one line ("SkillText_TYPE") and one unlock button ("Skill_TYPE") per skill, in SkillType
+    /// One line ("SkillText_TYPE") and one unlock button ("Skill_TYPE") per skill, in SkillType
     /// order, and the points left ("SkillPoints").
     /// </summary>
     static void AddSkills(GameObject panel)
@@ -148,7 +148,7 @@ public static partial class Scenes
     #region Leaderboards and achievements
 
     /// <summary>
-    /// J24: the board type ("LeaderboardType": score, fish count, total weight, biggest fish), the
+    /// The board type ("LeaderboardType": score, fish count, total weight, biggest fish), the
     /// rows of the downloaded entries and the player's own row ("MyRank", "MyName", "MyScore" ...).
     /// </summary>
     static partial void FillLeaderboardsPanel(MenuManager menu, GameObject panel)
@@ -180,7 +180,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// J25: the achievements' progress ("Achievement" picks one, "AchievementProgress" shows it).
+    /// The achievements' progress ("Achievement" picks one, "AchievementProgress" shows it).
     /// The tester's controls ("AchievementAmount", "AddAchievementProgress", "ResetAchievement")
     /// carry the game's cheat-button gate and show only with cheats on.
     /// </summary>
@@ -201,7 +201,7 @@ public static partial class Scenes
     #region DLC
 
     /// <summary>
-    /// J34: a pack's banner ("DLC_ID" opens its store page) with an info button ("DLCInfo_ID") that
+    /// A pack's banner ("DLC_ID" opens its store page) with an info button ("DLCInfo_ID") that
     /// opens the DLC window, where "BuyDLCWindow" is the window's own Buy.
     /// </summary>
     static void AddDLCBanner(MenuManager menu, GameObject panel, DLCManager.DLC_ID dlcId)
@@ -220,7 +220,7 @@ public static partial class Scenes
     #region Credits and changelog
 
     /// <summary>
-    /// J35: two tabs: the team's list with "CreditsNext" (to the next tab) beside it, and the
+    /// Two tabs: the team's list with "CreditsNext" (to the next tab) beside it, and the
     /// backers in three columns ("CreditsPrev" back).
     /// </summary>
     static partial void FillCreditsPanel(MenuManager menu, GameObject panel)
@@ -260,7 +260,7 @@ public static partial class Scenes
         button.onClick.AddListener(change.Click);
     }
 
-    /// <summary>J35: the changelog text ("ChangelogText"), the last two of three entries, newest first.</summary>
+    /// <summary>The changelog text ("ChangelogText"), the last two of three entries, newest first.</summary>
     static partial void FillChangelogPanel(MenuManager menu, GameObject panel)
     {
         ChangelogManager changelog = panel.AddComponent<ChangelogManager>();

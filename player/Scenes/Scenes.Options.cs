@@ -3,9 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The OPTIONS panel (J28-J33): OptionsManager and its four tabs ("TabOptions", "TabControls",
+/// The OPTIONS panel: OptionsManager and its four tabs ("TabOptions", "TabControls",
 /// "TabController", "TabVR"), with one widget of each kind wired as in the Inspector; and the
-/// RADIO panel (J30). Every widget reads the settings in OnEnable and writes through a setter.
+/// RADIO panel. Every widget reads the settings in OnEnable and writes through a setter.
 /// </summary>
 public static partial class Scenes
 {
@@ -41,7 +41,7 @@ public static partial class Scenes
         FillVRTab(options.tabs[(int)OptionsManager.OptionsTabs.VR], translated);
     }
 
-    /// <summary>J28: "Quality", "Resolution", "Vsync", "FOV" and "Brightness".</summary>
+    /// <summary>"Quality", "Resolution", "Vsync", "FOV" and "Brightness".</summary>
     static void FillGraphicsOptions(GameObject tab, List<GameObject> translated)
     {
         BTN_OptionsQuality quality = Choice(tab, "Quality", null).gameObject.AddComponent<BTN_OptionsQuality>();
@@ -116,7 +116,7 @@ public static partial class Scenes
         return widget;
     }
 
-    /// <summary>J29: "BaitIndicator" and "Sensitivity" (ten times the mouse sensitivity).</summary>
+    /// <summary>"BaitIndicator" and "Sensitivity" (ten times the mouse sensitivity).</summary>
     static void FillGameplayOptions(GameObject tab)
     {
         BTN_OptionsBaitIndicator baitIndicator = OptionsToggle(tab, "BaitIndicator", "GUI/OPTIONS_BAIT_INDICATOR").gameObject.AddComponent<BTN_OptionsBaitIndicator>();
@@ -157,7 +157,7 @@ public static partial class Scenes
         beta.GetComponent<Toggle>().onValueChanged.AddListener(on => beta.ValueChanged());
     }
 
-    /// <summary>J30: the "Music", "Sounds" and "Ambient" volumes in percent, and "Radio" (the RADIO panel).</summary>
+    /// <summary>The "Music", "Sounds" and "Ambient" volumes in percent, and "Radio" (the RADIO panel).</summary>
     static void FillSoundOptions(MenuManager menu, GameObject tab, List<GameObject> translated)
     {
         string[] names = { "Music", "Sounds", "Ambient" };
@@ -175,7 +175,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// J32: ControlsManager with one rebindable row ("ThrowFar": click, then press a key), its
+    /// ControlsManager with one rebindable row ("ThrowFar": click, then press a key), its
     /// "PressKeyWindow" countdown and "ResetControls".
     /// </summary>
     static void FillControlsTab(GameObject tab)
@@ -197,7 +197,7 @@ public static partial class Scenes
     }
 
     /// <summary>
-    /// J33: the VR tab, one widget of each kind; with no headset they still set their values, and
+    /// The VR tab, one widget of each kind; with no headset they still set their values, and
     /// "SaveVR" saves them (leaving OPTIONS saves VR settings only with a headset).
     /// </summary>
     static void FillVRTab(GameObject tab, List<GameObject> translated)
@@ -286,7 +286,7 @@ public static partial class Scenes
         return widget;
     }
 
-    /// <summary>J30: the radio on and off ("RadioOn", "RadioOff") and one button a station ("Station1" ...).</summary>
+    /// <summary>The radio on and off ("RadioOn", "RadioOff") and one button a station ("Station1" ...).</summary>
     static partial void FillRadioPanel(MenuManager menu, GameObject panel)
     {
         MakeButton(panel, "RadioOn", "On", () => RadioManager.Instance.TurnOn(true));
