@@ -751,9 +751,9 @@ public class FishingController : MonoBehaviour
 				if (this.vrThrowHistoryUseAvg)
 				{
 					Vector3 b = Vector3.zero;
-					int num5 = 0;
+					int sampleCount = 0;
 					// Averages up to vrThrowDirHistoryPast of the newest samples. If the history
-					// is empty or vrThrowDirHistoryPast is 0, num5 stays 0 and the division yields
+					// is empty or vrThrowDirHistoryPast is 0, sampleCount stays 0 and the division yields
 					// non-finite components.
 					for (int i = 0; i < this.vrThrowDirHistoryPast; i++)
 					{
@@ -762,9 +762,9 @@ public class FishingController : MonoBehaviour
 							break;
 						}
 						b += this.vrThrowDirHistory[this.vrThrowDirHistory.Count - 1 - i];
-						num5++;
+						sampleCount++;
 					}
-					b /= (float)num5;
+					b /= (float)sampleCount;
 					// Controller velocity is in local tracking space, so it is rotated by the
 					// player's rotation to give a world direction.
 					vector = this.fishingPlayer.transform.rotation * b;
@@ -774,30 +774,30 @@ public class FishingController : MonoBehaviour
 					// Picks the sample vrThrowDirHistoryPast entries before the newest one. This
 					// index is negative, and the lookup throws, when the history holds no more
 					// than vrThrowDirHistoryPast samples.
-					int num6 = this.vrThrowDirHistory.Count - this.vrThrowDirHistoryPast - 1;
-					Debug.Log("vrThrowDirHistory[historyStamp]: " + this.vrThrowDirHistory[num6]);
+					int historyStamp = this.vrThrowDirHistory.Count - this.vrThrowDirHistoryPast - 1;
+					Debug.Log("vrThrowDirHistory[historyStamp]: " + this.vrThrowDirHistory[historyStamp]);
 					if (VRManager.GetControllerType(true) == OVRInput.OpenVRController.WindowsMRController)
 					{
-						float magnitude = new Vector2(this.vrThrowDirHistory[num6].x, this.vrThrowDirHistory[num6].z).magnitude;
+						float magnitude = new Vector2(this.vrThrowDirHistory[historyStamp].x, this.vrThrowDirHistory[historyStamp].z).magnitude;
 						// Forward multiplier blends from vrThrowWMRMultiplier.x to .z as
 						// horizontal controller speed rises from 2 to 5. The offset, scale and
 						// minimum-height adjustments below apply only above 1.5.
-						float num7 = Mathf.Lerp(this.vrThrowWMRMultiplier.x, this.vrThrowWMRMultiplier.z, Mathf.InverseLerp(2f, 5f, magnitude));
-						Debug.Log("forwardStrength: " + num7 + " vrThrowDirHistory[historyStamp].z).magnitude: " + magnitude);
+						float forwardStrength = Mathf.Lerp(this.vrThrowWMRMultiplier.x, this.vrThrowWMRMultiplier.z, Mathf.InverseLerp(2f, 5f, magnitude));
+						Debug.Log("forwardStrength: " + forwardStrength + " vrThrowDirHistory[historyStamp].z).magnitude: " + magnitude);
 						if (magnitude > 1.5f)
 						{
-							this.vrThrowDirHistory[num6] += this.vrThrowWMROffset;
-							this.vrThrowDirHistory[num6] = Vector3.Scale(this.vrThrowDirHistory[num6], new Vector3(num7, this.vrThrowWMRMultiplier.y, num7));
+							this.vrThrowDirHistory[historyStamp] += this.vrThrowWMROffset;
+							this.vrThrowDirHistory[historyStamp] = Vector3.Scale(this.vrThrowDirHistory[historyStamp], new Vector3(forwardStrength, this.vrThrowWMRMultiplier.y, forwardStrength));
 						}
-						if (this.vrThrowDirHistory[num6].y < this.vrThrowWMRMinY && magnitude > 1.5f)
+						if (this.vrThrowDirHistory[historyStamp].y < this.vrThrowWMRMinY && magnitude > 1.5f)
 						{
-							Vector3 vector2 = this.vrThrowDirHistory[num6];
+							Vector3 vector2 = this.vrThrowDirHistory[historyStamp];
 							vector2.y = this.vrThrowWMRMinY;
-							this.vrThrowDirHistory[num6] = vector2;
+							this.vrThrowDirHistory[historyStamp] = vector2;
 						}
-						Debug.Log("vrThrowDirHistory[historyStamp] 2: " + this.vrThrowDirHistory[num6]);
+						Debug.Log("vrThrowDirHistory[historyStamp] 2: " + this.vrThrowDirHistory[historyStamp]);
 					}
-					vector = this.fishingPlayer.transform.rotation * this.vrThrowDirHistory[num6];
+					vector = this.fishingPlayer.transform.rotation * this.vrThrowDirHistory[historyStamp];
 				}
 				if (this.vrThrowHistoryUseZeroY)
 				{
@@ -860,19 +860,19 @@ public class FishingController : MonoBehaviour
 				// Fly-cast timing accuracy: 0 at the start or end of the cast window, 1 at its
 				// middle. Example: timer 1 of duration 4 gives 0.25, doubled to 0.5; timer 3 gives
 				// 0.75, mirrored to 0.25, doubled to 0.5.
-				float num8 = Mathf.InverseLerp(0f, this.flyCastDuration, this.flyCastTimer);
-				if (num8 > 0.5f)
+				float castPrecision = Mathf.InverseLerp(0f, this.flyCastDuration, this.flyCastTimer);
+				if (castPrecision > 0.5f)
 				{
-					num8 = 1f - num8;
+					castPrecision = 1f - castPrecision;
 				}
-				num8 *= 2f;
-				Debug.Log("FLyCast precision: " + num8);
+				castPrecision *= 2f;
+				Debug.Log("FLyCast precision: " + castPrecision);
 				// Poor timing costs up to half the strength: precision 0 gives 0.5x, precision 1
 				// gives 1x.
-				d *= Mathf.Lerp(0.5f, 1f, num8);
+				d *= Mathf.Lerp(0.5f, 1f, castPrecision);
 				// Poor timing also pushes the cast up to 0.65 units sideways, to a randomly chosen
 				// side.
-				vector += base.transform.right * 0.65f * (1f - num8) * ((UnityEngine.Random.value > 0.5f) ? 1f : -1f);
+				vector += base.transform.right * 0.65f * (1f - castPrecision) * ((UnityEngine.Random.value > 0.5f) ? 1f : -1f);
 			}
 			// The thrown object is on TransparentFX for the first second and is switched back to
 			// Bait by the delayed call. UpdateIceFishing's STOP_FISHING check tests the bait for
