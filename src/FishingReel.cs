@@ -370,13 +370,13 @@ public class FishingReel : MonoBehaviour
 		{
 			// This is a moving average over at most 20 samples. When the list is full, the oldest
 			// sample is shifted out. For example, samples -0.1, -0.2 and -0.3 average to -0.2.
-			float num4 = 0f;
+			float averageDiffAngle = 0f;
 			if (this.vrHandle_History.Count < 20)
 			{
 				this.vrHandle_History.Add(this.vrHandle_DiffAngle);
 				for (int i = 0; i < this.vrHandle_History.Count; i++)
 				{
-					num4 += this.vrHandle_History[i];
+					averageDiffAngle += this.vrHandle_History[i];
 				}
 			}
 			else
@@ -384,13 +384,13 @@ public class FishingReel : MonoBehaviour
 				for (int j = 0; j < this.vrHandle_History.Count - 1; j++)
 				{
 					this.vrHandle_History[j] = this.vrHandle_History[j + 1];
-					num4 += this.vrHandle_History[j];
+					averageDiffAngle += this.vrHandle_History[j];
 				}
 				this.vrHandle_History[this.vrHandle_History.Count - 1] = this.vrHandle_DiffAngle;
-				num4 += this.vrHandle_DiffAngle;
+				averageDiffAngle += this.vrHandle_DiffAngle;
 			}
-			num4 /= (float)this.vrHandle_History.Count;
-			this.vrHandle_DiffAngle = num4;
+			averageDiffAngle /= (float)this.vrHandle_History.Count;
+			this.vrHandle_DiffAngle = averageDiffAngle;
 		}
 		else
 		{
@@ -444,18 +444,18 @@ public class FishingReel : MonoBehaviour
 		float num = 1f;
 		// Handle speed in degrees per second goes from handleRotateSpeed.x to .y. Start sets these
 		// to 200 and 750, replacing the Inspector values.
-		float num2 = Mathf.Lerp(this.handleRotateSpeed.x * num, this.handleRotateSpeed.y, (this.currentRotationSpeed >= 0f) ? this.fishingHands.currentReelSpeed : (-this.currentRotationSpeed));
-		if (num2 == 0f)
+		float currentHandleSpeed = Mathf.Lerp(this.handleRotateSpeed.x * num, this.handleRotateSpeed.y, (this.currentRotationSpeed >= 0f) ? this.fishingHands.currentReelSpeed : (-this.currentRotationSpeed));
+		if (currentHandleSpeed == 0f)
 		{
-			Debug.Log("currentHandleSpeed: " + num2);
+			Debug.Log("currentHandleSpeed: " + currentHandleSpeed);
 		}
 		if (!VRManager.Instance.IsVRReeling())
 		{
-			this.handle.Rotate(this.handleRotationVector * num2 * Time.deltaTime * this.currentRotationSpeed, Space.Self);
+			this.handle.Rotate(this.handleRotationVector * currentHandleSpeed * Time.deltaTime * this.currentRotationSpeed, Space.Self);
 		}
 		if (this.lineGuard)
 		{
-			this.lineGuard.Rotate(this.lineGuardRotationVector * this.currentRotationSpeed * (num2 * this.lineGuardRotateSpeed * Time.deltaTime), Space.Self);
+			this.lineGuard.Rotate(this.lineGuardRotationVector * this.currentRotationSpeed * (currentHandleSpeed * this.lineGuardRotateSpeed * Time.deltaTime), Space.Self);
 		}
 		this.UpdateHandleGrab();
 		if (this.leanSpoolParentMove != null)
