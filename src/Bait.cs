@@ -171,7 +171,7 @@ public class Bait : MonoBehaviour
             {
                 continue;
             }
-            BaitPart part = Instantiate(prefabs[i]) as BaitPart;
+            BaitPart part = Instantiate(prefabs[i]);
             Transform parent = i < baitPartsPositions.Count && baitPartsPositions[i] ? baitPartsPositions[i] : transform;
             part.transform.parent = parent;
             part.transform.localPosition = Vector3.zero;

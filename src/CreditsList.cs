@@ -32,7 +32,7 @@ public class CreditsList : MonoBehaviour
 
 			// Needs creditsManager set first, which CreditsManager.Awake does before calling
 			// Refresh.
-			Text t = (Text)Instantiate (creditsManager.jobTextPrefab);
+			Text t = Instantiate (creditsManager.jobTextPrefab);
 			t.transform.parent = listParent;
 			t.transform.localScale = Vector3.one;
 			t.transform.localPosition = currentPosition;
@@ -49,7 +49,7 @@ public class CreditsList : MonoBehaviour
 			currentPosition.y -= creditsManager.jobNameDistance;
 
 			for (int i = 0; i < jobGroup.jobPeople.Count; i++) {
-				Text t2 = (Text)Instantiate (creditsManager.nameTextPrefab);
+				Text t2 = Instantiate (creditsManager.nameTextPrefab);
 				t2.transform.parent = listParent;
 				t2.transform.localScale = Vector3.one;
 				t2.text = Utilities.GetTranslation( jobGroup.jobPeople [i]);

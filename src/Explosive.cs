@@ -66,7 +66,7 @@ public class Explosive : MonoBehaviour {
 						// timer ends.
 						rigidbody.drag = waterDrag;
                     }
-                    var instance = Instantiate(particleHitWater) as ParticleSystem;
+                    var instance = Instantiate(particleHitWater);
                     instance.transform.parent = this.transform;
                     instance.transform.position = new Vector3(transform.position.x, .0f, transform.position.z);
                     instance.transform.eulerAngles = new Vector3(-90, 0, 0);
@@ -118,7 +118,7 @@ public class Explosive : MonoBehaviour {
         }
 		else if(transform.position.y <= 0 && particleExplosionWater)
 		{
-			var instance = Instantiate(particleExplosionWater) as ParticleSystem;
+			var instance = Instantiate(particleExplosionWater);
 			instance.transform.parent = this.transform;
 			instance.transform.position = new Vector3(transform.position.x, 0, transform.position.z);
 			instance.transform.eulerAngles = new Vector3(-90, 0, 0);
@@ -147,7 +147,7 @@ public class Explosive : MonoBehaviour {
 		}
 
 		// Runs in both branches; needs particleExplosionDefault to be assigned.
-		var instance2 = Instantiate(particleExplosionDefault) as ParticleSystem;
+		var instance2 = Instantiate(particleExplosionDefault);
 		instance2.transform.parent = this.transform;
 		instance2.transform.localPosition = Vector3.zero;
 		instance2.transform.localRotation = Quaternion.identity;

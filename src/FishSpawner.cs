@@ -255,7 +255,7 @@ public class FishSpawner : MonoBehaviour
         }
         else
         {
-            spawnedFish = Instantiate(GetFishPrefab()) as Fish;
+            spawnedFish = Instantiate(GetFishPrefab());
         }
         // Fish are parented to the spawner at its origin, so moving the spawner moves its fish.
         spawnedFish.transform.parent = transform;

@@ -764,7 +764,7 @@ public class FishingController : MonoBehaviour
 						b += this.vrThrowDirHistory[this.vrThrowDirHistory.Count - 1 - i];
 						sampleCount++;
 					}
-					b /= (float)sampleCount;
+					b /= sampleCount;
 					// Controller velocity is in local tracking space, so it is rotated by the
 					// player's rotation to give a world direction.
 					vector = this.fishingPlayer.transform.rotation * b;

@@ -21,7 +21,7 @@ public class FishingReel : MonoBehaviour
 		}
 		// If dragSteps is 0 or less, this gives infinity or a negative step, so it must be set to
 		// at least 1.
-		this.dragStepValue = 1f / (float)this.dragSteps;
+		this.dragStepValue = 1f / this.dragSteps;
 		this.handleRotateSpeed = new Vector2(200f, 750f);
 		this.handleStartRotation = this.handle.localEulerAngles;
 		if (this.handleGrab)
@@ -389,7 +389,7 @@ public class FishingReel : MonoBehaviour
 				this.vrHandle_History[this.vrHandle_History.Count - 1] = this.vrHandle_DiffAngle;
 				averageDiffAngle += this.vrHandle_DiffAngle;
 			}
-			averageDiffAngle /= (float)this.vrHandle_History.Count;
+			averageDiffAngle /= this.vrHandle_History.Count;
 			this.vrHandle_DiffAngle = averageDiffAngle;
 		}
 		else
@@ -654,7 +654,7 @@ public class FishingReel : MonoBehaviour
 		{
 			this.maxDragWeight = Mathf.Lerp(55f, 90f, Mathf.Pow(this.durability - 1f, 1.5f));
 		}
-		this.maxDragWeight = (float)Mathf.RoundToInt(this.maxDragWeight * 10f) * 0.1f;
+		this.maxDragWeight = Mathf.RoundToInt(this.maxDragWeight * 10f) * 0.1f;
 	}
 
 	[Button]

@@ -112,7 +112,7 @@ public class LeaderboardWidget : MonoBehaviour
 		{
 			background.color = backgroundColorMy;
 		}
-		else if ((float)listPosition % 2f == 0f)
+		else if (listPosition % 2f == 0f)
 		{
 			background.color = backgroundColor2;
 		}

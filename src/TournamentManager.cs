@@ -217,7 +217,7 @@ public class TournamentManager : MonoBehaviour {
 	/// up by that ID.
 	/// </summary>
 	public void AddNetworkPlayer(PhotonPlayer photonPlayer, bool sort = true){
-		TournamentPlayer tournamentPlayer = (TournamentPlayer)Instantiate(tournamentPlayerPrefab);		
+		TournamentPlayer tournamentPlayer = Instantiate(tournamentPlayerPrefab);		
 		tournamentPlayer.transform.parent = transform;
 		tournamentPlayer.isAi = false;
 		tournamentPlayer.playerId = photonPlayer.ID;
