@@ -70,10 +70,8 @@ public class EquipmentCurrentObject : MonoBehaviour
         {
             if (equipmentType == EquipmentObject.EquipmentType.FLOAT || equipmentType == EquipmentObject.EquipmentType.FEEDER)
             {
-                // Removing a float or feeder also clears the slot at index 5 in
-                // equipmentCurrentObjects.
-                int feederIndex = 5;
-                equipmentGUI.equipmentCurrentObjects[feederIndex].RemoveObject();
+                // Removing a float or feeder also clears the hook slot.
+                equipmentGUI.equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].RemoveObject();
             }
         }
 

@@ -564,19 +564,17 @@ public class EquipmentGUI : MonoBehaviour
 		string msgString = string.Empty;
 		EquipmentObject currentlySelectedEquipment = GetSelectedEquipment();
 
-		// These fixed slot indices must stay in step with the slot order used by the enum-cast
-		// lookups below.
-		bool floatCurrent = equipmentCurrentObjects[4].equipmentObject != null && equipmentCurrentObjects[4].equipmentObject.prefab != null;
+		bool floatCurrent = equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.FLOAT].equipmentObject != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.FLOAT].equipmentObject.prefab != null;
 		bool floatCurrentSelected = currentlySelectedEquipment != null && currentlySelectedEquipment.equipmentType == EquipmentObject.EquipmentType.FLOAT;
 
-		bool feederCurrent = equipmentCurrentObjects[10].equipmentObject != null && equipmentCurrentObjects[10].equipmentObject.prefab != null;
+		bool feederCurrent = equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.FEEDER].equipmentObject != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.FEEDER].equipmentObject.prefab != null;
 		bool feederCurrentSelected = currentlySelectedEquipment != null && currentlySelectedEquipment.equipmentType == EquipmentObject.EquipmentType.FEEDER;
 
 		// A "lure" is any item in the hook slot whose bait type is not a plain HOOK.
-		bool lureCurrent = equipmentCurrentObjects[5].equipmentObject != null && equipmentCurrentObjects[5].equipmentObject.prefab != null && equipmentCurrentObjects[5].equipmentObject.prefab.GetComponent<Bait>().baitType != Bait.BaitType.HOOK;
+		bool lureCurrent = equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject.prefab != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject.prefab.GetComponent<Bait>().baitType != Bait.BaitType.HOOK;
 		bool lureCurrentSelected = currentlySelectedEquipment != null && currentlySelectedEquipment.equipmentType == EquipmentObject.EquipmentType.HOOK && currentlySelectedEquipment.prefab.GetComponent<Bait>().baitType != Bait.BaitType.HOOK;
 
-		bool hookCurrent = equipmentCurrentObjects[5].equipmentObject != null && equipmentCurrentObjects[5].equipmentObject.prefab != null && equipmentCurrentObjects[5].equipmentObject.prefab.GetComponent<Bait>().baitType == Bait.BaitType.HOOK;
+		bool hookCurrent = equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject.prefab != null && equipmentCurrentObjects[(int)EquipmentObject.EquipmentType.HOOK].equipmentObject.prefab.GetComponent<Bait>().baitType == Bait.BaitType.HOOK;
 		bool hookCurrentSelected = currentlySelectedEquipment != null && currentlySelectedEquipment.equipmentType == EquipmentObject.EquipmentType.HOOK && currentlySelectedEquipment.prefab.GetComponent<Bait>().baitType == Bait.BaitType.HOOK;
 
 		bool baitCurrentSelected = currentlySelectedEquipment != null && currentlySelectedEquipment.equipmentType == EquipmentObject.EquipmentType.BAIT;
