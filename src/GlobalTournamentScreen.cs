@@ -407,11 +407,11 @@ public class GlobalTournamentScreen : MonoBehaviour
             if (steamID == GlobalSettings.Instance.GetPlatformProfileID())
             {
                 myRank = currentPlace;
-            }
-            // The player's own entry counts for myPlace only when detail slot 2 is positive.
-            if (steamID == GlobalSettings.Instance.GetPlatformProfileID() && SteamStatsManager.Instance.GetMySteamUser() != null && widgetData[2] > 0)
-            {
-                myPlace = currentPlace;
+                // The player's own entry counts for myPlace only when detail slot 2 is positive.
+                if (SteamStatsManager.Instance.GetMySteamUser() != null && widgetData[2] > 0)
+                {
+                    myPlace = currentPlace;
+                }
             }
             counter++;
             widgetsList.Add(widget);
