@@ -271,9 +271,11 @@ public class AquariumController : vp_Interactable
     public void OnRemoveFromAquarium(FishManager.FishKept fish)
     {
         RemoveFromAquarium(fish);
-        // The fish keeps its aquarium id here, so UpdateFishCount still counts it; only OnSellFish
-        // removes it from the kept list.
+        // Taken out of the school while it still carries this aquarium id, then kept in no
+        // aquarium (-1) and saved.
+        fish.aquarium = -1;
         UpdateFishCount();
+        GlobalSettings.Instance.fishManager.SaveFishKeep();
     }
 
     /// <summary>

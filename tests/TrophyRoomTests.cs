@@ -97,6 +97,13 @@ public class TrophyRoomTests
             Assert.Equal("1/10", Text("ManageFishCount"));
             using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
                 Assert.Equal(0, reader.Read<int>("fishKept_aquarium_0"));
+            // Taken out, the fish is in no aquarium, and so it is saved; then it goes back in.
+            game.Do("click RemoveFromAquarium");
+            Assert.Equal(-1, first.aquarium);
+            Assert.Equal("0/10", Text("ManageFishCount"));
+            using (ES2Reader reader = ES2Reader.Create("PROFILE_0"))
+                Assert.Equal(-1, reader.Read<int>("fishKept_aquarium_0"));
+            game.Do("click PutInAquarium");
 
             game.Do("click InspectFish", "wait 1.2");
             Assert.Equal(first.GetFishDefinition().fishPrefab.fishName, Text("InspectName"));
