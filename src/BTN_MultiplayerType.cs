@@ -30,11 +30,6 @@ public class BTN_MultiplayerType : MonoBehaviour {
         dropdown.options.Add(new Dropdown.OptionData(Utilities.GetTranslation("MULTIPLAYER/GAME_MULTI_ANY")));
         dropdown.options.Add(new Dropdown.OptionData(Utilities.GetTranslation("MULTIPLAYER/GAME_MULTI_PRIVATE")));
         dropdown.RefreshShownValue();
-
-        if (FisheryEditor.Instance)
-        {
-            UpdateValue();
-        }
         
         if (!GlobalSettings.Instance || !GlobalSettings.Instance.renderSettings)
         {
@@ -63,6 +58,13 @@ public class BTN_MultiplayerType : MonoBehaviour {
             {
                 dropdown.value = 2;
             }
+        }
+
+        // In the fishery editor the local value just set is applied, now that levelsManager is
+        // known.
+        if (FisheryEditor.Instance)
+        {
+            UpdateValue();
         }
     }
 
