@@ -20,6 +20,9 @@ public class BTN_Save : MonoBehaviour {
     public void Save(){
         // Nothing is saved when no GlobalSettings instance exists.
         if (GlobalSettings.Instance) {
+            if (saveLevels) {
+                GlobalSettings.Instance.levelsManager.Save();
+            }
             if (savePlayerSettings) {
                 GlobalSettings.Instance.playerSettings.Save();
             }
@@ -28,6 +31,12 @@ public class BTN_Save : MonoBehaviour {
             }
             if (saveSound) {
                 GlobalSettings.Instance.soundSettings.Save();
+            }
+            if (saveTutorialManager) {
+                TutorialManager.Instance.Save();
+            }
+            if (saveEquipment) {
+                GlobalSettings.Instance.equipmentManager.Save();
             }
             if (saveSkills) {
                 GlobalSettings.Instance.skillsManager.Save();
