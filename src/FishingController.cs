@@ -771,10 +771,9 @@ public class FishingController : MonoBehaviour
 				}
 				else
 				{
-					// Picks the sample vrThrowDirHistoryPast entries before the newest one. This
-					// index is negative, and the lookup throws, when the history holds no more
-					// than vrThrowDirHistoryPast samples.
-					int historyStamp = this.vrThrowDirHistory.Count - this.vrThrowDirHistoryPast - 1;
+					// Picks the sample vrThrowDirHistoryPast entries before the newest one, or the
+					// oldest when the history holds no more than vrThrowDirHistoryPast samples.
+					int historyStamp = Mathf.Max(0, this.vrThrowDirHistory.Count - this.vrThrowDirHistoryPast - 1);
 					Debug.Log("vrThrowDirHistory[historyStamp]: " + this.vrThrowDirHistory[historyStamp]);
 					if (VRManager.GetControllerType(true) == OVRInput.OpenVRController.WindowsMRController)
 					{
